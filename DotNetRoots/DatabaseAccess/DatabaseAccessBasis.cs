@@ -1,0 +1,78 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Odbc;
+
+namespace DotNetRoots.DatabaseAccess
+{
+    /// <summary>
+    /// One of the product's databases, reached through ODBC with the connection string that
+    /// DataSources gives for its name. Tables read whole are cached until ResetCache.
+    /// </summary>
+    public abstract class DatabaseAccessBasis
+    {
+        private readonly Dictionary<string, DataTable> m_tables = new Dictionary<string, DataTable>(StringComparer.OrdinalIgnoreCase);
+
+        protected DatabaseAccessBasis(string databaseName)
+        {
+            DatabaseName = databaseName;
+        }
+
+        public string DatabaseName { get; }
+
+        public OdbcConnection OpenConnection()
+        {
+            var connection = new OdbcConnection(DataSources.getDBConnectionString(DatabaseName));
+            connection.Open();
+            return connection;
+        }
+
+        /// <summary>The whole table, read once and then kept.</summary>
+        public virtual DataTable ReadTable(string tableName)
+        {
+            DataTable table;
+            if (!m_tables.TryGetValue(tableName, out table))
+            {
+                table = Query("SELECT * FROM [" + tableName.Replace("]", "]]") + "]");
+                table.TableName = tableName;
+                m_tables[tableName] = table;
+            }
+            return table;
+        }
+
+        /// <summary>Runs a query whose values are passed as ODBC parameters (? in the text).</summary>
+        public DataTable Query(string sql, params object[] values)
+        {
+            using (var connection = OpenConnection())
+            using (var command = NewCommand(connection, sql, values))
+            using (var adapter = new OdbcDataAdapter(command))
+            {
+                var table = new DataTable();
+                adapter.Fill(table);
+                return table;
+            }
+        }
+
+        /// <summary>Runs a statement whose values are passed as ODBC parameters, and drops the cache.</summary>
+        public int Execute(string sql, params object[] values)
+        {
+            ResetCache();
+            using (var connection = OpenConnection())
+            using (var command = NewCommand(connection, sql, values))
+                return command.ExecuteNonQuery();
+        }
+
+        public virtual void ResetCache()
+        {
+            m_tables.Clear();
+        }
+
+        private static OdbcCommand NewCommand(OdbcConnection connection, string sql, object[] values)
+        {
+            var command = new OdbcCommand(sql, connection);
+            foreach (object value in values)
+                command.Parameters.AddWithValue("?", value ?? DBNull.Value);
+            return command;
+        }
+    }
+}
