@@ -17,6 +17,8 @@ namespace Host
             {
                 switch (args[0])
                 {
+                    case "report-xml": return ReportXml(rest);
+                    case "report": return Report(rest);
                     default:
                         return Usage();
                 }
