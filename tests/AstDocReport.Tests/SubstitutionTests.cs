@@ -63,8 +63,8 @@ namespace AstDocReport.Tests
             string rtf = ReportFiles.ReadRtf(Path.Combine(folder, "both.rtf"));
             Assert.Contains("\\sub y}", rtf);
             Assert.Contains("\\super 2}", rtf);
-            Assert.Contains("\\u947\\ }{\\f0\\fs22\\cf1\\sub M0}", rtf);
-            Assert.Contains("\\u8804\\ ", rtf);                      // the sign "less or equal"
+            Assert.Contains("\\u947?}{\\f0\\fs22\\cf1\\sub M0}", rtf);
+            Assert.Contains("\\u8804? f", rtf);                      // the sign "less or equal"
 
             com = new AstDocReportCOM();
             com.XmlPath = ReportFiles.SampleXml;

@@ -609,8 +609,8 @@ namespace RTFENGINECOMLib
         }
 
         // An RTF Unicode escape that the caller already put in the text (\uN, then its one-character fallback
-        // "\ " or "?") is kept as it is; everything else is escaped.
-        private static readonly Regex s_unicodeEscape = new Regex(@"\\u-?\d+(\\ |\?)?");
+        // "\ " or "?") is kept, written in the standard form "\uN?"; everything else is escaped.
+        private static readonly Regex s_unicodeEscape = new Regex(@"\\(u-?\d+)(\\ |\?)?");
 
         private static string Escape(string text)
         {
@@ -621,9 +621,7 @@ namespace RTFENGINECOMLib
             foreach (Match m in s_unicodeEscape.Matches(text))
             {
                 EscapePlain(sb, text.Substring(pos, m.Index - pos));
-                sb.Append(m.Value);
-                if (!m.Groups[1].Success)
-                    sb.Append('?');
+                sb.Append('\\').Append(m.Groups[1].Value).Append('?');
                 pos = m.Index + m.Length;
             }
             EscapePlain(sb, text.Substring(pos));
