@@ -4,7 +4,7 @@
      DocumentReport unescapes when MathML is supported, is copied through.
      Input: the XML that AstDocReport.DocumentReport writes. -->
 <xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform">
-  <xsl:output method="html" encoding="utf-8" indent="yes"/>
+  <xsl:output method="html" encoding="utf-8" indent="yes" doctype-public="-//W3C//DTD HTML 4.01 Transitional//EN" doctype-system="http://www.w3.org/TR/html4/loose.dtd"/>
 
   <xsl:template match="/DocumentReport">
     <html>
