@@ -32,7 +32,11 @@ namespace Welvidex.ProjectExplorer
         kGroups,
 
         kWorkPlane,
-        kFolder
+        kFolder,
+
+        // Other names the code uses for the structure entry
+        kBuilding = kStructure,
+        Structure = kStructure
     }
 
     public enum TreeViewType
@@ -42,6 +46,7 @@ namespace Welvidex.ProjectExplorer
         kLevel,
         kQuery,
         kGroup,
-        kWorkPlane
+        kWorkPlane,
+        kStructures = kStructure
     }
 }

@@ -14,7 +14,8 @@ namespace Welvidex.ProjectExplorer
         kNotConnected,
         kAllCheckedOut,
         kNoneCheckedOut,
-        kSomeCheckedOut
+        kSomeCheckedOut,
+        kNoContents
     };
 
     /// <summary>

@@ -10,7 +10,7 @@ namespace Welvidex.ProjectExplorer
     /// Tree entry whose header is a StackPanel of an image (child 0) and a text block (child 1);
     /// look and state come from a bit set of TreeViewItemStatus flags.
     /// </summary>
-    public class WPFTreeViewItem : TreeViewItem
+    public partial class WPFTreeViewItem : TreeViewItem
     {
         private string tviName;
         private WPFTreeView ParentTree;

@@ -1,0 +1,30 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+
+namespace DotNetRoots
+{
+    /// <summary>
+    /// The product's help: the compiled help file in the data folder's Help folder, opened at a command's topic.
+    /// </summary>
+    public static class AstHelp
+    {
+        public const string HelpFileName = "Help.chm";
+
+        /// <summary>The help file's path.</summary>
+        public static string HelpFile
+        {
+            get { return Path.Combine(AstRegistry.AdvanceSteelDataPath, "Help", HelpFileName); }
+        }
+
+        /// <summary>Shows the topic of the command (its name as keyword); false when there is no help file.</summary>
+        public static bool showHelp(Control parent, string topic)
+        {
+            string file = HelpFile;
+            if (!File.Exists(file))
+                return false;
+            Help.ShowHelp(parent, file, HelpNavigator.KeywordIndex, topic);
+            return true;
+        }
+    }
+}

@@ -1,0 +1,14 @@
+// Stands in for the host geometry library's plane interface (DSCGEOMCOMLib.plane).
+namespace DSCGEOMCOMLib
+{
+    public interface plane
+    {
+        /// <summary>The plane's unit normal.</summary>
+        Vector3d Normal { get; }
+
+        /// <summary>The point the plane was made through.</summary>
+        Point3d PointOnPlane { get; }
+
+        void CreateFromPointAndNormal(Point3d point, Vector3d normal);
+    }
+}

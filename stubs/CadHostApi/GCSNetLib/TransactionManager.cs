@@ -1,0 +1,28 @@
+// Stands in for the host's transaction manager (GCSNetLib.TransactionManager): nested transactions on the
+// current database.
+using System;
+
+namespace GCSNetLib
+{
+    public static class TransactionManager
+    {
+        /// <summary>How many transactions are open.</summary>
+        public static int Depth { get; private set; }
+
+        /// <summary>How many outermost transactions were committed.</summary>
+        public static int Committed { get; private set; }
+
+        public static void startTransaction()
+        {
+            Depth++;
+        }
+
+        public static void endTransaction()
+        {
+            if (Depth == 0)
+                throw new InvalidOperationException("No transaction is open.");
+            if (--Depth == 0)
+                Committed++;
+        }
+    }
+}
