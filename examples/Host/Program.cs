@@ -17,6 +17,8 @@ namespace Host
             {
                 switch (args[0])
                 {
+                    case "explorer": return Explorer(rest);
+                    case "explorer-model": return ExplorerModel(rest);
                     default:
                         return Usage();
                 }
