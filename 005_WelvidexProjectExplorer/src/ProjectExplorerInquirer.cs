@@ -645,9 +645,9 @@ namespace Welvidex.ProjectExplorer
                                 if (FolderCheckOutStatus.kSomeCheckedOut == subState)
                                 {
                                     // A partly checked out sub folder settles the whole folder as
-                                    // kSomeCheckedOut, so the loop stops early. This return skips
-                                    // EndSafeCode, unlike every other exit of this method.
+                                    // kSomeCheckedOut, so the loop stops early.
                                     result = subState;
+                                    LocalTransactionManager.EndSafeCode();
                                     return result;
                                 }
                                 else if (FolderCheckOutStatus.kAllCheckedOut == subState)

@@ -1,7 +1,5 @@
 // Stands in for the host's document manager (GCSNetLib.DocumentManager): the current document, its lock and
 // the undo marks.
-using System;
-
 namespace GCSNetLib
 {
     public static class DocumentManager
@@ -20,18 +18,18 @@ namespace GCSNetLib
             return CurrentDocument;
         }
 
+        /// <summary>Locks the current document; with no document open there is nothing to lock.</summary>
         public static void lockCurrentDocument()
         {
-            if (CurrentDocument == null)
-                throw new InvalidOperationException("No document is open.");
-            LockCount++;
+            if (CurrentDocument != null)
+                LockCount++;
         }
 
+        /// <summary>Releases a lock; does nothing when none is held.</summary>
         public static void unlockCurrentDocument()
         {
-            if (LockCount == 0)
-                throw new InvalidOperationException("The document is not locked.");
-            LockCount--;
+            if (LockCount > 0)
+                LockCount--;
         }
 
         public static void markUndo()

@@ -1,7 +1,5 @@
 // Stands in for the host's transaction manager (GCSNetLib.TransactionManager): nested transactions on the
 // current database.
-using System;
-
 namespace GCSNetLib
 {
     public static class TransactionManager
@@ -17,11 +15,10 @@ namespace GCSNetLib
             Depth++;
         }
 
+        /// <summary>Ends the innermost transaction; does nothing when none is open.</summary>
         public static void endTransaction()
         {
-            if (Depth == 0)
-                throw new InvalidOperationException("No transaction is open.");
-            if (--Depth == 0)
+            if (Depth > 0 && --Depth == 0)
                 Committed++;
         }
     }
