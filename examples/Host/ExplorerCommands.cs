@@ -92,7 +92,7 @@ namespace Host
         }
 
         /// <summary>
-        /// explorer-model [structure name] [level height in mm] [levels] [model objects]: does, without WPF, what the
+        /// explorer-model [structure name] [level height in mm, default C0_LevelHeight] [levels] [model objects]: does, without WPF, what the
         /// panels ask of the host's model: makes the structure, stacks the levels one above the other, makes a
         /// user work plane and attaches the selected objects to it, removes the selected object from a group and
         /// adds it back, checks out a panel, deletes the top level; prints the model after each step.
@@ -100,7 +100,8 @@ namespace Host
         private static int ExplorerModel(string[] args)
         {
             string structureName = args.Length > 0 ? args[0] : "Structure 1";
-            double height = args.Length > 1 ? double.Parse(args[1], CultureInfo.InvariantCulture) : 3000;
+            // Without a height, the level creation form's default: the product's default level height.
+            double height = args.Length > 1 ? double.Parse(args[1], CultureInfo.InvariantCulture) : DotNetRoots.DatabaseAccess.AstorSettings.Instance.GetDefaultDouble("C0_LevelHeight");
             int levels = args.Length > 2 ? int.Parse(args[2], CultureInfo.InvariantCulture) : 3;
             int objects = args.Length > 3 ? int.Parse(args[3], CultureInfo.InvariantCulture) : 4;
 
@@ -148,8 +149,11 @@ namespace Host
             string userPlane = ProjectExplorerInquirer.GetUserWorkPlanesNames(structureName).Find(n => true);
             ProjectExplorerCommands.AddElementsToWorkPlane(structureName, userPlane);
             ProjectExplorerCommands.ActivateWorkPlane(userPlane, true);
+            WorkingPlane plane = ProjectExplorerInquirer.GetWorkPlaneObject(structureName, userPlane);
+            List<string> linkMethods;
+            DotNetRoots.DatabaseAccess.AstorBase.Instance.GetWorkingPlaneLinkMethods(out linkMethods);
             Console.WriteLine("User work planes: " + string.Join(", ", ProjectExplorerInquirer.GetUserWorkPlanesNames(structureName)) + "; upper work plane: " + ProjectExplorerInquirer.GetCurrentWorkingPlaneName(true)
-                + "; objects linked to it: " + document.CurrentDatabase.GetLinkedObjects(ProjectExplorerInquirer.GetWorkPlaneObject(structureName, userPlane)).Count);
+                + "; objects linked to it: " + document.CurrentDatabase.GetLinkedObjects(plane).Count + "; link method: " + linkMethods[plane.WorkingPlaneLinkBehavior()]);
 
             // A group the user made earlier, holding every model object.
             ObjectsGroup group = ObjectsGroup.create(bso.GroupsTreeObject, "Group 1");
