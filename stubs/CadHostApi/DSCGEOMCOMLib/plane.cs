@@ -6,9 +6,6 @@ namespace DSCGEOMCOMLib
         /// <summary>The plane's unit normal.</summary>
         Vector3d Normal { get; }
 
-        /// <summary>The point the plane was made through.</summary>
-        Point3d PointOnPlane { get; }
-
         void CreateFromPointAndNormal(Point3d point, Vector3d normal);
     }
 }

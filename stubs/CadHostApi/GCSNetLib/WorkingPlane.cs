@@ -1,4 +1,4 @@
-// Stands in for the host model's work plane (GCSNetLib.WorkingPlane): a named plane of a structure, either a
+// Stands in for the host model's work plane (GCSNetLib.WorkingPlane): a named horizontal plane of a structure, either a
 // level's main plane (ReferencingLevel set) or a user plane, and how the objects linked to it follow it.
 using DSCGEOMCOMLib;
 
@@ -7,6 +7,7 @@ namespace GCSNetLib
     public class WorkingPlane : BuildingStructureItem
     {
         private int m_linkBehavior;
+        private double m_altitude;
 
         /// <summary>Makes a horizontal work plane at the altitude in the tree.</summary>
         public static WorkingPlane Create(BuildingStructureTreeObject tree, string name, double altitude)
@@ -20,7 +21,8 @@ namespace GCSNetLib
         /// <summary>The level whose main plane this is; null for a user plane.</summary>
         public LevelObject ReferencingLevel { get; internal set; }
 
-        public plane Plane { get; set; }
+        /// <summary>The plane itself: horizontal, at the altitude.</summary>
+        public plane Plane { get; private set; }
 
         public override eObjectType Type()
         {
@@ -38,23 +40,19 @@ namespace GCSNetLib
             m_linkBehavior = behavior;
         }
 
-        /// <summary>The signed distance of the plane from the origin along its normal.</summary>
+        /// <summary>The height of the plane above the origin.</summary>
         public double getAltitude()
         {
-            if (Plane == null)
-                return 0;
-            Point3d p = Plane.PointOnPlane;
-            Vector3d n = Plane.Normal;
-            return p.x * n.x + p.y * n.y + p.z * n.z;
+            return m_altitude;
         }
 
-        /// <summary>Moves the plane along its normal (Z for a new plane) to the altitude.</summary>
+        /// <summary>Moves the plane to the altitude.</summary>
         public void setAltitude(double altitude)
         {
-            Vector3d normal = Plane != null ? Plane.Normal : new Vector3dClass { z = 1 };
             plane moved = new planeClass();
-            moved.CreateFromPointAndNormal(new Point3dClass { x = normal.x * altitude, y = normal.y * altitude, z = normal.z * altitude }, normal);
+            moved.CreateFromPointAndNormal(new Point3dClass { z = altitude }, new Vector3dClass { z = 1 });
             Plane = moved;
+            m_altitude = altitude;
         }
 
         public bool horizontal()
