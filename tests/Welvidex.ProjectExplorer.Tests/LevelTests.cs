@@ -31,6 +31,7 @@ namespace Program.Tests
             Assert.Same(level.MainWorkingPlane, plane);
             Assert.Same(level, plane.ReferencingLevel);
             Assert.True(plane.horizontal());
+            Assert.Same(level.ModelView, ProjectExplorerInquirer.GetModelViewObject(Drawing.StructureName, "Level 2"));
             Assert.Same(level, level.ModelView.Level);
 
             Assert.Equal(undoMarks + 1, DocumentManager.UndoMarks);
@@ -105,6 +106,7 @@ namespace Program.Tests
             Assert.Equal(1, command.Parameters.GetParam("deleteObjectsOnLevel"));
             Assert.Equal(new[] { "Level 1" }, ProjectExplorerInquirer.GetLevels(Drawing.StructureName));
             Assert.Null(ProjectExplorerInquirer.GetWorkPlaneObject(Drawing.StructureName, "Level 2"));
+            Assert.Null(ProjectExplorerInquirer.GetModelViewObject(Drawing.StructureName, "Level 2"));
             Assert.Empty(drawing.Document.CurrentDatabase.ModelObjects);
 
             // An unknown level runs no command.

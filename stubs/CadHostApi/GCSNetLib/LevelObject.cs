@@ -1,5 +1,6 @@
-// Stands in for the host model's level (GCSNetLib.LevelObject): a storey of a structure with its main work plane
-// (in the structure's work-plane tree, under the level's name), its own model view and the level it stands on.
+// Stands in for the host model's level (GCSNetLib.LevelObject): a storey of a structure with its main work plane and
+// its own model view (in the structure's work-plane and model-view trees, under the level's name) and the level it
+// stands on.
 using System;
 using System.Collections.Generic;
 
@@ -16,8 +17,8 @@ namespace GCSNetLib
             if (tree == null)
                 throw new ArgumentNullException("tree");
             BuildingStructureObject structure = tree.Structure;
-            if (structure.WorkingPlaneTreeObject.GetStructureItem(name) != null)
-                throw new ArgumentException("A work plane named '" + name + "' exists already.");
+            if (structure.WorkingPlaneTreeObject.GetStructureItem(name) != null || structure.ModelViewsTreeObject.GetStructureItem(name) != null)
+                throw new ArgumentException("A work plane or model view named '" + name + "' exists already.");
 
             var level = new LevelObject();
             tree.AddItem(level, name);
@@ -25,6 +26,7 @@ namespace GCSNetLib
             level.MainWorkingPlane = WorkingPlane.Create(structure.WorkingPlaneTreeObject, name, altitude);
             level.MainWorkingPlane.ReferencingLevel = level;
             level.ModelView = new ModelViewObject { Level = level };
+            structure.ModelViewsTreeObject.AddItem(level.ModelView, name);
 
             if (levelAbove != null)
             {
@@ -89,7 +91,7 @@ namespace GCSNetLib
                 MainWorkingPlane.setAltitude(height);
         }
 
-        /// <summary>Deletes the level with its main plane; the levels on it then stand on its base level.</summary>
+        /// <summary>Deletes the level with its main plane and model view; the levels on it then stand on its base level.</summary>
         public override void delFromDb()
         {
             BuildingStructureObject structure = Parent != null ? Parent.Structure : null;
@@ -97,6 +99,8 @@ namespace GCSNetLib
                 above.LevelBelow = LevelBelow;
             if (MainWorkingPlane != null && !MainWorkingPlane.IsErased)
                 MainWorkingPlane.delFromDb();
+            if (ModelView != null && !ModelView.IsErased)
+                ModelView.delFromDb();
             if (structure != null && structure.CurrentLevel == this)
                 structure.CurrentLevel = null;
             base.delFromDb();
