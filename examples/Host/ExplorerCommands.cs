@@ -15,7 +15,7 @@ namespace Host
     public static partial class Program
     {
         private const int MessageStructuresSeparated = 1, MessageWorkPlanesSeparated = 2, MessageStructuresJoined = 3, MessageWorkPlanesJoined = 4;
-        private const int MessageDocumentBecomeCurrent = 102;
+        private const int MessageDocumentToBeDestroyed = 101, MessageDocumentBecomeCurrent = 102;
         private const int WM_USER = 0x400, WM_ADD_REMOVE = WM_USER + 100, WM_MINIMIZE_CONTROL = WM_USER + 101, WM_MAXIMIZE_CONTROL = WM_USER + 102;
 
         /// <summary>
@@ -87,7 +87,14 @@ namespace Host
                 }
                 return IntPtr.Zero;
             });
-            // After each command the host raises its end event; the panels refresh from the model.
+            // When the drawing closes, the host tells both panels which document goes (by its pointer).
+            window.Closing += (sender, e) =>
+            {
+                long pointer = DocumentManager.getCurrentDocument().Pointer;
+                AssemblyInterface.NotifyControl(structures, MessageDocumentToBeDestroyed, pointer);
+                AssemblyInterface.NotifyControl(workPlanes, MessageDocumentToBeDestroyed, pointer);
+            };
+            // The commands the panels run raise the host's start and end events, and the panels refresh on them.
             app.Run(window);
         }
 
