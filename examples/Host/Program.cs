@@ -19,6 +19,8 @@ namespace Host
                 {
                     case "report-xml": return ReportXml(rest);
                     case "report": return Report(rest);
+                    case "explorer": return Explorer(rest);
+                    case "explorer-model": return ExplorerModel(rest);
                     default:
                         return Usage();
                 }
