@@ -7,10 +7,10 @@ using System.Runtime.InteropServices;
 /// <summary>
 /// Offers colour names as a drop-down list. Conversions go entirely to the base TypeConverter.
 /// </summary>
-internal class ColorTypeConverter : TypeConverter
+internal partial class ColorTypeConverter : TypeConverter
 {
     ArrayList m_colorNameList = null;
-    unsafe std.ba* m_colorTable;
+    unsafe std.EPColorVector* m_colorTable;
     unsafe IPropInteractionInterface* m_propInteractionInterface;
 
     /// <summary>
@@ -84,7 +84,7 @@ internal class ColorTypeConverter : TypeConverter
     }
 
 
-    unsafe private void ConvertStringToWstr(std.ay* dstStr, string srcStr)
+    unsafe private void ConvertStringToWstr(std.basic_string* dstStr, string srcStr)
     {
         Module1.ahb(dstStr);
         for (int b = 0; b < (int)((int)(srcStr.Length)); b = (int)(b + 1)) {

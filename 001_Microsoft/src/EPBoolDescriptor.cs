@@ -19,7 +19,7 @@ internal class EPBoolDescriptor : EntityPropertyDescriptor
     {
         object b;
         if (Module1.qf(m_propertyData)) {
-            b = (object)(*(byte*)Module1.rj((bm*)m_propertyData) != 0);
+            b = (object)(*(byte*)Module1.rj((BoolProperty*)m_propertyData) != 0);
         }
         else {
             b = base.GetValue(component);
@@ -33,7 +33,7 @@ internal class EPBoolDescriptor : EntityPropertyDescriptor
     /// </summary>
     public override unsafe void SetValue(System.Object component, System.Object value)
     {
-        Module1.rk((bm*)m_propertyData, (System.Boolean)(value));
+        Module1.rk((BoolProperty*)m_propertyData, (System.Boolean)(value));
         base.SetValue(component, value);
     }
 

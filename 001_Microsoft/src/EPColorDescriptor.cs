@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 
-internal class EPColorDescriptor : EntityPropertyDescriptor
+internal partial class EPColorDescriptor : EntityPropertyDescriptor
 {
     ColorTypeConverter m_converter;
     ColorUITypeEditor m_colorUIEditor;

@@ -19,7 +19,7 @@ internal class EPIntDescriptor : EntityPropertyDescriptor
     {
         object b;
         if (Module1.qf(m_propertyData)) {
-            b = (object)(*Module1.rl((bn*)m_propertyData));
+            b = (object)(*Module1.rl((IntProperty*)m_propertyData));
         }
         else {
             b = base.GetValue(component);

@@ -6,7 +6,7 @@ internal partial class Module1
     /// Allocates room for _Count elements without constructing them. The 0 is passed through to xk
     /// as its second argument.
     /// </summary>
-    internal static unsafe Point2DWithWidth* AllocatorAllocate(std.ce* self, uint _Count)
+    internal static unsafe Point2DWithWidth* AllocatorAllocate(std.Point2DWithWidthAllocator* self, uint _Count)
     {
         Point2DWithWidth* result = xk(_Count, 0);
         return result;
@@ -16,7 +16,7 @@ internal partial class Module1
     /// Forwards to the allocator stored 8 bytes into the vector, so the limit comes from the
     /// Point3D allocator overload.
     /// </summary>
-    internal static unsafe uint MaxSize(std.bt* self)
+    internal static unsafe uint MaxSize(std.Point3DVector* self)
     {
         // The allocator sits 8 bytes into the vector object. Every container helper here uses the
         // same +8 offset.
@@ -28,7 +28,7 @@ internal partial class Module1
     /// Runs destructors over [_First, _Last) through the vector's allocator. The storage stays
     /// allocated.
     /// </summary>
-    internal static unsafe void DestroyElements(std.bt* self, Point3D* _First, Point3D* _Last)
+    internal static unsafe void DestroyElements(std.Point3DVector* self, Point3D* _First, Point3D* _Last)
     {
         xl(_First, _Last, (std.cg*)((nint)self + 8));
     }
@@ -48,7 +48,7 @@ internal partial class Module1
         return result;
     }
 
-    internal static unsafe uint MaxSize(std.bv* self)
+    internal static unsafe uint MaxSize(std.EPStringVector* self)
     {
         uint result = MaxSize((std.ci*)((nint)self + 8));
         return result;
@@ -57,7 +57,7 @@ internal partial class Module1
     /// <summary>
     /// Destroys each string in [_First, _Last) but does not free the buffer that holds them.
     /// </summary>
-    internal static unsafe void DestroyElements(std.bv* self, EPString* _First, EPString* _Last)
+    internal static unsafe void DestroyElements(std.EPStringVector* self, EPString* _First, EPString* _Last)
     {
         xo(_First, _Last, (std.ci*)((nint)self + 8));
     }
@@ -222,12 +222,12 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe void DestroyElements(std.ba* self, EPColor* _First, EPColor* _Last)
+    internal static unsafe void DestroyElements(std.EPColorVector* self, EPColor* _First, EPColor* _Last)
     {
-        xr(_First, _Last, (std.ca*)((nint)self + 8));
+        xr(_First, _Last, (std.EPColorAllocator*)((nint)self + 8));
     }
 
-    internal static unsafe void Deallocate(std.ca* self, EPColor* _Ptr, uint count)
+    internal static unsafe void Deallocate(std.EPColorAllocator* self, EPColor* _Ptr, uint count)
     {
         delete(_Ptr);
     }
@@ -236,7 +236,7 @@ internal partial class Module1
     /// Largest element count whose byte size fits in 32 bits at 40 bytes per EPColor: 4294967295 /
     /// 40 = 107374182.
     /// </summary>
-    internal static unsafe uint MaxSize(std.ca* self)
+    internal static unsafe uint MaxSize(std.EPColorAllocator* self)
     {
         uint value = 107374182u;
         // Keeps the result at least 1 so a size check never sees a zero limit. With these
@@ -251,7 +251,7 @@ internal partial class Module1
         return result;
     }
 
-    internal static unsafe uint MaxSize(std.cc* self)
+    internal static unsafe uint MaxSize(std.Point2DAllocator* self)
     {
         // Limit for 56-byte Point2D elements: 76695844 * 56 = 4294967264, just under 2^32.
         uint value = 76695844u;
@@ -259,7 +259,7 @@ internal partial class Module1
         return num;
     }
 
-    internal static unsafe uint MaxSize(std.ce* self)
+    internal static unsafe uint MaxSize(std.Point2DWithWidthAllocator* self)
     {
         // Limit for 112-byte Point2DWithWidth elements: 38347922 * 112 = 4294967264.
         uint value = 38347922u;
@@ -347,25 +347,25 @@ internal partial class Module1
     /// Copy-constructs [_First, _Last) into raw storage at _Ptr and returns the end of what was
     /// written.
     /// </summary>
-    internal static unsafe Point2D* UninitializedCopy(std.bp* self, std.bd _First, std.bd _Last, Point2D* _Ptr)
+    internal static unsafe Point2D* UninitializedCopy(std.Point2DVector* self, std.bd _First, std.bd _Last, Point2D* _Ptr)
     {
-        Point2D* result = xt(_First, _Last, _Ptr, (std.cc*)((nint)self + 8));
+        Point2D* result = xt(_First, _Last, _Ptr, (std.Point2DAllocator*)((nint)self + 8));
         return result;
     }
 
-    internal static unsafe Point2DWithWidth* UninitializedCopy(std.br* self, std.be _First, std.be _Last, Point2DWithWidth* _Ptr)
+    internal static unsafe Point2DWithWidth* UninitializedCopy(std.Point2DWithWidthVector* self, std.be _First, std.be _Last, Point2DWithWidth* _Ptr)
     {
-        Point2DWithWidth* result = xu(_First, _Last, _Ptr, (std.ce*)((nint)self + 8));
+        Point2DWithWidth* result = xu(_First, _Last, _Ptr, (std.Point2DWithWidthAllocator*)((nint)self + 8));
         return result;
     }
 
-    internal static unsafe Point3D* UninitializedCopy(std.bt* self, std.bf _First, std.bf _Last, Point3D* _Ptr)
+    internal static unsafe Point3D* UninitializedCopy(std.Point3DVector* self, std.bf _First, std.bf _Last, Point3D* _Ptr)
     {
         Point3D* result = xv(_First, _Last, _Ptr, (std.cg*)((nint)self + 8));
         return result;
     }
 
-    internal static unsafe EPString* UninitializedCopy(std.bv* self, std.bg _First, std.bg _Last, EPString* _Ptr)
+    internal static unsafe EPString* UninitializedCopy(std.EPStringVector* self, std.bg _First, std.bg _Last, EPString* _Ptr)
     {
         EPString* result = xw(_First, _Last, _Ptr, (std.ci*)((nint)self + 8));
         return result;
@@ -374,26 +374,26 @@ internal partial class Module1
     /// <summary>
     /// Moves EPColor elements into uninitialised storage at _Ptr through the vector's allocator.
     /// </summary>
-    internal static unsafe EPColor* UninitializedMove(std.ba* self, EPColor* _First, EPColor* _Last, EPColor* _Ptr)
+    internal static unsafe EPColor* UninitializedMove(std.EPColorVector* self, EPColor* _First, EPColor* _Last, EPColor* _Ptr)
     {
-        EPColor* result = xz(_First, _Last, _Ptr, (std.ca*)((nint)self + 8));
+        EPColor* result = xz(_First, _Last, _Ptr, (std.EPColorAllocator*)((nint)self + 8));
         return result;
     }
 
     /// <summary>
     /// The allocators hold no state, so converting between them only returns self.
     /// </summary>
-    internal static unsafe std.cq* ConstructAuxAllocator(std.cq* self, std.ca* other)
+    internal static unsafe std.cq* ConstructAuxAllocator(std.cq* self, std.EPColorAllocator* other)
     {
         return self;
     }
 
-    internal static unsafe std.cq* ConstructAuxAllocator(std.cq* self, std.cc* other)
+    internal static unsafe std.cq* ConstructAuxAllocator(std.cq* self, std.Point2DAllocator* other)
     {
         return self;
     }
 
-    internal static unsafe std.cq* ConstructAuxAllocator(std.cq* self, std.ce* other)
+    internal static unsafe std.cq* ConstructAuxAllocator(std.cq* self, std.Point2DWithWidthAllocator* other)
     {
         return self;
     }
@@ -463,7 +463,7 @@ internal partial class Module1
     /// <summary>
     /// Destroys each Point2D in turn, stepping 56 bytes per element. The memory is not released.
     /// </summary>
-    internal static unsafe void DestroyRange(Point2D* _First, Point2D* _Last, std.cc* _Al, std._Nonscalar_ptr_iterator_tag pointerTag)
+    internal static unsafe void DestroyRange(Point2D* _First, Point2D* _Last, std.Point2DAllocator* _Al, std._Nonscalar_ptr_iterator_tag pointerTag)
     {
         while (_First != _Last)
         {
@@ -481,7 +481,7 @@ internal partial class Module1
     /// <summary>
     /// Stride is 112 bytes per Point2DWithWidth.
     /// </summary>
-    internal static unsafe void DestroyRange(Point2DWithWidth* _First, Point2DWithWidth* _Last, std.ce* _Al, std._Nonscalar_ptr_iterator_tag pointerTag)
+    internal static unsafe void DestroyRange(Point2DWithWidth* _First, Point2DWithWidth* _Last, std.Point2DWithWidthAllocator* _Al, std._Nonscalar_ptr_iterator_tag pointerTag)
     {
         while (_First != _Last)
         {
@@ -530,7 +530,7 @@ internal partial class Module1
     /// Stride is 40 bytes per EPColor. The same 40 is used by the iterator arithmetic and the
     /// MaxSize limit.
     /// </summary>
-    internal static unsafe void DestroyRange(EPColor* _First, EPColor* _Last, std.ca* _Al, std._Nonscalar_ptr_iterator_tag pointerTag)
+    internal static unsafe void DestroyRange(EPColor* _First, EPColor* _Last, std.EPColorAllocator* _Al, std._Nonscalar_ptr_iterator_tag pointerTag)
     {
         while (_First != _Last)
         {
@@ -539,7 +539,7 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void Construct(std.ca* self, EPColor* _Ptr, EPColor* _Val)
+    internal static unsafe void Construct(std.EPColorAllocator* self, EPColor* _Ptr, EPColor* _Val)
     {
         zd(_Ptr, _Val);
     }
@@ -547,17 +547,17 @@ internal partial class Module1
     /// <summary>
     /// Runs only the destructor. The slot's memory belongs to the vector buffer.
     /// </summary>
-    internal static unsafe void Destroy(std.ca* self, EPColor* _Ptr)
+    internal static unsafe void Destroy(std.EPColorAllocator* self, EPColor* _Ptr)
     {
         Destroy(_Ptr);
     }
 
-    internal static unsafe void Destroy(std.cc* self, Point2D* _Ptr)
+    internal static unsafe void Destroy(std.Point2DAllocator* self, Point2D* _Ptr)
     {
         Destroy(_Ptr);
     }
 
-    internal static unsafe void Destroy(std.ce* self, Point2DWithWidth* _Ptr)
+    internal static unsafe void Destroy(std.Point2DWithWidthAllocator* self, Point2DWithWidth* _Ptr)
     {
         Destroy(_Ptr);
     }
@@ -631,7 +631,7 @@ internal partial class Module1
     /// <summary>
     /// The move tag is undefined for EPColor, so zy performs the transfer through the allocator.
     /// </summary>
-    internal static unsafe EPColor* UninitializedMove(EPColor* _First, EPColor* _Last, EPColor* _Dest, std.ca* _Al, std._Undefined_move_tag moveTag, std._Range_checked_iterator_tag rangeTag)
+    internal static unsafe EPColor* UninitializedMove(EPColor* _First, EPColor* _Last, EPColor* _Dest, std.EPColorAllocator* _Al, std._Undefined_move_tag moveTag, std._Range_checked_iterator_tag rangeTag)
     {
         EPColor* result = zy(_First, _Last, _Dest, _Al);
         return result;
@@ -679,7 +679,7 @@ internal partial class Module1
     internal static unsafe void* DeletingDestructor(EPColor* self, uint _Flags)
     {
         // The destructor body runs first, so the object is still intact when it tears itself down.
-        qk(self);
+        EPColorDtor(self);
         if ((_Flags & 1u) != 0)
         {
             delete(self);
@@ -735,19 +735,19 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// The string is treated as its std.ay base and torn down through agz.
+    /// The string is treated as its std.basic_string base and torn down through agz.
     /// </summary>
     internal static unsafe void EPStringDestructor(EPString* self)
     {
-        agz((std.ay*)self);
+        agz((std.basic_string*)self);
     }
 
-    internal static unsafe void Construct(std.cc* self, Point2D* _Ptr, Point2D* _Val)
+    internal static unsafe void Construct(std.Point2DAllocator* self, Point2D* _Ptr, Point2D* _Val)
     {
         aaa(_Ptr, _Val);
     }
 
-    internal static unsafe void Construct(std.ce* self, Point2DWithWidth* _Ptr, Point2DWithWidth* _Val)
+    internal static unsafe void Construct(std.Point2DWithWidthAllocator* self, Point2DWithWidth* _Ptr, Point2DWithWidth* _Val)
     {
         aab(_Ptr, _Val);
     }
@@ -804,11 +804,11 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Assigns through the std.ay base and returns self, so assignments can be chained.
+    /// Assigns through the std.basic_string base and returns self, so assignments can be chained.
     /// </summary>
     internal static unsafe EPString* AssignEPString(EPString* self, EPString* _Right)
     {
-        agy((std.ay*)self, (std.ay*)_Right);
+        StringAssign((std.basic_string*)self, (std.basic_string*)_Right);
         return self;
     }
 

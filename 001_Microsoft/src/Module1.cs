@@ -483,7 +483,7 @@ internal partial class Module1
     {
     }
 
-    internal static unsafe std._Iterator_base_aux* IteratorBaseAuxCtor(std._Iterator_base_aux* iterator)
+    internal static unsafe std._Iterator_base_aux* pr(std._Iterator_base_aux* iterator)
     {
         *(int*)iterator = 0;
         return iterator;
@@ -494,7 +494,7 @@ internal partial class Module1
         *(int*)iterator = *(int*)_Pcont;
     }
 
-    internal static unsafe bool SameContainer(std._Iterator_base_aux* iterator, std._Iterator_base_aux* _Other)
+    internal static unsafe bool pu(std._Iterator_base_aux* iterator, std._Iterator_base_aux* _Other)
     {
         int num;
         // Two iterators belong to the same container when their first ints match. Two iterators
@@ -512,7 +512,7 @@ internal partial class Module1
         return result;
     }
 
-    internal static unsafe bool HasContainer(std._Iterator_base_aux* iterator)
+    internal static unsafe bool pv(std._Iterator_base_aux* iterator)
     {
         int num;
         // A zero first int means the iterator is not attached to any container.
@@ -541,7 +541,7 @@ internal partial class Module1
         return result;
     }
 
-    internal static unsafe std.basic_string* GetDescription(ParamCoordinator* coordinator)
+    internal static unsafe std.basic_string* qe(ParamCoordinator* coordinator)
     {
         std.basic_string* result = (std.basic_string*)((nint)coordinator + 12);
         return result;
@@ -560,7 +560,7 @@ internal partial class Module1
         *(bool*)((nint)coordinator + 40) = status;
     }
 
-    internal static unsafe bool GetIsAttributeSet(ParamCoordinator* coordinator)
+    internal static unsafe bool qf(ParamCoordinator* coordinator)
     {
         bool result = *(byte*)((nint)coordinator + 52) != 0;
         return result;
@@ -590,7 +590,7 @@ internal partial class Module1
 
     internal static unsafe void EPColorDtor(EPColor* color)
     {
-        StringDtor((std.basic_string*)((nint)color + 12));
+        agz((std.basic_string*)((nint)color + 12));
     }
 
     [SpecialName]
@@ -668,20 +668,20 @@ internal partial class Module1
         return result;
     }
 
-    internal static unsafe bool* GetBoolValue(BoolProperty* property)
+    internal static unsafe bool* rj(BoolProperty* property)
     {
         bool* result = (bool*)((nint)property + 56);
         return result;
     }
 
-    internal static unsafe void SetBoolValue(BoolProperty* property, bool data)
+    internal static unsafe void rk(BoolProperty* property, bool data)
     {
         *(bool*)((nint)property + 56) = data;
         // Every set marks the attribute as changed, even when the new value equals the old one.
         SetHasAttributeChanged((ParamCoordinator*)property, true);
     }
 
-    internal static unsafe int* GetIntValue(IntProperty* property)
+    internal static unsafe int* rl(IntProperty* property)
     {
         int* result = (int*)((nint)property + 56);
         return result;
@@ -1040,7 +1040,7 @@ internal partial class Module1
             }
             else
             {
-                *(int*)((nint)vector + 12) = (int)AllocatePoint2DWithWidths((std.Point2DWithWidthAllocator*)((nint)vector + 8), _Capacity);
+                *(int*)((nint)vector + 12) = (int)AllocatorAllocate((std.Point2DWithWidthAllocator*)((nint)vector + 8), _Capacity);
                 *(int*)((nint)vector + 16) = *(int*)((nint)vector + 12);
                 *(int*)((nint)vector + 20) = *(int*)((nint)vector + 12) + (int)_Capacity * 112;
             }
@@ -1101,13 +1101,13 @@ internal partial class Module1
         }
         else
         {
-            if (Point3DMaxSize(vector) < _Capacity)
+            if (MaxSize(vector) < _Capacity)
             {
                 ThrowPoint3DLengthError();
             }
             else
             {
-                *(int*)((nint)vector + 12) = (int)AllocatePoint3Ds((std.Point3DAllocator*)((nint)vector + 8), _Capacity);
+                *(int*)((nint)vector + 12) = (int)AllocatorAllocate((std.cg*)((nint)vector + 8), _Capacity);
                 *(int*)((nint)vector + 16) = *(int*)((nint)vector + 12);
                 *(int*)((nint)vector + 20) = *(int*)((nint)vector + 12) + (int)_Capacity * 84;
             }
@@ -1124,8 +1124,8 @@ internal partial class Module1
         // stride.
         if (*(int*)((nint)vector + 12) != 0)
         {
-            DestroyPoint3DRange(vector, (Point3D*)*(int*)((nint)vector + 12), (Point3D*)*(int*)((nint)vector + 16));
-            DeallocatePoint3Ds((std.Point3DAllocator*)((nint)vector + 8), (Point3D*)*(int*)((nint)vector + 12), (uint)((*(int*)((nint)vector + 20) - *(int*)((nint)vector + 12)) / 84));
+            DestroyElements(vector, (Point3D*)*(int*)((nint)vector + 12), (Point3D*)*(int*)((nint)vector + 16));
+            Deallocate((std.cg*)((nint)vector + 8), (Point3D*)*(int*)((nint)vector + 12), (uint)((*(int*)((nint)vector + 20) - *(int*)((nint)vector + 12)) / 84));
         }
 
         *(int*)((nint)vector + 12) = 0;
@@ -1134,7 +1134,7 @@ internal partial class Module1
     }
 
     [SpecialName]
-    internal static unsafe std.Point3DAllocator* Point3DAllocatorCopyCtor(std.Point3DAllocator* allocator, std.Point3DAllocator* _Right)
+    internal static unsafe std.cg* Point3DAllocatorCopyCtor(std.cg* allocator, std.cg* _Right)
     {
         return allocator;
     }
@@ -1168,13 +1168,13 @@ internal partial class Module1
         }
         else
         {
-            if (EPStringMaxSize(vector) < _Capacity)
+            if (MaxSize(vector) < _Capacity)
             {
                 ThrowEPStringLengthError();
             }
             else
             {
-                *(int*)((nint)vector + 12) = (int)AllocateEPStrings((std.EPStringAllocator*)((nint)vector + 8), _Capacity);
+                *(int*)((nint)vector + 12) = (int)AllocatorAllocate((std.ci*)((nint)vector + 8), _Capacity);
                 *(int*)((nint)vector + 16) = *(int*)((nint)vector + 12);
                 *(int*)((nint)vector + 20) = *(int*)((nint)vector + 12) + (int)_Capacity * 28;
             }
@@ -1191,8 +1191,8 @@ internal partial class Module1
         // storage.
         if (*(int*)((nint)vector + 12) != 0)
         {
-            DestroyEPStringRange(vector, (EPString*)*(int*)((nint)vector + 12), (EPString*)*(int*)((nint)vector + 16));
-            DeallocateEPStrings((std.EPStringAllocator*)((nint)vector + 8), (EPString*)*(int*)((nint)vector + 12), (uint)((*(int*)((nint)vector + 20) - *(int*)((nint)vector + 12)) / 28));
+            DestroyElements(vector, (EPString*)*(int*)((nint)vector + 12), (EPString*)*(int*)((nint)vector + 16));
+            Deallocate((std.ci*)((nint)vector + 8), (EPString*)*(int*)((nint)vector + 12), (uint)((*(int*)((nint)vector + 20) - *(int*)((nint)vector + 12)) / 28));
         }
 
         *(int*)((nint)vector + 12) = 0;
@@ -1201,7 +1201,7 @@ internal partial class Module1
     }
 
     [SpecialName]
-    internal static unsafe std.EPStringAllocator* EPStringAllocatorCopyCtor(std.EPStringAllocator* allocator, std.EPStringAllocator* _Right)
+    internal static unsafe std.ci* EPStringAllocatorCopyCtor(std.ci* allocator, std.ci* _Right)
     {
         return allocator;
     }
@@ -1223,7 +1223,7 @@ internal partial class Module1
 
     internal static unsafe uint EPColorMaxSize(std.EPColorVector* vector)
     {
-        uint result = EPColorAllocatorMaxSize((std.EPColorAllocator*)((nint)vector + 8));
+        uint result = MaxSize((std.EPColorAllocator*)((nint)vector + 8));
         return result;
     }
 
@@ -1233,7 +1233,7 @@ internal partial class Module1
         return result;
     }
 
-    internal static unsafe void DeallocateAuxConts(std.AuxContAllocator* allocator, std._Aux_cont* _Ptr, uint __unnamed001)
+    internal static unsafe void DeallocateAuxConts(std.cq* allocator, std._Aux_cont* _Ptr, uint __unnamed001)
     {
         // The count argument is ignored, and the whole block is released by a single delete.
         delete((void*)_Ptr);
@@ -1241,7 +1241,7 @@ internal partial class Module1
 
     internal static unsafe uint Point2DMaxSize(std.Point2DVector* vector)
     {
-        uint result = Point2DAllocatorMaxSize((std.Point2DAllocator*)((nint)vector + 8));
+        uint result = MaxSize((std.Point2DAllocator*)((nint)vector + 8));
         return result;
     }
 
@@ -1263,7 +1263,7 @@ internal partial class Module1
 
     internal static unsafe uint Point2DWithWidthMaxSize(std.Point2DWithWidthVector* vector)
     {
-        uint result = Point2DWithWidthAllocatorMaxSize((std.Point2DWithWidthAllocator*)((nint)vector + 8));
+        uint result = MaxSize((std.Point2DWithWidthAllocator*)((nint)vector + 8));
         return result;
     }
 

@@ -1,0 +1,67 @@
+// Stands in for the Visual C++ 2008 standard library (namespace std) as the module's glue uses it:
+// containers of the module's element types, their allocators, checked iterators and tag types.
+// Opaque: the glue reaches their fields through byte offsets (32-bit layout).
+namespace std
+{
+    /// <summary>std::wstring (28 bytes, 32-bit layout: +4 buffer or pointer, +20 size, +24 capacity).</summary>
+    public struct basic_string { }
+    /// <summary>std::vector of the module's element types (+12 first, +16 last, +20 end of storage; allocator at +8).</summary>
+    public struct EPColorVector { }
+    public struct Point2DVector { }
+    public struct Point2DWithWidthVector { }
+    public struct Point3DVector { }
+    public struct EPStringVector { }
+    /// <summary>Their _Vector_val and allocator bases.</summary>
+    public struct EPColorVectorVal { }
+    public struct Point2DVectorVal { }
+    public struct Point2DWithWidthVectorVal { }
+    public struct Point3DVectorVal { }
+    public struct EPStringVectorVal { }
+    public struct EPColorAllocBase { }
+    public struct Point2DAllocBase { }
+    public struct Point2DWithWidthAllocBase { }
+    public struct Point3DAllocBase { }
+    public struct EPStringAllocBase { }
+    /// <summary>Allocators (stateless); cg, ci and cq are the Point3D, EPString and auxiliary-container allocators.</summary>
+    public struct EPColorAllocator { }
+    public struct Point2DAllocator { }
+    public struct Point2DWithWidthAllocator { }
+    public struct cg { }
+    public struct ci { }
+    public struct cq { }
+    /// <summary>Checked iterators and their bases (_Vector_const_iterator, _Ranit, _Iterator_base_aux).</summary>
+    public struct EPColorIterator { }
+    public struct Point2DIterator { }
+    public struct Point2DWithWidthIterator { }
+    public struct Point3DIterator { }
+    public struct EPStringIterator { }
+    public struct bc { }
+    public struct bd { }
+    public struct be { }
+    public struct bf { }
+    public struct bg { }
+    public struct ck { }
+    public struct cr { }
+    public struct cs { }
+    public struct ct { }
+    public struct cu { }
+    public struct cv { }
+    public struct cw { }
+    public struct cz { }
+    public struct da { }
+    public struct db { }
+    public struct dc { }
+    public struct _Aux_cont { }
+    public struct _Container_base_aux { }
+    public struct _Iterator_base_aux { }
+    /// <summary>Iterator and algorithm tags.</summary>
+    public struct _Different_checked_iterator_base_type_tag { }
+    public struct _Nonscalar_ptr_iterator_tag { }
+    public struct _Range_checked_iterator_tag { }
+    public struct _Unchanged_checked_iterator_base_type_tag { }
+    public struct _Undefined_move_tag { }
+    public struct forward_iterator_tag { }
+    public struct random_access_iterator_tag { }
+    /// <summary>std::basic_ostream&lt;char&gt; and its sentry (ok flag at +4).</summary>
+    public struct ostream { public struct sentry { } }
+}
