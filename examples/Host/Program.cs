@@ -17,6 +17,7 @@ namespace Host
             {
                 switch (args[0])
                 {
+                    case "properties": return Properties(rest);
                     default:
                         return Usage();
                 }
