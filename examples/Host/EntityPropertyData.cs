@@ -245,7 +245,7 @@ namespace Host
             for (long hint = 0x10000000; hint < 0x7F000000; hint += 0x1000000)
             {
                 IntPtr p = mmap((IntPtr)hint, (UIntPtr)size, ProtReadWrite, MapPrivateAnonymous | MapFixedNoReplace, -1, IntPtr.Zero);
-                if (p == (IntPtr)hint)
+                if (p != (IntPtr)(-1) && (ulong)p.ToInt64() + (ulong)size <= 0x80000000UL)
                 {
                     return (byte*)p;
                 }
