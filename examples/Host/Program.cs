@@ -21,6 +21,7 @@ namespace Host
                     case "report": return Report(rest);
                     case "explorer": return Explorer(rest);
                     case "explorer-model": return ExplorerModel(rest);
+                    case "properties": return Properties(rest);
                     default:
                         return Usage();
                 }
