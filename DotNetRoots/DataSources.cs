@@ -31,5 +31,26 @@ namespace DotNetRoots
                 throw new ArgumentException("No database named " + databaseName + " in the database configuration.");
             return value;
         }
+
+        /// <summary>The connection string of the database behind one of the host's data source names.</summary>
+        public static string getDBConnectionString(DSCROOTSCOMLib.eDSN dsn)
+        {
+            return getDBConnectionString(DatabaseName(dsn));
+        }
+
+        /// <summary>The database that each of the host's data source names stands for.</summary>
+        public static string DatabaseName(DSCROOTSCOMLib.eDSN dsn)
+        {
+            switch (dsn)
+            {
+                case DSCROOTSCOMLib.eDSN.eDSNGeneral: return "AstorBase";
+                case DSCROOTSCOMLib.eDSN.eDSNControl: return "AstorControl";
+                case DSCROOTSCOMLib.eDSN.eDSNRules: return "AstorRules";
+                case DSCROOTSCOMLib.eDSN.eDSNDefaultUnits: return "AstorSettings";
+                case DSCROOTSCOMLib.eDSN.eDSNUserUnits: return "AstorProfiles";
+                case DSCROOTSCOMLib.eDSN.eDSNNewGratingsDownload: return "AstorGratings";
+                default: throw new ArgumentException("No database for the data source " + dsn + ".");
+            }
+        }
     }
 }

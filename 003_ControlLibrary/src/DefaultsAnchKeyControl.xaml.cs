@@ -89,7 +89,7 @@ namespace ControlLibrary
       }
     }
 
-    private void gridAnchors_SelectedCellsChanged(object sender, Microsoft.Windows.Controls.SelectedCellsChangedEventArgs e)
+    private void gridAnchors_SelectedCellsChanged(object sender, System.Windows.Controls.SelectedCellsChangedEventArgs e)
     {
       // Assumes the grid index equals the table row index, which holds only while the DefaultView
       // keeps its default order and no filter.

@@ -200,6 +200,15 @@ namespace ControlLibrary
                 case PromptClass.BridetraAcadControls:
                     enumToString = "BRIDETRA-AcadControls";
                     break;
+                case PromptClass.Tab:
+                    enumToString = "BRIDETRA-Tabs";
+                    break;
+                case PromptClass.General:
+                    enumToString = "BRIDETRA-General";
+                    break;
+                case PromptClass.Crash:
+                    enumToString = "BRIDETRA-Crash";
+                    break;
             }
             // Unmapped values give null, which makes the ContainsKey in ReadPrompt throw;
             // ReadPrompt logs this and returns the error prompt.
@@ -273,7 +282,10 @@ namespace ControlLibrary
             BridetraApplications,
             BridetraProject,
             BridetraDefaults,
-            BridetraAcadControls
+            BridetraAcadControls,
+            Tab,
+            General,
+            Crash
         }
 
         /// <summary>

@@ -9,7 +9,7 @@ namespace ControlLibrary
   using System.Windows.Media.Animation;
   using DotNetRoots.DatabaseAccess;
   using System.Data;
-  using Microsoft.Windows.Controls;
+  using System.Windows.Controls;
 
   public partial class Options : Window
   {

@@ -13,7 +13,7 @@ namespace ControlLibrary
     using DotNetRoots.Utilities;
     using DotNetRoots.DatabaseAccess;
     using System.Data;
-    using Microsoft.Windows.Controls;
+    using System.Windows.Controls;
     using Utility = DotNetRoots.Utilities.Utilities;
     using DotNetRoots.OleDbInterface;
     using System.Text.RegularExpressions;
@@ -1554,7 +1554,7 @@ namespace ControlLibrary
             // This handler is added again on every call, so after N loads a committed row runs
             // grdBoltLengths_RowEditEnding N times; the handler only acts on rows whose first
             // column is still empty, which limits the repeated effect to new rows.
-            this.grdBoltLengths.RowEditEnding += new EventHandler<Microsoft.Windows.Controls.DataGridRowEditEndingEventArgs>(grdBoltLengths_RowEditEnding);
+            this.grdBoltLengths.RowEditEnding += new EventHandler<System.Windows.Controls.DataGridRowEditEndingEventArgs>(grdBoltLengths_RowEditEnding);
             this.grdBoltLengths.CanUserAddRows = true;
             this.grdBoltLengths.CanUserDeleteRows = true;
             // Columns are rebuilt from GetSetBoltsColumns each time; DataGridPromptKeys and
@@ -1566,7 +1566,7 @@ namespace ControlLibrary
             {
                 string header = OleDbReader.ReadPrompt(DataGridPromptKeys[i].ToString(), OleDbReader.PromptClass.BridetraControl);
                 this.grdBoltLengths.Columns.Add(
-                    new Microsoft.Windows.Controls.DataGridTextColumn()
+                    new System.Windows.Controls.DataGridTextColumn()
                     {
                         Header = header,
                         Binding = new Binding(DataGridTableColumns[i].ToString())
@@ -1584,13 +1584,13 @@ namespace ControlLibrary
             }
         }
 
-        private void grdBoltLengths_RowEditEnding(object sender, Microsoft.Windows.Controls.DataGridRowEditEndingEventArgs e)
+        private void grdBoltLengths_RowEditEnding(object sender, System.Windows.Controls.DataGridRowEditEndingEventArgs e)
         {
-            if (e.EditAction == Microsoft.Windows.Controls.DataGridEditAction.Cancel)
+            if (e.EditAction == System.Windows.Controls.DataGridEditAction.Cancel)
             {
                 e.Cancel = false;
             }
-            else if (e.EditAction == Microsoft.Windows.Controls.DataGridEditAction.Commit)
+            else if (e.EditAction == System.Windows.Controls.DataGridEditAction.Commit)
             {
                 DataRowView dr = e.Row.DataContext as DataRowView;
                 if (dr != null)

@@ -40,6 +40,20 @@ namespace DotNetRoots.DatabaseAccess
             return table;
         }
 
+        /// <summary>The rows that the query selects, read once under the table's name and then kept.</summary>
+        public virtual DataTable ReadTable(string tableName, string sql)
+        {
+            DataTable table;
+            string key = tableName + "\n" + sql;
+            if (!m_tables.TryGetValue(key, out table))
+            {
+                table = Query(sql);
+                table.TableName = tableName;
+                m_tables[key] = table;
+            }
+            return table;
+        }
+
         /// <summary>Runs a query whose values are passed as ODBC parameters (? in the text).</summary>
         public DataTable Query(string sql, params object[] values)
         {

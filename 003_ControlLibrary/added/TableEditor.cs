@@ -1,0 +1,8 @@
+using System.Windows.Controls;
+
+namespace ControlLibrary
+{
+    public class TableEditor : UserControl
+    {
+    }
+}
