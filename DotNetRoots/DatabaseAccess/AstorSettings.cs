@@ -52,12 +52,17 @@ namespace DotNetRoots.DatabaseAccess
 
         #region Tables
 
+        /// <summary>Whether the table can be read (a table that doesn't exist fails to).</summary>
         public bool DoesTableExist(string tableName)
         {
-            using (OdbcConnection connection = OpenConnection())
+            try
             {
-                DataTable tables = connection.GetSchema("Tables");
-                return tables.Rows.Cast<DataRow>().Any(r => string.Equals(Convert.ToString(r["TABLE_NAME"]), tableName, StringComparison.OrdinalIgnoreCase));
+                Query("SELECT * FROM " + Q(tableName) + " WHERE 1 = 0");
+                return true;
+            }
+            catch (OdbcException)
+            {
+                return false;
             }
         }
 
