@@ -1,8 +1,13 @@
-using System.Windows.Controls;
+using DotNetRoots.DatabaseAccess;
 
 namespace ControlLibrary
 {
-    public class WindowAE : UserControl
+    /// <summary>The anchors editor: the anchors of the base database (AnchorsName), found by their ID.</summary>
+    public class WindowAE : DatabaseTableEditor
     {
+        public WindowAE()
+            : base(AstorBase.Instance, new[] { "AnchorsName" }, table => new[] { "ID" }, "IDS_AE_TITLE")
+        {
+        }
     }
 }

@@ -1,8 +1,13 @@
-using System.Windows.Controls;
+using DotNetRoots.DatabaseAccess;
 
 namespace ControlLibrary
 {
-    public class WindowBE : UserControl
+    /// <summary>The bolts editor: the bolt definitions of the base database (BoltDefinitions), found by their ID.</summary>
+    public class WindowBE : DatabaseTableEditor
     {
+        public WindowBE()
+            : base(AstorBase.Instance, new[] { "BoltDefinitions" }, table => new[] { "ID" }, "IDS_BE_TITLE")
+        {
+        }
     }
 }

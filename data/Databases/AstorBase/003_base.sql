@@ -77,3 +77,7 @@ INSERT OR IGNORE INTO SetNutsBolts VALUES (1, 'Round washer', '8.8', 16), (1, 'R
 -- The anchors the defaults refer to.
 CREATE TABLE IF NOT EXISTS AnchorsName (ID INTEGER PRIMARY KEY, Standard TEXT, MaterialKey TEXT, Diameter REAL, SetName TEXT);
 INSERT OR IGNORE INTO AnchorsName VALUES (1, 'Hook anchor', '4.6', 16, 'Default'), (2, 'Hook anchor', '4.6', 20, 'Default');
+
+-- The bolts editor's table: bolt standards by grade, diameter and length (mm, kg).
+CREATE TABLE IF NOT EXISTS BoltDefinitions (ID INTEGER PRIMARY KEY, Standard TEXT, Grade TEXT, Diameter REAL, Length REAL, Weight REAL, Author TEXT);
+INSERT OR IGNORE INTO BoltDefinitions VALUES (1, 'ISO 4014', '8.8', 16, 60, 0.13, 'DSC'), (2, 'ISO 4014', '8.8', 20, 70, 0.24, 'DSC');

@@ -376,3 +376,8 @@ INSERT OR REPLACE INTO Prompts (PromptClass, PromptId, English) VALUES ('BRIDETR
 INSERT OR REPLACE INTO ProductCodes (ProductName, ProductCode) VALUES ('AdvanceConcrete', '{5B0D1C1E-3A1F-4C70-9E51-7C3A2D000017}');
 INSERT OR REPLACE INTO ProductCodes (ProductName, ProductCode) VALUES ('AdvanceSteel', '{5B0D1C1E-3A1F-4C70-9E51-7C3A2D002012}');
 INSERT OR REPLACE INTO ProductCodes (ProductName, ProductCode) VALUES ('AdvanceDesign', '{5B0D1C1E-3A1F-4C70-9E51-7C3A2D000071}');
+INSERT OR REPLACE INTO Prompts (PromptClass, PromptId, English) VALUES ('BRIDETRA-Controls', 'IDS_TE_SAVE', 'Save');
+INSERT OR REPLACE INTO Prompts (PromptClass, PromptId, English) VALUES ('BRIDETRA-Controls', 'IDS_TE_RELOAD', 'Reload');
+INSERT OR REPLACE INTO Prompts (PromptClass, PromptId, English) VALUES ('BRIDETRA-Controls', 'IDS_BE_TITLE', 'Bolts');
+INSERT OR REPLACE INTO Prompts (PromptClass, PromptId, English) VALUES ('BRIDETRA-Controls', 'IDS_AE_TITLE', 'Anchors');
+INSERT OR REPLACE INTO Prompts (PromptClass, PromptId, English) VALUES ('BRIDETRA-Controls', 'IDS_TE_TITLE', 'Table editor');
