@@ -1,0 +1,50 @@
+using System.Linq;
+using Microsoft.Win32;
+using Xunit;
+
+namespace ControlLibrary.Tests
+{
+    /// <summary>Start-up: the prompts and product codes read from the prompt database over ODBC.</summary>
+    public class PromptTests
+    {
+        public PromptTests()
+        {
+            TestData.InitializePrompts();
+        }
+
+        [Fact]
+        public void StartReadsThePromptsOfTheRegisteredLanguage()
+        {
+            // The registry's language (1033) selects a column with no texts of its own; they fall back to English.
+            Assert.Equal("Home", OleDbReader.ReadPrompt("IDS_TAB_HOME", OleDbReader.PromptClass.Tab));
+            Assert.Equal("Licence", OleDbReader.ReadPrompt("IDS_TAB_LICENCE", OleDbReader.PromptClass.Tab));
+            Assert.Contains("{2}", OleDbReader.ReadPrompt("IDS_VERSION", OleDbReader.PromptClass.General));
+            Assert.Equal("Close application", OleDbReader.ReadPrompt("IDS_CRASH_CLOSEAPP", OleDbReader.PromptClass.Crash));
+        }
+
+        [Fact]
+        public void PromptsAreKeptPerClass()
+        {
+            Assert.Equal("Tip of the day", OleDbReader.ReadPrompt("IDS_TIP_CATEGORY_1", OleDbReader.PromptClass.BridetraTips));
+            Assert.Equal("[DB Err]", OleDbReader.ReadPrompt("IDS_TIP_CATEGORY_1", OleDbReader.PromptClass.BridetraControl));
+            Assert.Equal("[DB Err]", OleDbReader.ReadPrompt("IDS_NO_SUCH_PROMPT", OleDbReader.PromptClass.Tab));
+        }
+
+        [Fact]
+        public void ProductCodesAreReadLowercased()
+        {
+            Assert.Equal(new[] { "{5b0d1c1e-3a1f-4c70-9e51-7c3a2d002012}" }, OleDbReader.ReadKeysFor(OleDbReader.Products.Steel).ToArray());
+            Assert.Empty(OleDbReader.ReadKeysFor((OleDbReader.Products)7));
+        }
+
+        [Fact]
+        public void AProductIsInstalledWhenOneOfItsCodesIsAnUninstallKey()
+        {
+            Assert.False(Utilities.IsProductInstalled(OleDbReader.Products.Design));
+            const string key = @"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\{5B0D1C1E-3A1F-4C70-9E51-7C3A2D000071}";
+            Registry.SetValue(key, "DisplayName", "Design");
+            Assert.True(Utilities.IsProductInstalled(OleDbReader.Products.Design));
+            Assert.False(Utilities.IsProductInstalled(OleDbReader.Products.Concrete));
+        }
+    }
+}
