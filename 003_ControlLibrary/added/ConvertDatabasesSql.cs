@@ -44,6 +44,8 @@ namespace ControlLibrary
                     i++;
                 }
             }
+            // A column left out last would leave the separator behind.
+            columns = columns.TrimEnd(' ', ',');
             string createSQL = string.Format("CREATE TABLE [{0}] ({1})", EscapeName(tableName), columns);
             return createSQL;
         }
