@@ -17,6 +17,14 @@ namespace Host
             {
                 switch (args[0])
                 {
+                    case "manager-prompt": return ManagerPrompt(rest);
+                    case "manager-news": return ManagerNews(rest);
+                    case "manager-units": return ManagerUnits(rest);
+                    case "manager-studs-export": return ManagerStudsExport(rest);
+                    case "manager-studs-import": return ManagerStudsImport(rest);
+                    case "manager-defaults-export": return ManagerDefaultsExport(rest);
+                    case "manager-defaults-import": return ManagerDefaultsImport(rest);
+                    case "manager-licence": return ManagerLicence(rest);
                     default:
                         return Usage();
                 }
