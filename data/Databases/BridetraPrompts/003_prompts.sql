@@ -20,7 +20,7 @@ INSERT OR REPLACE INTO Prompts (PromptClass, PromptId, English) VALUES ('BRIDETR
 INSERT OR REPLACE INTO Prompts (PromptClass, PromptId, English) VALUES ('BRIDETRA-Options', 'IDS_NEW_AUTHOR_TOOLTIP', 'New author tooltip');
 INSERT OR REPLACE INTO Prompts (PromptClass, PromptId, English) VALUES ('BRIDETRA-Options', 'IDS_DELETE_AUTHOR_TOOLTIP', 'Delete author tooltip');
 INSERT OR REPLACE INTO Prompts (PromptClass, PromptId, English) VALUES ('BRIDETRA-Options', 'IDS_STANDALONE', 'Standalone');
-INSERT OR REPLACE INTO Prompts (PromptClass, PromptId, English) VALUES ('BRIDETRA-Options', 'IDS_ACAD', 'Acad');
+INSERT OR REPLACE INTO Prompts (PromptClass, PromptId, English) VALUES ('BRIDETRA-Options', 'IDS_ACAD', 'Inside the CAD program');
 INSERT OR REPLACE INTO Prompts (PromptClass, PromptId, English) VALUES ('BRIDETRA-Options', 'IDS_AUTHOR', 'Author');
 INSERT OR REPLACE INTO Prompts (PromptClass, PromptId, English) VALUES ('BRIDETRA-Applications', 'IDS_WND_CONFIRM_TITLE', 'Confirm title');
 INSERT OR REPLACE INTO Prompts (PromptClass, PromptId, English) VALUES ('BRIDETRA-Applications', 'IDS_WND_CONFIRM_LABEL', 'Confirm label');
