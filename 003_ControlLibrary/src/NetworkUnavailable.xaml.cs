@@ -73,7 +73,7 @@ namespace ControlLibrary
                 if (lppage != null)
                 {
                     int selection = lppage.GetCurrentLicenseSelection();
-                    rc = LicenceWrapper.Instance.ReturnApplicationLicence(selection);
+                    rc = LicenceWrapper.Instance.ReturnApplicationLicence(LicenceWrapper.Instance.Licenses(LicenceSelection.licenseType)[selection]);
                 }
 
                 // Only success leads on to the status page. On failure the wizard stays here with
