@@ -20,3 +20,4 @@ INSERT OR IGNORE INTO Default_DBL VALUES ('C40_ScaleFactor', 0.5, 'Scale factor'
 INSERT OR IGNORE INTO Default_STR VALUES ('ODBC_OwnerKey', 'DSC', 'Owner key', 'The author recorded with new entries', 'General', 0, 0, 1, 0, 0, 'STR', 0, NULL);
 INSERT OR IGNORE INTO Default_STR VALUES ('ODBC_OwnerText', 'Default', 'Owner', 'The author''s name', 'General', 0, 0, 1, 0, 0, 'STR', 0, NULL);
 INSERT OR IGNORE INTO Default_STR VALUES ('C40_LinetypeFilename', 'default.lin', 'Linetype file', 'The file the linetypes are read from', 'Drawing', 0, 0, 3, 0, 0, 'STR', 0, NULL);
+INSERT OR IGNORE INTO DefaultsProfiles VALUES ('Default', 1);
