@@ -146,8 +146,6 @@ namespace Host
 
         public static bool IsSet(ParamCoordinator* p) => *((byte*)p + 52) != 0;
 
-        public static string Description(ParamCoordinator* p) => ReadWstr((std.basic_string*)((byte*)p + 12));
-
         public static bool BoolValue(ParamCoordinator* p) => *((byte*)p + ValueOffset) != 0;
 
         public static int IntValue(ParamCoordinator* p) => *(int*)((byte*)p + ValueOffset);

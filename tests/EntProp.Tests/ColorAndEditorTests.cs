@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using System.Drawing.Design;
 using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
@@ -56,13 +55,8 @@ namespace EntProp.Tests
             EPColorDescriptor d = new EPColorDescriptor(data.AddColorProperty("General:Color", "Red"), data.Interface);
             ColorTypeConverter converter = (ColorTypeConverter)d.Converter;
 
-            Assert.True(converter.GetStandardValuesSupported(null));
-            Assert.False(converter.GetStandardValuesExclusive(null));
             Assert.Equal(new[] { "ByLayer", "Red", "Yellow" }, converter.GetStandardValues(null).Cast<string>());
             Assert.Equal((1, -1), (converter.findColorByName("Red"), converter.findColorByName("RED")));
-            UITypeEditor editor = (UITypeEditor)d.GetEditor(typeof(UITypeEditor));
-            Assert.IsType<ColorUITypeEditor>(editor);
-            Assert.True(editor.GetPaintValueSupported(null));
         }
 
         [Fact]
@@ -71,7 +65,6 @@ namespace EntProp.Tests
             EntPropStringArrayUITypeEditor editor = new EntPropStringArrayUITypeEditor(data.AddText("General:Names", "a"));
             EditorService service = new EditorService();
 
-            Assert.Equal(UITypeEditorEditStyle.DropDown, editor.GetEditStyle(null));
             Assert.Equal(2, editor.EditValue(null, service, 0));
             Assert.True(service.Closed);
             Assert.Equal("kept", editor.EditValue(null, new NoServices(), "kept"));

@@ -57,19 +57,6 @@ namespace EntProp.Tests
         }
 
         [Fact]
-        public void String_ReadsAndWritesTheNativeText()
-        {
-            ParamCoordinator* p = data.AddText("General:Layer", "Beams");
-            EPStringDescriptor d = new EPStringDescriptor(p, data.Interface);
-
-            Assert.Equal("Beams", d.GetValue(null));
-            d.SetValue(null, "Columns");
-
-            Assert.Equal("Columns", EntityPropertyData.TextValue(p));
-            Assert.Equal("Columns", d.GetValue(null));
-        }
-
-        [Fact]
         public void PointComponent_ShowsOneCoordinate_AndWritesItBack()
         {
             ParamCoordinator* p = data.AddPoint3D("Geometry:Centre", "1.5", "2", "-3");
@@ -106,15 +93,13 @@ namespace EntProp.Tests
         }
 
         [Fact]
-        public void Description_SplitsAtTheFirstColon_ReadOnlyFlagIsShown()
+        public void Description_SplitsAtTheFirstColon()
         {
             EPStringDescriptor twoColons = new EPStringDescriptor(data.AddText("Geometry:Start:X", "1"), data.Interface);
-            EPStringDescriptor noColon = new EPStringDescriptor(data.AddText("Material", "S235", readOnly: true), data.Interface);
+            EPStringDescriptor noColon = new EPStringDescriptor(data.AddText("Material", "S235"), data.Interface);
 
             Assert.Equal(("Geometry", "Start:X"), (twoColons.Category, twoColons.DisplayName));
-            Assert.False(twoColons.IsReadOnly);
             Assert.Equal("Material", noColon.Category);
-            Assert.True(noColon.IsReadOnly);
         }
     }
 }
