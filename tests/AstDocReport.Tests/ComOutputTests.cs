@@ -9,10 +9,7 @@ namespace AstDocReport.Tests
     {
         private static string Generate(OutputReportType type, string extension)
         {
-            AstDocReportCOMInterface com = new AstDocReportCOM();
-            com.XmlPath = ReportFiles.SampleXml;
-            com.SupportMathMl = true;
-            com.MakeGreekSubstitutions = true;
+            AstDocReportCOMInterface com = ReportFiles.SampleCom(true, true);
             string file = Path.Combine(TestEnvironment.NewFolder(), "report" + extension);
             com.GenerateReportFromXML(file, type);
             Assert.True(File.Exists(file), "nothing written for " + type);

@@ -20,6 +20,16 @@ namespace AstDocReport.Tests
             get { return Path.Combine(TestEnvironment.RepoRoot, "examples", "data", "report.xml"); }
         }
 
+        /// <summary>The COM object set up for the sample XML, as the host sets it before asking for an output.</summary>
+        public static AstDocReportCOMInterface SampleCom(bool mathMl, bool greek)
+        {
+            AstDocReportCOMInterface com = new AstDocReportCOM();
+            com.XmlPath = SampleXml;
+            com.SupportMathMl = mathMl;
+            com.MakeGreekSubstitutions = greek;
+            return com;
+        }
+
         /// <summary>An RTF file is whole: one outer group, balanced braces, and the header tables.</summary>
         public static string ReadRtf(string file)
         {

@@ -9,10 +9,7 @@ namespace AstDocReport.Tests
     {
         private static string Html(bool mathMl, bool greek)
         {
-            AstDocReportCOMInterface com = new AstDocReportCOM();
-            com.XmlPath = ReportFiles.SampleXml;
-            com.SupportMathMl = mathMl;
-            com.MakeGreekSubstitutions = greek;
+            AstDocReportCOMInterface com = ReportFiles.SampleCom(mathMl, greek);
             string file = Path.Combine(TestEnvironment.NewFolder(), "report.html");
             com.GenerateReportFromXML(file, OutputReportType.kOutputHTML);
             return File.ReadAllText(file);
@@ -37,10 +34,7 @@ namespace AstDocReport.Tests
         [Fact]
         public void TextReports_KeepGreekNamesButDropTheMarkup()
         {
-            AstDocReportCOMInterface com = new AstDocReportCOM();
-            com.XmlPath = ReportFiles.SampleXml;
-            com.SupportMathMl = true;
-            com.MakeGreekSubstitutions = true;
+            AstDocReportCOMInterface com = ReportFiles.SampleCom(true, true);
             string folder = TestEnvironment.NewFolder();
             com.GenerateReportFromXML(Path.Combine(folder, "full.txt"), OutputReportType.kOutputFullTXT);
             com.GenerateReportFromXML(Path.Combine(folder, "report.html"), OutputReportType.kOutputHTML);
@@ -55,10 +49,7 @@ namespace AstDocReport.Tests
         public void Rtf_WritesSubAndSuperscriptAndGreekWithBoth_AndPlainTextOtherwise()
         {
             string folder = TestEnvironment.NewFolder();
-            AstDocReportCOMInterface com = new AstDocReportCOM();
-            com.XmlPath = ReportFiles.SampleXml;
-            com.SupportMathMl = true;
-            com.MakeGreekSubstitutions = true;
+            AstDocReportCOMInterface com = ReportFiles.SampleCom(true, true);
             com.GenerateReportFromXML(Path.Combine(folder, "both.rtf"), OutputReportType.kOutputRTF);
             string rtf = ReportFiles.ReadRtf(Path.Combine(folder, "both.rtf"));
             Assert.Contains("\\sub y}", rtf);
@@ -66,9 +57,7 @@ namespace AstDocReport.Tests
             Assert.Contains("\\u947?}{\\f0\\fs22\\cf1\\sub M0}", rtf);
             Assert.Contains("\\u8804? f", rtf);                      // the sign "less or equal"
 
-            com = new AstDocReportCOM();
-            com.XmlPath = ReportFiles.SampleXml;
-            com.SupportMathMl = false;
+            com = ReportFiles.SampleCom(false, false);
             com.GenerateReportFromXML(Path.Combine(folder, "plain.rtf"), OutputReportType.kOutputRTF);
             rtf = ReportFiles.ReadRtf(Path.Combine(folder, "plain.rtf"));
             Assert.Contains("f<sub>y</sub> = 235 N/mm<sup>2</sup>, gamma<sub>M0</sub>", rtf);
