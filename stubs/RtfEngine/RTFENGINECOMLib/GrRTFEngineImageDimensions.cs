@@ -1,15 +1,7 @@
-// Stand-in for the RTF engine's picture dimensions (RTFENGINECOMLib), filled in when a picture is written.
+// Stand-in for the RTF engine's picture dimensions (RTFENGINECOMLib); 007 passes one and reads nothing back.
 namespace RTFENGINECOMLib
 {
     public struct GrRTFEngineImageDimensions
     {
-        /// <summary>In pixels.</summary>
-        public int Width;
-        /// <summary>In pixels.</summary>
-        public int Height;
-        /// <summary>As shown, in twips.</summary>
-        public int WidthGoal;
-        /// <summary>As shown, in twips.</summary>
-        public int HeightGoal;
     }
 }

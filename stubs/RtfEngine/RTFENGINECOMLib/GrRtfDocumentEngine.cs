@@ -285,7 +285,7 @@ namespace RTFENGINECOMLib
 
         /// <summary>
         /// Adds a picture to the current paragraph. A relative file name that isn't found from the current
-        /// folder is looked for in the document's folder. The dimensions are filled in; scalePercent 0 is 100 %.
+        /// folder is looked for in the document's folder. scalePercent 0 is 100 %.
         /// </summary>
         public void WriteImageS(string fileName, GrRtfEngineImageFormatConstants format, ref GrRTFEngineImageDimensions dimensions, int scalePercent)
         {
@@ -294,15 +294,14 @@ namespace RTFENGINECOMLib
                 file = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(m_path)), fileName.Replace('\\', Path.DirectorySeparatorChar));
             byte[] bytes = File.ReadAllBytes(file);
 
+            int width, height;
             using (var stream = new MemoryStream(bytes))
             using (Image image = Image.FromStream(stream))
             {
-                dimensions.Width = image.Width;
-                dimensions.Height = image.Height;
+                width = image.Width;
+                height = image.Height;
             }
             int scale = scalePercent > 0 ? scalePercent : 100;
-            dimensions.WidthGoal = dimensions.Width * TwipsPerPixel * scale / 100;
-            dimensions.HeightGoal = dimensions.Height * TwipsPerPixel * scale / 100;
 
             int offset = 0;
             var pict = new StringBuilder("{\\pict");
@@ -314,8 +313,8 @@ namespace RTFENGINECOMLib
             }
             else
                 pict.Append("\\jpegblip");
-            pict.Append("\\picw").Append(dimensions.Width).Append("\\pich").Append(dimensions.Height)
-                .Append("\\picwgoal").Append(dimensions.Width * TwipsPerPixel).Append("\\pichgoal").Append(dimensions.Height * TwipsPerPixel);
+            pict.Append("\\picw").Append(width).Append("\\pich").Append(height)
+                .Append("\\picwgoal").Append(width * TwipsPerPixel).Append("\\pichgoal").Append(height * TwipsPerPixel);
             if (scale != 100)
                 pict.Append("\\picscalex").Append(scale).Append("\\picscaley").Append(scale);
             pict.Append('\n');
