@@ -61,14 +61,14 @@ namespace Host
         }
 
         /// <summary>
-        /// report &lt;outbase&gt; [input file | "key: value" ...]: builds a DocumentReport from the input lines
+        /// report &lt;outbase&gt; &lt;input file | "key: value" ...&gt;: builds a DocumentReport from the input lines
         /// (see ReportInputHelp) and writes the four outputs, as the joint design does.
         /// </summary>
         private static int Report(string[] args)
         {
-            if (args.Length < 1)
+            if (args.Length < 2)
             {
-                Console.Error.WriteLine("usage: host report <outbase> [input file | \"key: value\" ...]");
+                Console.Error.WriteLine("usage: host report <outbase> <input file | \"key: value\" ...>");
                 Console.Error.WriteLine(ReportInputHelp);
                 return 2;
             }
@@ -76,13 +76,7 @@ namespace Host
             string outDir = Path.GetDirectoryName(outBase);
             Directory.CreateDirectory(outDir);
 
-            string[] lines;
-            if (args.Length == 2 && File.Exists(args[1]))
-                lines = File.ReadAllLines(args[1]);
-            else if (args.Length > 1)
-                lines = ArgsAfter(args, 1);
-            else
-                lines = SampleReportInput;
+            string[] lines = args.Length == 2 && File.Exists(args[1]) ? File.ReadAllLines(args[1]) : ArgsAfter(args, 1);
 
             DocumentReport report = new DocumentReport();
             DocumentTable table = null;
@@ -188,38 +182,6 @@ namespace Host
             "DetailedForFailedChecksOnly, None, ForAllLoadcases), description, table, row (cells split by |), loadcase, chapter,\n" +
             "section, subsection, and paragraphs: paragraph, ok, failed, warning, bold, picture (a file beside the output),\n" +
             "ratio (e.g. 85%), formula. Each adds to the report in the order given.";
-
-        private static readonly string[] SampleReportInput =
-        {
-            "name: Joint design report",
-            "subtitle: Sample joint built by the host",
-            "mathml: true",
-            "greek: true",
-            "description: Joint data",
-            "paragraph: Beam to column connection with an end plate.",
-            "picture: joint.bmp",
-            "table: Bolts",
-            "row: Bolt | Grade | Diameter [mm]",
-            "row: M20 | 8.8 | 20",
-            "row: M24 | 10.9 | 24",
-            "loadcase: LC1",
-            "chapter: Resistance",
-            "section: Bolt shear",
-            "bold: Shear resistance of one bolt",
-            "formula: F<sub>v,Rd</sub> = alpha<sub>v</sub> f<sub>ub</sub> A / gamma<sub>M2</sub> = 94.1 kN",
-            "paragraph: Bolts in shear and tension.",
-            "ok: Verification satisfied",
-            "ratio: 62%",
-            "section: Weld",
-            "failed: Verification failed",
-            "ratio: 104%",
-            "loadcase: LC2",
-            "chapter: Resistance",
-            "section: Bolt shear",
-            "bold: Shear resistance of one bolt",
-            "warning: Verification not necessary",
-            "ratio: 71%",
-        };
 
         private static int PrintWritten(string what, string file)
         {
