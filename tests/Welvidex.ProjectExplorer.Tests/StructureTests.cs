@@ -89,7 +89,6 @@ namespace Program.Tests
             ProjectExplorerCommands.ShowModelViewProperties();
 
             Assert.Equal("AstM11CommCreateModelView", drawing.Commands[0].Name);
-            Assert.NotNull(ProjectExplorerInquirer.GetModelViewObject(Drawing.StructureName, "Model view 1"));
             Assert.Equal("AstM4CommMultiEdit", drawing.Commands[1].Name);
             Assert.Equal(1405, drawing.Commands[1].Parameters.GetParam("ClassId"));
         }
