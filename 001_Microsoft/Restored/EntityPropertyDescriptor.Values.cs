@@ -37,7 +37,7 @@ internal partial class EntityPropertyDescriptor
     }
 
     /// <summary>The wstring a text value is read from and written to: a StringProperty's value.</summary>
-    protected virtual unsafe std.basic_string* ValueString()
+    protected virtual unsafe std.ay* ValueString()
     {
         return Module1.GetStringValue((StringProperty*)m_propertyData);
     }

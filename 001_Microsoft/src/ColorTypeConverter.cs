@@ -84,7 +84,7 @@ internal partial class ColorTypeConverter : TypeConverter
     }
 
 
-    unsafe private void ConvertStringToWstr(std.basic_string* dstStr, string srcStr)
+    unsafe private void ConvertStringToWstr(std.ay* dstStr, string srcStr)
     {
         Module1.ahb(dstStr);
         for (int b = 0; b < (int)((int)(srcStr.Length)); b = (int)(b + 1)) {

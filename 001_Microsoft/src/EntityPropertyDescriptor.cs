@@ -96,7 +96,7 @@ internal partial class EntityPropertyDescriptor : PropertyDescriptor, IDisposabl
     /// <summary>
     /// Copies one UTF-16 code unit per char, so the length matches the source exactly.
     /// </summary>
-    protected unsafe void ConvertStringToSB(std.basic_string* srcStr, System.Text.StringBuilder dstStr)
+    protected unsafe void ConvertStringToSB(std.ay* srcStr, System.Text.StringBuilder dstStr)
     {
         dstStr.Length = (int)Module1.ahf(srcStr);
         for (uint b = 0; b < Module1.ahf(srcStr); b = (uint)(b + 1))
@@ -109,7 +109,7 @@ internal partial class EntityPropertyDescriptor : PropertyDescriptor, IDisposabl
     /// <summary>
     /// ahb runs once before the loop, and then the chars are appended in order.
     /// </summary>
-    protected unsafe void ConvertStringToWstr(std.basic_string* dstStr, string srcStr)
+    protected unsafe void ConvertStringToWstr(std.ay* dstStr, string srcStr)
     {
         Module1.ahb(dstStr);
         for (int b = 0; b < (int)((int)(srcStr.Length)); b = (int)(b + 1)) {

@@ -6,7 +6,7 @@ internal partial class Module1
     /// Allocates room for _Count elements without constructing them. The 0 is passed through to xk
     /// as its second argument.
     /// </summary>
-    internal static unsafe Point2DWithWidth* AllocatorAllocate(std.Point2DWithWidthAllocator* self, uint _Count)
+    internal static unsafe Point2DWithWidth* AllocatorAllocate(std.ce* self, uint _Count)
     {
         Point2DWithWidth* result = xk(_Count, 0);
         return result;
@@ -224,10 +224,10 @@ internal partial class Module1
 
     internal static unsafe void DestroyElements(std.EPColorVector* self, EPColor* _First, EPColor* _Last)
     {
-        xr(_First, _Last, (std.EPColorAllocator*)((nint)self + 8));
+        xr(_First, _Last, (std.ca*)((nint)self + 8));
     }
 
-    internal static unsafe void Deallocate(std.EPColorAllocator* self, EPColor* _Ptr, uint count)
+    internal static unsafe void Deallocate(std.ca* self, EPColor* _Ptr, uint count)
     {
         delete(_Ptr);
     }
@@ -236,7 +236,7 @@ internal partial class Module1
     /// Largest element count whose byte size fits in 32 bits at 40 bytes per EPColor: 4294967295 /
     /// 40 = 107374182.
     /// </summary>
-    internal static unsafe uint MaxSize(std.EPColorAllocator* self)
+    internal static unsafe uint MaxSize(std.ca* self)
     {
         uint value = 107374182u;
         // Keeps the result at least 1 so a size check never sees a zero limit. With these
@@ -259,7 +259,7 @@ internal partial class Module1
         return num;
     }
 
-    internal static unsafe uint MaxSize(std.Point2DWithWidthAllocator* self)
+    internal static unsafe uint MaxSize(std.ce* self)
     {
         // Limit for 112-byte Point2DWithWidth elements: 38347922 * 112 = 4294967264.
         uint value = 38347922u;
@@ -355,7 +355,7 @@ internal partial class Module1
 
     internal static unsafe Point2DWithWidth* UninitializedCopy(std.Point2DWithWidthVector* self, std.be _First, std.be _Last, Point2DWithWidth* _Ptr)
     {
-        Point2DWithWidth* result = xu(_First, _Last, _Ptr, (std.Point2DWithWidthAllocator*)((nint)self + 8));
+        Point2DWithWidth* result = xu(_First, _Last, _Ptr, (std.ce*)((nint)self + 8));
         return result;
     }
 
@@ -376,14 +376,14 @@ internal partial class Module1
     /// </summary>
     internal static unsafe EPColor* UninitializedMove(std.EPColorVector* self, EPColor* _First, EPColor* _Last, EPColor* _Ptr)
     {
-        EPColor* result = xz(_First, _Last, _Ptr, (std.EPColorAllocator*)((nint)self + 8));
+        EPColor* result = xz(_First, _Last, _Ptr, (std.ca*)((nint)self + 8));
         return result;
     }
 
     /// <summary>
     /// The allocators hold no state, so converting between them only returns self.
     /// </summary>
-    internal static unsafe std.cq* ConstructAuxAllocator(std.cq* self, std.EPColorAllocator* other)
+    internal static unsafe std.cq* ConstructAuxAllocator(std.cq* self, std.ca* other)
     {
         return self;
     }
@@ -393,7 +393,7 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe std.cq* ConstructAuxAllocator(std.cq* self, std.Point2DWithWidthAllocator* other)
+    internal static unsafe std.cq* ConstructAuxAllocator(std.cq* self, std.ce* other)
     {
         return self;
     }
@@ -481,7 +481,7 @@ internal partial class Module1
     /// <summary>
     /// Stride is 112 bytes per Point2DWithWidth.
     /// </summary>
-    internal static unsafe void DestroyRange(Point2DWithWidth* _First, Point2DWithWidth* _Last, std.Point2DWithWidthAllocator* _Al, std._Nonscalar_ptr_iterator_tag pointerTag)
+    internal static unsafe void DestroyRange(Point2DWithWidth* _First, Point2DWithWidth* _Last, std.ce* _Al, std._Nonscalar_ptr_iterator_tag pointerTag)
     {
         while (_First != _Last)
         {
@@ -530,7 +530,7 @@ internal partial class Module1
     /// Stride is 40 bytes per EPColor. The same 40 is used by the iterator arithmetic and the
     /// MaxSize limit.
     /// </summary>
-    internal static unsafe void DestroyRange(EPColor* _First, EPColor* _Last, std.EPColorAllocator* _Al, std._Nonscalar_ptr_iterator_tag pointerTag)
+    internal static unsafe void DestroyRange(EPColor* _First, EPColor* _Last, std.ca* _Al, std._Nonscalar_ptr_iterator_tag pointerTag)
     {
         while (_First != _Last)
         {
@@ -539,7 +539,7 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void Construct(std.EPColorAllocator* self, EPColor* _Ptr, EPColor* _Val)
+    internal static unsafe void Construct(std.ca* self, EPColor* _Ptr, EPColor* _Val)
     {
         zd(_Ptr, _Val);
     }
@@ -547,7 +547,7 @@ internal partial class Module1
     /// <summary>
     /// Runs only the destructor. The slot's memory belongs to the vector buffer.
     /// </summary>
-    internal static unsafe void Destroy(std.EPColorAllocator* self, EPColor* _Ptr)
+    internal static unsafe void Destroy(std.ca* self, EPColor* _Ptr)
     {
         Destroy(_Ptr);
     }
@@ -557,7 +557,7 @@ internal partial class Module1
         Destroy(_Ptr);
     }
 
-    internal static unsafe void Destroy(std.Point2DWithWidthAllocator* self, Point2DWithWidth* _Ptr)
+    internal static unsafe void Destroy(std.ce* self, Point2DWithWidth* _Ptr)
     {
         Destroy(_Ptr);
     }
@@ -631,7 +631,7 @@ internal partial class Module1
     /// <summary>
     /// The move tag is undefined for EPColor, so zy performs the transfer through the allocator.
     /// </summary>
-    internal static unsafe EPColor* UninitializedMove(EPColor* _First, EPColor* _Last, EPColor* _Dest, std.EPColorAllocator* _Al, std._Undefined_move_tag moveTag, std._Range_checked_iterator_tag rangeTag)
+    internal static unsafe EPColor* UninitializedMove(EPColor* _First, EPColor* _Last, EPColor* _Dest, std.ca* _Al, std._Undefined_move_tag moveTag, std._Range_checked_iterator_tag rangeTag)
     {
         EPColor* result = zy(_First, _Last, _Dest, _Al);
         return result;
@@ -735,11 +735,11 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// The string is treated as its std.basic_string base and torn down through agz.
+    /// The string is treated as its std.ay base and torn down through agz.
     /// </summary>
     internal static unsafe void EPStringDestructor(EPString* self)
     {
-        agz((std.basic_string*)self);
+        agz((std.ay*)self);
     }
 
     internal static unsafe void Construct(std.Point2DAllocator* self, Point2D* _Ptr, Point2D* _Val)
@@ -747,7 +747,7 @@ internal partial class Module1
         aaa(_Ptr, _Val);
     }
 
-    internal static unsafe void Construct(std.Point2DWithWidthAllocator* self, Point2DWithWidth* _Ptr, Point2DWithWidth* _Val)
+    internal static unsafe void Construct(std.ce* self, Point2DWithWidth* _Ptr, Point2DWithWidth* _Val)
     {
         aab(_Ptr, _Val);
     }
@@ -804,11 +804,11 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Assigns through the std.basic_string base and returns self, so assignments can be chained.
+    /// Assigns through the std.ay base and returns self, so assignments can be chained.
     /// </summary>
     internal static unsafe EPString* AssignEPString(EPString* self, EPString* _Right)
     {
-        StringAssign((std.basic_string*)self, (std.basic_string*)_Right);
+        StringAssign((std.ay*)self, (std.ay*)_Right);
         return self;
     }
 

@@ -541,9 +541,9 @@ internal partial class Module1
         return result;
     }
 
-    internal static unsafe std.basic_string* qe(ParamCoordinator* coordinator)
+    internal static unsafe std.ay* qe(ParamCoordinator* coordinator)
     {
-        std.basic_string* result = (std.basic_string*)((nint)coordinator + 12);
+        std.ay* result = (std.ay*)((nint)coordinator + 12);
         return result;
     }
 
@@ -584,13 +584,13 @@ internal partial class Module1
 
     internal static unsafe EPColor* EPColorCtor(EPColor* color)
     {
-        StringCtor((std.basic_string*)((nint)color + 12));
+        StringCtor((std.ay*)((nint)color + 12));
         return color;
     }
 
     internal static unsafe void EPColorDtor(EPColor* color)
     {
-        agz((std.basic_string*)((nint)color + 12));
+        agz((std.ay*)((nint)color + 12));
     }
 
     [SpecialName]
@@ -599,7 +599,7 @@ internal partial class Module1
         *(int*)color = *(int*)_Right;
         *(int*)((nint)color + 4) = *(int*)((nint)_Right + 4);
         *(int*)((nint)color + 8) = *(int*)((nint)_Right + 8);
-        StringCtor((std.basic_string*)((nint)color + 12), (std.basic_string*)((nint)_Right + 12));
+        StringCtor((std.ay*)((nint)color + 12), (std.ay*)((nint)_Right + 12));
         return color;
     }
 
@@ -610,14 +610,14 @@ internal partial class Module1
         *(int*)((nint)color + 8) = *(int*)((nint)_Right + 8);
         // On assignment the string is assigned rather than constructed, because the target already
         // holds a live string.
-        StringAssign((std.basic_string*)((nint)color + 12), (std.basic_string*)((nint)_Right + 12));
+        StringAssign((std.ay*)((nint)color + 12), (std.ay*)((nint)_Right + 12));
         EPColor* result = color;
         return result;
     }
 
     internal static unsafe EPString* EPStringAssign(EPString* text, EPString* _Right)
     {
-        StringAssign((std.basic_string*)text, (std.basic_string*)_Right);
+        StringAssign((std.ay*)text, (std.ay*)_Right);
         EPString* result = text;
         return result;
     }
@@ -662,9 +662,9 @@ internal partial class Module1
         BaseShowDockingWnd((CDockablePane*)dialogBar, bShow, 0, bActivate);
     }
 
-    internal static unsafe std.basic_string* GetStringValue(StringProperty* property)
+    internal static unsafe std.ay* GetStringValue(StringProperty* property)
     {
-        std.basic_string* result = (std.basic_string*)((nint)property + 56);
+        std.ay* result = (std.ay*)((nint)property + 56);
         return result;
     }
 
@@ -905,7 +905,7 @@ internal partial class Module1
             }
             else
             {
-                *(int*)((nint)vector + 12) = (int)AllocateEPColors((std.EPColorAllocator*)((nint)vector + 8), _Capacity);
+                *(int*)((nint)vector + 12) = (int)AllocateEPColors((std.ca*)((nint)vector + 8), _Capacity);
                 *(int*)((nint)vector + 16) = *(int*)((nint)vector + 12);
                 *(int*)((nint)vector + 20) = *(int*)((nint)vector + 12) + (int)_Capacity * 40;
             }
@@ -918,20 +918,20 @@ internal partial class Module1
 
     internal static unsafe EPColor* FillEPColors(std.EPColorVector* vector, EPColor* _Ptr, uint _Count, EPColor* _Val)
     {
-        UninitializedFillEPColors(_Ptr, _Count, _Val, (std.EPColorAllocator*)((nint)vector + 8));
+        UninitializedFillEPColors(_Ptr, _Count, _Val, (std.ca*)((nint)vector + 8));
         // The pointer returned is one past the filled range. Filling 3 colours from p gives p +
         // 120.
         EPColor* result = (EPColor*)((nint)_Ptr + (int)(_Count * 40u));
         return result;
     }
 
-    internal static unsafe std.EPColorAllocator* EPColorAllocatorCtor(std.EPColorAllocator* allocator)
+    internal static unsafe std.ca* EPColorAllocatorCtor(std.ca* allocator)
     {
         return allocator;
     }
 
     [SpecialName]
-    internal static unsafe std.EPColorAllocator* EPColorAllocatorCopyCtor(std.EPColorAllocator* allocator, std.EPColorAllocator* _Right)
+    internal static unsafe std.ca* EPColorAllocatorCopyCtor(std.ca* allocator, std.ca* _Right)
     {
         return allocator;
     }
@@ -1040,7 +1040,7 @@ internal partial class Module1
             }
             else
             {
-                *(int*)((nint)vector + 12) = (int)AllocatorAllocate((std.Point2DWithWidthAllocator*)((nint)vector + 8), _Capacity);
+                *(int*)((nint)vector + 12) = (int)AllocatorAllocate((std.ce*)((nint)vector + 8), _Capacity);
                 *(int*)((nint)vector + 16) = *(int*)((nint)vector + 12);
                 *(int*)((nint)vector + 20) = *(int*)((nint)vector + 12) + (int)_Capacity * 112;
             }
@@ -1058,7 +1058,7 @@ internal partial class Module1
         if (*(int*)((nint)vector + 12) != 0)
         {
             DestroyPoint2DWithWidthRange(vector, (Point2DWithWidth*)*(int*)((nint)vector + 12), (Point2DWithWidth*)*(int*)((nint)vector + 16));
-            DeallocatePoint2DWithWidths((std.Point2DWithWidthAllocator*)((nint)vector + 8), (Point2DWithWidth*)*(int*)((nint)vector + 12), (uint)((*(int*)((nint)vector + 20) - *(int*)((nint)vector + 12)) / 112));
+            DeallocatePoint2DWithWidths((std.ce*)((nint)vector + 8), (Point2DWithWidth*)*(int*)((nint)vector + 12), (uint)((*(int*)((nint)vector + 20) - *(int*)((nint)vector + 12)) / 112));
         }
 
         *(int*)((nint)vector + 12) = 0;
@@ -1067,7 +1067,7 @@ internal partial class Module1
     }
 
     [SpecialName]
-    internal static unsafe std.Point2DWithWidthAllocator* Point2DWithWidthAllocatorCopyCtor(std.Point2DWithWidthAllocator* allocator, std.Point2DWithWidthAllocator* _Right)
+    internal static unsafe std.ce* Point2DWithWidthAllocatorCopyCtor(std.ce* allocator, std.ce* _Right)
     {
         return allocator;
     }
@@ -1223,11 +1223,11 @@ internal partial class Module1
 
     internal static unsafe uint EPColorMaxSize(std.EPColorVector* vector)
     {
-        uint result = MaxSize((std.EPColorAllocator*)((nint)vector + 8));
+        uint result = MaxSize((std.ca*)((nint)vector + 8));
         return result;
     }
 
-    internal static unsafe EPColor* AllocateEPColors(std.EPColorAllocator* allocator, uint _Count)
+    internal static unsafe EPColor* AllocateEPColors(std.ca* allocator, uint _Count)
     {
         EPColor* result = AllocateEPColorBlock(_Count, null);
         return result;
@@ -1263,16 +1263,16 @@ internal partial class Module1
 
     internal static unsafe uint Point2DWithWidthMaxSize(std.Point2DWithWidthVector* vector)
     {
-        uint result = MaxSize((std.Point2DWithWidthAllocator*)((nint)vector + 8));
+        uint result = MaxSize((std.ce*)((nint)vector + 8));
         return result;
     }
 
     internal static unsafe void DestroyPoint2DWithWidthRange(std.Point2DWithWidthVector* vector, Point2DWithWidth* _First, Point2DWithWidth* _Last)
     {
-        DestroyPoint2DWithWidthElements(_First, _Last, (std.Point2DWithWidthAllocator*)((nint)vector + 8));
+        DestroyPoint2DWithWidthElements(_First, _Last, (std.ce*)((nint)vector + 8));
     }
 
-    internal static unsafe void DeallocatePoint2DWithWidths(std.Point2DWithWidthAllocator* allocator, Point2DWithWidth* _Ptr, uint __unnamed001)
+    internal static unsafe void DeallocatePoint2DWithWidths(std.ce* allocator, Point2DWithWidth* _Ptr, uint __unnamed001)
     {
         delete((void*)_Ptr);
     }

@@ -4,7 +4,7 @@
 namespace std
 {
     /// <summary>std::wstring (28 bytes, 32-bit layout: +4 buffer or pointer, +20 size, +24 capacity).</summary>
-    public struct basic_string { }
+    public struct ay { }
     /// <summary>std::vector of the module's element types (+12 first, +16 last, +20 end of storage; allocator at +8).</summary>
     public struct EPColorVector { }
     public struct Point2DVector { }
@@ -22,10 +22,11 @@ namespace std
     public struct Point2DWithWidthAllocBase { }
     public struct Point3DAllocBase { }
     public struct EPStringAllocBase { }
-    /// <summary>Allocators (stateless); cg, ci and cq are the Point3D, EPString and auxiliary-container allocators.</summary>
-    public struct EPColorAllocator { }
+    /// <summary>Allocators (stateless); ca, ce, cg, ci and cq are the EPColor, Point2DWithWidth, Point3D, EPString and
+    /// auxiliary-container allocators.</summary>
+    public struct ca { }
     public struct Point2DAllocator { }
-    public struct Point2DWithWidthAllocator { }
+    public struct ce { }
     public struct cg { }
     public struct ci { }
     public struct cq { }
