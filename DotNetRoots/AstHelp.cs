@@ -9,18 +9,10 @@ namespace DotNetRoots
     /// </summary>
     public static class AstHelp
     {
-        public const string HelpFileName = "Help.chm";
-
-        /// <summary>The help file's path.</summary>
-        public static string HelpFile
-        {
-            get { return Path.Combine(AstRegistry.AdvanceSteelDataPath, "Help", HelpFileName); }
-        }
-
         /// <summary>Shows the topic of the command (its name as keyword); false when there is no help file.</summary>
         public static bool showHelp(Control parent, string topic)
         {
-            string file = HelpFile;
+            string file = Path.Combine(AstRegistry.AdvanceSteelDataPath, "Help", "Help.chm");
             if (!File.Exists(file))
                 return false;
             Help.ShowHelp(parent, file, HelpNavigator.KeywordIndex, topic);
