@@ -1,5 +1,4 @@
 using System.IO;
-using Program.Tests;
 using Xunit;
 
 namespace AstDocReport.Tests
@@ -9,11 +8,7 @@ namespace AstDocReport.Tests
     {
         private static string Generate(OutputReportType type, string extension)
         {
-            AstDocReportCOMInterface com = ReportFiles.SampleCom(true, true);
-            string file = Path.Combine(TestEnvironment.NewFolder(), "report" + extension);
-            com.GenerateReportFromXML(file, type);
-            Assert.True(File.Exists(file), "nothing written for " + type);
-            return file;
+            return ReportFiles.Generate(true, true, type, extension);
         }
 
         [Fact]

@@ -30,6 +30,15 @@ namespace AstDocReport.Tests
             return com;
         }
 
+        /// <summary>One output of the sample XML through the COM interface, in a new folder; returns the file.</summary>
+        public static string Generate(bool mathMl, bool greek, OutputReportType type, string extension)
+        {
+            string file = Path.Combine(TestEnvironment.NewFolder(), "report" + extension);
+            SampleCom(mathMl, greek).GenerateReportFromXML(file, type);
+            Assert.True(File.Exists(file), "nothing written for " + type);
+            return file;
+        }
+
         /// <summary>An RTF file is whole: one outer group, balanced braces, and the header tables.</summary>
         public static string ReadRtf(string file)
         {

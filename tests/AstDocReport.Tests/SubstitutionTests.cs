@@ -9,10 +9,7 @@ namespace AstDocReport.Tests
     {
         private static string Html(bool mathMl, bool greek)
         {
-            AstDocReportCOMInterface com = ReportFiles.SampleCom(mathMl, greek);
-            string file = Path.Combine(TestEnvironment.NewFolder(), "report.html");
-            com.GenerateReportFromXML(file, OutputReportType.kOutputHTML);
-            return File.ReadAllText(file);
+            return File.ReadAllText(ReportFiles.Generate(mathMl, greek, OutputReportType.kOutputHTML, ".html"));
         }
 
         [Fact]
