@@ -20,6 +20,25 @@ namespace AstDocReport.Tests
             get { return Path.Combine(TestEnvironment.RepoRoot, "examples", "data", "report.xml"); }
         }
 
+        /// <summary>The COM object set up for the sample XML, as the host sets it before asking for an output.</summary>
+        public static AstDocReportCOMInterface SampleCom(bool mathMl, bool greek)
+        {
+            AstDocReportCOMInterface com = new AstDocReportCOM();
+            com.XmlPath = SampleXml;
+            com.SupportMathMl = mathMl;
+            com.MakeGreekSubstitutions = greek;
+            return com;
+        }
+
+        /// <summary>One output of the sample XML through the COM interface, in a new folder; returns the file.</summary>
+        public static string Generate(bool mathMl, bool greek, OutputReportType type, string extension)
+        {
+            string file = Path.Combine(TestEnvironment.NewFolder(), "report" + extension);
+            SampleCom(mathMl, greek).GenerateReportFromXML(file, type);
+            Assert.True(File.Exists(file), "nothing written for " + type);
+            return file;
+        }
+
         /// <summary>An RTF file is whole: one outer group, balanced braces, and the header tables.</summary>
         public static string ReadRtf(string file)
         {
