@@ -31,8 +31,6 @@ namespace ControlLibrary.Tests
 
         private static string MakeCopies()
         {
-            if (TestEnvironment.RepoRoot == null)
-                TestEnvironment.Init();
             string folder = TestEnvironment.NewFolder();
             string databases = Path.Combine(TestEnvironment.RepoRoot, "data", "Databases");
             using (var ini = new StreamWriter(Path.Combine(folder, "odbc.ini")))

@@ -17,6 +17,12 @@ namespace Program.Tests
     {
         public static string RepoRoot { get; private set; }
 
+        // Mono doesn't always run the module initializer before the first test: the first use of this class does too.
+        static TestEnvironment()
+        {
+            Init();
+        }
+
         [System.Runtime.CompilerServices.ModuleInitializer]
         internal static void Init()
         {
