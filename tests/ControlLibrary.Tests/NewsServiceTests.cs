@@ -3,6 +3,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace ControlLibrary.Tests
@@ -29,7 +30,7 @@ namespace ControlLibrary.Tests
         public void ADisabledFeedGivesNothing()
         {
             Assert.Null(new AstRssFeedService("1").GetLatest());
-            Assert.Null(new AstRssFeedService("http://localhost:1/feed.xml").GetLatest());
+            Assert.Null(new AstRssFeedService("http://127.0.0.1:1/feed.xml").GetLatest());
         }
 
         private static int FreePort()
@@ -50,7 +51,7 @@ namespace ControlLibrary.Tests
                     "</link><pubDate>" + new DateTime(2026, 12, i, 10, 0, 0).ToString("r") + "</pubDate></item>");
             string feed = "<?xml version=\"1.0\"?><rss version=\"2.0\"><channel><title>Manager news</title><description>d</description>" +
                 "<link>http://example.org/</link>" + items + "</channel></rss>";
-            string url = "http://localhost:" + FreePort() + "/feed/";
+            string url = "http://127.0.0.1:" + FreePort() + "/feed/";
             using (var server = new HttpListener())
             {
                 server.Prefixes.Add(url);
@@ -62,11 +63,13 @@ namespace ControlLibrary.Tests
                     context.Response.ContentType = "application/rss+xml";
                     context.Response.OutputStream.Write(body, 0, body.Length);
                     context.Response.Close();
-                });
+                }) { IsBackground = true };
                 serve.Start();
 
                 var service = new AstRssFeedService(url) { IsEnabled = true };
-                var latest = service.GetLatest();
+                var fetch = Task.Run(() => service.GetLatest());
+                Assert.True(fetch.Wait(TimeSpan.FromSeconds(10)), "The feed was not read within 10 seconds.");
+                var latest = fetch.Result;
                 serve.Join(5000);
 
                 Assert.Equal("Manager news", service.Channel);
@@ -81,7 +84,7 @@ namespace ControlLibrary.Tests
         [Fact]
         public void AFeedThatCannotBeReadGivesNothingAndShowsWhy()
         {
-            var service = new AstRssFeedService("http://localhost:" + FreePort() + "/none/") { IsEnabled = true };
+            var service = new AstRssFeedService("http://127.0.0.1:" + FreePort() + "/none/") { IsEnabled = true };
             Assert.Null(service.GetLatest());
             Assert.False(string.IsNullOrEmpty(service.Channel));
         }
