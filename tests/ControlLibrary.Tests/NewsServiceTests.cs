@@ -43,7 +43,7 @@ namespace ControlLibrary.Tests
         }
 
         [Fact]
-        public void AnRssFeedGivesItsChannelAndFiveNewestItemsWithTheirDates()
+        public async Task AnRssFeedGivesItsChannelAndFiveNewestItemsWithTheirDates()
         {
             var items = new StringBuilder();
             for (int i = 1; i <= 6; i++)
@@ -68,8 +68,9 @@ namespace ControlLibrary.Tests
 
                 var service = new AstRssFeedService(url) { IsEnabled = true };
                 var fetch = Task.Run(() => service.GetLatest());
-                Assert.True(fetch.Wait(TimeSpan.FromSeconds(10)), "The feed was not read within 10 seconds.");
-                var latest = fetch.Result;
+                // The feed must be read within 10 seconds.
+                Assert.Same(fetch, await Task.WhenAny(fetch, Task.Delay(TimeSpan.FromSeconds(10))));
+                var latest = await fetch;
                 serve.Join(5000);
 
                 Assert.Equal("Manager news", service.Channel);
