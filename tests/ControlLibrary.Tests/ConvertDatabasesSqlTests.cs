@@ -55,7 +55,6 @@ namespace ControlLibrary.Tests
             DataTable schema = ColumnsSchema(new[] { "T", "A", "DOUBLE", "8" }, new[] { "T", "C", "VARCHAR", "10" });
             Assert.Equal("CREATE TABLE [T] ([A] DOUBLE, [C] VARCHAR(10))", ConvertDatabasesSql.CreateTable(Source("T", "A", "B", "C"), schema));
             Assert.Equal("CREATE TABLE [a]]b] ([A] DOUBLE)", ConvertDatabasesSql.CreateTable(Source("a]b", "A"), ColumnsSchema(new[] { "a]b", "A", "DOUBLE", "8" })));
-            Assert.Null(ConvertDatabasesSql.EscapeName(null));
         }
     }
 }

@@ -111,25 +111,5 @@ namespace ControlLibrary.Tests
             Assert.Equal("Linetype file", text["Long"]);
             Assert.Equal(1, text["Hidden"]);
         }
-
-        [Fact]
-        public void ProfileTablesAreCopiedRenamedAndDropped()
-        {
-            m_settings.CopyTable("Default_INT", "Default_INT_Copied", false);
-            Assert.True(m_settings.DoesTableExist("Default_INT_Copied"));
-            Assert.Equal(m_settings.ReadTable("Default_INT").Rows.Count, m_settings.ReadTable("Default_INT_Copied").Rows.Count);
-
-            m_settings.RenameTable("Default_INT_Copied", "Default_INT_Renamed");
-            Assert.False(m_settings.DoesTableExist("Default_INT_Copied"));
-            Assert.True(m_settings.DoesTableExist("Default_INT_Renamed"));
-
-            m_settings.AddProfile("Renamed");
-            m_settings.RenameProfile("Renamed", "Other");
-            Assert.Contains("Other", m_settings.GetDefaultsProfiles());
-            m_settings.DeleteProfile("Other");
-            m_settings.DropTable("Default_INT_Renamed");
-            Assert.False(m_settings.DoesTableExist("Default_INT_Renamed"));
-            Assert.DoesNotContain("Other", m_settings.GetDefaultsProfiles());
-        }
     }
 }

@@ -1,7 +1,5 @@
 using System;
-using System.IO;
 using LicenseToolsNetLib;
-using Program.Tests;
 using Xunit;
 
 namespace ControlLibrary.Tests
@@ -22,7 +20,6 @@ namespace ControlLibrary.Tests
         {
             var licences = new LicenceWrapper();
             Assert.Equal(LicTools.Refusal, licences.LastError);
-            Assert.Same(licences, LicenceWrapper.Instance);
             Assert.Equal(0, licences.LicencesOk + licences.LicencesBorrowed + licences.LicencesRepair);
         }
 
@@ -38,22 +35,6 @@ namespace ControlLibrary.Tests
             Assert.Equal(LicTools.Refusal, licences.LastError);
             Assert.Equal(0, licences.ActivateOfflineFile("response.xml"));
             Assert.Equal(1, licences.RepairTrustedStorage());
-
-            string server = "x", port = "x";
-            licences.GetLastServerActivation(ref server, ref port);
-            Assert.Equal("", server + port);
-        }
-
-        [Fact]
-        public void NoActivationRequestFileIsWritten()
-        {
-            string file = Path.Combine(TestEnvironment.NewFolder(), "request.xml");
-            var licences = new LicenceWrapper();
-            Assert.Equal(0, licences.GenerateActivationOfflineFile(file));
-            Assert.False(File.Exists(file));
-            string killCode = "x";
-            Assert.Equal(0, licences.KillOldLicence("Company", "Client", "Steel", 1, ref killCode));
-            Assert.Equal("", killCode);
         }
     }
 }

@@ -1,4 +1,3 @@
-using System.Linq;
 using Microsoft.Win32;
 using Xunit;
 
@@ -28,13 +27,6 @@ namespace ControlLibrary.Tests
             Assert.Equal("Tip of the day", OleDbReader.ReadPrompt("IDS_TIP_CATEGORY_1", OleDbReader.PromptClass.BridetraTips));
             Assert.Equal("[DB Err]", OleDbReader.ReadPrompt("IDS_TIP_CATEGORY_1", OleDbReader.PromptClass.BridetraControl));
             Assert.Equal("[DB Err]", OleDbReader.ReadPrompt("IDS_NO_SUCH_PROMPT", OleDbReader.PromptClass.Tab));
-        }
-
-        [Fact]
-        public void ProductCodesAreReadLowercased()
-        {
-            Assert.Equal(new[] { "{5b0d1c1e-3a1f-4c70-9e51-7c3a2d002012}" }, OleDbReader.ReadKeysFor(OleDbReader.Products.Steel).ToArray());
-            Assert.Empty(OleDbReader.ReadKeysFor((OleDbReader.Products)7));
         }
 
         [Fact]

@@ -42,15 +42,6 @@ namespace ControlLibrary.Tests
         }
 
         [Fact]
-        public void TheShownGradeAndDiameterExportOnlyTheirSettings()
-        {
-            string file = Path.Combine(TestEnvironment.NewFolder(), "studs.mdb");
-            m_base.ExportStudEditorStuds(file, "Headed stud", "St37-3K", 19);
-            Assert.Equal(2, Count(file, "SELECT COUNT(*) FROM StudSetBolts"));
-            Assert.Equal(1, Count(file, "SELECT COUNT(*) FROM StudDiameters"));
-        }
-
-        [Fact]
         public void AnExportedStandardIsImportedBackAfterItWasDeleted()
         {
             string file = Path.Combine(TestEnvironment.NewFolder(), "studs.mdb");

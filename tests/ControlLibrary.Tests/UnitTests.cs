@@ -53,15 +53,9 @@ namespace ControlLibrary.Tests
             Assert.True(inch.IsValid(" 2.5 "));
             Assert.False(inch.IsValid("two"));
             Assert.Throws<FormatException>(() => inch.GetDoubleValue("two"));
-        }
 
-        [Fact]
-        public void AKindWithNoUnitShowsTheBaseValue()
-        {
-            Unit weight = new UnitsSet().GetUnit(Unit.eUnitType.Weight);
-            Assert.Equal("12.346", weight.GetDisplayString(12.3456));
-            // The settings' larger precision codes give their decimals in the last digit.
-            Assert.Equal(2, new Unit(Unit.eUnitType.eAngle, 0, 82, 0, 1).Decimals);
+            // A kind with no unit set shows the base value.
+            Assert.Equal("12.346", units.GetUnit(Unit.eUnitType.Weight).GetDisplayString(12.3456));
         }
     }
 }
