@@ -10,8 +10,8 @@ namespace ControlLibrary
     /// <summary>
     /// Settings shown under this subgroup, keyed by name; null until a caller assigns it.
     /// </summary>
-    private Dictionary<string, DefaultDb> propertyKeys;
-    public Dictionary<string, DefaultDb> PropertyKeys
+    private Dictionary<string, DefaultsWindow.DefaultDb> propertyKeys;
+    public Dictionary<string, DefaultsWindow.DefaultDb> PropertyKeys
     {
       get { return propertyKeys; }
       set { propertyKeys = value; }

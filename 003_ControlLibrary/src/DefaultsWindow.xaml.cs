@@ -57,6 +57,22 @@ namespace ControlLibrary
         private readonly string GENERAL_KEY = "Key";
 
         /// <summary>
+        /// Enum names double as physical table names: ToString() gives the base table, and a
+        /// profile's copy is the name plus "_" plus the profile, e.g. Default_INT_Original or
+        /// Default_DBL_MyProfile.
+        /// </summary>
+        public enum DefaultDb
+        {
+            Default_INT,
+            Default_DBL,
+            Default_STR,
+            Default_Groups,
+            Default_SubGroups,
+            Default_GroupAssignment,
+            Default_Bitmaps
+        }
+
+        /// <summary>
         /// Ordinal values are read straight from the TypeValue column, so InputBox is 0 and
         /// GridFromTable is 9; reordering or inserting members changes which control every stored
         /// row gets.

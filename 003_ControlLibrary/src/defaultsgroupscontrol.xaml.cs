@@ -36,7 +36,7 @@ namespace ControlLibrary
 		/// <param name="subGroupName">The sub-group's name</param>
 		/// <param name="groupName">The group's name</param>
 		/// <param name="key">The main key determining the content of the subgroup (for example SKK_KEY)</param>
-		public void InsertSubGroup(string subGroupName, string groupName, string key, DefaultDb parentTable)
+		public void InsertSubGroup(string subGroupName, string groupName, string key, DefaultsWindow.DefaultDb parentTable)
     {
       // Every top-level item is cast to DefaultsTreeViewItemGroup, so only groups may be added at
       // the first level; if no group matches, the call does nothing.
@@ -55,7 +55,7 @@ namespace ControlLibrary
               return;
             }
           }
-          var dict = new Dictionary<string, DefaultDb> {{key, parentTable}};
+          var dict = new Dictionary<string, DefaultsWindow.DefaultDb> {{key, parentTable}};
           var newItem = new DefaultsTreeViewItemSubGroup {PropertyKeys = dict, PropertyName = subGroupName, Header = subGroupName};
 
           // The handler comes from the DefaultsWindow singleton, so that window must exist before

@@ -88,11 +88,11 @@ namespace Host
         private static int ManagerDefaultsExport(string[] args)
         {
             var tables = new DataSet();
-            foreach (DefaultDb db in new[] { DefaultDb.Default_INT, DefaultDb.Default_DBL, DefaultDb.Default_STR,
-                DefaultDb.Default_SubGroups, DefaultDb.Default_Groups, DefaultDb.Default_GroupAssignment })
+            foreach (string db in new[] { "Default_INT", "Default_DBL", "Default_STR",
+                "Default_SubGroups", "Default_Groups", "Default_GroupAssignment" })
             {
-                DataTable table = AstorSettings.Instance.ReadTable(db.ToString()).Copy();
-                table.TableName = db.ToString();
+                DataTable table = AstorSettings.Instance.ReadTable(db).Copy();
+                table.TableName = db;
                 tables.Tables.Add(table);
             }
             DefaultsFiler.WriteTableToFile(tables, args[0]);
@@ -109,9 +109,9 @@ namespace Host
                 settings.ReadTable("Default_INT").Clone(), settings.ReadTable("Default_DBL").Clone(), settings.ReadTable("Default_STR").Clone()
             };
             DefaultsFiler.ReadTableFromFile(ref tables, args[0], args[1]);
-            settings.AddDefaultsTable(tables[0], DefaultDb.Default_INT.ToString());
-            settings.AddDefaultsTable(tables[1], DefaultDb.Default_DBL.ToString());
-            settings.AddDefaultsTable(tables[2], DefaultDb.Default_STR.ToString());
+            settings.AddDefaultsTable(tables[0], "Default_INT");
+            settings.AddDefaultsTable(tables[1], "Default_DBL");
+            settings.AddDefaultsTable(tables[2], "Default_STR");
             settings.AddProfile(args[1]);
             Console.WriteLine("Profiles: " + string.Join(", ", settings.GetDefaultsProfiles()));
             foreach (DataTable table in tables.Take(3))

@@ -28,11 +28,11 @@ namespace ControlLibrary.Tests
         private DataSet ExportedTables()
         {
             var tables = new DataSet();
-            foreach (DefaultDb db in new[] { DefaultDb.Default_INT, DefaultDb.Default_DBL, DefaultDb.Default_STR,
-                DefaultDb.Default_SubGroups, DefaultDb.Default_Groups, DefaultDb.Default_GroupAssignment })
+            foreach (string db in new[] { "Default_INT", "Default_DBL", "Default_STR",
+                "Default_SubGroups", "Default_Groups", "Default_GroupAssignment" })
             {
-                DataTable table = m_settings.ReadTable(db.ToString()).Copy();
-                table.TableName = db.ToString();
+                DataTable table = m_settings.ReadTable(db).Copy();
+                table.TableName = db;
                 tables.Tables.Add(table);
             }
             return tables;
@@ -49,9 +49,9 @@ namespace ControlLibrary.Tests
             Assert.Equal(new[] { "Default_INT_Imported", "Default_DBL_Imported", "Default_STR_Imported", "Default_SubGroups", "Default_Groups", "Default_GroupAssignment" },
                 tables.Select(t => t.TableName).ToArray());
 
-            m_settings.AddDefaultsTable(tables[0], DefaultDb.Default_INT.ToString());
-            m_settings.AddDefaultsTable(tables[1], DefaultDb.Default_DBL.ToString());
-            m_settings.AddDefaultsTable(tables[2], DefaultDb.Default_STR.ToString());
+            m_settings.AddDefaultsTable(tables[0], "Default_INT");
+            m_settings.AddDefaultsTable(tables[1], "Default_DBL");
+            m_settings.AddDefaultsTable(tables[2], "Default_STR");
             m_settings.AddTable(tables[3]);
             m_settings.AddProfile("Imported");
 

@@ -108,11 +108,11 @@ namespace ControlLibrary.Defaults
 				{
 					// The legacy path expects returnedTables to hold the INT, DBL and STR tables
 					// at indices 0 to 2, and it renames and empties them.
-					returnedTables[0].TableName = DefaultDb.Default_INT.ToString() + "_" + profileName;
+					returnedTables[0].TableName = nameof(DefaultsWindow.DefaultDb.Default_INT) + "_" + profileName;
 					returnedTables[0].Rows.Clear();
-					returnedTables[1].TableName = DefaultDb.Default_DBL.ToString() + "_" + profileName;
+					returnedTables[1].TableName = nameof(DefaultsWindow.DefaultDb.Default_DBL) + "_" + profileName;
 					returnedTables[1].Rows.Clear();
-					returnedTables[2].TableName = DefaultDb.Default_STR.ToString() + "_" + profileName;
+					returnedTables[2].TableName = nameof(DefaultsWindow.DefaultDb.Default_STR) + "_" + profileName;
 					returnedTables[2].Rows.Clear();
 					string line = string.Empty;
 					while (!sr.EndOfStream)
@@ -185,9 +185,9 @@ namespace ControlLibrary.Defaults
 			for (int i = 0; i < ds.Tables.Count; i++)
 			{
 				DataTable table = ds.Tables[i];
-				if (table.TableName == DefaultDb.Default_INT.ToString() ||
-					table.TableName == DefaultDb.Default_DBL.ToString() ||
-					table.TableName == DefaultDb.Default_STR.ToString())
+				if (table.TableName == nameof(DefaultsWindow.DefaultDb.Default_INT) ||
+					table.TableName == nameof(DefaultsWindow.DefaultDb.Default_DBL) ||
+					table.TableName == nameof(DefaultsWindow.DefaultDb.Default_STR))
 				{
 					table.TableName = table.TableName + "_" + profileName;
 				}
