@@ -17,12 +17,6 @@ namespace ControlLibrary
     {
         private static readonly object s_lock = new object();
 
-        /// <summary>The log file, in the user's temporary folder.</summary>
-        public static string LogFile
-        {
-            get { return Path.Combine(Path.GetTempPath(), "AdvanceManager.log"); }
-        }
-
         /// <summary>The filer: the user's settings of the manager, one element per key.</summary>
         public static string FilerFile
         {
@@ -102,7 +96,7 @@ namespace ControlLibrary
             {
                 try
                 {
-                    File.Delete(LogFile);
+                    File.Delete(DotNetRoots.Utilities.Utilities.LogFile);
                 }
                 catch (Exception)
                 {
@@ -110,20 +104,10 @@ namespace ControlLibrary
             }
         }
 
+        /// <summary>One log for the library and the shared library it calls: the shared library's.</summary>
         public static void LogException(Exception ex)
         {
-            if (ex == null)
-                return;
-            lock (s_lock)
-            {
-                try
-                {
-                    File.AppendAllText(LogFile, DateTime.Now.ToString("s") + " " + ex + Environment.NewLine);
-                }
-                catch (Exception)
-                {
-                }
-            }
+            DotNetRoots.Utilities.Utilities.LogException(ex);
         }
 
         #endregion
