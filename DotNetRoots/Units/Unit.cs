@@ -44,17 +44,11 @@ namespace DotNetRoots.Units
 
         public Unit(eUnitType type, eSystemUnits basisUnit, long precision, eSystemRepresentation representation, double factor)
         {
-            UnitType = type;
-            BasisUnit = basisUnit;
             Precision = precision;
-            Representation = representation;
             Factor = factor == 0 ? 1.0 : factor;
         }
 
-        public eUnitType UnitType { get; }
-        public eSystemUnits BasisUnit { get; }
         public long Precision { get; }
-        public eSystemRepresentation Representation { get; }
         public double Factor { get; }
 
         /// <summary>The unit's symbol, written after values ("mm"); empty where none is known.</summary>
