@@ -119,14 +119,18 @@ namespace Host
             return 0;
         }
 
-        /// <summary>manager-licence: the licence wizard's start (reading the licence store), refused by the stand-in.</summary>
+        /// <summary>
+        /// manager-licence: the licence wizard's start (its wrapper reading the licence store, as InitTrustedStorage
+        /// does), refused by the stand-in.
+        /// </summary>
         private static int ManagerLicence(string[] args)
         {
             OleDbReader.Initialize();
-            var licence = new LicenseToolsNetLib.LicTools();
-            int read = licence.readTSLicenses();
-            Console.WriteLine("Licence store read: " + (read != 0) + "; " + LicenseToolsNetLib.LicTools.getLastError());
-            return read != 0 ? 0 : 1;
+            var licences = new LicenceWrapper();
+            bool read = string.IsNullOrEmpty(licences.LastError);
+            Console.WriteLine("Licence store read: " + read + "; " + licences.LastError);
+            Console.WriteLine("Licences: " + licences.LicencesOk + " ok, " + licences.LicencesBorrowed + " borrowed, " + licences.LicencesRepair + " to repair");
+            return read ? 0 : 1;
         }
     }
 }
