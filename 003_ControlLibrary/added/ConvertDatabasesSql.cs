@@ -44,7 +44,7 @@ namespace ControlLibrary
                     i++;
                 }
             }
-            // A column left out last would leave the separator behind.
+            // A column left out of the statement would leave the last separator behind.
             columns = columns.TrimEnd(' ', ',');
             string createSQL = string.Format("CREATE TABLE [{0}] ({1})", EscapeName(tableName), columns);
             return createSQL;
