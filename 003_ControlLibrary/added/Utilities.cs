@@ -45,20 +45,16 @@ namespace ControlLibrary
 
         /// <summary>
         /// The value under a path of the given hive as a string, read in this process's registry view, or in the
-        /// other view (32/64 bit) when otherView is set. Null where it is missing.
+        /// local machine's other view (32/64 bit) when otherView is set (the callers read the machine's install keys).
+        /// Null where it is missing.
         /// </summary>
         public static string ReadRegistryEntry(RegistryKey hive, string path, string key, bool otherView)
         {
             try
             {
-                RegistryKey root = hive;
-                if (otherView)
-                {
-                    RegistryHive hiveId = hive == Registry.CurrentUser ? RegistryHive.CurrentUser
-                        : hive == Registry.ClassesRoot ? RegistryHive.ClassesRoot
-                        : hive == Registry.Users ? RegistryHive.Users : RegistryHive.LocalMachine;
-                    root = RegistryKey.OpenBaseKey(hiveId, IsX64Runtime() ? RegistryView.Registry32 : RegistryView.Registry64);
-                }
+                RegistryKey root = otherView
+                    ? RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, IsX64Runtime() ? RegistryView.Registry32 : RegistryView.Registry64)
+                    : hive;
                 using (RegistryKey sub = root.OpenSubKey(path))
                 {
                     object value = sub == null ? null : sub.GetValue(key);
@@ -81,8 +77,6 @@ namespace ControlLibrary
         {
             if (kind == RegistryValueKind.DWord)
                 value = Convert.ToInt32(value ?? 0);
-            else if (kind == RegistryValueKind.QWord)
-                value = Convert.ToInt64(value ?? 0);
             Registry.SetValue(keyPath, name, value ?? string.Empty, kind);
         }
 
