@@ -1,0 +1,25 @@
+// Stand-in for DataDynamics.ActiveReports.Design.Toolbox.Toolbox: the list of control kinds the designer can add.
+using System.ComponentModel;
+using System.Windows.Forms;
+
+namespace DataDynamics.ActiveReports.Design.Toolbox
+{
+    public class Toolbox : UserControl, ISupportInitialize
+    {
+        private readonly ListBox m_list = new ListBox { Dock = DockStyle.Fill };
+
+        public Toolbox()
+        {
+            m_list.Items.AddRange(new object[] { "Label", "TextBox", "Picture" });
+            Controls.Add(m_list);
+        }
+
+        public string SelectedCategory { get; set; }
+
+        /// <summary>The kind of control picked, or null.</summary>
+        public string SelectedItem { get { return m_list.SelectedItem as string; } }
+
+        public void BeginInit() { }
+        public void EndInit() { }
+    }
+}
