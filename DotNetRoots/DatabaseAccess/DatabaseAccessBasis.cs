@@ -62,6 +62,47 @@ namespace DotNetRoots.DatabaseAccess
                 return command.ExecuteNonQuery();
         }
 
+        /// <summary>The connection string of this database.</summary>
+        public string ConnectionString
+        {
+            get { return DataSources.getDBConnectionString(DatabaseName); }
+        }
+
+        // The list-template stores (vendor, user and project databases) share these tables.
+        public DataTable getReportCategoriesTable() { return ReadTable("ReportCategories"); }
+
+        public DataTable getReportTypeTable() { return ReadTable("ReportType"); }
+
+        public DataTable getReportTemplatesTable() { return ReadTable("ReportTemplates"); }
+
+        /// <summary>Deletes a template row; true when one was deleted.</summary>
+        public bool deleteReportTemplate(int key)
+        {
+            return Execute("DELETE FROM ReportTemplates WHERE [Key] = ?", key) > 0;
+        }
+
+        /// <summary>Deletes a template's stored XML definition.</summary>
+        public bool deleteReportTemplateDefinition(int key)
+        {
+            return Execute("DELETE FROM ReportTemplateDefinition WHERE [Key] = ?", key) > 0;
+        }
+
+        /// <summary>The report type of a template, or -1.</summary>
+        public int getTemplateType(int templateKey)
+        {
+            foreach (DataRow row in getReportTemplatesTable().Select("[Key] = " + templateKey))
+                if (!row.IsNull("Type")) return Convert.ToInt32(row["Type"]);
+            return -1;
+        }
+
+        /// <summary>The key of the report type of that name, or -1.</summary>
+        public int getReportTypeKey(string runName)
+        {
+            foreach (DataRow row in getReportTypeTable().Rows)
+                if (Convert.ToString(row["RunName"]) == runName) return Convert.ToInt32(row["Key"]);
+            return -1;
+        }
+
         public virtual void ResetCache()
         {
             m_tables.Clear();

@@ -3,7 +3,7 @@ using System.Xml;
 
 namespace DataDynamics.ActiveReports
 {
-    public class Label : ARControl
+    internal class Label : ARControl
     {
         public string Text { get; set; }
 
