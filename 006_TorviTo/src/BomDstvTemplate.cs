@@ -126,26 +126,26 @@ namespace TorviTo
 
          try
          {
-            m_DstvTagParts[(int)eDstvTemplatePart.kHeader] = BomDbAccess.getDstvTagsAt(eDstvPart.kHeader);
+            m_DstvTagParts[(int)eDstvTemplatePart.kDstvTag_Header] = BomDbAccess.getDstvTagsAt(eDstvPart.kHeader);
             // Several template parts share one DSTV part layout, but each call gets its own array,
             // so their values stay independent.
-            m_DstvTagParts[(int)eDstvTemplatePart.kInformation_1] = BomDbAccess.getDstvTagsAt(eDstvPart.kH);
-            m_DstvTagParts[(int)eDstvTemplatePart.kInformation_2] = BomDbAccess.getDstvTagsAt(eDstvPart.kH);
-            m_DstvTagParts[(int)eDstvTemplatePart.kOrderOption] = BomDbAccess.getDstvTagsAt(eDstvPart.kZ);
-            m_DstvTagParts[(int)eDstvTemplatePart.kSpecific_WebBoltSites] = BomDbAccess.getDstvTagsAt(eDstvPart.kW);
-            m_DstvTagParts[(int)eDstvTemplatePart.kGeneric_WebBoltSites] = BomDbAccess.getDstvTagsAt(eDstvPart.kW);
-            m_DstvTagParts[(int)eDstvTemplatePart.kConeExternal_3] = BomDbAccess.getDstvTagsAt(eDstvPart.kS);
-            m_DstvTagParts[(int)eDstvTemplatePart.kWasher_1plus3] = BomDbAccess.getDstvTagsAt(eDstvPart.kS);
-            m_DstvTagParts[(int)eDstvTemplatePart.kWasher_2plus4] = BomDbAccess.getDstvTagsAt(eDstvPart.kS);
-            m_DstvTagParts[(int)eDstvTemplatePart.kWasher_ExternalType] = BomDbAccess.getDstvTagsAt(eDstvPart.kS);
+            m_DstvTagParts[(int)eDstvTemplatePart.kDstvTagH_Beam] = BomDbAccess.getDstvTagsAt(eDstvPart.kH);
+            m_DstvTagParts[(int)eDstvTemplatePart.kDstvTagH_Plate] = BomDbAccess.getDstvTagsAt(eDstvPart.kH);
+            m_DstvTagParts[(int)eDstvTemplatePart.kDstvTagZ_Header] = BomDbAccess.getDstvTagsAt(eDstvPart.kZ);
+            m_DstvTagParts[(int)eDstvTemplatePart.kDstvTagW_Beam] = BomDbAccess.getDstvTagsAt(eDstvPart.kW);
+            m_DstvTagParts[(int)eDstvTemplatePart.kDstvTagW_Plate] = BomDbAccess.getDstvTagsAt(eDstvPart.kW);
+            m_DstvTagParts[(int)eDstvTemplatePart.kDstvTagS_Bolt] = BomDbAccess.getDstvTagsAt(eDstvPart.kS);
+            m_DstvTagParts[(int)eDstvTemplatePart.kDstvTagS_BoltS] = BomDbAccess.getDstvTagsAt(eDstvPart.kS);
+            m_DstvTagParts[(int)eDstvTemplatePart.kDstvTagS_BoltE] = BomDbAccess.getDstvTagsAt(eDstvPart.kS);
+            m_DstvTagParts[(int)eDstvTemplatePart.kDstvTagS_Other] = BomDbAccess.getDstvTagsAt(eDstvPart.kS);
 
-            m_DstvTagParts[(int)eDstvTemplatePart.kUserDefined] = BomDbAccess.getDstvTagsAt(eDstvPart.kN);
-            m_DstvTagParts[(int)eDstvTemplatePart.kPlate1] = BomDbAccess.getDstvTagsAt(eDstvPart.kA);
-            m_DstvTagParts[(int)eDstvTemplatePart.kPlate2] = BomDbAccess.getDstvTagsAt(eDstvPart.kA);
-            m_DstvTagParts[(int)eDstvTemplatePart.kPlate3] = BomDbAccess.getDstvTagsAt(eDstvPart.kA);
-            m_DstvTagParts[(int)eDstvTemplatePart.kPlate4] = BomDbAccess.getDstvTagsAt(eDstvPart.kA);
-            m_DstvTagParts[(int)eDstvTemplatePart.kPlate5] = BomDbAccess.getDstvTagsAt(eDstvPart.kA);
-            m_DstvTagParts[(int)eDstvTemplatePart.kPlate6] = BomDbAccess.getDstvTagsAt(eDstvPart.kA);
+            m_DstvTagParts[(int)eDstvTemplatePart.kDstvTagN_Beam] = BomDbAccess.getDstvTagsAt(eDstvPart.kN);
+            m_DstvTagParts[(int)eDstvTemplatePart.kDstvTagA_Beam] = BomDbAccess.getDstvTagsAt(eDstvPart.kA);
+            m_DstvTagParts[(int)eDstvTemplatePart.kDstvTagA_Plate] = BomDbAccess.getDstvTagsAt(eDstvPart.kA);
+            m_DstvTagParts[(int)eDstvTemplatePart.kDstvTagA_Bolt] = BomDbAccess.getDstvTagsAt(eDstvPart.kA);
+            m_DstvTagParts[(int)eDstvTemplatePart.kDstvTagA_BoltS] = BomDbAccess.getDstvTagsAt(eDstvPart.kA);
+            m_DstvTagParts[(int)eDstvTemplatePart.kDstvTagA_BoltE] = BomDbAccess.getDstvTagsAt(eDstvPart.kA);
+            m_DstvTagParts[(int)eDstvTemplatePart.kDstvTagA_Other] = BomDbAccess.getDstvTagsAt(eDstvPart.kA);
 
             readTemplate();
          }
@@ -237,7 +237,7 @@ namespace TorviTo
                   break;
                case "Part":
                   // Part nodes beyond the last known template part are ignored.
-                  if (nPartIndex < (int)eDstvTemplatePart.kEND_DO_NOT_USE)
+                  if (nPartIndex < (int)eDstvTemplatePart.kLast)
                   {
                      DstvTag[] odsttags = m_DstvTagParts[nPartIndex];
                      XmlNodeList tagNodes = oNode.ChildNodes;
@@ -270,34 +270,34 @@ namespace TorviTo
 
          // Plate parts with no mark mapping default to the running order token, so each plate
          // still gets a mark.
-         if (string.IsNullOrEmpty(m_DstvTagParts[(int)eDstvTemplatePart.kPlate1][(int)BomDstvPart_H.kMark].Value))
+         if (string.IsNullOrEmpty(m_DstvTagParts[(int)eDstvTemplatePart.kDstvTagA_Beam][(int)BomDstvPart_H.kMark].Value))
          {
-            m_DstvTagParts[(int)eDstvTemplatePart.kPlate1][(int)BomDstvPart_H.kMark].Value = "%IOrder";
+            m_DstvTagParts[(int)eDstvTemplatePart.kDstvTagA_Beam][(int)BomDstvPart_H.kMark].Value = "%IOrder";
          }
 
-         if (string.IsNullOrEmpty(m_DstvTagParts[(int)eDstvTemplatePart.kPlate2][(int)BomDstvPart_H.kMark].Value))
+         if (string.IsNullOrEmpty(m_DstvTagParts[(int)eDstvTemplatePart.kDstvTagA_Plate][(int)BomDstvPart_H.kMark].Value))
          {
-            m_DstvTagParts[(int)eDstvTemplatePart.kPlate2][(int)BomDstvPart_H.kMark].Value = "%IOrder";
+            m_DstvTagParts[(int)eDstvTemplatePart.kDstvTagA_Plate][(int)BomDstvPart_H.kMark].Value = "%IOrder";
          }
 
-         if (string.IsNullOrEmpty(m_DstvTagParts[(int)eDstvTemplatePart.kPlate3][(int)BomDstvPart_H.kMark].Value))
+         if (string.IsNullOrEmpty(m_DstvTagParts[(int)eDstvTemplatePart.kDstvTagA_Bolt][(int)BomDstvPart_H.kMark].Value))
          {
-            m_DstvTagParts[(int)eDstvTemplatePart.kPlate3][(int)BomDstvPart_H.kMark].Value = "%IOrder";
+            m_DstvTagParts[(int)eDstvTemplatePart.kDstvTagA_Bolt][(int)BomDstvPart_H.kMark].Value = "%IOrder";
          }
 
-         if (string.IsNullOrEmpty(m_DstvTagParts[(int)eDstvTemplatePart.kPlate4][(int)BomDstvPart_H.kMark].Value))
+         if (string.IsNullOrEmpty(m_DstvTagParts[(int)eDstvTemplatePart.kDstvTagA_BoltS][(int)BomDstvPart_H.kMark].Value))
          {
-            m_DstvTagParts[(int)eDstvTemplatePart.kPlate4][(int)BomDstvPart_H.kMark].Value = "%IOrder";
+            m_DstvTagParts[(int)eDstvTemplatePart.kDstvTagA_BoltS][(int)BomDstvPart_H.kMark].Value = "%IOrder";
          }
 
-         if (string.IsNullOrEmpty(m_DstvTagParts[(int)eDstvTemplatePart.kPlate5][(int)BomDstvPart_H.kMark].Value))
+         if (string.IsNullOrEmpty(m_DstvTagParts[(int)eDstvTemplatePart.kDstvTagA_BoltE][(int)BomDstvPart_H.kMark].Value))
          {
-            m_DstvTagParts[(int)eDstvTemplatePart.kPlate5][(int)BomDstvPart_H.kMark].Value = "%IOrder";
+            m_DstvTagParts[(int)eDstvTemplatePart.kDstvTagA_BoltE][(int)BomDstvPart_H.kMark].Value = "%IOrder";
          }
       
-         if (string.IsNullOrEmpty(m_DstvTagParts[(int)eDstvTemplatePart.kPlate6][(int)BomDstvPart_H.kMark].Value))
+         if (string.IsNullOrEmpty(m_DstvTagParts[(int)eDstvTemplatePart.kDstvTagA_Other][(int)BomDstvPart_H.kMark].Value))
          {
-            m_DstvTagParts[(int)eDstvTemplatePart.kPlate6][(int)BomDstvPart_H.kMark].Value = "%IOrder";
+            m_DstvTagParts[(int)eDstvTemplatePart.kDstvTagA_Other][(int)BomDstvPart_H.kMark].Value = "%IOrder";
          }
 
 
@@ -354,7 +354,7 @@ namespace TorviTo
                   oNode.InnerText = m_strZPart;
                   break;
                case "Part":
-                  if (nPartIndex < (int)eDstvTemplatePart.kEND_DO_NOT_USE)
+                  if (nPartIndex < (int)eDstvTemplatePart.kLast)
                   {
                      DstvTag[] odsttags = m_DstvTagParts[nPartIndex];
                      XmlNodeList tagNodes = oNode.ChildNodes;

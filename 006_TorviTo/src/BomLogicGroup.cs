@@ -122,76 +122,76 @@ namespace TorviTo
                 case LogicGroupType.kCategAllWithSummaryBeams:
                 case LogicGroupType.kCategAllWithSummaryDstvBeam:
                     m_strNameForXml = "Beams";
-                    m_strClassName = BomDbAccess.SteelObjectNames[(int)eSteelObjects.kBeamObject];
+                    m_strClassName = BomDbAccess.SteelObjectNames[(int)eSteelObjects.kBeam];
                     break;
                 case LogicGroupType.kCategAllBentBeams:
                 case LogicGroupType.kCategAllWithSummaryBentBeams:
                     m_strNameForXml = "BentBeams";
-                    m_strClassName = BomDbAccess.SteelObjectNames[(int)eSteelObjects.kBentBeamObject];
+                    m_strClassName = BomDbAccess.SteelObjectNames[(int)eSteelObjects.kBentBeam];
                     break;
                 case LogicGroupType.kCategAllCompoundBeams:
                 case LogicGroupType.kCategAllWithSummaryCompoundBeams:
                 case LogicGroupType.kCategCompoundBeam:
                     m_strNameForXml = "CompoundBeams";
-                    m_strClassName = BomDbAccess.SteelObjectNames[(int)eSteelObjects.kCompoundBeamObject];
+                    m_strClassName = BomDbAccess.SteelObjectNames[(int)eSteelObjects.kCompoundBeam];
                     break;
                 case LogicGroupType.kCategAllPlates:
                 case LogicGroupType.kCategAllWithSummaryPlates:
                 case LogicGroupType.kCategAllWithSummaryDstvPlate:
                     m_strNameForXml = "Plates";
-                    m_strClassName = BomDbAccess.SteelObjectNames[(int)eSteelObjects.kPlateObject];
+                    m_strClassName = BomDbAccess.SteelObjectNames[(int)eSteelObjects.kPlate];
                     break;
                 case LogicGroupType.kCategAllGratings:
                 case LogicGroupType.kCategAllWithSummaryGratings:
                 case LogicGroupType.kCategAllWithSummaryDstvGrating:
                     m_strNameForXml = "Gratings";
-                    m_strClassName = BomDbAccess.SteelObjectNames[(int)eSteelObjects.kGratingObject];
+                    m_strClassName = BomDbAccess.SteelObjectNames[(int)eSteelObjects.kGrating];
                     break;
                 case LogicGroupType.kCategAllConcreteBeams:
                 case LogicGroupType.kCategAllWithSummaryConcreteBeams:
                     m_strNameForXml = "ConcreteBeams";
-                    m_strClassName = BomDbAccess.SteelObjectNames[(int)eSteelObjects.kConcreteBeamObject];
+                    m_strClassName = BomDbAccess.SteelObjectNames[(int)eSteelObjects.kConcreteBeam];
                     break;
                 case LogicGroupType.kCategAllConcreteBeamsBent:
                 case LogicGroupType.kCategAllWithSummaryConcreteBeamsBent:
                     m_strNameForXml = "ConcreteBeamsBent";
-                    m_strClassName = BomDbAccess.SteelObjectNames[(int)eSteelObjects.kConcreteBeamBentObject];
+                    m_strClassName = BomDbAccess.SteelObjectNames[(int)eSteelObjects.kConcreteBeamBent];
                     break;
                 case LogicGroupType.kCategAllTimberBeams:
                 case LogicGroupType.kCategAllWithSummaryTimberBeams:
                     m_strNameForXml = "TimberBeams";
-                    m_strClassName = BomDbAccess.SteelObjectNames[(int)eSteelObjects.kTimberBeamObject];
+                    m_strClassName = BomDbAccess.SteelObjectNames[(int)eSteelObjects.kTimberBeam];
                     break;
                 case LogicGroupType.kCategAllWalls:
                 case LogicGroupType.kCategAllWithSummaryWalls:
                     m_strNameForXml = "Walls";
-                    m_strClassName = BomDbAccess.SteelObjectNames[(int)eSteelObjects.kWallObject];
+                    m_strClassName = BomDbAccess.SteelObjectNames[(int)eSteelObjects.kWall];
                     break;
                 case LogicGroupType.kCategAllSlabs:
                 case LogicGroupType.kCategAllWithSummarySlabs:
                     m_strNameForXml = "Slabs";
-                    m_strClassName = BomDbAccess.SteelObjectNames[(int)eSteelObjects.kSlabObject];
+                    m_strClassName = BomDbAccess.SteelObjectNames[(int)eSteelObjects.kSlab];
                     break;
                 case LogicGroupType.kCategAllFootingsIsolated:
                 case LogicGroupType.kCategAllWithSummaryFootingsIsolated:
                     m_strNameForXml = "FootingsIsolated";
-                    m_strClassName = BomDbAccess.SteelObjectNames[(int)eSteelObjects.kFootingIsolatedObject];
+                    m_strClassName = BomDbAccess.SteelObjectNames[(int)eSteelObjects.kFootingIsolated];
                     break;
                 case LogicGroupType.kCategAllBolts:
                     m_strNameForXml = "Bolts";
-                    m_strClassName = BomDbAccess.SteelObjectNames[(int)eSteelObjects.kBoltObject];
+                    m_strClassName = BomDbAccess.SteelObjectNames[(int)eSteelObjects.kBoltPattern];
                     break;
                 case LogicGroupType.kCategAllAnchors:
                     m_strNameForXml = "Anchors";
-                    m_strClassName = BomDbAccess.SteelObjectNames[(int)eSteelObjects.kAnchorObject];
+                    m_strClassName = BomDbAccess.SteelObjectNames[(int)eSteelObjects.kAnchorPattern];
                     break;
                 case LogicGroupType.kCategAllArticles:
                     m_strNameForXml = "Articles";
-                    m_strClassName = BomDbAccess.SteelObjectNames[(int)eSteelObjects.kArticleObject];
+                    m_strClassName = BomDbAccess.SteelObjectNames[(int)eSteelObjects.kArticle];
                     break;
                 case LogicGroupType.kCategAllConnectorPatterns:
                     m_strNameForXml = "ConnectorPatterns";
-                    m_strClassName = BomDbAccess.SteelObjectNames[(int)eSteelObjects.kConnectorObject];
+                    m_strClassName = BomDbAccess.SteelObjectNames[(int)eSteelObjects.kConnectorPattern];
                     break;
                 case LogicGroupType.kAssembly:
                     m_strNameForXml = m_strClassName = "Assembly";
@@ -205,19 +205,19 @@ namespace TorviTo
                     break;
                 case LogicGroupType.kCategAllWithSummaryBolts:
                     m_strNameForXml = "BoltPaterns";
-                    m_strClassName = BomDbAccess.SteelObjectNames[(int)eSteelObjects.kBoltObject];
+                    m_strClassName = BomDbAccess.SteelObjectNames[(int)eSteelObjects.kBoltPattern];
                     break;
                 case LogicGroupType.kCategAllWithSummaryAnchors:
                     m_strNameForXml = "AnchorPaterns";
-                    m_strClassName = BomDbAccess.SteelObjectNames[(int)eSteelObjects.kAnchorObject];
+                    m_strClassName = BomDbAccess.SteelObjectNames[(int)eSteelObjects.kAnchorPattern];
                     break;
                 case LogicGroupType.kCategAllWithSummaryArticles:
                     m_strNameForXml = "Articles";
-                    m_strClassName = BomDbAccess.SteelObjectNames[(int)eSteelObjects.kArticleObject];
+                    m_strClassName = BomDbAccess.SteelObjectNames[(int)eSteelObjects.kArticle];
                     break;
                 case LogicGroupType.kCategAllWithSummaryConnectors:
                     m_strNameForXml = "Connectors";
-                    m_strClassName = BomDbAccess.SteelObjectNames[(int)eSteelObjects.kConnectorObject];
+                    m_strClassName = BomDbAccess.SteelObjectNames[(int)eSteelObjects.kConnectorPattern];
                     break;
                 case LogicGroupType.kCategAllWithSummaryDstv:
                     m_strNameForXml = m_strClassName = "Dstv";

@@ -359,7 +359,7 @@ namespace TorviTo
 					// visibility mask.
 					if ( (eDrType == eDrawingType.kMainPart && isMainpartPresent != false)   ||
 						 (eDrType == eDrawingType.kSinglepart && isSinglePartPresent != false) ||
-						 (eDrType == eDrawingType.kDetailedDrawing && isOverviewPresent != false) )
+						 (eDrType == eDrawingType.kOverview && isOverviewPresent != false) )
 						 {
 							Header.NumberOfMPs += DetailDrawings[i].nrMainParts;
 							Header.NumberOfSPs += DetailDrawings[i].nrSingleParts;

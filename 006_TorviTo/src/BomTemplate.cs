@@ -111,7 +111,7 @@ namespace TorviTo
         {
             get
             {
-                return Location == eReportLocation.kSource &&
+                return Location == eReportLocation.kAdvance &&
                     (!BomDbAccess.DSCMode);
             }
         }

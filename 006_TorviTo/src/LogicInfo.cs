@@ -12,7 +12,8 @@ namespace TorviTo
     {
         kTxtDetail,
         kTxtHeader,
-        kPicture
+        kPicture,
+        kDstvSpecial
     }; // eTokenType
 
     #region "kCategAll" "Summary" order in this enum has to be ascending. Values are stored in BomDb.
@@ -268,7 +269,8 @@ namespace TorviTo
         /// </summary>
         kAdvance,       // BOM Template location settings.
         kUser,
-        kProject
+        kProject,
+        kUnknown = -1
     }; // eReportLocation
 
     public enum eReportCategory

@@ -32,7 +32,7 @@ namespace TorviTo
         }
 
         public bool m_bIsTextBox = false;
-        public eTextBoxRole m_TextBoxRole = eTextBoxRole.kUndefined;
+        public eTextBoxRole m_TextBoxRole = eTextBoxRole.kUnknown;
         public string m_Text = "";
         public string m_strUserText = "";
         public string m_DataField = "";
