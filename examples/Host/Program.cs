@@ -17,6 +17,10 @@ namespace Host
             {
                 switch (args[0])
                 {
+                    case "bom": return Bom(rest);
+                    case "bom-dstv": return BomDstv(rest);
+                    case "bom-designer": return BomDesigner(rest);
+                    case "bom-preview": return BomPreview(rest);
                     default:
                         return Usage();
                 }

@@ -9,7 +9,7 @@ INSERT OR REPLACE INTO GUI_PRP (ID, Text) VALUES (27005, 'OK');
 INSERT OR REPLACE INTO GUI_PRP (ID, Text) VALUES (27006, 'Cancel');
 INSERT OR REPLACE INTO GUI_PRP (ID, Text) VALUES (27007, 'List template designer');
 INSERT OR REPLACE INTO GUI_PRP (ID, Text) VALUES (27012, 'Sorting');
-INSERT OR REPLACE INTO GUI_PRP (ID, Text) VALUES (27016, 'The template was changed. Save the changes?');
+INSERT OR REPLACE INTO GUI_PRP (ID, Text) VALUES (27016, 'Save the changes to the template');
 INSERT OR REPLACE INTO GUI_PRP (ID, Text) VALUES (27017, 'Vendor templates');
 INSERT OR REPLACE INTO GUI_PRP (ID, Text) VALUES (27018, 'User templates');
 INSERT OR REPLACE INTO GUI_PRP (ID, Text) VALUES (27019, 'Project templates');

@@ -1,0 +1,109 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace Host
+{
+    /// <summary>
+    /// Plays the user at the list generator's windows, for runs without one: a timer on the window
+    /// thread looks at the window in front and carries out the next scripted step meant for a window
+    /// of that type (its name). Message boxes are answered with their first button (OK or Yes).
+    /// </summary>
+    public class BomDialogDriver : IDisposable
+    {
+        private readonly Queue<KeyValuePair<string, Action<Form>>> m_steps = new Queue<KeyValuePair<string, Action<Form>>>();
+        private readonly Timer m_timer = new Timer { Interval = 400 };
+        private readonly List<string> m_log = new List<string>();
+
+        public BomDialogDriver()
+        {
+            m_timer.Tick += (s, e) => Tick();
+            m_timer.Start();
+        }
+
+        /// <summary>What the driver did, one line per step.</summary>
+        public IList<string> Log { get { return m_log; } }
+
+        public int Pending { get { return m_steps.Count; } }
+
+        /// <summary>Adds a step for the next window whose type is named formType.</summary>
+        public BomDialogDriver Then(string formType, Action<Form> action)
+        {
+            m_steps.Enqueue(new KeyValuePair<string, Action<Form>>(formType, action));
+            return this;
+        }
+
+        private static Form Front()
+        {
+            Form front = null;
+            foreach (Form f in Application.OpenForms)
+                if (f.Visible) front = f;
+            return front;
+        }
+
+        private void Tick()
+        {
+            Form form = Front();
+            if (form == null) return;
+            string type = form.GetType().Name;
+            if (m_steps.Count > 0 && m_steps.Peek().Key == type)
+            {
+                var step = m_steps.Dequeue();
+                m_log.Add(type + ": " + form.Text);
+                try
+                {
+                    step.Value(form);
+                }
+                catch (Exception e)
+                {
+                    m_log.Add(type + " failed: " + e.Message);
+                }
+            }
+            else if (type == "MessageBoxForm")
+            {
+                m_log.Add("message: " + string.Join(" ", Controls(form).OfType<Label>().Select(l => l.Text)) + " " + form.Text);
+                Button b = Controls(form).OfType<Button>().FirstOrDefault();
+                if (b != null) b.PerformClick(); else form.Close();
+            }
+        }
+
+        public static IEnumerable<Control> Controls(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (Control d in Controls(c)) yield return d;
+            }
+        }
+
+        /// <summary>The named field (a control) of a window, as its code declares it.</summary>
+        public static T Field<T>(Form form, string name) where T : class
+        {
+            var f = form.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+            return f == null ? null : f.GetValue(form) as T;
+        }
+
+        /// <summary>Calls the window's own handler, as a click on its control would.</summary>
+        public static void Click(Form form, string handler)
+        {
+            var m = form.GetType().GetMethod(handler, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
+            m.Invoke(form, new object[] { form, EventArgs.Empty });
+        }
+
+        /// <summary>Types a file name into an open or save dialog and confirms it.</summary>
+        public static void ChooseFile(Form dialog, string path)
+        {
+            ComboBox name = Controls(dialog).OfType<ComboBox>().FirstOrDefault(c => c.DropDownStyle == ComboBoxStyle.DropDown);
+            name.Text = path;
+            Button ok = Controls(dialog).OfType<Button>().First(b => b.Text.Replace("&", "") == "Save" || b.Text.Replace("&", "") == "Open");
+            ok.PerformClick();
+        }
+
+        public void Dispose()
+        {
+            m_timer.Stop();
+            m_timer.Dispose();
+        }
+    }
+}
