@@ -170,8 +170,11 @@ namespace Host
                 CommunicationCode = operation,
                 DetailFullPathName = Path.Combine(Path.GetFullPath(bom), "List" + templateKey.ToString(CultureInfo.InvariantCulture) + ".rdf")
             };
-            using (new BomDialogDriver())
+            using (var driver = new BomDialogDriver())
+            {
                 starter.Execute();
+                foreach (string line in driver.Log) Console.WriteLine("  " + line);
+            }
             Console.WriteLine("CommunicationCode: " + starter.CommunicationCode);
             foreach (string f in Directory.GetFiles(bom).Where(f => !before.Contains(f)).OrderBy(f => f))
                 Console.WriteLine("written: " + f + " (" + new FileInfo(f).Length + " bytes)");

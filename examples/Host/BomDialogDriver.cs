@@ -62,7 +62,9 @@ namespace Host
             }
             else if (type == "MessageBoxForm")
             {
-                m_log.Add("message: " + string.Join(" ", Controls(form).OfType<Label>().Select(l => l.Text)) + " " + form.Text);
+                var text = form.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                               .Where(f => f.FieldType == typeof(string)).Select(f => f.GetValue(form) as string).FirstOrDefault(t => !string.IsNullOrEmpty(t));
+                m_log.Add("message: " + form.Text + ": " + text);
                 Button b = Controls(form).OfType<Button>().FirstOrDefault();
                 if (b != null) b.PerformClick(); else form.Close();
             }

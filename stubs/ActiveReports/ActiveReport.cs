@@ -36,15 +36,9 @@ namespace DataDynamics.ActiveReports
 
         public void LoadLayout(XmlReader reader)
         {
+            // A layout that isn't well-formed XML raises the XmlException of its reader.
             var doc = new XmlDocument();
-            try
-            {
-                doc.Load(reader);
-            }
-            catch (XmlException e)
-            {
-                throw new ReportException("The layout can't be read: " + e.Message, e);
-            }
+            doc.Load(reader);
             Layout.Read(this, doc);
         }
 

@@ -40,9 +40,10 @@ namespace DataDynamics.ActiveReports
         internal static void Read(ActiveReport report, XmlDocument doc)
         {
             XmlElement root = doc.DocumentElement;
-            if (root == null || root.Name != "ActiveReportsLayout")
-                throw new ReportException("The layout is not an ActiveReportsLayout document.");
             report.Sections.Clear();
+            // A document of another kind holds no layout: the report stays empty.
+            if (root == null || root.Name != "ActiveReportsLayout")
+                return;
             report.PrintWidth = Twips(root, "PrintWidth", 7.5f * TwipsPerInch);
             report.Document.Name = root.HasAttribute("DocumentName") ? root.GetAttribute("DocumentName") : "ARNet Document";
             var ps = root.SelectSingleNode("PageSettings") as XmlElement;
