@@ -51,14 +51,19 @@ namespace Host
             {
                 var step = m_steps.Dequeue();
                 m_log.Add(type + ": " + form.Text);
-                try
+                if (Environment.GetEnvironmentVariable("BOM_DRIVER_TRACE") != null) Console.Error.WriteLine("driver: " + type);
+                // The step runs after this tick, so a window it opens modally leaves the timer free.
+                form.BeginInvoke((Action)(() =>
                 {
-                    step.Value(form);
-                }
-                catch (Exception e)
-                {
-                    m_log.Add(type + " failed: " + e.Message);
-                }
+                    try
+                    {
+                        step.Value(form);
+                    }
+                    catch (Exception e)
+                    {
+                        m_log.Add(type + " failed: " + (e.InnerException ?? e).Message);
+                    }
+                }));
             }
             else if (type == "MessageBoxForm")
             {
@@ -66,7 +71,7 @@ namespace Host
                                .Where(f => f.FieldType == typeof(string)).Select(f => f.GetValue(form) as string).FirstOrDefault(t => !string.IsNullOrEmpty(t));
                 m_log.Add("message: " + form.Text + ": " + text);
                 Button b = Controls(form).OfType<Button>().FirstOrDefault();
-                if (b != null) b.PerformClick(); else form.Close();
+                form.BeginInvoke((Action)(() => { if (b != null) b.PerformClick(); else form.Close(); }));
             }
         }
 
