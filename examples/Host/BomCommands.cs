@@ -253,7 +253,7 @@ namespace Host
                     var tree = BomDialogDriver.Field<TreeView>(f, "ReportList");
                     TreeNode node = Flatten(tree.Nodes).First(n => n.Text == copyName);
                     tree.SelectedNode = node;
-                    BomDialogDriver.Field<Button>(f, "btnRight").PerformClick();
+                    BomDialogDriver.Field<Button>(f, "btnLeft").PerformClick();
                     BomDialogDriver.Field<Button>(f, "btnOk").PerformClick();
                 })
                 .Then("DialogForm", f => BomDialogDriver.ChooseFile(f, exportFile))
@@ -261,6 +261,9 @@ namespace Host
                 .Then("DialogForm", f => BomDialogDriver.ChooseFile(f, exportFile))
                 .Then("frmImportTemplates", f =>
                 {
+                    var list = BomDialogDriver.Field<CheckedListBox>(f, "TemplatesList");
+                    for (int i = 0; i < list.Items.Count; i++) list.SetItemChecked(i, true);
+                    BomDialogDriver.Field<CheckBox>(f, "ckAskForEach").Checked = false;
                     BomDialogDriver.Field<RadioButton>(f, "radioCreateNew").Checked = true;
                     BomDialogDriver.Field<RadioButton>(f, "radioUser").Checked = true;
                     BomDialogDriver.Field<Button>(f, "btnOk").PerformClick();
