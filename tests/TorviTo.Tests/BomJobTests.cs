@@ -1,0 +1,151 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using DotNetRoots.DatabaseAccess;
+using DSCROOTSCOMLib;
+using Host;
+using NPOI.HSSF.UserModel;
+using TorviTo;
+using Xunit;
+
+namespace TorviTo.Tests
+{
+    /// <summary>The list generator's jobs, started as the host starts them.</summary>
+    public class BomJobTests : BomTestBase
+    {
+        [Fact]
+        public void TextList_HasOneRowPerPartInMarkOrder_AndReportsTheUsedObjects()
+        {
+            AstBomStarter starter = Run(VendorPartsList, 6);
+
+            Assert.Equal(6, starter.CommunicationCode);
+            var rows = Rows(File.ReadAllText(OnlyFile("TextExport_1_*.txt")));
+            Assert.Equal(new[] { "b1", "b2", "p1", "p2" }, rows.Select(r => r.Split(' ')[0]));
+            Assert.Matches(@"^p1\s+PL 10x200x300\s+2\s+S235\s+300\s+4\.7\s+9\.4$", rows[2]);
+            UpdReqDerivedObject upd = starter.UpdDerivedObject;
+            Assert.Equal(4, upd.UsedObjects.Count);
+            Assert.Equal(4, upd.SelectionObjects.Count);
+            Assert.All(upd.UsedObjects, o => Assert.Contains("kPosNum", o.Tokens));
+            Assert.Equal(VendorPartsList, upd.TemplateKey);
+        }
+
+        [Fact]
+        public void ExcelList_WritesAWorkbookWithTheRowsAndNumbersAsNumbers()
+        {
+            AstBomStarter starter = Run(VendorPartsList, 3);
+
+            Assert.Equal(3, starter.CommunicationCode);
+            using (var stream = File.OpenRead(OnlyFile("XlsExport*.xls")))
+            {
+                var sheet = new HSSFWorkbook(stream).GetSheetAt(0);
+                var marks = Enumerable.Range(0, sheet.LastRowNum + 1).Select(sheet.GetRow)
+                                      .Where(r => r != null && r.GetCell(0) != null).Select(r => r.GetCell(0).ToString()).ToList();
+                Assert.Equal(new[] { "Parts list", "Mark", "b1", "b2", "p1", "p2" }, marks);
+                var b2 = Enumerable.Range(0, sheet.LastRowNum + 1).Select(sheet.GetRow).First(r => r != null && r.GetCell(0)?.ToString() == "b2");
+                Assert.Equal(4500, b2.GetCell(4).NumericCellValue);
+            }
+        }
+
+        [Fact]
+        public void HtmlList_WritesATableRowPerPart()
+        {
+            Run(VendorPartsList, 4);
+
+            string html = File.ReadAllText(OnlyFile("HtmlExport*.html"));
+            Assert.Contains("<td>IPE300</td>", html);
+            Assert.Equal(4 + 2, html.Split(new[] { "<tr>" }, StringSplitOptions.None).Length - 1 - 1);
+        }
+
+        [Fact]
+        public void SavedReport_IsPreviewedAndExportedToPdf()
+        {
+            AstBomStarter starter = Run(VendorPartsList, 2);
+            string rdf = Path.ChangeExtension(starter.DetailFullPathName, "rdf");
+            Assert.True(File.Exists(rdf));
+            string pdf = Path.Combine(Folder, "list.pdf");
+
+            using (var driver = new BomDialogDriver())
+            {
+                Host.Program.PreviewScript(driver, pdf);
+                Assert.Equal(1, new AsAccess(false).PreviewRdf(rdf));
+                Assert.Equal(0, driver.Pending);
+            }
+
+            string text = Encoding.GetEncoding(1252).GetString(File.ReadAllBytes(pdf));
+            Assert.StartsWith("%PDF-1.4", text);
+            Assert.Contains("(PL 20x250x400) Tj", text);
+            Assert.EndsWith("%%EOF\n", text);
+        }
+
+        [Fact]
+        public void DstvList_WritesTheHeaderAndARecordForBeamsAndPlates()
+        {
+            AstBomStarter starter = Run(VendorDstvList, 2);
+
+            string[] lines = File.ReadAllLines(Path.ChangeExtension(starter.DetailFullPathName, "stv"));
+            Assert.Equal("1;Test model", lines[1]);
+            Assert.Contains("H;1;;;b1;S355;1;HEA200;3000;127.5", lines);
+            Assert.Contains("H;1;;;p2;S355;1;PL 20x250x400;400;15.7", lines);
+            Assert.Contains(lines, l => l.StartsWith("W;") && l.Contains(";p1;"));
+        }
+
+        [Fact]
+        public void Designer_CopiesExportsAndImportsATemplate()
+        {
+            string name = "Copy test " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string exportFile = Path.Combine(Folder, "templates.temp");
+            File.WriteAllText(Path.Combine(Folder, "Model.dwg"), "");
+            int code = 0;
+            using (var driver = new BomDialogDriver())
+            {
+                Host.Program.DesignerScript(driver, name, exportFile);
+                new AsAccess(false).DesignBomAs(VendorPartsList, eReportLocation.kAdvance, -1, Folder, "Model.dwg", ref code);
+                Assert.Equal(0, driver.Pending);
+            }
+
+            Assert.Equal(-1, code);
+            string export = File.ReadAllText(exportFile);
+            Assert.Contains("<Template name=\"" + name + "\"", export);
+            var names = AstorCurrentAddIn.Instance.Query("SELECT RunName FROM ReportTemplates").Rows.Cast<System.Data.DataRow>().Select(r => (string)r[0]).ToList();
+            Assert.Contains(name, names);
+            Assert.Contains("Copy 1 " + name, names);
+        }
+
+        [Fact]
+        public void InvalidTemplate_ReturnsMinusOneAndWritesNothing()
+        {
+            AstBomStarter starter = Run(999, 6);
+
+            Assert.Equal(-1, starter.CommunicationCode);
+            Assert.Empty(Directory.GetFiles(BomFolder));
+        }
+
+        [Fact]
+        public void DeleteDataSourceFile_RemovesTheProcessData()
+        {
+            Run(VendorPartsList, 6);
+            string processXml = BomUtils.GetProcessXMLFullPath();
+            Assert.True(File.Exists(processXml));
+
+            new AsAccess(false).DeleteDataSourceFile();
+
+            Assert.False(File.Exists(processXml));
+        }
+
+        [Fact]
+        public void DcReport_WritesSectionsAndLines()
+        {
+            var writer = new AstDcReport.AstDcReportWriter();
+            writer.StartReport("Checks");
+            writer.addSection("Beams");
+            writer.addLine("b1 ok");
+
+            string xml = writer.writeXml();
+
+            Assert.Contains("<name>Beams</name>", xml);
+            Assert.Contains("b1 ok", xml);
+        }
+    }
+}

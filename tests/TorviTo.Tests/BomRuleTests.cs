@@ -1,0 +1,124 @@
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Xml;
+using DSCROOTSCOMLib;
+using TorviTo;
+using Xunit;
+
+namespace TorviTo.Tests
+{
+    /// <summary>The rules the lists rest on: grouping of equal parts, sorting keys, DSTV token values.</summary>
+    public class BomRuleTests : BomTestBase
+    {
+        [Fact]
+        public void EqualPartsOfDifferentMainParts_AreOneRowWithTheQuantitiesAdded()
+        {
+            Run(VendorPartsList, 6,
+                "Beam;B1;b1;HEA200;1;S355;3000;127.5",
+                "Plate;B1;p1;PL 10x200x300;2;S235;300;4.71;200;10",
+                "Beam;B2;b1;HEA200;1;S355;3000;127.5",
+                "Plate;B2;p1;PL 10x200x300;1;S235;300;4.71;200;10");
+
+            var rows = Rows(File.ReadAllText(OnlyFile("TextExport_1_*.txt")));
+            Assert.Equal(2, rows.Count);
+            Assert.Matches(@"^b1\s+HEA200\s+2\s+S355\s+3000\s+127\.5\s+255$", rows[0]);
+            Assert.Matches(@"^p1\s+PL 10x200x300\s+3\s+S235\s+300\s+4\.7\s+14\.1$", rows[1]);
+        }
+
+        [Fact]
+        public void Grouping_IsByMarkAlone()
+        {
+            Run(VendorPartsList, 6,
+                "Plate;P1;p1;PL 10x200x300;1;S235;300;4.71;200;10",
+                "Plate;P2;p1;PL 10x200x300;1;S355;300;4.71;200;10");
+
+            var rows = Rows(File.ReadAllText(OnlyFile("TextExport_1_*.txt")));
+            Assert.Single(rows);
+            Assert.Matches(@"^p1\s+PL 10x200x300\s+2\s+", rows[0]);
+        }
+
+        private static XmlNode ReportType(string xml)
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml("<ActiveReportsLayout><ReportType>" + xml + "</ReportType></ActiveReportsLayout>");
+            return doc.SelectSingleNode("//ReportType");
+        }
+
+        [Fact]
+        public void Sorting_WithoutSettings_IsByMarkThenNameThenSortId()
+        {
+            BomUtils.AutomaticTests = false;
+            var sorting = new BomSorting(null, false);
+
+            Assert.Equal(new[] { "IPNum", "IName", "SortId" }, sorting.Sort);
+            Assert.Equal(eSortingDirection.kUp, sorting.direction);
+            Assert.Equal(new[] { eSortType.kAlphaNumeric, eSortType.kLexicographic, eSortType.kAlphaNumeric }, sorting.SortType);
+        }
+
+        [Fact]
+        public void Sorting_FromTheTemplate_TakesItsKeysAndFirstDirection_ThenTheSortId()
+        {
+            BomUtils.AutomaticTests = false;
+            var sorting = new BomSorting(ReportType("<Sorting><Sort key=\"IName\" dir=\"Down\"/><Sort key=\"IPNum\" dir=\"Up\"/></Sorting>"), false);
+
+            Assert.Equal(new[] { "IName", "IPNum", "SortId" }, sorting.Sort);
+            Assert.Equal(eSortingDirection.kDown, sorting.direction);
+            Assert.Equal(eSortType.kLexicographic, sorting.SortType[0]);
+        }
+
+        [Fact]
+        public void MainPartSorting_WithoutItsNode_HasOnlyAnEmptyKeyAndTheSortId()
+        {
+            BomUtils.AutomaticTests = false;
+            var sorting = new BomSorting(ReportType("<Sorting><Sort key=\"IName\" dir=\"Up\"/></Sorting>"), true);
+
+            Assert.Equal(new[] { "", "SortId" }, sorting.Sort);
+        }
+
+        private static DstvTag Tag(string type, int length, int decimals, string value)
+        {
+            var t = new DataTable();
+            foreach (string c in new[] { "Key", "RunName", "Type", "Value" }) t.Columns.Add(c, typeof(string));
+            foreach (string c in new[] { "Editable", "Length", "Decimal" }) t.Columns.Add(c, typeof(int));
+            DataRow row = t.NewRow();
+            row["Key"] = "1"; row["RunName"] = "tag"; row["Type"] = type; row["Value"] = value;
+            row["Editable"] = 1; row["Length"] = length; row["Decimal"] = decimals;
+            return new DstvTag(row);
+        }
+
+        private static string Evaluate(DstvTag tag, bool spaces = false)
+        {
+            var attrs = new BomLogicAttributeSet();
+            attrs.AddAttr("IName", "HEA200");
+            attrs.AddAttr("ILength", 3000.46);
+            attrs.AddAttr("IQuantity", 0);
+            GenericString tokens;
+            attrs.FillTokens(out tokens);
+            return attrs.EvaluateDstvTagItem(ref tokens, ref tag, spaces);
+        }
+
+        [Fact]
+        public void DstvText_IsTheTokenValueCutToTheTagLength()
+        {
+            Assert.Equal("HEA200", Evaluate(Tag("Text", 10, 0, "%IName")));
+            Assert.Equal("HEA", Evaluate(Tag("Text", 3, 0, "%IName")));
+            Assert.Equal("x HEA200 y", Evaluate(Tag("Text", 20, 0, "x %IName y")));
+        }
+
+        [Fact]
+        public void DstvNumber_IsRoundedToTheTagDecimals()
+        {
+            Assert.Equal("3000.5", Evaluate(Tag("Number", 8, 1, "%ILength")));
+            Assert.Equal("3000", Evaluate(Tag("Number", 8, 0, "%ILength")));
+        }
+
+        [Fact]
+        public void DstvZeroOrUnknownToken_IsEmpty_OrASpaceWhenTheTemplateAsksForSpaces()
+        {
+            Assert.Equal("", Evaluate(Tag("Number", 5, 0, "%IQuantity")));
+            Assert.Equal("", Evaluate(Tag("Text", 10, 0, "%INoSuchToken")));
+            Assert.Equal(" ", Evaluate(Tag("Text", 10, 0, "%INoSuchToken"), true));
+        }
+    }
+}
