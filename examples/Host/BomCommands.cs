@@ -22,7 +22,7 @@ namespace Host
 
         private static int BomUsage()
         {
-            Console.Error.WriteLine("usage: host bom <parts file> <template key> <RDF|XLS|HTML|TXT> <outdir> [location 0|1|2]");
+            Console.Error.WriteLine("usage: host bom <parts file> <template key> <RDF|XLS|HTML|TXT|VIEW> <outdir> [location 0|1|2]");
             Console.Error.WriteLine("       host bom-dstv <parts file> <template key> <outdir> [location]");
             Console.Error.WriteLine("       host bom-designer <outdir> <template key> <copy name> <export file>");
             Console.Error.WriteLine("       host bom-preview <report .rdf> <pdf file>");
@@ -151,6 +151,7 @@ namespace Host
                 case "XLS": return 3;
                 case "HTML": return 4;
                 case "TXT": return 6;
+                case "VIEW": return 1001;
                 default: throw new ArgumentException("Unknown format " + format + " (RDF, XLS, HTML or TXT).");
             }
         }
@@ -170,11 +171,15 @@ namespace Host
                 CommunicationCode = operation,
                 DetailFullPathName = Path.Combine(Path.GetFullPath(bom), "List" + templateKey.ToString(CultureInfo.InvariantCulture) + ".rdf")
             };
-            using (var driver = new BomDialogDriver())
-            {
-                starter.Execute();
-                foreach (string line in driver.Log) Console.WriteLine("  " + line);
-            }
+            if (operation == 1001)
+                starter.Execute(); // the viewer: the user reads, saves or exports the list
+            else
+                using (var driver = new BomDialogDriver())
+                {
+                    // Lists written to files end with a message the host's user confirms.
+                    starter.Execute();
+                    foreach (string line in driver.Log) Console.WriteLine("  " + line);
+                }
             Console.WriteLine("CommunicationCode: " + starter.CommunicationCode);
             foreach (string f in Directory.GetFiles(bom).Where(f => !before.Contains(f)).OrderBy(f => f))
                 Console.WriteLine("written: " + f + " (" + new FileInfo(f).Length + " bytes)");

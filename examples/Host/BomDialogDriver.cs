@@ -15,6 +15,11 @@ namespace Host
         private readonly Queue<KeyValuePair<string, Action<Form>>> m_steps = new Queue<KeyValuePair<string, Action<Form>>>();
         private readonly Timer m_timer = new Timer { Interval = 400 };
         private readonly List<string> m_log = new List<string>();
+        private Form m_waiting;
+        private DateTime m_waitingSince;
+
+        /// <summary>How long a window nothing is scripted for may stay before the driver closes it.</summary>
+        public TimeSpan Patience { get; set; } = TimeSpan.FromSeconds(30);
 
         public BomDialogDriver()
         {
@@ -65,7 +70,23 @@ namespace Host
                     }
                 }));
             }
-            else if (type == "MessageBoxForm")
+            else if (type != "MessageBoxForm")
+            {
+                // A window no step is meant for is closed after a while, so an unexpected
+                // question can't hold the run forever.
+                if (!ReferenceEquals(form, m_waiting))
+                {
+                    m_waiting = form;
+                    m_waitingSince = DateTime.Now;
+                }
+                else if (DateTime.Now - m_waitingSince > Patience)
+                {
+                    m_log.Add(type + " failed: nothing scripted for it, closed");
+                    m_waiting = null;
+                    form.BeginInvoke((Action)(() => form.Close()));
+                }
+            }
+            else
             {
                 var text = form.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
                                .Where(f => f.FieldType == typeof(string)).Select(f => f.GetValue(form) as string).FirstOrDefault(t => !string.IsNullOrEmpty(t));

@@ -80,6 +80,61 @@ namespace TorviTo.Tests
         }
 
         [Fact]
+        public void ViewedList_SavedByTheUser_IsRegisteredInTheProject()
+        {
+            string rdf = Path.Combine(Folder, "Viewed.rdf");
+            int extract = WriteExtract(Parts);
+            var starter = new AstBomStarter
+            {
+                ModelPath = Folder, ModelName = "Model.dwg", ModelExtractKey = extract,
+                TemplateKey = VendorPartsList, TemplateLocation = 0, CommunicationCode = 1001
+            };
+            using (var driver = new BomDialogDriver())
+            {
+                // Closing asks whether to save the report: the first answer (Yes), then the file.
+                driver.Then("frmViewerForm", f => f.Close()).Then("DialogForm", f => BomDialogDriver.ChooseFile(f, rdf));
+                starter.Execute();
+                Assert.Equal(0, driver.Pending);
+            }
+
+            Assert.True(File.Exists(rdf));
+            var project = AstorCurrentProject.Instance;
+            project.ResetCache();
+            int template = BomDbAccess.templateNameExists(eReportLocation.kProject, "Parts list");
+            Assert.NotEqual(-1, template);
+            var report = project.Query("SELECT ModelExtract, Template, Status FROM Reports WHERE FileName = ?", rdf).Rows.Cast<System.Data.DataRow>().Single();
+            Assert.Equal(extract, Convert.ToInt32(report[0]));
+            Assert.Equal(template, Convert.ToInt32(report[1]));
+        }
+
+        [Fact]
+        public void DesignerUse_MakesTheListOfTheChosenExtract()
+        {
+            int extract = WriteExtract(Parts);
+            File.WriteAllText(Path.Combine(Folder, "Model.dwg"), "");
+            int code = 1001;
+            var access = new AsAccess(false);
+            using (var driver = new BomDialogDriver())
+            {
+                driver.Then("frmDesignerForm", f => BomDialogDriver.Field<Button>(f, "btnUse").PerformClick())
+                      .Then("frmModelExtractSelection", f => BomDialogDriver.Field<Button>(f, "btnOk").PerformClick())
+                      .Then("frmViewerForm", f =>
+                      {
+                          var viewer = BomDialogDriver.Field<DataDynamics.ActiveReports.Viewer.Viewer>(f, "viewer1");
+                          Assert.Contains(viewer.Document.Pages[0].Items, i => i.Text == "IPE300");
+                          f.Close();
+                      })
+                      .Then("DialogForm", f => BomDialogDriver.ChooseFile(f, Path.Combine(Folder, "Used.rdf")));
+                Assert.Equal(1, access.DesignBomAs(VendorPartsList, eReportLocation.kAdvance, -1, Folder, "Model.dwg", ref code));
+                Assert.Equal(0, driver.Pending);
+                Assert.DoesNotContain(driver.Log, l => l.Contains("failed"));
+            }
+
+            Assert.Equal(VendorPartsList * 16 + (int)eReportLocation.kAdvance, code);
+            Assert.True(File.Exists(Path.Combine(Folder, "Used.rdf")));
+        }
+
+        [Fact]
         public void DstvList_WritesTheHeaderAndARecordForBeamsAndPlates()
         {
             AstBomStarter starter = Run(VendorDstvList, 2);
