@@ -5,7 +5,7 @@ namespace DotNetRoots.DatabaseAccess
 {
     /// <summary>
     /// The settings database: the program's default values, strings (Default_STR) and integers
-    /// (Default_INT), by group and name.
+    /// (Default_INT), by key or by group and name.
     /// </summary>
     public class AstorSettings : DatabaseAccessBasis
     {
@@ -20,9 +20,12 @@ namespace DotNetRoots.DatabaseAccess
             get { return s_instance ?? (s_instance = new AstorSettings()); }
         }
 
-        public string GetDefaultString(string name)
+        /// <summary>The value of a default text setting by its key, or "" where there is none.</summary>
+        public string GetDefaultString(string key)
         {
-            return GetDefaultString(0, name);
+            foreach (DataRow row in Query("SELECT Value FROM Default_STR WHERE Key = ?", key).Rows)
+                return Convert.ToString(row[0]);
+            return string.Empty;
         }
 
         /// <summary>The default string of the group, or an empty string where there is none.</summary>
