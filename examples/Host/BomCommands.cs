@@ -236,7 +236,7 @@ namespace Host
             }
             Console.WriteLine("designer closed, code " + code);
             Console.WriteLine("export file: " + exportFile + (File.Exists(exportFile) ? " (" + new FileInfo(exportFile).Length + " bytes)" : " (missing)"));
-            foreach (System.Data.DataRow row in AstorCurrentAddIn.Instance.Query("SELECT [Key], RunName FROM ReportTemplates ORDER BY [Key]").Rows)
+            foreach (System.Data.DataRow row in AstorCurrentAddIn.Instance.Query("SELECT [Key], RunName FROM ReportTemplates WHERE RunName LIKE ? ORDER BY [Key]", "%" + copyName).Rows)
                 Console.WriteLine("user template " + row[0] + ": " + row[1]);
             return 0;
         }
