@@ -1,4 +1,4 @@
-// Stand-in for the enumerations of DataDynamics.ActiveReports.Design: designer actions, tool strips and units.
+// Stand-in for DataDynamics.ActiveReports.Design.DesignerAction, an enumeration of the report designer.
 namespace DataDynamics.ActiveReports.Design
 {
     public enum DesignerAction
@@ -6,8 +6,4 @@ namespace DataDynamics.ActiveReports.Design
         InsertReportHeaderFooter, InsertPageHeaderFooter, InsertGroupHeaderFooter, GroupReOrder,
         BringToFront, SendToBack, FormatBorder, Copy, Paste, Cut, Delete, PageSetup
     }
-
-    public enum DesignerToolStrips { Menu, Standard, Formatting, Control, Alignment, Format }
-
-    public enum MeasurementUnits { Inch, Centimeter }
 }
