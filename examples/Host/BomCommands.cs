@@ -26,6 +26,7 @@ namespace Host
             Console.Error.WriteLine("       host bom-dstv <parts file> <template key> <outdir> [location]");
             Console.Error.WriteLine("       host bom-designer <outdir> <template key> <copy name> <export file>");
             Console.Error.WriteLine("       host bom-preview <report .rdf> <pdf file>");
+            Console.Error.WriteLine("       host dc-report <xml file> <report name> <section>=<line>[|<line>...] ...");
             return 2;
         }
 
@@ -299,6 +300,25 @@ namespace Host
                 foreach (string line in driver.Log) Console.WriteLine("  " + line);
             }
             Console.WriteLine("pdf: " + pdf + (File.Exists(pdf) ? " (" + new FileInfo(pdf).Length + " bytes)" : " (missing)"));
+            return 0;
+        }
+
+        /// <summary>Writes a DC report through AstDcReportWriter: sections given as name=line|line.</summary>
+        private static int DcReport(string[] args)
+        {
+            if (args.Length < 2) return BomUsage();
+            var writer = new AstDcReport.AstDcReportWriter();
+            writer.StartReport(args[1]);
+            foreach (string section in args.Skip(2))
+            {
+                int eq = section.IndexOf('=');
+                writer.addSection(eq < 0 ? section : section.Substring(0, eq));
+                if (eq >= 0)
+                    foreach (string line in section.Substring(eq + 1).Split('|'))
+                        writer.addLine(line);
+            }
+            writer.writeXml(Path.GetFullPath(args[0]));
+            Console.WriteLine("written: " + Path.GetFullPath(args[0]));
             return 0;
         }
 

@@ -21,6 +21,7 @@ namespace Host
                     case "bom-dstv": return BomDstv(rest);
                     case "bom-designer": return BomDesigner(rest);
                     case "bom-preview": return BomPreview(rest);
+                    case "dc-report": return DcReport(rest);
                     default:
                         return Usage();
                 }
