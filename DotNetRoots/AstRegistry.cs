@@ -16,8 +16,8 @@ namespace DotNetRoots
             get { return Convert.ToString(Registry.GetValue(EnvironmentKey, "DataPath", "")).TrimEnd('\\', '/'); }
         }
 
-        /// <summary>The key of the list generator's own settings (last template, XSL folder, viewer file).</summary>
-        public const string BomKey = @"HKEY_CURRENT_USER\SOFTWARE\Welvidex\AdvanceSteel\2012\BOM";
+        /// <summary>The key of the list generator's own settings (last template, XSL folder, viewer file), beside the environment key.</summary>
+        public const string BomKey = @"HKEY_LOCAL_MACHINE\SOFTWARE\Welvidex\AdvanceSteel\2012\BOM";
 
         /// <summary>The template the designer showed last, as "location/key".</summary>
         public static string BOM_LastOpenTemplate
