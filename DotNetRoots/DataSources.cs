@@ -32,25 +32,27 @@ namespace DotNetRoots
             return value;
         }
 
-        /// <summary>The connection string of the database behind one of the host's data source names.</summary>
-        public static string getDBConnectionString(DSCROOTSCOMLib.eDSN dsn)
+        /// <summary>The databases that the host's data source names (DSCROOTSCOMLib.eDSN) stand for.</summary>
+        private static readonly Dictionary<string, string> s_dsnDatabases = new Dictionary<string, string>
         {
-            return getDBConnectionString(DatabaseName(dsn));
-        }
+            { "eDSNGeneral", "AstorBase" },
+            { "eDSNControl", "AstorControl" },
+            { "eDSNRules", "AstorRules" },
+            { "eDSNDefaultUnits", "AstorSettings" },
+            { "eDSNUserUnits", "AstorProfiles" },
+            { "eDSNNewGratingsDownload", "AstorGratings" },
+        };
 
-        /// <summary>The database that each of the host's data source names stands for.</summary>
-        public static string DatabaseName(DSCROOTSCOMLib.eDSN dsn)
+        /// <summary>
+        /// The connection string of the database behind one of the host's data source names. The host's enum is
+        /// taken by its member names, since the host's API itself is built on this library.
+        /// </summary>
+        public static string getDBConnectionString<TDsn>(TDsn dsn) where TDsn : Enum
         {
-            switch (dsn)
-            {
-                case DSCROOTSCOMLib.eDSN.eDSNGeneral: return "AstorBase";
-                case DSCROOTSCOMLib.eDSN.eDSNControl: return "AstorControl";
-                case DSCROOTSCOMLib.eDSN.eDSNRules: return "AstorRules";
-                case DSCROOTSCOMLib.eDSN.eDSNDefaultUnits: return "AstorSettings";
-                case DSCROOTSCOMLib.eDSN.eDSNUserUnits: return "AstorProfiles";
-                case DSCROOTSCOMLib.eDSN.eDSNNewGratingsDownload: return "AstorGratings";
-                default: throw new ArgumentException("No database for the data source " + dsn + ".");
-            }
+            string database;
+            if (!s_dsnDatabases.TryGetValue(dsn.ToString(), out database))
+                throw new ArgumentException("No database for the data source " + dsn + ".");
+            return getDBConnectionString(database);
         }
     }
 }

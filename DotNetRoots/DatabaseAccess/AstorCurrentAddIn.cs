@@ -306,5 +306,7 @@ namespace DotNetRoots.DatabaseAccess
         public void DeleteFromTextsTable(string name) { Execute("DELETE FROM Texts WHERE Name = ?", name); }
 
         #endregion
+
+        public DataTable getTemplateMappingTable() { return ReadTable("TemplateMapping"); }
     }
 }

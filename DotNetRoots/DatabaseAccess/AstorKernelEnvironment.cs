@@ -1,11 +1,10 @@
 using System;
-using System.Collections.Generic;
 using System.Data;
 
 namespace DotNetRoots.DatabaseAccess
 {
     /// <summary>
-    /// The product database AstorKernelEnvironment, reached through ODBC (data source of the same name).
+    /// The kernel environment database: the fields (tokens) list templates can show, and the names of the steel object kinds.
     /// </summary>
     public class AstorKernelEnvironment : DatabaseAccessBasis
     {
@@ -19,5 +18,15 @@ namespace DotNetRoots.DatabaseAccess
         {
             get { return s_instance ?? (s_instance = new AstorKernelEnvironment()); }
         }
+
+        public DataTable getTemplateFieldTable() { return ReadTable("TemplateField"); }
+
+        public DataTable getTemplateFieldHeaderTable() { return ReadTable("TemplateFieldHeader"); }
+
+        public DataTable getTemplateFieldPictureTable() { return ReadTable("TemplateFieldPicture"); }
+
+        public DataTable getTemplateField_BomSpecificTable() { return ReadTable("TemplateField_BomSpecific"); }
+
+        public DataTable getTemplateReportObjectsTable() { return ReadTable("TemplateReportObjects"); }
     }
 }

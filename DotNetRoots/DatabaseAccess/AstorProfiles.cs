@@ -139,5 +139,7 @@ namespace DotNetRoots.DatabaseAccess
                 result.ImportRow(row);
             return result;
         }
+
+        public DataTable getProfileTypeClassDefinitionTable() { return ReadTable("ProfileTypeClassDefinition"); }
     }
 }

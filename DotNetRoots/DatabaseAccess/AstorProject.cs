@@ -1,11 +1,10 @@
 using System;
-using System.Collections.Generic;
 using System.Data;
 
 namespace DotNetRoots.DatabaseAccess
 {
     /// <summary>
-    /// The product database AstorProject, reached through ODBC (data source of the same name).
+    /// The vendor database: the vendor's list templates, report types and categories, and the DSTV tag, part and object tables.
     /// </summary>
     public class AstorProject : DatabaseAccessBasis
     {
@@ -19,5 +18,11 @@ namespace DotNetRoots.DatabaseAccess
         {
             get { return s_instance ?? (s_instance = new AstorProject()); }
         }
+
+        public DataTable getTemplateDStVObjectsTable() { return ReadTable("TemplateDStVObjects"); }
+
+        public DataTable getTemplateDStVPartTable() { return ReadTable("TemplateDStVPart"); }
+
+        public DataTable getTemplateDStVTagTable() { return ReadTable("TemplateDStVTag"); }
     }
 }

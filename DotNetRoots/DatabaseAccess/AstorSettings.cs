@@ -189,5 +189,21 @@ namespace DotNetRoots.DatabaseAccess
         }
 
         #endregion
+
+        /// <summary>The default text of the group, or "" where there is none.</summary>
+        public string GetDefaultString(int group, string name)
+        {
+            foreach (DataRow row in Query("SELECT Value FROM Default_STR WHERE GroupId = ? AND Name = ?", group, name).Rows)
+                return Convert.ToString(row[0]);
+            return string.Empty;
+        }
+
+        /// <summary>The default integer of the group, or 0 where there is none.</summary>
+        public int GetDefaultInt(int group, string name)
+        {
+            foreach (DataRow row in Query("SELECT Value FROM Default_INT WHERE GroupId = ? AND Name = ?", group, name).Rows)
+                return Convert.ToInt32(row[0]);
+            return 0;
+        }
     }
 }

@@ -30,6 +30,11 @@ namespace Host
                     case "manager-defaults-export": return ManagerDefaultsExport(rest);
                     case "manager-defaults-import": return ManagerDefaultsImport(rest);
                     case "manager-licence": return ManagerLicence(rest);
+                    case "bom": return Bom(rest);
+                    case "bom-dstv": return BomDstv(rest);
+                    case "bom-designer": return BomDesigner(rest);
+                    case "bom-preview": return BomPreview(rest);
+                    case "dc-report": return DcReport(rest);
                     default:
                         return Usage();
                 }
