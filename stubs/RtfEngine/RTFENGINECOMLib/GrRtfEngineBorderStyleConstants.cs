@@ -1,0 +1,5 @@
+// Stand-in for the RTF engine's enum GrRtfEngineBorderStyleConstants.
+namespace RTFENGINECOMLib
+{
+    public enum GrRtfEngineBorderStyleConstants { rtfEngineBorderSingle }
+}

@@ -1,0 +1,5 @@
+// Stand-in for the RTF engine's enum GrRtfEngineBorderTypeConstants.
+namespace RTFENGINECOMLib
+{
+    public enum GrRtfEngineBorderTypeConstants { rtfEngineBorderTypeAll }
+}

@@ -1,0 +1,5 @@
+// Stand-in for the RTF engine's enum GrRtfEngineImageFormatConstants.
+namespace RTFENGINECOMLib
+{
+    public enum GrRtfEngineImageFormatConstants { rtfEngineImageFormatJPEG,rtfEngineImageFormatBMP }
+}

@@ -1,0 +1,5 @@
+// Stand-in for the RTF engine's enum GrRtfEngineWidthConstants.
+namespace RTFENGINECOMLib
+{
+    public enum GrRtfEngineWidthConstants { rtfEngineWidthPoints }
+}
