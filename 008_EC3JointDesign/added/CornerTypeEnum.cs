@@ -1,0 +1,8 @@
+// Small enum of the part, written from its callers.
+namespace EC3JointDesign
+{
+    public enum CornerTypeEnum
+    {
+        NO = 0,
+    }
+}

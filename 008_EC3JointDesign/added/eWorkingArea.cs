@@ -1,0 +1,11 @@
+// Small enum of the part, written from its callers.
+namespace AstDocReport
+{
+    public enum eWorkingArea
+    {
+        kElasticNon = 0,
+        kGrossArea = 1,
+        kNetArea = 2,
+        kNetArea2 = 3,
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for the CAD host API type AstSTEELAUTOMATIONLib.PropertySheetData.
+using System;
+using System.Collections.Generic;
+using DSCGEOMCOMLib;
+
+namespace AstSTEELAUTOMATIONLib
+{
+    public class PropertySheetData
+    {
+        public string SheetPrompt { get; set; }
+    }
+}

@@ -1,0 +1,112 @@
+// Stand-in for the CAD host API type AstSTEELAUTOMATIONLib.StraightBeamClass.
+using System;
+using System.Collections.Generic;
+using DSCGEOMCOMLib;
+
+namespace AstSTEELAUTOMATIONLib
+{
+    /// <summary>A straight prismatic beam from a start point to an end point: its X axis runs along it, its Z
+    /// axis is the height of the profile (rotated about X by Rotation), Y the width.</summary>
+    public class StraightBeamClass : StraightBeam
+    {
+        public StraightBeamClass(string profile, string material, IPoint3d start, IPoint3d end, double rotation = 0, string role = "Beam")
+        {
+            Profile = new DSCPROFILESACCESSCOMLib.ProfTypeClass(profile);
+            Material = material;
+            m_start = new Point3dClass(start.x, start.y, start.z);
+            m_end = new Point3dClass(end.x, end.y, end.z);
+            Rotation = rotation;
+            RoleObject = new RoleClass(role);
+            Id = Guid.NewGuid().ToString();
+        }
+
+        private readonly Point3dClass m_start, m_end;
+        public DSCPROFILESACCESSCOMLib.ProfTypeClass Profile { get; private set; }
+        public string Material { get; set; }
+        public double Rotation { get; set; }
+
+        public object Id { get; private set; }
+        public IRole RoleObject { get; set; }
+        public Point3dClass StartPoint { get { return m_start.Clone(); } }
+        public Point3dClass EndPoint { get { return m_end.Clone(); } }
+        public double SystemlineLength { get { return m_start.DistanceTo(m_end); } }
+        public double BeamOffsetX { get; set; }
+
+        public bool IsKindOf(eClassType type)
+        {
+            return type == eClassType.kStraightBeam || type == eClassType.kIStraightBeamObject || type == eClassType.eClassBeam;
+        }
+
+        private CS3dClass At(double t)
+        {
+            var x = m_end.Subtract(m_start).Normalize();
+            var up = Math.Abs(x.z) > 0.999 ? new Vector3dClass(1, 0, 0) : new Vector3dClass(0, 0, 1);
+            var y = up.CrossProduct(x).Normalize();
+            var z = x.CrossProduct(y).Normalize();
+            y.RotateBy(x, Rotation); z.RotateBy(x, Rotation);
+            var o = m_start.Clone().Add(m_end.Subtract(m_start).Multiply(t));
+            return new CS3dClass(o, x, y, z);
+        }
+
+        public CS3dClass cs { get { return At(0); } }
+        public CS3dClass PhysicalCSStart { get { return At(0); } }
+        public CS3dClass PhysicalCSEnd { get { return At(1); } }
+        public CS3dClass PhysicalCSMid { get { return At(0.5); } }
+        public CS3dClass getSysCSMid() { return At(0.5); }
+        public CS3dClass get_PhysicalCSAt(eBeamEnd end) { return (int)end == 0 ? At(0) : At(1); }
+        public CS3dClass getSysCSAt(eBeamEnd end) { return get_PhysicalCSAt(end); }
+
+        public DSCPROFILESACCESSCOMLib.ProfTypeClass getProfType() { return Profile; }
+
+        private double Param(IPoint3d p)
+        {
+            double l = SystemlineLength;
+            return l < 1e-12 ? 0 : new Point3dClass(p.x, p.y, p.z).Subtract(m_start).DotProduct(m_end.Subtract(m_start)) / (l * l);
+        }
+
+        public eBeamEnd get_EndAt(IPoint3d p) { return (eBeamEnd)(Param(p) < 0.5 ? 0 : 1); }
+        public CS3dClass getCSAtPoint(IPoint3d p) { return At(Param(p)); }
+        public Point3dClass getClosestPointToSystemline(IPoint3d p) { return At(Param(p)).Origin; }
+        public Vector3dClass GetCurrentSys2Phys3dOffset() { return new Vector3dClass(); }
+
+        /// <summary>Profile XY (x across the width, y along the height) to the beam system at its start.</summary>
+        public Matrix3dClass getMatSysAsXY2Sys()
+        {
+            var c = At(0);
+            return Matrix3dClass.FromCS(c.Origin, c.YAxis, c.ZAxis, c.XAxis);
+        }
+
+        /// <summary>A point of the profile outline at the start (row 0 top .. 2 bottom, column 0 left .. 2 right) and the beam axis.</summary>
+        public void getRefAxisWCS(eProfRefAxis axis, out IPoint3d point, out IVector3d direction)
+        {
+            var c = At(0);
+            int v = (int)axis, row = v / 10, col = v % 10;
+            double h = Profile.getGeometricalData((eProfCommonData)0), b = Profile.getGeometricalData((eProfCommonData)1);
+            Point3dClass p = c.Origin;
+            p.Add(((Vector3dClass)c.ZAxis).Multiply((1 - row) * h / 2)).Add(((Vector3dClass)c.YAxis).Multiply((col - 1) * b / 2));
+            point = p;
+            direction = (Vector3dClass)c.XAxis;
+        }
+
+        /// <summary>The end systems: the first at the end nearer the other beam (or the start when asked), the
+        /// second at the far end; both with X pointing out of the beam.</summary>
+        public void getCutOuterCS(bool atStart, IBeam other, ref ICS3d cs1, ref ICS3d cs2, ref int conj1, ref int conj2, bool flag)
+        {
+            bool startNear = other == null ? atStart : m_start.DistanceTo(other.PhysicalCSMid.Origin) <= m_end.DistanceTo(other.PhysicalCSMid.Origin);
+            var near = startNear ? At(0) : At(1);
+            var far = startNear ? At(1) : At(0);
+            if (startNear) near.RotateCSAroundZ(Math.PI); else far.RotateCSAroundZ(Math.PI);
+            cs1 = near; cs2 = far;
+            conj1 = startNear ? 0 : 1; conj2 = startNear ? 1 : 0;
+        }
+
+        public void getCutMiterCS(int end, IBeam other, ref ICS3d cs1, ref ICS3d cs2, ref int type1, ref int type2)
+        {
+            getCutOuterCS(end <= 0, other, ref cs1, ref cs2, ref type1, ref type2, false);
+        }
+
+        public IAstModeler getAstModeler(eBodyContext context) { return new BeamModeler(this); }
+
+        internal AugPolygon3dClass Section() { return Profile.getOuterAugPolygon(false, 1e-4, false, false); }
+    }
+}

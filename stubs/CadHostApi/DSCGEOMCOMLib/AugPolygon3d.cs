@@ -1,0 +1,13 @@
+// Stand-in for the CAD host geometry type DSCGEOMCOMLib.AugPolygon3d.
+using System;
+using System.Collections.Generic;
+using AstSTEELAUTOMATIONLib;
+
+namespace DSCGEOMCOMLib
+{
+    public interface AugPolygon3d : IAugPolygon3d
+    {
+        new DSCGEOMCOMLib.ePolyValidity Validity { get; }
+        void Subtract(IAugPolygon3d other, int flags);
+    }
+}

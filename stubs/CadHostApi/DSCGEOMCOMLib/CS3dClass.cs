@@ -1,0 +1,51 @@
+// Stand-in for the CAD host geometry type DSCGEOMCOMLib.CS3dClass.
+using System;
+using System.Collections.Generic;
+using AstSTEELAUTOMATIONLib;
+
+namespace DSCGEOMCOMLib
+{
+    public class CS3dClass : CS3d
+    {
+        private Point3dClass m_origin = new Point3dClass();
+        private Vector3dClass m_x = new Vector3dClass(1, 0, 0), m_y = new Vector3dClass(0, 1, 0), m_z = new Vector3dClass(0, 0, 1);
+
+        public CS3dClass() { }
+
+        public CS3dClass(IPoint3d origin, IVector3d xAxis, IVector3d yAxis, IVector3d zAxis)
+        {
+            m_origin = new Point3dClass(origin.x, origin.y, origin.z);
+            m_x = new Vector3dClass(xAxis.x, xAxis.y, xAxis.z);
+            m_y = new Vector3dClass(yAxis.x, yAxis.y, yAxis.z);
+            m_z = new Vector3dClass(zAxis.x, zAxis.y, zAxis.z);
+        }
+
+        // The host hands out copies: changing a returned axis does not change the system.
+        public dynamic Origin { get { return m_origin.Clone(); } set { m_origin = new Point3dClass(value.x, value.y, value.z); } }
+        public dynamic XAxis { get { return m_x.Clone(); } set { m_x = new Vector3dClass(value.x, value.y, value.z); } }
+        public dynamic YAxis { get { return m_y.Clone(); } set { m_y = new Vector3dClass(value.x, value.y, value.z); } }
+        public dynamic ZAxis { get { return m_z.Clone(); } set { m_z = new Vector3dClass(value.x, value.y, value.z); } }
+
+        public Matrix3dClass Matrix3d { get { return Matrix3dClass.FromCS(m_origin, m_x, m_y, m_z); } }
+
+        public CS3dClass setFrom(ICS3d o)
+        {
+            Origin = o.Origin; XAxis = o.XAxis; YAxis = o.YAxis; ZAxis = o.ZAxis;
+            return this;
+        }
+
+        public void RotateCSAroundX(double angle) { m_y.RotateBy(m_x, angle); m_z.RotateBy(m_x, angle); }
+        public void RotateCSAroundZ(double angle) { m_x.RotateBy(m_z, angle); m_y.RotateBy(m_z, angle); }
+
+        public void TransformBy(IMatrix3d matrix)
+        {
+            m_origin.TransformBy(matrix); m_x.TransformBy(matrix); m_y.TransformBy(matrix); m_z.TransformBy(matrix);
+        }
+
+        /// <summary>The matrix that moves this system onto the other one.</summary>
+        public Matrix3dClass SetToAlignCS(ICS3d other)
+        {
+            return ((CS3dClass)other).Matrix3d.Multiply(Matrix3d.InvertRigid());
+        }
+    }
+}
