@@ -26,7 +26,9 @@ namespace AstDocReport
         Simplified,
         DetailedForFailedChecksOnly,
         None,
-        ForAllLoadcases
+        ForAllLoadcases,
+        // names the joint-design modules use for their default
+        [System.Xml.Serialization.XmlIgnore] NotDisplayUnit = ForAllLoadcases, [System.Xml.Serialization.XmlIgnore] kDispOptionsAll = ForAllLoadcases, [System.Xml.Serialization.XmlIgnore] FormulaAndResults = ForAllLoadcases, [System.Xml.Serialization.XmlIgnore] DisplayIntermediateFormulas = ForAllLoadcases, [System.Xml.Serialization.XmlIgnore] ShowSampleValues = ForAllLoadcases, [System.Xml.Serialization.XmlIgnore] eFormulaAttachTurnOff = ForAllLoadcases, [System.Xml.Serialization.XmlIgnore] ReferenceAndText = ForAllLoadcases, [System.Xml.Serialization.XmlIgnore] Fraction = ForAllLoadcases, [System.Xml.Serialization.XmlIgnore] edo_MATHML_FRACTION = ForAllLoadcases, [System.Xml.Serialization.XmlIgnore] DisplayAll = ForAllLoadcases, [System.Xml.Serialization.XmlIgnore] MATHML = ForAllLoadcases, [System.Xml.Serialization.XmlIgnore] UseBothFormats = ForAllLoadcases, [System.Xml.Serialization.XmlIgnore] kWhenNecessary = ForAllLoadcases
     };
 
     [ComVisible(true)]

@@ -1055,6 +1055,7 @@ namespace AstDocReport {
         
         /// <remarks/>
         right,
+        [System.Xml.Serialization.XmlIgnore] Left = left,
     }
     #endregion //tables
     #region Define enumerations
@@ -1066,7 +1067,23 @@ namespace AstDocReport {
         kNoneBold,
         kPicture,
         kWorkRatio,
-        kFormulaOrSimpleText}
+        kFormulaOrSimpleText,
+        // names the joint-design reports use for kFormulaOrSimpleText
+        [System.Xml.Serialization.XmlIgnore] HL_ITALIC = kFormulaOrSimpleText, [System.Xml.Serialization.XmlIgnore] kNormal = kFormulaOrSimpleText, [System.Xml.Serialization.XmlIgnore] kText = kFormulaOrSimpleText, [System.Xml.Serialization.XmlIgnore] kPSValues = kFormulaOrSimpleText, [System.Xml.Serialization.XmlIgnore] kMath = kFormulaOrSimpleText, [System.Xml.Serialization.XmlIgnore] kInequality = kFormulaOrSimpleText, [System.Xml.Serialization.XmlIgnore] kValue = kFormulaOrSimpleText, [System.Xml.Serialization.XmlIgnore] kJustify = kFormulaOrSimpleText, [System.Xml.Serialization.XmlIgnore] kPSInfo = kFormulaOrSimpleText, [System.Xml.Serialization.XmlIgnore] kOkWithPoints = kFormulaOrSimpleText,
+        // names the joint-design reports use for kCheckOK
+        [System.Xml.Serialization.XmlIgnore] HL_OK = kCheckOK, [System.Xml.Serialization.XmlIgnore] kSatisfactory = kCheckOK,
+        // names the joint-design reports use for kCheckFailed
+        [System.Xml.Serialization.XmlIgnore] HL_FAILED = kCheckFailed, [System.Xml.Serialization.XmlIgnore] kStatusFailed = kCheckFailed, [System.Xml.Serialization.XmlIgnore] kStatusError = kCheckFailed, [System.Xml.Serialization.XmlIgnore] kError = kCheckFailed, [System.Xml.Serialization.XmlIgnore] kAlert = kCheckFailed, [System.Xml.Serialization.XmlIgnore] Error = kCheckFailed,
+        // names the joint-design reports use for kWarning
+        [System.Xml.Serialization.XmlIgnore] HL_WARNING = kWarning, [System.Xml.Serialization.XmlIgnore] kOverwarning = kWarning,
+        // names the joint-design reports use for kNoneBold
+        [System.Xml.Serialization.XmlIgnore] HL_BOLD = kNoneBold,
+        // names the joint-design reports use for kPicture
+        [System.Xml.Serialization.XmlIgnore] HL_PICTURE = kPicture,
+        // names the joint-design reports use for kWorkRatio
+        [System.Xml.Serialization.XmlIgnore] HL_UNDERLINE = kWorkRatio,
+        // names the joint-design reports use for kNone
+        [System.Xml.Serialization.XmlIgnore] kEmpty = kNone}
     #endregion
 
 }

@@ -1,5 +1,5 @@
 // Small enum of the part, written from its callers.
-namespace AstDocReport
+namespace EC3JointDesign
 {
     public enum eWorkingArea
     {

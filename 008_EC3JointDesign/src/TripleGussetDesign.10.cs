@@ -6,7 +6,6 @@ namespace EC3JointDesign
 {
   public partial class TripleGussetDesign : INodeStressAppModule, INodeStressAppModuleExtension
   {
-    private UnitFormattableString m_UnitFormattableString;
     /// <summary>
     /// Method which retruns the value of the distance we need to determine
     /// the highest point of the beam of diagonal n? which attached the wbending gusset plate for the bottom-left bolts
