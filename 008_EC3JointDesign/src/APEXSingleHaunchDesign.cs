@@ -12,6 +12,7 @@ using AstDocReport;
 using DSCGEOMCOMLib;
 using DSCPROFILESACCESSCOMLib;
 using DotNetRoots.DatabaseAccess;
+using eProfCommonData = AstSTEELAUTOMATIONLib.eProfCommonData;
 
 
 

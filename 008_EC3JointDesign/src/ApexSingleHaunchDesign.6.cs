@@ -618,7 +618,7 @@ namespace EC3JointDesign
             haunchCheck.StiffenerInspector = stiffenerInspector;
             haunchCheck.HaunchFlangeMissing = m_bFlangeHaunchMissing;
 
-            if (HaunchAndRafterStrengthCheck.CheckResults.CHECK_FAILED == 
+            if (CheckState.kNotOK == 
                                 (haunchCheck.Check(m_dfM[nTorsorsIndex], m_dfN[nTorsorsIndex], m_dfV[nTorsorsIndex], m_dfN_proj[nTorsorsIndex])))
             {
                 // eJntBad is ORed into the status, so a failure from any check stays set. ORing

@@ -219,9 +219,9 @@ namespace EC3JointDesign
             // Only a single input beam is supported. Any other count stops the check before any
             // report is written.
             if (m_joint.InputObjects.Count != 1)
-            { return eJointStatus.kJointError; }
+            { return AstSTEELAUTOMATIONLib.eJointStatus.kJointError; }
 
-            eJointStatus eJointStatus = eJointStatus.kJointSolved;
+            eJointStatus eJointStatus = AstSTEELAUTOMATIONLib.eJointStatus.kJointSolved;
 
             JointDesignReport Report = new JointDesignReport(new UnitsManager(m_joint.Units));
             Report.Name = Prompts.Instance["CornerBasePlate_ReportTitle"];
@@ -1109,7 +1109,7 @@ namespace EC3JointDesign
             check.StandardEN = m_StandardEN;
             
             // A non-zero result from the check means at least one bolt check failed.
-            int nCheckResult = check.Check(m_dfM[nTorsorsIndex], m_dfN[nTorsorsIndex], m_dfV[nTorsorsIndex]);
+            int nCheckResult = (int)check.Check(m_dfM[nTorsorsIndex], m_dfN[nTorsorsIndex], m_dfV[nTorsorsIndex]);
 
             if (nCheckResult != 0)
             {

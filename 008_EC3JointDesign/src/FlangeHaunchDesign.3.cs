@@ -108,7 +108,7 @@ namespace EC3JointDesign
             chkHaunchRafter.HaunchFlangeMissing = m_bFlangeHaunchMissing;
 
             #endregion
-            eCheckStatus resStatus = chkHaunchRafter.Check(
+            eCheckStatus resStatus = (eCheckStatus)chkHaunchRafter.Check(
                 m_dfM[nTorsorsIndex],
                 m_dfN[nTorsorsIndex],
                 m_dfV[nTorsorsIndex],
@@ -401,7 +401,7 @@ namespace EC3JointDesign
             check.DiagramOutputPath = m_joint.GetModuleOutputFileName(this) + ".jpg";
             check.DiagramOutputPath_Stiffness = m_joint.GetModuleOutputFileName(this) + "Stiffness.jpg";
 
-            eCheckStatus resStatus = check.Check(m_dfN_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex], m_dfM[nTorsorsIndex]);
+            eCheckStatus resStatus = (eCheckStatus)check.Check(m_dfN_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex], m_dfM[nTorsorsIndex]);
 
             if (resStatus != eCheckStatus.kPassed)
             {

@@ -189,7 +189,7 @@ namespace EC3JointDesign
             // Downward distances are found by casting the same line in the opposite direction.
             if (!bTopDist)
                 vctToMainBeam.Multiply(-1);
-            Point3dArray oInters = new Point3dArrayClass();
+            IPoint3dArray oInters = new Point3dArrayClass();
             Line3d oLineVerticalAxis = new Line3dClass();
             IAstModeler oAModeler;
             try

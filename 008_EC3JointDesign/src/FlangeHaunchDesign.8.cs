@@ -6,6 +6,7 @@ using DSCPROFILESACCESSCOMLib;
 using ASTCONTROLSLib;
 using DotNetRoots.SQLQueries;
 using DotNetRoots.DatabaseServices;
+using eProfCommonData = AstSTEELAUTOMATIONLib.eProfCommonData;
 
 namespace EC3JointDesign
 {
@@ -318,7 +319,7 @@ namespace EC3JointDesign
             dEndPlateProjRight = (double)Utils.getJointParameter(m_joint, "EndPlateProjRight", 0.0);
             dEndPlateLength = (double)Utils.getJointParameter(m_joint, "EndPlateLength", 200.0);
             dEndPlateWidth = (double)Utils.getJointParameter(m_joint, "EndPlateWidth", 100.0);
-            if (nEndPlateLength == (int)DesignSystem.ePlateLengthSetting.PLATE_LENGTH_AUTOMATIC)
+            if (nEndPlateLength == (int)ePlateLengthSetting.PLATE_LENGTH_AUTOMATIC)
             {
                 // In automatic mode the plate covers the sloped section depth, the haunch and both
                 // projections. For example, 400 / cos(0) + 150 + 20 + 20 = 590 mm.
@@ -332,12 +333,12 @@ namespace EC3JointDesign
                 // With a fixed length, the projection that is not given absorbs the remainder and
                 // can come out negative when the length is smaller than the section plus the
                 // haunch. In any other fixed mode both projections stay at zero.
-                if ((int)DesignSystem.ePlateLengthSetting.PLATE_LENGTH_CONTINUE_ABOVE == nEndPlateLength)
+                if ((int)ePlateLengthSetting.PLATE_LENGTH_CONTINUE_ABOVE == nEndPlateLength)
                 {
                     topProj = dEndPlateProjTop;
                     bottomProj = length - (h + dHaunchHeight) - topProj;
                 }
-                if ((int)DesignSystem.ePlateLengthSetting.PLATE_LENGTH_CONTINUE_BELOW == nEndPlateLength)
+                if ((int)ePlateLengthSetting.PLATE_LENGTH_CONTINUE_BELOW == nEndPlateLength)
                 {
                     bottomProj = dEndPlateProjBottom;
                     topProj = length - (h + dHaunchHeight) - bottomProj;
@@ -346,7 +347,7 @@ namespace EC3JointDesign
             }
 
 
-            if (nEndPlateWidth == (int)DesignSystem.ePlateWidthSetting.PLATE_WIDTH_AUTOMATIC)
+            if (nEndPlateWidth == (int)ePlateWidthSetting.PLATE_WIDTH_AUTOMATIC)
             {
                 width = flangeWidth + dEndPlateProjLeft + dEndPlateProjRight;
 
@@ -384,7 +385,7 @@ namespace EC3JointDesign
 
             // With no haunch, neither position flag is set, so only the moment sign decides the
             // row order.
-            if (fillerData.nHaunchType == (int)DesignSystem.eHaunchType.HAUNCH_TYPE_NONE)
+            if (fillerData.nHaunchType == (int)eHaunchType.HAUNCH_TYPE_NONE)
             {
                 bIsMinPosition = bIsMaxPosition = false;
             }
@@ -649,7 +650,7 @@ namespace EC3JointDesign
         {
             double hf = m_dSecBeamHeight - m_dSecBeamFlangeThick;
 
-            if (fillerData.nHaunchType != (int)DesignSystem.eHaunchType.HAUNCH_TYPE_NONE)
+            if (fillerData.nHaunchType != (int)eHaunchType.HAUNCH_TYPE_NONE)
             {
                 IBeam firstBeam = (m_joint.InputObjects as AstSTEELAUTOMATIONLib.IAstObjectsArr)[0] as IBeam;
                 IBeam secondBeam = (m_joint.InputObjects as AstSTEELAUTOMATIONLib.IAstObjectsArr)[1] as IBeam;
@@ -708,7 +709,7 @@ namespace EC3JointDesign
                 double h = 0.0;
                 // A sloped flange of thickness t measured normal to itself spans t / cos(angle)
                 // vertically. For example, 15 mm at 10 degrees gives about 15.23 mm.
-                if (fillerData.nHaunchType == (int)DesignSystem.eHaunchType.HAUNCH_TYPE_RHS_SHS_CHS)
+                if (fillerData.nHaunchType == (int)eHaunchType.HAUNCH_TYPE_RHS_SHS_CHS)
                 {
                     IProfType beamType = ((m_joint.InputObjects as AstSTEELAUTOMATIONLib.IAstObjectsArr)[1] as IBeam).getProfType();
                     IProfType pProfileHelper = beamType;

@@ -22,17 +22,21 @@ namespace EC3JointDesign {
         TubeBasePlate,
         CornerBasePlate,
         HSSBracingComplex,
-        SpliceJoint
+        SpliceJoint,
+        HaunchEndPlate = FlangeHaunch
     }
 
     public enum eDetailedReportFormat {
         RTF,
-        HTML
+        HTML,
+        rfHTML = HTML
     }
 
     public enum eTextReportFormat {
         ShortTxt,
-        LongTxt
+        LongTxt,
+        // names the modules use for the long (conclusion) text report
+        ConclusionTxt = LongTxt, DetailedTxt = LongTxt, CompleteTxt = LongTxt, TxtFileReport = LongTxt
     }
 
     public enum CheckState {
@@ -59,7 +63,9 @@ namespace EC3JointDesign {
 
     public enum DesignSystem {
         Metric,
-        Imperial
+        Imperial,
+        // the bolt hole's name for the system with the 2 mm clearance
+        ASDWSD = Metric
     } ;
 
     /// <summary>
@@ -69,6 +75,8 @@ namespace EC3JointDesign {
     public enum eLoadDirection {
         kParallelWithWeb,
         kParallelWithFlange,
+        // the corner base plate's name for the first load direction
+        kDoubleBendingMoment = kParallelWithWeb,
     }
 
     public enum eVerification {
@@ -91,7 +99,8 @@ namespace EC3JointDesign {
 
     public enum eBoltsOption {
         Normal,
-        Preloaded
+        Preloaded,
+        NonPreloaded = Normal
     }
 
     public enum eSlipResistant {
@@ -109,12 +118,14 @@ namespace EC3JointDesign {
 
     public enum eStandardEN {
         EN_10025,
-        EN_10025_5
+        EN_10025_5,
+        EN_10025_1 = EN_10025_5
     }
 
     public enum eSteel {
         kExposed,
-        kNotExposed
+        kNotExposed,
+        Embedded = kNotExposed
     }
 
     #region enum UnitType

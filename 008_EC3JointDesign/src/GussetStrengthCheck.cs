@@ -91,13 +91,13 @@ namespace EC3JointDesign
                 case eCheckType.kOnGusset:
                     // The report section is chosen by check type. Any other type adds no section
                     // heading, but the checks below still run.
-                    m_Report.AddSection(EC3Joints.Prompts.Instance["JCheckGusset"]);
+                    m_Report.AddSection(Prompts.Instance["JCheckGusset"]);
                     break;
                 case eCheckType.kOnSandwich:
-                    m_Report.AddSection(EC3Joints.Prompts.Instance["JCheckSandwich"]);
+                    m_Report.AddSection(Prompts.Instance["JCheckSandwich"]);
                     break;
                 case eCheckType.kOnTabPlate:
-                    m_Report.AddSection(EC3Joints.Prompts.Instance["JCheckTabPlate"]);
+                    m_Report.AddSection(Prompts.Instance["JCheckTabPlate"]);
                     break;
             }
 
@@ -142,10 +142,10 @@ namespace EC3JointDesign
             // Compression reaches this check as a negative force, so it is made positive before it
             // is compared with a positive resistance.
             dN = System.Math.Abs(dN); // Be sure it is a positive value
-            m_Report.AddSubSection(EC3Joints.Prompts.Instance["JCheck_ComprBuck"]);
+            m_Report.AddSubSection(Prompts.Instance["JCheck_ComprBuck"]);
 
-            m_Report.AddParagraph(EC3Joints.Prompts.Instance["JCheck_ComprBuck_Formula"]);
-            m_Report.AddParagraph(EC3Joints.Prompts.Instance["JCheck_ComprBuck_Formula_Extended"]);
+            m_Report.AddParagraph(Prompts.Instance["JCheck_ComprBuck_Formula"]);
+            m_Report.AddParagraph(Prompts.Instance["JCheck_ComprBuck_Formula_Extended"]);
 
             // Calculate non-dimensional slenderness of gusset
             double dConstant = Math.PI * Math.Sqrt(m_GussetMaterial.E / m_GussetMaterial.Fy);
@@ -162,7 +162,7 @@ namespace EC3JointDesign
             // plastic value. For lambda up to 0.2 the formula itself gives about 1.
             double chi = System.Math.Min(1.0, 1.0 / (phi + System.Math.Sqrt(phi * phi - lambda * lambda)));
 
-            m_Report.AddParagraph(GenericString.Format(EC3Joints.Prompts.Instance["JCheck_ComprBuck_Formula_Vals"],
+            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheck_ComprBuck_Formula_Vals"],
                 dN, chi, m_dBucklingArea, m_GussetMaterial.Fy, m_dGammaM1), ParagraphStatus.kValue);
 
             // The buckling resistance is chi * A * fy / gammaM1. Unlike the other checks, it is
@@ -181,10 +181,10 @@ namespace EC3JointDesign
             {
                 return cs;
             }
-            m_Report.AddSubSection(EC3Joints.Prompts.Instance["JCheck_ShearTear"]);
+            m_Report.AddSubSection(Prompts.Instance["JCheck_ShearTear"]);
             double dDiameter = m_BoltPattern.BoltDiameter + m_BoltPattern.Hole.SafetyTolerance;
-            m_Report.AddParagraph(GenericString.Format(EC3Joints.Prompts.Instance["JCheckBracing_BlockTear_Formula"], 1));
-            m_Report.AddParagraph(EC3Joints.Prompts.Instance["JCheckBracing_BlockTear_Formula2_Extended"]);
+            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheckBracing_BlockTear_Formula"], 1));
+            m_Report.AddParagraph(Prompts.Instance["JCheckBracing_BlockTear_Formula2_Extended"]);
 
             // Net tension area across the group is the nh - 1 column spacings minus nh - 1 holes,
             // times the thickness. For example, with nh = 3, spacing 80, hole 22 and t = 10: (160
@@ -210,7 +210,7 @@ namespace EC3JointDesign
                 dAnv *= 2.0;
             }
 
-            m_Report.AddParagraph(GenericString.Format(EC3Joints.Prompts.Instance["JCheckBracing_BlockTear_Formula2_Vals"],
+            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheckBracing_BlockTear_Formula2_Vals"],
                 dN, m_nNumberOfIdenticalConnObjs, m_GussetMaterial.Fu, dAnt, m_dGammaM2, m_GussetMaterial.Fy, dAnv, m_dGammaM0, System.Math.Sqrt(3.0)),
                 ParagraphStatus.kValue);
 
@@ -230,8 +230,8 @@ namespace EC3JointDesign
             {
                 return cs;
             }
-            m_Report.AddSubSection(EC3Joints.Prompts.Instance["JCheckBracing_TensonUltim"]);
-            m_Report.AddParagraph(EC3Joints.Prompts.Instance["JCheckBracing_TensonUltim_Formula"]);
+            m_Report.AddSubSection(Prompts.Instance["JCheckBracing_TensonUltim"]);
+            m_Report.AddParagraph(Prompts.Instance["JCheckBracing_TensonUltim_Formula"]);
 
             double dDiameter = m_BoltPattern.BoltDiameter + m_BoltPattern.Hole.SafetyTolerance;
             // Without bolts there are no holes to deduct.
@@ -304,8 +304,8 @@ namespace EC3JointDesign
 
             dNt *= m_dGussetThickness;
 
-            m_Report.AddParagraph(EC3Joints.Prompts.Instance["JCheckBracing_TensonUltim_Formula1_Extended"]);
-            m_Report.AddParagraph(GenericString.Format(EC3Joints.Prompts.Instance["JCheckBracing_TensonUltim_Formula1_Vals"], dN,
+            m_Report.AddParagraph(Prompts.Instance["JCheckBracing_TensonUltim_Formula1_Extended"]);
+            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheckBracing_TensonUltim_Formula1_Vals"], dN,
                 m_nNumberOfIdenticalConnObjs, dNt, m_GussetMaterial.Fu, m_dGammaM2), ParagraphStatus.kValue);
 
             // The net section resistance is 0.9 * Anet * fu / gammaM2, scaled by the number of
@@ -326,14 +326,14 @@ namespace EC3JointDesign
             // formula is used, with the absolute force value.
             if (dN > 1e-06)
             {
-                m_Report.AddSubSection(EC3Joints.Prompts.Instance["JCheckBracing_TensonYield"]);
+                m_Report.AddSubSection(Prompts.Instance["JCheckBracing_TensonYield"]);
             }
             else
             {
-                m_Report.AddSubSection(EC3Joints.Prompts.Instance["JCheckBracing_ComprYield"]);
+                m_Report.AddSubSection(Prompts.Instance["JCheckBracing_ComprYield"]);
             }
-            m_Report.AddParagraph(EC3Joints.Prompts.Instance["JCheckBracing_TensonYield_Formula"]);
-            m_Report.AddParagraph(EC3Joints.Prompts.Instance["JCheckBracing_TensonYield_Formula_Extended"]);
+            m_Report.AddParagraph(Prompts.Instance["JCheckBracing_TensonYield_Formula"]);
+            m_Report.AddParagraph(Prompts.Instance["JCheckBracing_TensonYield_Formula_Extended"]);
 
             double dArea = 0;
             switch (m_CheckType)
@@ -386,7 +386,7 @@ namespace EC3JointDesign
 
             dArea *= m_dGussetThickness;
 
-            m_Report.AddParagraph(GenericString.Format(EC3Joints.Prompts.Instance["JCheckBracing_TensonYield_Formula_Vals"],
+            m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheckBracing_TensonYield_Formula_Vals"],
                 Math.Abs(dN), m_nNumberOfIdenticalConnObjs, dArea, m_GussetMaterial.Fy, m_dGammaM0), ParagraphStatus.kValue);
 
             // Gross section resistance is n * A * fy / gammaM0, compared against |N|.

@@ -1231,7 +1231,7 @@ namespace EC3JointDesign
             // If the profile table gives no sectional area, the area of the outer polygon of the
             // profile is used instead.
             if (Utils.Equals(dfArea, 0.0))
-                dfArea = ((AstNamespace2.IAugPolygon3d)((AstNamespace.IBeam)(AstNamespace.IStraightBeam)m_joint.InputObjects[1]).getProfType().getOuterAugPolygon(true, 0.0, false, false)).Area;
+                dfArea = ((AstNamespace.IAugPolygon3d)((AstNamespace.IBeam)(AstNamespace.IStraightBeam)m_joint.InputObjects[1]).getProfType().getOuterAugPolygon(true, 0.0, false, false)).Area;
             rotSCheck.BeamArea = dfArea;
 
             enumStatus = rotSCheck.Check(m_dfN_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex], Math.Abs(m_dfM[nTorsorsIndex])) == 0 ? AstorenumNamespace.eJointStatus.eJointStatus_eOK : AstorenumNamespace.eJointStatus.eJointStatus_eFixNeeded;

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using AstSTEELAUTOMATIONLib;
 using DSCPROFILESACCESSCOMLib;
 using DSCGEOMCOMLib;
+using eProfCommonData = AstSTEELAUTOMATIONLib.eProfCommonData;
 
 namespace EC3JointDesign
 {

@@ -150,7 +150,7 @@ namespace EC3JointDesign
                 double dSelfTrusquinage = 0.0;
                 // The gauge distance is taken from the column (input object 0). A result that is
                 // not positive falls back to 30.
-                Utils.GetGaugeLinesDist((IBeam)((IStressModuleJoint)m_joint).InputObjects[0], out dSelfTrusquinage);
+                Utils.GetGaugeLinesDist((IBeam)((IStressModuleJoint)m_joint).InputObjects[0], out dSelfTrusquinage, false);
                 fillerData.dTrusquinage = Utils.getJointParameter(m_joint, "Trusquinage", (dSelfTrusquinage > 0.0 )? dSelfTrusquinage: 30.0);
 
                 fillerData.nNoBoltsAcross = Utils.getJointParameter(m_joint, "NoBoltsAcross", 1);

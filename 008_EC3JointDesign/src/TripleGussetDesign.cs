@@ -11,6 +11,7 @@ using DotNetRoots.DatabaseAccess;
 using DSCPROFILESACCESSCOMLib;
 using System.Runtime.InteropServices;
 using System.Collections.Generic;
+using eProfCommonData = AstSTEELAUTOMATIONLib.eProfCommonData;
 
 namespace EC3JointDesign
 {

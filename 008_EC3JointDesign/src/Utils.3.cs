@@ -164,7 +164,7 @@ namespace EC3JointDesign
         }
 
         //get joint parameter
-        public static object getJointParameter(StressModuleJoint pCurJoint, string sKey, object defaultValue)
+        public static dynamic getJointParameter(StressModuleJoint pCurJoint, string sKey, object defaultValue)
         {            
             bool bKeyExists = false;
             object retVal = defaultValue;

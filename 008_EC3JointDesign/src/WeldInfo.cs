@@ -38,7 +38,7 @@ namespace EC3JointDesign {
             m_ConnObjMaterial = new Material[0];
         }
 
-        public WeldInfo(int _NoSeams, double _WeldThickness, double _EfectiveLength, double _MinimumLength, double _MaximumLength, Material[] _ConnObjMaterial) {
+        public WeldInfo(int _NoSeams, double _WeldThickness, double _EfectiveLength, double _MinimumLength, double _MaximumLength, params Material[] _ConnObjMaterial) {
             m_nNoSeams = _NoSeams;
             m_dThickness = _WeldThickness;
             m_dEffectiveLength = _EfectiveLength;

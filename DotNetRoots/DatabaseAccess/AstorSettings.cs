@@ -6,7 +6,7 @@ namespace DotNetRoots.DatabaseAccess
 {
     /// <summary>
     /// The product's default settings: table Defaults (Section, Name, Value) of database AstorSettings, the
-    /// section being a settings type number or a database name; and the anchor defaults (table AnchorDefaults).
+    /// section being a settings type number; and the anchor defaults (table AnchorDefaults).
     /// </summary>
     public class AstorSettings : DatabaseAccessBasis
     {
@@ -34,10 +34,10 @@ namespace DotNetRoots.DatabaseAccess
         }
 
         public string GetDefaultString(int section, string name) { return Value(section.ToString(CultureInfo.InvariantCulture), name) ?? ""; }
-        public string GetDefaultString(DotNetConstants.eDatabases db, string name) { return Value(db.ToString(), name) ?? ""; }
+        public string GetDefaultString(DotNetConstants.eDatabases db, string name) { return GetDefaultString((int)db, name); }
 
         public double GetDefaultDouble(int section, string name) { return ToDouble(Value(section.ToString(CultureInfo.InvariantCulture), name)); }
-        public double GetDefaultDouble(DotNetConstants.eDatabases db, string name) { return ToDouble(Value(db.ToString(), name)); }
+        public double GetDefaultDouble(DotNetConstants.eDatabases db, string name) { return GetDefaultDouble((int)db, name); }
 
         public int GetDefaultInt(int section, string name) { return (int)Math.Round(GetDefaultDouble(section, name)); }
         public int GetDefaultInt(DotNetConstants.eDatabases db, string name) { return (int)Math.Round(GetDefaultDouble(db, name)); }

@@ -7,6 +7,6 @@ namespace AstSTEELAUTOMATIONLib
 {
     public class PropertySheetData
     {
-        public string SheetPrompt { get; set; }
+        public object SheetPrompt { get; set; }
     }
 }

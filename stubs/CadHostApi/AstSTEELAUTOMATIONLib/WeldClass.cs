@@ -17,7 +17,7 @@ namespace AstSTEELAUTOMATIONLib
         public double Thickness { get; private set; }
         public string Material { get { return ""; } }
         public bool IsKindOf(eClassType type) { return false; }
-        public bool IsCombiWelding() { return false; }
+        public int IsCombiWelding() { return 0; }
         public eWeldType GetWeldType(eWeldSeam seam) { return m_type; }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the CAD host API enum AstSTEELAUTOMATIONLib.eProfCommonData (names as the plug-in code calls them).
+// Stand-in for the CAD host API enum AstSTEELAUTOMATIONLib.eProfCommonData (names as the plug-in code calls them): 0 height, 1 width, 2 web thickness, 3 flange thickness, 4 root radius, 5 flange bevel, 6 half width.
 namespace AstSTEELAUTOMATIONLib
 {
     public enum eProfCommonData
@@ -116,5 +116,13 @@ namespace AstSTEELAUTOMATIONLib
         stlLh = 0,
         t_f = 3,
         t_fw = 2,
+        PROF_HEIGHT = 0,
+        PROF_FLANGE_WIDTH = 1,
+        eProfCommonData_SectionWidth = 1,
+        exTopFlangeWidth = 1,
+        PROF_TW = 2,
+        PROF_TF = 3,
+        PROF_FLANGE_THICK = 3,
+        exHalfTopFlangeWidth = 6,
     }
 }

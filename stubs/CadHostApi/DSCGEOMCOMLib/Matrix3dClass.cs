@@ -6,7 +6,7 @@ using AstSTEELAUTOMATIONLib;
 namespace DSCGEOMCOMLib
 {
     /// <summary>An affine 4x4 matrix (rotation and translation) acting on points and vectors.</summary>
-    public class Matrix3dClass : IMatrix3d, IMatrix4x4
+    public class Matrix3dClass : IMatrix4x4
     {
         public readonly double[,] M = new double[4, 4];
 
