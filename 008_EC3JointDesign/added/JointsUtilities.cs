@@ -61,7 +61,7 @@ namespace EC3JointDesign
         /// <summary>Where the system lines of the first two input beams meet (their closest point), or the UCS origin.</summary>
         public static void getIntersectionPoint(IAstObjectsArr inputObjects, out IPoint3d intersectionPoint, IPoint3d ucsOrigin)
         {
-            intersectionPoint = new Point3dClass(ucsOrigin.x, ucsOrigin.y, ucsOrigin.z);
+            intersectionPoint = ucsOrigin == null ? new Point3dClass() : new Point3dClass(ucsOrigin.x, ucsOrigin.y, ucsOrigin.z);
             if (inputObjects.Count < 2) return;
             IBeam a = inputObjects[0], b = inputObjects[1];
             var la = new Line3dClass(); la.CreateFromPoints(a.StartPoint, a.EndPoint);

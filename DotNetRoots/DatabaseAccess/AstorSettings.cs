@@ -5,14 +5,13 @@ using System.Globalization;
 namespace DotNetRoots.DatabaseAccess
 {
     /// <summary>
-    /// The product's default settings: table Defaults (Section, Name, Value) of database AstorSettings, the
-    /// section being a settings type number; and the anchor defaults (table AnchorDefaults).
+    /// The product's default settings, by group (settings section) and name: tables Default_STR, Default_INT and
+    /// Default_DBL of database AstorSettings; and the anchor defaults (table AnchorDefaults).
     /// </summary>
     public class AstorSettings : DatabaseAccessBasis
     {
         public enum SettingsTypes
         {
-            General = 0,
             NSA = 0,
         }
 
@@ -27,33 +26,40 @@ namespace DotNetRoots.DatabaseAccess
             get { return s_instance ?? (s_instance = new AstorSettings()); }
         }
 
-        private string Value(string section, string name)
+        /// <summary>The default string of the group, or an empty string where there is none.</summary>
+        public string GetDefaultString(int group, string name)
         {
-            DataTable t = Query("SELECT [Value] FROM Defaults WHERE [Section] = ? AND [Name] = ?", section, name);
-            return t.Rows.Count == 0 ? null : Convert.ToString(t.Rows[0][0], CultureInfo.InvariantCulture);
+            foreach (DataRow row in Query("SELECT Value FROM Default_STR WHERE GroupId = ? AND Name = ?", group, name).Rows)
+                return Convert.ToString(row[0]);
+            return string.Empty;
         }
 
-        public string GetDefaultString(int section, string name) { return Value(section.ToString(CultureInfo.InvariantCulture), name) ?? ""; }
+        /// <summary>The default integer of the group, or 0 where there is none.</summary>
+        public int GetDefaultInt(int group, string name)
+        {
+            foreach (DataRow row in Query("SELECT Value FROM Default_INT WHERE GroupId = ? AND Name = ?", group, name).Rows)
+                return Convert.ToInt32(row[0]);
+            return 0;
+        }
+
+        /// <summary>The default number of the group, or 0 where there is none.</summary>
+        public double GetDefaultDouble(int group, string name)
+        {
+            foreach (DataRow row in Query("SELECT Value FROM Default_DBL WHERE GroupId = ? AND Name = ?", group, name).Rows)
+                return Convert.ToDouble(row[0], CultureInfo.InvariantCulture);
+            return 0;
+        }
+
         public string GetDefaultString(DotNetConstants.eDatabases db, string name) { return GetDefaultString((int)db, name); }
-
-        public double GetDefaultDouble(int section, string name) { return ToDouble(Value(section.ToString(CultureInfo.InvariantCulture), name)); }
+        public int GetDefaultInt(DotNetConstants.eDatabases db, string name) { return GetDefaultInt((int)db, name); }
         public double GetDefaultDouble(DotNetConstants.eDatabases db, string name) { return GetDefaultDouble((int)db, name); }
-
-        public int GetDefaultInt(int section, string name) { return (int)Math.Round(GetDefaultDouble(section, name)); }
-        public int GetDefaultInt(DotNetConstants.eDatabases db, string name) { return (int)Math.Round(GetDefaultDouble(db, name)); }
-
-        private static double ToDouble(string s)
-        {
-            double d;
-            return double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? d : 0;
-        }
 
         /// <summary>The anchor of the given defaults key: standard, set, material, diameter and a second value (length or distance).</summary>
         public void GetAnchorDefaults(int key, out string standard, out string set, out string material, out double diameter, out double secondValue)
         {
             standard = set = material = "";
             diameter = secondValue = 0;
-            DataTable t = Query("SELECT [Standard], [AnchorSet], [Material], [Diameter], [SecondValue] FROM AnchorDefaults WHERE [Key] = ?", key);
+            DataTable t = Query("SELECT Standard, AnchorSet, Material, Diameter, SecondValue FROM AnchorDefaults WHERE KeyId = ?", key);
             if (t.Rows.Count == 0) return;
             DataRow r = t.Rows[0];
             standard = Convert.ToString(r[0]); set = Convert.ToString(r[1]); material = Convert.ToString(r[2]);

@@ -7,7 +7,7 @@ namespace AstSTEELAUTOMATIONLib
 {
     /// <summary>A straight prismatic beam from a start point to an end point: its X axis runs along it, its Z
     /// axis is the height of the profile (rotated about X by Rotation), Y the width.</summary>
-    public class StraightBeamClass : StraightBeam
+    public class StraightBeamClass : StraightBeam, EqualPartObject
     {
         public StraightBeamClass(string profile, string material, IPoint3d start, IPoint3d end, double rotation = 0, string role = "Beam")
         {
