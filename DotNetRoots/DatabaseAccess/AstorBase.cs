@@ -5,7 +5,7 @@ using System.Globalization;
 namespace DotNetRoots.DatabaseAccess
 {
     /// <summary>
-    /// The product's base data: materials (table Materials: Name, RunName, Fu, Fy, E in kN/m2) and bolt sets
+    /// The product's base data: materials (table Materials: Name, RunName, Fu, Fy, E in N/mm2) and bolt sets
     /// (table BoltDimensions: Standard, Diameter, HeadHeight, NutHeight, WasherThickness, HeadWidth, NutWidth in mm).
     /// </summary>
     public class AstorBase : DatabaseAccessBasis
@@ -23,7 +23,7 @@ namespace DotNetRoots.DatabaseAccess
 
         private static double D(object o) { return o == DBNull.Value ? 0 : Convert.ToDouble(o, CultureInfo.InvariantCulture); }
 
-        /// <summary>Fills the run name, ultimate and yield strength and elastic modulus of the named material (kN/m2).</summary>
+        /// <summary>Fills the run name, ultimate and yield strength and elastic modulus of the named material (N/mm2).</summary>
         public void readMaterialEfforts(string name, ref string runName, ref double fu, ref double fy, ref double e)
         {
             DataTable t = Query("SELECT [RunName], [Fu], [Fy], [E] FROM Materials WHERE [Name] = ? OR [RunName] = ?", name, name);

@@ -17,6 +17,8 @@ namespace Host
             {
                 switch (args[0])
                 {
+                    case "joint": return Joint(rest);
+                    case "joint-page": return JointPage(rest);
                     default:
                         return Usage();
                 }

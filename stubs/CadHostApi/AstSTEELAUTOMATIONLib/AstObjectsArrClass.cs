@@ -13,5 +13,6 @@ namespace AstSTEELAUTOMATIONLib
         public int Count { get { return m_items.Count; } }
         public dynamic this[object index] { get { return m_items[Convert.ToInt32(index)]; } }
         public void Add(object item) { m_items.Add(item); }
+        public void RemoveAt(int index) { m_items.RemoveAt(index); }
     }
 }

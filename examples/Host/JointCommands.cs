@@ -1,0 +1,260 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using AstSTEELAUTOMATIONLib;
+using DSCGEOMCOMLib;
+
+namespace Host
+{
+    /// <summary>
+    /// The host's part for the joint-design modules (008): builds a joint of straight beams, hands it to a module,
+    /// asks it to check the joint, and shows what came back; or shows one of the modules' pages in a form.
+    /// </summary>
+    public static partial class Program
+    {
+        private static readonly string[] s_jointModules =
+        {
+            "BasePlateDesign", "BasePlateCutDesign", "TubeBasePlateDesign", "CornerBasePlateDesign", "ShearPlateDesign",
+            "ClipAngleDesign", "ClipAngleSkewedDesign", "DoubleSideClipAngle", "SingleSideEndPlateDesign", "MomentEndPlateDesign",
+            "FlangeHaunchDesign", "ApexSingleHaunchDesign", "SpliceJointDesign", "SingleGussetDesign", "DoubleGussetDesign",
+            "TripleGussetDesign", "HSSBracingComplexDesign",
+        };
+
+        private static int JointUsage()
+        {
+            Console.Error.WriteLine("usage: joint <module> [main=<section>] [sec=<section>] [brace=<section>] [mat=<steel>] [M=<kNm>] [N=<kN>] [V=<kN>]");
+            Console.Error.WriteLine("             [beams=<count>] [out=<folder>] [param:<Name>=<value>] [setting:<Name>=<value>]");
+            Console.Error.WriteLine("       joint-page <settings|simpletorsors|torsors> [<module>] [set:<control>=<value> ...]");
+            Console.Error.WriteLine("modules: " + string.Join(", ", s_jointModules));
+            return 2;
+        }
+
+        /// <summary>The joint of the arguments: the module's layout of beams, with sections, steel and loads as given.</summary>
+        public static StressModuleJointClass BuildJoint(string module, Dictionary<string, string> a)
+        {
+            string mat = Arg(a, "mat", "S355");
+            var joint = new StressModuleJointClass { JointName = module.Replace("Design", "") };
+            joint.OutputFolder = Arg(a, "out", Path.Combine(Path.GetTempPath(), "joint-" + module));
+            Directory.CreateDirectory(joint.OutputFolder);
+            var arr = (AstObjectsArrClass)joint.InputObjects;
+            Func<double, double, double, Point3dClass> P = (x, y, z) => new Point3dClass(x, y, z);
+            Action<string, Point3dClass, Point3dClass, string> beam = (section, s, e, role) => arr.Add(new StraightBeamClass(section, mat, s, e, 0, role));
+            string column = Arg(a, "main", "HEB300"), sec = Arg(a, "sec", "IPE300");
+            double half = new DSCPROFILESACCESSCOMLib.ProfTypeClass(column).getGeometricalData((eProfCommonData)0) / 2;
+            switch (module)
+            {
+                case "BasePlateDesign":
+                case "BasePlateCutDesign":
+                case "CornerBasePlateDesign":
+                    beam(Arg(a, "main", "HEB200"), P(0, 0, 0), P(0, 0, 3000), "Column");
+                    break;
+                case "TubeBasePlateDesign":
+                    beam(Arg(a, "main", "RHS200x200x10"), P(0, 0, 0), P(0, 0, 3000), "Column");
+                    break;
+                case "DoubleSideClipAngle":
+                    beam(column, P(0, 0, -2000), P(0, 0, 2000), "Column");
+                    beam(sec, P(half, 0, 0), P(half + 5000, 0, 0), "Beam");
+                    beam(sec, P(-half, 0, 0), P(-half - 5000, 0, 0), "Beam");
+                    break;
+                case "ApexSingleHaunchDesign":
+                    beam(sec, P(0, 0, 0), P(-6000, 0, -600), "Rafter");
+                    beam(sec, P(0, 0, 0), P(6000, 0, -600), "Rafter");
+                    break;
+                case "SpliceJointDesign":
+                    beam(sec, P(-5000, 0, 0), P(0, 0, 0), "Beam");
+                    beam(sec, P(0, 0, 0), P(5000, 0, 0), "Beam");
+                    break;
+                case "SingleGussetDesign":
+                case "DoubleGussetDesign":
+                case "TripleGussetDesign":
+                case "HSSBracingComplexDesign":
+                {
+                    bool hss = module.StartsWith("HSS");
+                    string brace = Arg(a, "brace", hss ? "CHS114.3x5" : "L100x100x10");
+                    int braces = module.StartsWith("Single") ? 1 : module.StartsWith("Double") ? 2 : module.StartsWith("Triple") ? 3 : 2;
+                    beam(column, P(0, 0, -3000), P(0, 0, 3000), "Column");
+                    if (module.StartsWith("Triple")) beam(sec, P(half, 0, 0), P(half + 5000, 0, 0), "Beam");
+                    double[] angles = { 45, -45, 0 };
+                    for (int i = 0; i < braces; i++)
+                    {
+                        double r = angles[i] * Math.PI / 180, d0 = half + 300;
+                        beam(brace, P(d0 * Math.Cos(r), 0, d0 * Math.Sin(r)), P((d0 + 4000) * Math.Cos(r), 0, (d0 + 4000) * Math.Sin(r)), "Bracing");
+                    }
+                    break;
+                }
+                default:
+                    beam(column, P(0, 0, -2000), P(0, 0, 2000), "Column");
+                    beam(sec, P(half, 0, 0), P(half + 5000, 0, 0), "Beam");
+                    break;
+            }
+            int count;
+            if (a.ContainsKey("beams") && int.TryParse(a["beams"], out count))
+                while (arr.Count > count)
+                    arr.RemoveAt(arr.Count - 1);
+
+            // The simple maximum torsors: M (kNm), N and V (kN) as the host holds them (kN m, kN).
+            var cases = new JointLoadingCasesClass();
+            string[] suffix = { "", "2", "3" };
+            for (int b = 0; b < 3; b++)
+            {
+                var c = new JointLoadingCaseClass { Name = "SimpleMaxTorsor" + suffix[b] };
+                string s = b == 0 ? "" : (b + 1).ToString(CultureInfo.InvariantCulture);
+                foreach (var (key, factor, dflt) in new[] { ("M", 1.0, 50.0), ("N", 1.0, 20.0), ("V", 1.0, 100.0) })
+                    c.JointEfforts.Add(new JointEffortClass { value = factor * Num(Arg(a, key + s, Arg(a, key, dflt.ToString(CultureInfo.InvariantCulture)))) });
+                cases.Add(c);
+            }
+            joint.LoadingCases = cases;
+
+            foreach (var kv in a)
+            {
+                if (kv.Key.StartsWith("param:")) joint.Parameters[kv.Key.Substring(6)] = Value(kv.Value);
+                if (kv.Key.StartsWith("setting:")) joint.ModuleData[kv.Key.Substring(8)] = Value(kv.Value);
+            }
+            return joint;
+        }
+
+        private static string Arg(Dictionary<string, string> a, string key, string dflt)
+        {
+            string v;
+            return a.TryGetValue(key, out v) ? v : dflt;
+        }
+
+        private static double Num(string s) { return double.Parse(s, CultureInfo.InvariantCulture); }
+
+        private static object Value(string s)
+        {
+            int i; double d;
+            if (int.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out i)) return i;
+            if (double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out d)) return d;
+            return s;
+        }
+
+        private static Dictionary<string, string> KeyValues(IEnumerable<string> args)
+        {
+            var a = new Dictionary<string, string>(StringComparer.Ordinal);
+            foreach (string s in args)
+            {
+                int eq = s.IndexOf('=');
+                if (eq > 0) a[s.Substring(0, eq)] = s.Substring(eq + 1);
+            }
+            return a;
+        }
+
+        public static INodeStressAppModule CreateModule(string name)
+        {
+            Type t = typeof(EC3JointDesign.BasePlateDesign).Assembly.GetType("EC3JointDesign." + name, false);
+            if (t == null || !typeof(INodeStressAppModule).IsAssignableFrom(t))
+                throw new ArgumentException("no joint-design module " + name);
+            return (INodeStressAppModule)Activator.CreateInstance(t);
+        }
+
+        /// <summary>joint module [key=value ...]: checks the joint and prints the status, the figures and the reports.</summary>
+        private static int Joint(string[] args)
+        {
+            if (args.Length == 0 || !s_jointModules.Contains(args[0]))
+                return JointUsage();
+            var joint = BuildJoint(args[0], KeyValues(args.Skip(1)));
+            var module = CreateModule(args[0]);
+            module.Joint = joint;
+            eJointStatus status = module.CheckJoint();
+            int s = (int)status;
+            Console.WriteLine("status: {0} ({1})", s, s == 0 ? "no calculation" : (s & 2) != 0 ? "calculated, not verified" : "calculated, verified");
+            foreach (string key in new[] { "ConnectionCapacityErrorsNumber", "ConnectionCapacityMaxRatio", "ConnectionCapacityMinRatio" })
+            {
+                object v = joint.GetJointNSAModuleSpecificData(module, key);
+                if (v != null) Console.WriteLine("{0}: {1}", key, Convert.ToString(v, CultureInfo.InvariantCulture));
+            }
+            foreach (string file in Directory.GetFiles(joint.OutputFolder, joint.JointName + "_" + args[0] + "*").OrderBy(f => f))
+                Console.WriteLine("report: {0} ({1} bytes)", file, new FileInfo(file).Length);
+            return 0;
+        }
+
+        /// <summary>joint-page page [module] [set:control=value ...]: shows the page in a form, applies the edits, and
+        /// prints what the page wrote back to the joint.</summary>
+        private static int JointPage(string[] args)
+        {
+            if (args.Length == 0)
+                return JointUsage();
+            string moduleName = args.Length > 1 && !args[1].Contains("=") ? args[1] : "MomentEndPlateDesign";
+            var a = KeyValues(args.Skip(1));
+            var joint = BuildJoint(moduleName, a);
+            var module = CreateModule(moduleName);
+            module.Joint = joint;
+            var before = new Dictionary<string, object>(joint.ModuleData);
+            bool detailedBefore = joint.UseDetailedTorsors;
+            var pages = new RulePageArray();
+            var sheet = new PropertySheetData();
+            switch (args[0])
+            {
+                case "settings": module.GetUserSettingsPages(pages, sheet); break;
+                case "torsors": module.GetUserPages(pages, sheet); break;
+                case "simpletorsors": { var p = new RulePage(); module.GetUserTorsorsPage(p); pages.Add(p); break; }
+                default: return JointUsage();
+            }
+            using (var form = new Form { Width = 640, Height = 480 })
+            {
+                foreach (RulePage page in pages)
+                {
+                    var control = Control.FromHandle(new IntPtr(page.hWnd));
+                    Console.WriteLine("page: {0} ({1}), title {2}", control.GetType().Name, control.Controls.Count + " controls", page.title);
+                    control.Dock = DockStyle.Fill;
+                    control.Visible = true;
+                    form.Controls.Add(control);
+                    foreach (var kv in a.Where(k => k.Key.StartsWith("set:")))
+                        Edit(control, kv.Key.Substring(4), kv.Value);
+                }
+                form.Show();
+                Application.DoEvents();
+                form.Close();
+            }
+            if (args[0] == "torsors") module.FreeUserPages();
+            if (args[0] == "simpletorsors") module.FreeUserTorsorsPage();
+            foreach (var kv in joint.ModuleData.OrderBy(k => k.Key))
+            {
+                object old;
+                bool changed = !before.TryGetValue(kv.Key, out old) || !Equals(old, kv.Value);
+                Console.WriteLine("{0} {1} = {2}", changed ? "written:" : "kept:   ", kv.Key, FormatValue(kv.Value));
+            }
+            if (joint.UseDetailedTorsors != detailedBefore) Console.WriteLine("written: UseDetailedTorsors = {0}", joint.UseDetailedTorsors);
+            var cases = joint.GetJointNSAModuleLoadingCases(module);
+            for (int i = 0; i < cases.Count; i++)
+            {
+                var c = cases[i];
+                var values = new List<string>();
+                for (int j = 0; j < c.JointEfforts.Count; j++) values.Add(c.JointEfforts[j].value.ToString("0.###", CultureInfo.InvariantCulture));
+                Console.WriteLine("load case {0}: {1}", c.Name, string.Join(" ", values));
+            }
+            return 0;
+        }
+
+        private static string FormatValue(object v)
+        {
+            return v == null ? "null" : Convert.ToString(v, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>Edits a control of the page as a user would: a combo's selected index, a check box, a grid cell (row,col).</summary>
+        private static void Edit(Control root, string name, string value)
+        {
+            Control c = root.Controls.Find(name.Split('[')[0], true).FirstOrDefault();
+            if (c == null) { Console.WriteLine("no control " + name); return; }
+            if (c is ComboBox) ((ComboBox)c).SelectedIndex = int.Parse(value, CultureInfo.InvariantCulture);
+            else if (c is CheckBox) ((CheckBox)c).Checked = value == "1" || value == "true";
+            else if (c is AxASTCONTROLSLib.AxAstCheckBoxControl) ((AxASTCONTROLSLib.AxAstCheckBoxControl)c).Value = value == "1" || value == "true";
+            else if (c is AxASTCONTROLSLib.AxAstOCXGrid)
+            {
+                // name[row,col]
+                var rc = name.Substring(name.IndexOf('[') + 1).TrimEnd(']').Split(',');
+                var grid = ((AxASTCONTROLSLib.AxAstOCXGrid)c).Grid;
+                int row = int.Parse(rc[0], CultureInfo.InvariantCulture), col = int.Parse(rc[1], CultureInfo.InvariantCulture);
+                grid.CurrentCell = grid[col, row];
+                grid.BeginEdit(true);
+                grid[col, row].Value = value;
+                grid.EndEdit();
+            }
+            else c.Text = value;
+        }
+    }
+}
