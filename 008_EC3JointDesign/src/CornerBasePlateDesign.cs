@@ -1130,7 +1130,7 @@ namespace EC3JointDesign
 
             //Bolt centroid in tension calculation
             BoltStrengthCheck Checker = new BoltStrengthCheck(EC3Joints.CornerBasePlate, new UnitsManager(m_joint.Units),
-                                                              Report, m_DesignSystem, BoltPattern, null, null);
+                                                              Report, m_DesignSystem, BoltPattern, new double[0], new double[0]);
             
             Checker.ThreadCondition = m_BoltThreadCondition;
             Checker.BoltStandard = fillerData.sBoltType;

@@ -90,6 +90,14 @@ namespace Host
                     beam(sec, P(half, 0, 0), P(half + 5000, 0, 0), "Beam");
                     break;
             }
+            // The objects the joint made: its plates, named by role as the modules look them up.
+            var created = (AstObjectsArrClass)joint.CreatedObjects;
+            string plateMat = Arg(a, "platemat", mat);
+            Action<string, double, double, double> plate = (role, l, w, t) =>
+                created.Add(new PlateClass(role, plateMat, new CS3dClass(), l, w, t));
+            foreach (string role in CreatedRoles(module))
+                plate(role, 400, 300, Num(Arg(a, "plate", "20")));
+
             int count;
             if (a.ContainsKey("beams") && int.TryParse(a["beams"], out count))
                 while (arr.Count > count)
@@ -114,6 +122,27 @@ namespace Host
                 if (kv.Key.StartsWith("setting:")) joint.ModuleData[kv.Key.Substring(8)] = Value(kv.Value);
             }
             return joint;
+        }
+
+        /// <summary>The roles of the plates a joint of the module holds.</summary>
+        private static string[] CreatedRoles(string module)
+        {
+            switch (module)
+            {
+                case "BasePlateDesign":
+                case "BasePlateCutDesign":
+                case "TubeBasePlateDesign":
+                case "CornerBasePlateDesign": return new[] { "Baseplate" };
+                case "SingleGussetDesign":
+                case "DoubleGussetDesign":
+                case "TripleGussetDesign": return new[] { "Gusset", "EndPlate" };
+                case "HSSBracingComplexDesign": return new[] { "Gusset", "EndPlate", "SandwichPlate", "Cover1" };
+                case "ApexSingleHaunchDesign": return new[] { "EndPlate" };
+                case "MomentEndPlateDesign":
+                case "SingleSideEndPlateDesign":
+                case "FlangeHaunchDesign": return new[] { "Endplate" };
+                default: return new string[0];
+            }
         }
 
         private static string Arg(Dictionary<string, string> a, string key, string dflt)
