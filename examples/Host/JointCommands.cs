@@ -276,12 +276,7 @@ namespace Host
             {
                 // name[row,col]
                 var rc = name.Substring(name.IndexOf('[') + 1).TrimEnd(']').Split(',');
-                var grid = ((AxASTCONTROLSLib.AxAstOCXGrid)c).Grid;
-                int row = int.Parse(rc[0], CultureInfo.InvariantCulture), col = int.Parse(rc[1], CultureInfo.InvariantCulture);
-                grid.CurrentCell = grid[col, row];
-                grid.BeginEdit(true);
-                grid[col, row].Value = value;
-                grid.EndEdit();
+                ((AxASTCONTROLSLib.AxAstOCXGrid)c).EditCell(int.Parse(rc[0], CultureInfo.InvariantCulture), int.Parse(rc[1], CultureInfo.InvariantCulture), value);
             }
             else c.Text = value;
         }

@@ -16,8 +16,8 @@ INSERT OR REPLACE INTO Default_DBL (GroupId, Name, Value) VALUES (0, 'StiffenerF
 INSERT OR REPLACE INTO Default_DBL (GroupId, Name, Value) VALUES (0, 'Pattern_Wy', 60);
 INSERT OR REPLACE INTO Default_DBL (GroupId, Name, Value) VALUES (0, 'Pattern_Dx', 70);
 INSERT OR REPLACE INTO Default_DBL (GroupId, Name, Value) VALUES (0, 'Pattern_Diameter', 20);
-INSERT OR REPLACE INTO Default_DBL (GroupId, Name, Value) VALUES (0, 'MinIntermedDistanceHoles', 2.2);
-INSERT OR REPLACE INTO Default_DBL (GroupId, Name, Value) VALUES (0, 'MinEdgeDistanceHoles', 1.2);
+INSERT OR REPLACE INTO Default_DBL (GroupId, Name, Value) VALUES (0, 'MinIntermedDistanceHoles', 3.0);
+INSERT OR REPLACE INTO Default_DBL (GroupId, Name, Value) VALUES (0, 'MinEdgeDistanceHoles', 1.5);
 INSERT OR REPLACE INTO Default_DBL (GroupId, Name, Value) VALUES (0, 'StiffenerChamferValueI', 15);
 INSERT OR REPLACE INTO Default_DBL (GroupId, Name, Value) VALUES (0, 'StiffenerChamferValueU', 15);
 INSERT OR REPLACE INTO Default_DBL (GroupId, Name, Value) VALUES (0, 'StiffenerChamferIncrI', 0);
