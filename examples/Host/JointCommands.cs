@@ -100,8 +100,12 @@ namespace Host
 
             int count;
             if (a.ContainsKey("beams") && int.TryParse(a["beams"], out count))
+            {
                 while (arr.Count > count)
                     arr.RemoveAt(arr.Count - 1);
+                for (int i = arr.Count; i < count; i++)
+                    beam(sec, P(0, 1000 * i, 0), P(5000, 1000 * i, 0), "Beam");
+            }
 
             // The simple maximum torsors: M (kNm), N and V (kN) as the host holds them (kN m, kN).
             var cases = new JointLoadingCasesClass();
@@ -188,15 +192,16 @@ namespace Host
             var joint = BuildJoint(args[0], KeyValues(args.Skip(1)));
             var module = CreateModule(args[0]);
             module.Joint = joint;
+            DateTime start = DateTime.Now.AddSeconds(-1);
             eJointStatus status = module.CheckJoint();
             int s = (int)status;
             Console.WriteLine("status: {0} ({1})", s, s == 0 ? "no calculation" : (s & 2) != 0 ? "calculated, not verified" : "calculated, verified");
             foreach (string key in new[] { "ConnectionCapacityErrorsNumber", "ConnectionCapacityMaxRatio", "ConnectionCapacityMinRatio" })
             {
-                object v = joint.GetJointNSAModuleSpecificData(module, key);
-                if (v != null) Console.WriteLine("{0}: {1}", key, Convert.ToString(v, CultureInfo.InvariantCulture));
+                object v;
+                if (joint.ModuleData.TryGetValue(key, out v)) Console.WriteLine("{0}: {1}", key, Convert.ToString(v, CultureInfo.InvariantCulture));
             }
-            foreach (string file in Directory.GetFiles(joint.OutputFolder, joint.JointName + "_" + args[0] + "*").OrderBy(f => f))
+            foreach (string file in Directory.GetFiles(joint.OutputFolder).Where(f => File.GetLastWriteTime(f) >= start).OrderBy(f => f))
                 Console.WriteLine("report: {0} ({1} bytes)", file, new FileInfo(file).Length);
             return 0;
         }

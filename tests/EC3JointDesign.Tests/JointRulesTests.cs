@@ -1,0 +1,53 @@
+using System.Linq;
+using Xunit;
+
+namespace EC3JointDesign.Tests
+{
+    /// <summary>The rules the checks rest on: the work ratio follows the load, a failed check makes the joint not
+    /// verified, and a joint of the wrong make-up is not calculated.</summary>
+    public class JointRulesTests
+    {
+        [Theory]
+        [InlineData("DoubleGussetDesign", "N")]
+        [InlineData("SingleSideEndPlateDesign", "V")]
+        [InlineData("SingleGussetDesign", "N")]
+        public void HeavierLoadGivesHigherRatio(string module, string load)
+        {
+            var light = JointRun.Check(module, "M=0", "N=1", "V=1", load + "=300");
+            var heavy = JointRun.Check(module, "M=0", "N=1", "V=1", load + "=600");
+
+            Assert.True(heavy.Figure("ConnectionCapacityMaxRatio") > light.Figure("ConnectionCapacityMaxRatio"));
+            Assert.True(heavy.Figure("ConnectionCapacityErrorsNumber") >= light.Figure("ConnectionCapacityErrorsNumber"));
+        }
+
+        [Theory]
+        [InlineData("DoubleGussetDesign", "N")]
+        [InlineData("SingleSideEndPlateDesign", "V")]
+        public void LightLoadIsVerifiedAndOverloadIsNot(string module, string load)
+        {
+            var light = JointRun.Check(module, "M=0", "N=1", "V=1");
+            var over = JointRun.Check(module, "M=0", "N=1", "V=1", load + "=3000");
+
+            Assert.Equal(1, light.Status);
+            Assert.Equal(0.0, light.Figure("ConnectionCapacityErrorsNumber"));
+            Assert.True(over.Calculated);
+            Assert.True(over.NotVerified);
+            Assert.True(over.Figure("ConnectionCapacityErrorsNumber") > 0);
+            Assert.True(over.Figure("ConnectionCapacityMaxRatio") > 100);
+        }
+
+        [Theory]
+        [InlineData("BasePlateDesign", "2")]
+        [InlineData("MomentEndPlateDesign", "1")]
+        [InlineData("DoubleSideClipAngle", "2")]
+        [InlineData("SpliceJointDesign", "3")]
+        public void WrongNumberOfBeamsGivesNoCalculation(string module, string beams)
+        {
+            var run = JointRun.Check(module, "beams=" + beams);
+
+            Assert.Equal(0, run.Status);
+            Assert.Empty(run.Files);
+            Assert.False(run.Joint.ModuleData.ContainsKey("ConnectionCapacityErrorsNumber"));
+        }
+    }
+}

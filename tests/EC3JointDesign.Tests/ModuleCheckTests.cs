@@ -1,0 +1,40 @@
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace EC3JointDesign.Tests
+{
+    /// <summary>Each module checks the joint the host hands it, writes its reports and its capacity figures.</summary>
+    public class ModuleCheckTests
+    {
+        [Theory]
+        [InlineData("BasePlateDesign")]
+        [InlineData("BasePlateCutDesign")]
+        [InlineData("CornerBasePlateDesign")]
+        [InlineData("ShearPlateDesign")]
+        [InlineData("ClipAngleDesign")]
+        [InlineData("ClipAngleSkewedDesign")]
+        [InlineData("DoubleSideClipAngle")]
+        [InlineData("SingleSideEndPlateDesign")]
+        [InlineData("MomentEndPlateDesign")]
+        [InlineData("FlangeHaunchDesign")]
+        [InlineData("SpliceJointDesign")]
+        [InlineData("SingleGussetDesign")]
+        [InlineData("DoubleGussetDesign")]
+        [InlineData("HSSBracingComplexDesign")]
+        public void CheckJointCalculatesAndReports(string module)
+        {
+            var run = JointRun.Check(module);
+
+            Assert.True(run.Calculated, module + " status " + run.Status);
+            string rtf = run.Module.GetLastReportFilename(false);
+            Assert.EndsWith(".rtf", rtf);
+            Assert.Contains(rtf, run.Files);
+            string text = File.ReadAllText(rtf);
+            Assert.StartsWith("{\\rtf1", text);
+            Assert.Contains("EN 1993-1-8", text);
+            Assert.True(run.Joint.ModuleData.ContainsKey("ConnectionCapacityErrorsNumber"));
+            Assert.True(run.Figure("ConnectionCapacityMaxRatio") >= run.Figure("ConnectionCapacityMinRatio"));
+        }
+    }
+}
