@@ -52,7 +52,7 @@ namespace Host
                     beam(Arg(a, "main", "HEB200"), P(0, 0, 0), P(0, 0, 3000), "Column");
                     break;
                 case "TubeBasePlateDesign":
-                    beam(Arg(a, "main", "RHS200x200x10"), P(0, 0, 0), P(0, 0, 3000), "Column");
+                    beam(Arg(a, "main", "CHS219.1x8"), P(0, 0, 0), P(0, 0, 3000), "Column");
                     break;
                 case "DoubleSideClipAngle":
                     beam(column, P(0, 0, -2000), P(0, 0, 2000), "Column");
@@ -73,10 +73,9 @@ namespace Host
                 case "HSSBracingComplexDesign":
                 {
                     bool hss = module.StartsWith("HSS");
-                    string brace = Arg(a, "brace", hss ? "CHS114.3x5" : "L100x100x10");
+                    string brace = Arg(a, "brace", hss || module.StartsWith("Triple") ? "CHS114.3x5" : "L100x100x10");
                     int braces = module.StartsWith("Single") ? 1 : module.StartsWith("Double") ? 2 : module.StartsWith("Triple") ? 3 : 2;
                     beam(column, P(0, 0, -3000), P(0, 0, 3000), "Column");
-                    if (module.StartsWith("Triple")) beam(sec, P(half, 0, 0), P(half + 5000, 0, 0), "Beam");
                     double[] angles = { 45, -45, 0 };
                     for (int i = 0; i < braces; i++)
                     {
@@ -119,6 +118,9 @@ namespace Host
                 cases.Add(c);
             }
             joint.LoadingCases = cases;
+
+            // the joint's own parameters where its layout needs other than the modules' defaults
+            if (module == "TubeBasePlateDesign") joint.Parameters["PlateShape"] = 1;
 
             foreach (var kv in a)
             {
