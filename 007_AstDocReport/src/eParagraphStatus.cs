@@ -1,6 +1,9 @@
 namespace AstDocReport
 {
-    /// <summary>The RTF writer's names for the ParagraphStatus values.</summary>
+    /// <summary>
+    /// How the RTF report shows a paragraph. A paragraph stores its status as the int of
+    /// ParagraphStatus, so each name here has the value of its ParagraphStatus counterpart.
+    /// </summary>
     public enum eParagraphStatus
     {
         Description = ParagraphStatus.kNone,
@@ -10,5 +13,6 @@ namespace AstDocReport
         Title = ParagraphStatus.kNoneBold,
         Picture = ParagraphStatus.kPicture,
         Data = ParagraphStatus.kWorkRatio,
+        Formula = ParagraphStatus.kFormulaOrSimpleText
     }
 }

@@ -36,6 +36,9 @@ namespace EC3JointDesign.Tests
             string text = File.ReadAllText(rtf);
             Assert.StartsWith("{\\rtf1", text);
             Assert.Contains("EN 1993-1-8", text);
+            string quick = run.Module.GetLastReportFilename(true);
+            Assert.Contains(quick, run.Files);
+            Assert.Contains("joint design", File.ReadAllText(quick));
             // every module but the apex haunch writes its capacity figures back to the joint
             if (module != "ApexSingleHaunchDesign")
                 Assert.True(run.Figure("ConnectionCapacityMaxRatio") >= run.Figure("ConnectionCapacityMinRatio"));

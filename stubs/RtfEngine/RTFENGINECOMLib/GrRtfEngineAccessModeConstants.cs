@@ -1,5 +1,9 @@
-// Stand-in for the RTF engine's enum GrRtfEngineAccessModeConstants.
+// Stand-in for the RTF engine's GrRtfEngineAccessModeConstants (RTFENGINECOMLib): how a document is opened.
 namespace RTFENGINECOMLib
 {
-    public enum GrRtfEngineAccessModeConstants { rtfEngineAccessModeWrite }
+    public enum GrRtfEngineAccessModeConstants
+    {
+        /// <summary>A new document is written; CloseDocument saves it.</summary>
+        rtfEngineAccessModeWrite
+    }
 }

@@ -1,5 +1,10 @@
-// Stand-in for the RTF engine's enum GrRtfEngineAlignTypeConstants.
+// Stand-in for the RTF engine's GrRtfEngineAlignTypeConstants (RTFENGINECOMLib): paragraph and cell alignment.
 namespace RTFENGINECOMLib
 {
-    public enum GrRtfEngineAlignTypeConstants { rtfEngineAlignTypeLeft,rtfEngineAlignTypeCenter,rtfEngineAlignTypeRight }
+    public enum GrRtfEngineAlignTypeConstants
+    {
+        rtfEngineAlignTypeLeft,
+        rtfEngineAlignTypeCenter,
+        rtfEngineAlignTypeRight
+    }
 }

@@ -1,5 +1,8 @@
-// Stand-in for the RTF engine's enum GrRtfEngineBorderStyleConstants.
+// Stand-in for the RTF engine's GrRtfEngineBorderStyleConstants (RTFENGINECOMLib): the line of a cell border.
 namespace RTFENGINECOMLib
 {
-    public enum GrRtfEngineBorderStyleConstants { rtfEngineBorderSingle }
+    public enum GrRtfEngineBorderStyleConstants
+    {
+        rtfEngineBorderSingle
+    }
 }

@@ -1,5 +1,9 @@
-// Stand-in for the RTF engine's enum GrRtfEngineImageFormatConstants.
+// Stand-in for the RTF engine's GrRtfEngineImageFormatConstants (RTFENGINECOMLib): the format of a picture file.
 namespace RTFENGINECOMLib
 {
-    public enum GrRtfEngineImageFormatConstants { rtfEngineImageFormatJPEG,rtfEngineImageFormatBMP }
+    public enum GrRtfEngineImageFormatConstants
+    {
+        rtfEngineImageFormatJPEG,
+        rtfEngineImageFormatBMP
+    }
 }

@@ -1,5 +1,9 @@
-// Stand-in for the RTF engine's enum GrRtfEngineLanguageIDTypeConstants.
+// Stand-in for the RTF engine's GrRtfEngineLanguageIDTypeConstants (RTFENGINECOMLib): how language ids are given.
 namespace RTFENGINECOMLib
 {
-    public enum GrRtfEngineLanguageIDTypeConstants { rtfEngineLanguageIDHex }
+    public enum GrRtfEngineLanguageIDTypeConstants
+    {
+        /// <summary>The ids are numeric Windows language ids (1033 = 0x409, English US).</summary>
+        rtfEngineLanguageIDHex
+    }
 }

@@ -1,5 +1,8 @@
-// Stand-in for the RTF engine's enum GrRtfEngineTabLeaderConstants.
+// Stand-in for the RTF engine's GrRtfEngineTabLeaderConstants (RTFENGINECOMLib): the leader before TOC page numbers.
 namespace RTFENGINECOMLib
 {
-    public enum GrRtfEngineTabLeaderConstants { rtfEngineTabLeaderNone }
+    public enum GrRtfEngineTabLeaderConstants
+    {
+        rtfEngineTabLeaderNone
+    }
 }

@@ -1,6 +1,12 @@
-// Stand-in for the RTF engine's enum GrRtfEngineTableOfContentsConstants (flags).
+// Stand-in for the RTF engine's GrRtfEngineTableOfContentsConstants (RTFENGINECOMLib): table-of-contents options.
 namespace RTFENGINECOMLib
 {
     [System.Flags]
-    public enum GrRtfEngineTableOfContentsConstants { rtfEngineStyleSheetTOCAsHyperlinks = 1, rtfEngineStyleSheetTOCUseStyleOutlineLevel = 2 }
+    public enum GrRtfEngineTableOfContentsConstants
+    {
+        /// <summary>The entries link to the headings (TOC switch \h).</summary>
+        rtfEngineStyleSheetTOCAsHyperlinks = 1,
+        /// <summary>Styles named "Heading N" get outline level N-1, which the TOC collects (switch \u).</summary>
+        rtfEngineStyleSheetTOCUseStyleOutlineLevel = 2
+    }
 }

@@ -1,5 +1,9 @@
-// Stand-in for the RTF engine's enum GrRtfEngineWidthConstants.
+// Stand-in for the RTF engine's GrRtfEngineWidthConstants (RTFENGINECOMLib): how StartTable's widths are given.
 namespace RTFENGINECOMLib
 {
-    public enum GrRtfEngineWidthConstants { rtfEngineWidthPoints }
+    public enum GrRtfEngineWidthConstants
+    {
+        /// <summary>One width per cell (columns times rows, row by row), in centimetres.</summary>
+        rtfEngineWidthPoints
+    }
 }
