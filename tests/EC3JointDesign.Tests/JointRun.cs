@@ -5,6 +5,8 @@ using System.Linq;
 using AstSTEELAUTOMATIONLib;
 using Program.Tests;
 
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace EC3JointDesign.Tests
 {
     /// <summary>A module's check of a joint that the example host builds, as the host runs it.</summary>
