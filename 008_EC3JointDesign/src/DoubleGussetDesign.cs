@@ -101,7 +101,7 @@ namespace EC3JointDesign
 
         public eJointStatus ExportJoint()
         {
-            return eJointStatus.jsOK;
+            return eJointStatus.kJStatusNone;
         }
 
         public void FreeUserPages()
@@ -228,12 +228,12 @@ namespace EC3JointDesign
 
         public eJointStatus ImportJoint()
         {
-            return eJointStatus.jsOK;
+            return eJointStatus.kJStatusNone;
         }
 
         public eJointStatus PresizeJoint()
         {
-            return eJointStatus.jsOK;
+            return eJointStatus.kJStatusNone;
         }
 
         //
@@ -246,7 +246,7 @@ namespace EC3JointDesign
         /// <returns>Result of the joint check</returns>
         public eJointStatus CheckJoint()
         {
-            eJointStatus status = eJointStatus.jsOK;
+            eJointStatus status = eJointStatus.kJStatusNone;
 
             // A joint with fewer than three input objects (column plus two braces) is not checked.
             // It returns jsOK, and no report is written.

@@ -41,6 +41,8 @@ namespace EC3JointDesign.Tests
         [InlineData("MomentEndPlateDesign", "1")]
         [InlineData("DoubleSideClipAngle", "2")]
         [InlineData("SpliceJointDesign", "3")]
+        [InlineData("DoubleGussetDesign", "2")]
+        [InlineData("TripleGussetDesign", "3")]
         public void WrongNumberOfBeamsGivesNoCalculation(string module, string beams)
         {
             var run = JointRun.Check(module, "beams=" + beams);
