@@ -32,3 +32,18 @@ INSERT OR REPLACE INTO WeldNames VALUES (0, 'Weld on the column side'), (1, 'Web
   (24, 'Haunch flange weld'), (25, 'Haunch web weld'), (26, 'Top haunch flange to plate weld'), (27, 'Bottom haunch flange to plate weld'),
   (28, 'Top haunch web to flange weld'), (29, 'Bottom haunch web to flange weld'), (30, 'Top haunch web to plate weld'),
   (31, 'Bottom haunch web to plate weld'), (32, 'Top haunch web to beam weld'), (33, 'Bottom haunch web to beam weld');
+-- What each module's report lists under "Joint parameters": the description, the joint parameters (arithmetic of
+-- them is evaluated; each ends with two spaces, as the word reader stops short of the last characters) and how the value is shown (0 number, 1 distance, 2 angle, 3 weight, 4 area, 5 volume).
+INSERT OR REPLACE INTO JointParametersDescription VALUES
+  ('EC3BASEPLATE_NSAMODULE', 1, 'Base plate thickness:', 'BaseThickness  ', 1),
+  ('EC3BASEPLATE_NSAMODULE', 2, 'Base plate length:', 'BaseLength  ', 1),
+  ('EC3BASEPLATE_NSAMODULE', 3, 'Base plate width:', 'BaseWidth  ', 1),
+  ('EC3BASEPLATE_NSAMODULE', 4, 'Number of anchors:', 'ColumnNumber * RowNumber  ', 0),
+  ('EC3BASEPLATE_NSAMODULE', 5, 'Anchor diameter:', 'AnchorDiameter  ', 1),
+  ('EC3MOMENTENDPLATE_NSAMODULE', 1, 'End plate thickness:', 'PlateThickness  ', 1),
+  ('EC3MOMENTENDPLATE_NSAMODULE', 2, 'Bolt diameter:', 'BoltsDiameter  ', 1),
+  ('EC3SHEARPLATE_NSAMODULE', 1, 'Plate thickness:', 'PlateThickness  ', 1),
+  ('EC3SHEARPLATE_NSAMODULE', 2, 'Number of bolts:', 'HorizNoBolts * Gr1NoLines  ', 0),
+  ('EC3SHEARPLATE_NSAMODULE', 3, 'Bolt diameter:', 'BoltsDiameter  ', 1),
+  ('EC3SINGLESIDEENDPLATE_NSAMODULE', 1, 'End plate thickness:', 'PlateThickness  ', 1),
+  ('EC3SINGLEGUSSET_NSAMODULE', 1, 'Gusset thickness:', 'PlateThickness  ', 1);
