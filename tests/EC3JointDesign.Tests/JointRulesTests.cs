@@ -51,5 +51,31 @@ namespace EC3JointDesign.Tests
             Assert.Empty(run.Files);
             Assert.False(run.Joint.ModuleData.ContainsKey("ConnectionCapacityErrorsNumber"));
         }
+
+        [Fact]
+        public void ReportDescribesTheJointParametersWithTheirArithmetic()
+        {
+            var run = JointRun.Check("BasePlateDesign", "param:ColumnNumber=3");
+            string text = System.IO.File.ReadAllText(run.Module.GetLastReportFilename(true));
+
+            Assert.Contains("Base plate thickness: 25.00mm", text);
+            Assert.Contains("Number of anchors: 6", text);
+        }
+
+        [Theory]
+        [InlineData("MomentEndPlateDesign")]
+        [InlineData("FlangeHaunchDesign")]
+        public void MomentJointsDrawTheirDiagrams(string module)
+        {
+            var run = JointRun.Check(module);
+            string basePath = run.Joint.GetModuleOutputFileName(run.Module);
+
+            foreach (string diagram in new[] { basePath + ".jpg", basePath + "Stiffness.jpg" })
+            {
+                Assert.Contains(diagram, run.Files);
+                byte[] head = System.IO.File.ReadAllBytes(diagram).Take(2).ToArray();
+                Assert.Equal(new byte[] { 0xFF, 0xD8 }, head);
+            }
+        }
     }
 }
