@@ -58,7 +58,7 @@ namespace EC3JointDesign.Tests
             var run = JointRun.Check("BasePlateDesign", "param:ColumnNumber=3");
             string text = System.IO.File.ReadAllText(run.Module.GetLastReportFilename(true));
 
-            Assert.Contains("Base plate thickness: 25.00mm", text);
+            Assert.Contains("Base plate thickness: 25mm", text);
             Assert.Contains("Number of anchors: 6", text);
         }
 
