@@ -90,7 +90,8 @@ for k in sorted(keys):
         n = min(v['counts']) if v['counts'] else 0
         title = words(k)
         if k.endswith('_ReportTitle'):
-            title = words(k[:-len('_ReportTitle')]) + ' joint design'
+            title = words(k[:-len('_ReportTitle')])
+            title += ' design' if title.lower().endswith('joint') else ' joint design'
         if n == 0:
             text = title
         else:

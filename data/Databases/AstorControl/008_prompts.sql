@@ -753,7 +753,7 @@ INSERT OR REPLACE INTO EC3_PRP ([Key], Text) VALUES ('SecondaryBeam_n', 'Seconda
 INSERT OR REPLACE INTO EC3_PRP ([Key], Text) VALUES ('ShearPlate_ReportTitle', 'Shear plate joint design');
 INSERT OR REPLACE INTO EC3_PRP ([Key], Text) VALUES ('SingleGusset_ReportTitle', 'Single gusset joint design');
 INSERT OR REPLACE INTO EC3_PRP ([Key], Text) VALUES ('SingleSideEndPlate_ReportTitle', 'Single side end plate joint design');
-INSERT OR REPLACE INTO EC3_PRP ([Key], Text) VALUES ('SpliceJoint_ReportTitle', 'Splice joint joint design');
+INSERT OR REPLACE INTO EC3_PRP ([Key], Text) VALUES ('SpliceJoint_ReportTitle', 'Splice joint design');
 INSERT OR REPLACE INTO EC3_PRP ([Key], Text) VALUES ('Standard', 'Design to EN 1993-1-8');
 INSERT OR REPLACE INTO EC3_PRP ([Key], Text) VALUES ('TripleGusset_ReportTitle', 'Triple gusset joint design');
 INSERT OR REPLACE INTO EC3_PRP ([Key], Text) VALUES ('TubeBasePlate_ReportTitle', 'Tube base plate joint design');
