@@ -121,6 +121,9 @@ namespace Host
 
             // the joint's own parameters where its layout needs other than the modules' defaults
             if (module == "TubeBasePlateDesign") joint.Parameters["PlateShape"] = 1;
+            if (module == "MomentEndPlateDesign")
+                foreach (var p in new[] { ("PlateHeight", (object)400.0), ("Width", 180.0), ("PlateThickness", 20.0), ("BoltDiameter", 20.0) })
+                    joint.Parameters[p.Item1] = p.Item2;
             if (module == "BasePlateDesign")
                 foreach (var p in new[] { ("BaseThickness", (object)25.0), ("BaseLength", 400.0), ("BaseWidth", 400.0), ("ColumnNumber", 2), ("RowNumber", 2), ("AnchorDiameter", 24.0) })
                     joint.Parameters[p.Item1] = p.Item2;
