@@ -11,6 +11,7 @@ namespace EC3JointDesign.Tests
         [InlineData("DoubleGussetDesign", "N")]
         [InlineData("SingleSideEndPlateDesign", "V")]
         [InlineData("SingleGussetDesign", "N")]
+        [InlineData("MomentEndPlateDesign", "M")]
         public void HeavierLoadGivesHigherRatio(string module, string load)
         {
             var light = JointRun.Check(module, "M=0", "N=1", "V=1", load + "=300");
@@ -23,6 +24,7 @@ namespace EC3JointDesign.Tests
         [Theory]
         [InlineData("DoubleGussetDesign", "N")]
         [InlineData("SingleSideEndPlateDesign", "V")]
+        [InlineData("MomentEndPlateDesign", "M")]
         public void LightLoadIsVerifiedAndOverloadIsNot(string module, string load)
         {
             var light = JointRun.Check(module, "M=0", "N=1", "V=1");
