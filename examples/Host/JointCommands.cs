@@ -63,6 +63,16 @@ namespace Host
                     beam(sec, P(0, 0, 0), P(-6000, 0, -600), "Rafter");
                     beam(sec, P(0, 0, 0), P(6000, 0, -600), "Rafter");
                     break;
+                case "ClipAngleSkewedDesign":
+                {
+                    // a main beam along Y, and the secondary beam meeting its web at a skew (degrees in plan from square)
+                    double skew = Num(Arg(a, "skew", "30")) * Math.PI / 180;
+                    string main = Arg(a, "main", "IPE400");
+                    double web = new DSCPROFILESACCESSCOMLib.ProfTypeClass(main).getGeometricalData((eProfCommonData)2) / 2;
+                    beam(main, P(0, -3000, 0), P(0, 3000, 0), "Beam");
+                    beam(sec, P(web + 10, 0, 0), P(web + 10 + 5000 * Math.Cos(skew), 5000 * Math.Sin(skew), 0), "Beam");
+                    break;
+                }
                 case "SpliceJointDesign":
                     beam(sec, P(-5000, 0, 0), P(0, 0, 0), "Beam");
                     beam(sec, P(0, 0, 0), P(5000, 0, 0), "Beam");

@@ -32,8 +32,8 @@ INSERT OR REPLACE INTO Default_DBL (GroupId, Name, Value) VALUES (401, 'Diameter
 INSERT OR REPLACE INTO Default_DBL (GroupId, Name, Value) VALUES (401, 'HoleTolerance', 2);
 INSERT OR REPLACE INTO Default_DBL (GroupId, Name, Value) VALUES (402, 'Diameter', 24);
 INSERT OR REPLACE INTO Default_DBL (GroupId, Name, Value) VALUES (800, 'Thickness', 5);
-INSERT OR REPLACE INTO Default_STR (GroupId, Name, Value) VALUES (0, 'HyperSectionI', 'IPE');
-INSERT OR REPLACE INTO Default_STR (GroupId, Name, Value) VALUES (0, 'HyperSectionW', 'HEA');
+INSERT OR REPLACE INTO Default_STR (GroupId, Name, Value) VALUES (0, 'HyperSectionI', 'IPE#@§@#IPE200');
+INSERT OR REPLACE INTO Default_STR (GroupId, Name, Value) VALUES (0, 'HyperSectionW', 'L#@§@#L100x100x10');
 INSERT OR REPLACE INTO Default_STR (GroupId, Name, Value) VALUES (300, 'Material', 'S355');
 INSERT OR REPLACE INTO Default_STR (GroupId, Name, Value) VALUES (401, 'Material', '8.8');
 INSERT OR REPLACE INTO Default_STR (GroupId, Name, Value) VALUES (401, 'Norm', 'EN 14399-4');
