@@ -1,3 +1,4 @@
+using System.Globalization;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -141,5 +142,17 @@ namespace DotNetRoots.DatabaseAccess
         }
 
         public DataTable getProfileTypeClassDefinitionTable() { return ReadTable("ProfileTypeClassDefinition"); }
+
+        private double Read(string column, string sectionClass, string section)
+        {
+            DataTable t = Query("SELECT [" + column + "] FROM SectionProperties WHERE [Section] = ?", (section ?? "").Replace(" ", ""));
+            return t.Rows.Count == 0 || t.Rows[0][0] == DBNull.Value ? 0 : Convert.ToDouble(t.Rows[0][0], CultureInfo.InvariantCulture);
+        }
+
+        public double getSectionalArea(string sectionClass, string section) { return Read("A", sectionClass, section); }
+
+        public double getMomentOfInertia(string sectionClass, string section) { return Read("Iy", sectionClass, section); }
+
+        public double getPlasticCrossSectModulus(string sectionClass, string section, bool rotated) { return Read(rotated ? "Wplz" : "Wply", sectionClass, section); }
     }
 }

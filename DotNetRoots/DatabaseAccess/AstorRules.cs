@@ -1,3 +1,4 @@
+using System.Windows.Forms;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -18,6 +19,15 @@ namespace DotNetRoots.DatabaseAccess
         public static AstorRules Instance
         {
             get { return s_instance ?? (s_instance = new AstorRules()); }
+        }
+
+        /// <summary>Replaces the combo's items with the texts of the table's rows.</summary>
+        public void fillComboWithItemsFromTable(string table, ref ComboBox combo)
+        {
+            combo.Items.Clear();
+            DataRow[] rows = ReadTable(table).Select("", "ID");
+            foreach (DataRow r in rows)
+                combo.Items.Add(Convert.ToString(r["Text"]));
         }
     }
 }

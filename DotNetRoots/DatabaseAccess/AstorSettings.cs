@@ -205,5 +205,37 @@ namespace DotNetRoots.DatabaseAccess
                 return Convert.ToInt32(row[0]);
             return 0;
         }
+
+        public enum SettingsTypes
+        {
+            NSA = 0,
+        }
+
+
+        /// <summary>The default number of the group, or 0 where there is none.</summary>
+        public double GetDefaultDouble(int group, string name)
+        {
+            foreach (DataRow row in Query("SELECT Value FROM Default_DBL WHERE GroupId = ? AND Name = ?", group, name).Rows)
+                return Convert.ToDouble(row[0], CultureInfo.InvariantCulture);
+            return 0;
+        }
+
+        public string GetDefaultString(DotNetConstants.eDatabases db, string name) { return GetDefaultString((int)db, name); }
+
+        public int GetDefaultInt(DotNetConstants.eDatabases db, string name) { return GetDefaultInt((int)db, name); }
+
+        public double GetDefaultDouble(DotNetConstants.eDatabases db, string name) { return GetDefaultDouble((int)db, name); }
+
+        /// <summary>The anchor of the given defaults key: standard, set, material, diameter and a second value (length or distance).</summary>
+        public void GetAnchorDefaults(int key, out string standard, out string set, out string material, out double diameter, out double secondValue)
+        {
+            standard = set = material = "";
+            diameter = secondValue = 0;
+            DataTable t = Query("SELECT Standard, AnchorSet, Material, Diameter, SecondValue FROM AnchorDefaults WHERE KeyId = ?", key);
+            if (t.Rows.Count == 0) return;
+            DataRow r = t.Rows[0];
+            standard = Convert.ToString(r[0]); set = Convert.ToString(r[1]); material = Convert.ToString(r[2]);
+            diameter = Convert.ToDouble(r[3], CultureInfo.InvariantCulture); secondValue = Convert.ToDouble(r[4], CultureInfo.InvariantCulture);
+        }
     }
 }

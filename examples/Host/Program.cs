@@ -35,6 +35,8 @@ namespace Host
                     case "bom-designer": return BomDesigner(rest);
                     case "bom-preview": return BomPreview(rest);
                     case "dc-report": return DcReport(rest);
+                    case "joint": return Joint(rest);
+                    case "joint-page": return JointPage(rest);
                     default:
                         return Usage();
                 }

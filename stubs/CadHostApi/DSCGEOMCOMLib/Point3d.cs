@@ -1,10 +1,11 @@
-// Stands in for the host geometry library's point interface (DSCGEOMCOMLib.Point3d).
+// Stand-in for the CAD host geometry type DSCGEOMCOMLib.Point3d.
+using System;
+using System.Collections.Generic;
+using AstSTEELAUTOMATIONLib;
+
 namespace DSCGEOMCOMLib
 {
-    public interface Point3d
+    public interface Point3d : IPoint3d
     {
-        double x { get; set; }
-        double y { get; set; }
-        double z { get; set; }
     }
 }

@@ -1,13 +1,11 @@
-// Stands in for the host geometry library's vector interface (DSCGEOMCOMLib.Vector3d).
+// Stand-in for the CAD host geometry type DSCGEOMCOMLib.Vector3d.
+using System;
+using System.Collections.Generic;
+using AstSTEELAUTOMATIONLib;
+
 namespace DSCGEOMCOMLib
 {
-    public interface Vector3d
+    public interface Vector3d : IVector3d
     {
-        double x { get; set; }
-        double y { get; set; }
-        double z { get; set; }
-
-        /// <summary>True when the two vectors lie along one line (either sense), within the angular tolerance in radians.</summary>
-        bool IsParallelTo(Vector3d other, double tolerance);
     }
 }

@@ -1,6 +1,7 @@
-// Stands in for the host's unit co-class (DSCROOTSCOMLib.UnitClass). Values are shown in the unit they come
-// in; the precision key's last digit is the number of decimals, and a non-zero suppressLastZeros drops
-// trailing zeros (and a trailing decimal separator).
+// Stand-in for the host's unit co-class (DSCROOTSCOMLib.UnitClass): a unit's keys (type, representation,
+// precision; the precision key's last digit is the number of decimals) and, as the units manager fills it, its
+// symbol and its factor from the model's values. Values are shown multiplied by the factor; a non-zero
+// suppressLastZeros drops trailing zeros (and a trailing decimal separator).
 using System.Globalization;
 
 namespace DSCROOTSCOMLib
@@ -11,6 +12,8 @@ namespace DSCROOTSCOMLib
 
         public int UseRegionalSettings { get; set; }
         public int UseCosmeticDefaults { get; private set; }
+        public string Symbol { get; set; } = "";
+        public double Factor { get; set; } = 1;
 
         public void setKeys(int type, int representation, int precision)
         {
@@ -31,7 +34,7 @@ namespace DSCROOTSCOMLib
         public string getDisplayString(double value, int suppressLastZeros)
         {
             NumberFormatInfo format = UseRegionalSettings != 0 ? NumberFormatInfo.CurrentInfo : NumberFormatInfo.InvariantInfo;
-            string s = value.ToString("F" + Decimals, format);
+            string s = (value * Factor).ToString("F" + Decimals, format);
             if (suppressLastZeros != 0 && s.Contains(format.NumberDecimalSeparator))
                 s = s.TrimEnd('0').TrimEnd(format.NumberDecimalSeparator.ToCharArray());
             return s;
@@ -41,5 +44,11 @@ namespace DSCROOTSCOMLib
         {
             UseCosmeticDefaults = use;
         }
+
+        public string getSymbol() { return Symbol; }
+        public double getFactor() { return Factor; }
+
+        /// <summary>The precision as a power of ten (100 for two decimals).</summary>
+        public int getPrecision() { return (int)System.Math.Pow(10, Decimals); }
     }
 }
