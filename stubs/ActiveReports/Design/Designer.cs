@@ -236,12 +236,6 @@ namespace DataDynamics.ActiveReports.Design
             SelectionChanged?.Invoke();
         }
 
-        /// <summary>Selects a section or control of the report, as a click in the layout would.</summary>
-        public void SelectItem(object item)
-        {
-            Select(item);
-        }
-
         private void Rebuild()
         {
             m_tree.BeginUpdate();

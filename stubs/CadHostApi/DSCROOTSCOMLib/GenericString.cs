@@ -42,13 +42,6 @@ namespace DSCROOTSCOMLib
             m_values[name] = string.IsNullOrEmpty(format) ? value.ToString(CultureInfo.CurrentCulture) : value.ToString(format, CultureInfo.CurrentCulture);
         }
 
-        /// <summary>The value given to the token, or null.</summary>
-        public string getValue(string name)
-        {
-            string v;
-            return m_values.TryGetValue(name, out v) ? v : null;
-        }
-
         public void create(StringWrap text)
         {
             string s = text.text;

@@ -3,7 +3,6 @@ namespace DSCROOTSCOMLib
 {
     public interface Project
     {
-        string ProjectPath { get; }
         void registProject(string projectPath);
         void reopenDatabase();
         void getTemplateByKey(int key, Template template);

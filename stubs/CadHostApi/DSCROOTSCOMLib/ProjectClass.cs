@@ -6,11 +6,8 @@ namespace DSCROOTSCOMLib
 {
     public class ProjectClass : Project
     {
-        public string ProjectPath { get; private set; }
-
         public void registProject(string projectPath)
         {
-            ProjectPath = projectPath;
             AstorCurrentProject.Instance.ResetCache();
         }
 

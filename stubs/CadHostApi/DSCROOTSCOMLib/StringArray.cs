@@ -5,7 +5,5 @@ namespace DSCROOTSCOMLib
     {
         void setLength(int length);
         void sAppend(ref string value);
-        int getLength();
-        string getAt(int index);
     }
 }

@@ -14,9 +14,5 @@ namespace DSCROOTSCOMLib
         }
 
         public void sAppend(ref string value) { m_items.Add(value); }
-
-        public int getLength() { return m_items.Count; }
-
-        public string getAt(int index) { return m_items[index]; }
     }
 }
