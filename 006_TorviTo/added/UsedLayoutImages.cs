@@ -4,10 +4,6 @@ namespace TorviTo
     /// <summary>The indices of the designer's images (frmDesignerForm.imgLayout).</summary>
     public enum UsedLayoutImages
     {
-        Folder = 0,
-        FileRpx = 1,
-        Ok = 2,
-        Empty = 3,
         ReportContents = 5,
         Copy = 6,
         Export = 7,
@@ -18,15 +14,6 @@ namespace TorviTo
         Content = 12,
         Delete = 13,
         XslFile = 14,
-        Arrow = 15,
-        Beams = 16,
-        Plates = 17,
-        Bolts = 18,
-        BoltsOnSite = 19,
-        ExplodedBolts = 20,
-        Connectors = 21,
-        Unselect = 22,
-        Select = 23,
         Borders = 24,
         BringToFront = 25,
         SendToBack = 26,
