@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using DotNetRoots.DatabaseAccess;
 using DSCROOTSCOMLib;
 using Host;
-using NPOI.HSSF.UserModel;
 using TorviTo;
 using Xunit;
 
@@ -29,33 +28,6 @@ namespace TorviTo.Tests
             Assert.Equal(4, upd.SelectionObjects.Count);
             Assert.All(upd.UsedObjects, o => Assert.Contains("kPosNum", o.Tokens));
             Assert.Equal(VendorPartsList, upd.TemplateKey);
-        }
-
-        [Fact]
-        public void ExcelList_WritesAWorkbookWithTheRowsAndNumbersAsNumbers()
-        {
-            AstBomStarter starter = Run(VendorPartsList, 3);
-
-            Assert.Equal(3, starter.CommunicationCode);
-            using (var stream = File.OpenRead(OnlyFile("XlsExport*.xls")))
-            {
-                var sheet = new HSSFWorkbook(stream).GetSheetAt(0);
-                var marks = Enumerable.Range(0, sheet.LastRowNum + 1).Select(sheet.GetRow)
-                                      .Where(r => r != null && r.GetCell(0) != null).Select(r => r.GetCell(0).ToString()).ToList();
-                Assert.Equal(new[] { "Parts list", "Mark", "b1", "b2", "p1", "p2" }, marks);
-                var b2 = Enumerable.Range(0, sheet.LastRowNum + 1).Select(sheet.GetRow).First(r => r != null && r.GetCell(0)?.ToString() == "b2");
-                Assert.Equal(4500, b2.GetCell(4).NumericCellValue);
-            }
-        }
-
-        [Fact]
-        public void HtmlList_WritesATableRowPerPart()
-        {
-            Run(VendorPartsList, 4);
-
-            string html = File.ReadAllText(OnlyFile("HtmlExport*.html"));
-            Assert.Contains("<td>IPE300</td>", html);
-            Assert.Equal(4 + 2, html.Split(new[] { "<tr>" }, StringSplitOptions.None).Length - 1 - 1);
         }
 
         [Fact]

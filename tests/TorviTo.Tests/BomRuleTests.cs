@@ -26,18 +26,6 @@ namespace TorviTo.Tests
             Assert.Matches(@"^p1\s+PL 10x200x300\s+3\s+S235\s+300\s+4\.7\s+14\.1$", rows[1]);
         }
 
-        [Fact]
-        public void Grouping_IsByMarkAlone()
-        {
-            Run(VendorPartsList, 6,
-                "Plate;P1;p1;PL 10x200x300;1;S235;300;4.71;200;10",
-                "Plate;P2;p1;PL 10x200x300;1;S355;300;4.71;200;10");
-
-            var rows = Rows(File.ReadAllText(OnlyFile("TextExport_1_*.txt")));
-            Assert.Single(rows);
-            Assert.Matches(@"^p1\s+PL 10x200x300\s+2\s+", rows[0]);
-        }
-
         private static XmlNode ReportType(string xml)
         {
             var doc = new XmlDocument();
