@@ -1,9 +1,8 @@
-// Stand-in for the viewer toolbar's Tool of DataDynamics.ActiveReports.Viewer.Viewer.
+// Stand-in for the viewer toolbar's Tool (shown or hidden) of DataDynamics.ActiveReports.Viewer.Viewer.
 namespace DataDynamics.ActiveReports.Viewer
 {
     public class Tool
     {
-        public int Id { get; set; }
         public bool Visible { get; set; }
     }
 }

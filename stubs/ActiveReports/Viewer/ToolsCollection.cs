@@ -11,7 +11,7 @@ namespace DataDynamics.ActiveReports.Viewer
         {
             Tool t;
             if (!m_tools.TryGetValue(id, out t))
-                m_tools[id] = t = new Tool { Id = id, Visible = true };
+                m_tools[id] = t = new Tool { Visible = true };
             return t;
         }
     }

@@ -16,9 +16,6 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 
         public string SelectedCategory { get; set; }
 
-        /// <summary>The kind of control picked, or null.</summary>
-        public string SelectedItem { get { return m_list.SelectedItem as string; } }
-
         public void BeginInit() { }
         public void EndInit() { }
     }
