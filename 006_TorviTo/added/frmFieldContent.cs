@@ -22,11 +22,7 @@ namespace TorviTo
             AddLabel("Data field:", 10, 10);
             AddLabel("Text:", 10, 42);
             DataRowCollection tokens = null;
-            try
-            {
-                BomDbAccess.LoadTokens(isInHeaderOrFooter ? eTokenType.kTxtHeader : eTokenType.kTxtDetail, ref tokens);
-            }
-            catch (Exception) { }
+            BomDbAccess.LoadTokens(isInHeaderOrFooter ? eTokenType.kTxtHeader : eTokenType.kTxtDetail, ref tokens);
             if (tokens != null)
                 foreach (DataRow row in tokens)
                     if (!row.IsNull("DataField")) cboDataField.Items.Add(Convert.ToString(row["DataField"]));
