@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Windows.Forms;
 using DotNetRoots.DatabaseAccess;
 using DSCROOTSCOMLib;
@@ -45,10 +44,11 @@ namespace TorviTo.Tests
                 Assert.Equal(0, driver.Pending);
             }
 
-            string text = Encoding.GetEncoding(1252).GetString(File.ReadAllBytes(pdf));
-            Assert.StartsWith("%PDF-1.4", text);
-            Assert.Contains("(PL 20x250x400) Tj", text);
-            Assert.EndsWith("%%EOF\n", text);
+            using (var document = UglyToad.PdfPig.PdfDocument.Open(pdf))
+            {
+                Assert.Equal(1, document.NumberOfPages);
+                Assert.Contains("PL 20x250x400", document.GetPage(1).Text);
+            }
         }
 
         [Fact]
