@@ -48,6 +48,14 @@ namespace AstSTEELAUTOMATIONLib
             return new CS3dClass(o, x, y, z);
         }
 
+        /// <summary>The cut's system at a beam system c: Z along the beam (outward sign), Y its Z, X = Y × Z.</summary>
+        private static CS3dClass Cut(CS3dClass c, double outward)
+        {
+            var z = ((Vector3dClass)c.XAxis).Multiply(outward);
+            var y = (Vector3dClass)c.ZAxis;
+            return new CS3dClass(c.Origin, y.CrossProduct(z), y, z);
+        }
+
         public CS3dClass cs { get { return At(0); } }
         public CS3dClass PhysicalCSStart { get { return At(0); } }
         public CS3dClass PhysicalCSEnd { get { return At(1); } }
@@ -88,13 +96,13 @@ namespace AstSTEELAUTOMATIONLib
             direction = (Vector3dClass)c.XAxis;
         }
 
-        /// <summary>The systems at the beam's ends, the first at its start (or at its end when atStart is false) and
-        /// the second at the other end, X pointing out of the beam; and which end is joined to the other beam
-        /// (the end nearer to its system line) and which is free.</summary>
+        /// <summary>The systems of the cuts at the beam's ends, the first at its start (or at its end when atStart is
+        /// false) and the second at the other end: Z the cut's normal pointing out of the beam, Y the profile's
+        /// height, X across it; and which end is joined to the other beam (the end nearer to its system line) and
+        /// which is free.</summary>
         public void getCutOuterCS(bool atStart, IBeam other, ref ICS3d cs1, ref ICS3d cs2, ref eBeamEnd conj1, ref eBeamEnd conj2, bool flag = false)
         {
-            var start = At(0); var end = At(1);
-            start.RotateCSAroundZ(Math.PI);
+            var start = Cut(At(0), -1); var end = Cut(At(1), 1);
             cs1 = atStart ? start : end;
             cs2 = atStart ? end : start;
             bool startJoined = true;
