@@ -41,7 +41,7 @@ INSERT OR REPLACE INTO JointParametersDescription VALUES
   ('EC3BASEPLATE_NSAMODULE', 4, 'Number of anchors:', 'ColumnNumber * RowNumber  ', 0),
   ('EC3BASEPLATE_NSAMODULE', 5, 'Anchor diameter:', 'AnchorDiameter  ', 1),
   ('EC3MOMENTENDPLATE_NSAMODULE', 1, 'End plate thickness:', 'PlateThickness  ', 1),
-  ('EC3MOMENTENDPLATE_NSAMODULE', 2, 'Bolt diameter:', 'BoltsDiameter  ', 1),
+  ('EC3MOMENTENDPLATE_NSAMODULE', 2, 'Bolt diameter:', 'BoltDiameter  ', 1),
   ('EC3SHEARPLATE_NSAMODULE', 1, 'Plate thickness:', 'PlateThickness  ', 1),
   ('EC3SHEARPLATE_NSAMODULE', 2, 'Number of bolts:', 'HorizNoBolts * Gr1NoLines  ', 0),
   ('EC3SHEARPLATE_NSAMODULE', 3, 'Bolt diameter:', 'BoltsDiameter  ', 1),
