@@ -135,7 +135,8 @@ namespace Host
                 foreach (var p in new[] { ("PlateHeight", (object)400.0), ("Width", 180.0), ("PlateThickness", 20.0), ("BoltDiameter", 20.0) })
                     joint.Parameters[p.Item1] = p.Item2;
             if (module == "BasePlateDesign")
-                foreach (var p in new[] { ("BaseThickness", (object)25.0), ("BaseLength", 400.0), ("BaseWidth", 400.0), ("ColumnNumber", 2), ("RowNumber", 2), ("AnchorDiameter", 24.0) })
+                foreach (var p in new[] { ("BaseThickness", (object)25.0), ("BaseLength", 400.0), ("BaseWidth", 400.0), ("ColumnNumber", 2), ("RowNumber", 2), ("AnchorDiameter", 24.0),
+                    ("BaseProj1", 100.0), ("BaseProj2", 100.0), ("BaseProj3", 100.0), ("BaseProj4", 100.0), ("ColumnInterDist", 200.0), ("RowInterDist", 200.0) })
                     joint.Parameters[p.Item1] = p.Item2;
 
             foreach (var kv in a)
