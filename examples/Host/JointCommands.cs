@@ -130,7 +130,10 @@ namespace Host
             joint.LoadingCases = cases;
 
             // the joint's own parameters where its layout needs other than the modules' defaults
-            if (module == "TubeBasePlateDesign") joint.Parameters["PlateShape"] = 1;
+            // a round plate 80 mm beyond the tube, eight anchors on a ring 40 mm outside it
+            if (module == "TubeBasePlateDesign")
+                foreach (var p in new[] { ("PlateShape", (object)1), ("PlateLayout", 0), ("Projection1", 80.0), ("BoltLayoutVert", 1), ("VerticalDistance", 40.0), ("BoltsHoriz", 8), ("PlateThick1", 25.0) })
+                    joint.Parameters[p.Item1] = p.Item2;
             if (module == "MomentEndPlateDesign")
                 foreach (var p in new[] { ("PlateHeight", (object)400.0), ("Width", 180.0), ("PlateThickness", 20.0), ("BoltDiameter", 20.0) })
                     joint.Parameters[p.Item1] = p.Item2;
