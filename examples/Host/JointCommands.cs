@@ -130,17 +130,8 @@ namespace Host
             joint.LoadingCases = cases;
 
             // the joint's own parameters where its layout needs other than the modules' defaults
-            // a round plate 80 mm beyond the tube, eight anchors on a ring 40 mm outside it
-            if (module == "TubeBasePlateDesign")
-                foreach (var p in new[] { ("PlateShape", (object)1), ("PlateLayout", 0), ("Projection1", 80.0), ("BoltLayoutVert", 1), ("VerticalDistance", 40.0), ("BoltsHoriz", 8), ("PlateThick1", 25.0) })
-                    joint.Parameters[p.Item1] = p.Item2;
-            if (module == "MomentEndPlateDesign")
-                foreach (var p in new[] { ("PlateHeight", (object)400.0), ("Width", 180.0), ("PlateThickness", 20.0), ("BoltDiameter", 20.0) })
-                    joint.Parameters[p.Item1] = p.Item2;
-            if (module == "BasePlateDesign")
-                foreach (var p in new[] { ("BaseThickness", (object)25.0), ("BaseLength", 400.0), ("BaseWidth", 400.0), ("ColumnNumber", 2), ("RowNumber", 2), ("AnchorDiameter", 24.0),
-                    ("BaseProj1", 100.0), ("BaseProj2", 100.0), ("BaseProj3", 100.0), ("BaseProj4", 100.0), ("ColumnInterDist", 200.0), ("RowInterDist", 200.0) })
-                    joint.Parameters[p.Item1] = p.Item2;
+            foreach (var p in LayoutParameters(module))
+                joint.Parameters[p.Item1] = p.Item2;
 
             foreach (var kv in a)
             {
@@ -148,6 +139,25 @@ namespace Host
                 if (kv.Key.StartsWith("setting:")) joint.ModuleData[kv.Key.Substring(8)] = Value(kv.Value);
             }
             return joint;
+        }
+
+        /// <summary>The parameters a joint of the module holds for the host's layout (sections as BuildJoint's
+        /// defaults), where the modules' own defaults (zero plate sizes, thin plates, ...) make no joint.</summary>
+        private static (string, object)[] LayoutParameters(string module)
+        {
+            switch (module)
+            {
+                case "BasePlateDesign": // a 400 mm square plate, 100 mm round the HEB200, anchors 200 mm apart
+                    return new[] { ("BaseThickness", (object)25.0), ("BaseLength", 400.0), ("BaseWidth", 400.0), ("ColumnNumber", 2), ("RowNumber", 2), ("AnchorDiameter", 24.0),
+                        ("BaseProj1", 100.0), ("BaseProj2", 100.0), ("BaseProj3", 100.0), ("BaseProj4", 100.0), ("ColumnInterDist", 200.0), ("RowInterDist", 200.0) };
+                case "TubeBasePlateDesign": // a round plate 80 mm beyond the tube, eight anchors on a ring 40 mm outside it
+                    return new[] { ("PlateShape", (object)1), ("PlateLayout", 0), ("Projection1", 80.0), ("BoltLayoutVert", 1), ("VerticalDistance", 40.0), ("BoltsHoriz", 8), ("PlateThick1", 25.0) };
+                case "MomentEndPlateDesign":
+                    return new[] { ("PlateHeight", (object)400.0), ("Width", 180.0), ("PlateThickness", 20.0), ("BoltDiameter", 20.0) };
+                case "ShearPlateDesign": // a 180 x 180 plate, 2 x 2 bolts 80 mm apart
+                    return new[] { ("PlateLength", (object)180.0), ("PlateHeight", 180.0), ("Gr1VertIntermedDist", 80.0), ("HorizIntermedDist", 80.0) };
+                default: return new (string, object)[0];
+            }
         }
 
         /// <summary>The roles of the plates a joint of the module holds.</summary>
