@@ -156,6 +156,10 @@ namespace Host
                     return new[] { ("PlateHeight", (object)400.0), ("Width", 180.0), ("PlateThickness", 20.0), ("BoltDiameter", 20.0) };
                 case "ShearPlateDesign": // a 180 x 180 plate, 2 x 2 bolts 80 mm apart
                     return new[] { ("PlateLength", (object)180.0), ("PlateHeight", 180.0), ("Gr1VertIntermedDist", 80.0), ("HorizIntermedDist", 80.0) };
+                case "ClipAngleSkewedDesign": // 100 mm legs on the secondary beam, so that the bolts keep their edge distance at the skew
+                    return new[] { ("SecLegLength", (object)100.0) };
+                case "DoubleSideClipAngle": // the main leg's bolts 60 mm off the web's centre, three bolts 90 mm apart
+                    return new[] { ("MainHorizBackMark", (object)60.0), ("SpacingGroup1", 90.0) };
                 default: return new (string, object)[0];
             }
         }
