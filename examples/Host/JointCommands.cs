@@ -160,6 +160,8 @@ namespace Host
                     return new[] { ("SecLegLength", (object)100.0) };
                 case "DoubleSideClipAngle": // the main leg's bolts 60 mm off the web's centre, three bolts 90 mm apart
                     return new[] { ("MainHorizBackMark", (object)60.0), ("SpacingGroup1", 90.0) };
+                case "SingleGussetDesign": // the angle's bolts on its 55 mm gauge line, 45 mm from the edge of its 100 mm leg
+                    return new[] { ("EdgeDist", (object)45.0) };
                 default: return new (string, object)[0];
             }
         }
