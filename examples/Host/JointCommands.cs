@@ -162,6 +162,9 @@ namespace Host
                     return new[] { ("MainHorizBackMark", (object)60.0), ("SpacingGroup1", 90.0) };
                 case "SingleGussetDesign": // the angle's bolts on its 55 mm gauge line, 45 mm from the edge of its 100 mm leg
                     return new[] { ("EdgeDist", (object)45.0) };
+                case "SpliceJointDesign": // IPE300: 10 mm web plates 200 mm high, 130 mm onto each beam; 12 mm flange plates as wide as the flanges
+                    return new[] { ("WidthWebPlate", (object)200.0), ("LengthWebPlate1stBeam", 130.0), ("LengthWebPlate2ndBeam", 130.0), ("ThicknessWebPlate", 10.0),
+                        ("FlangePlateThicknessTop", 12.0), ("FlangePlateThicknessBottom", 12.0), ("FlangePlateWidthTop", 150.0), ("FlangePlateWidthBottom", 150.0) };
                 default: return new (string, object)[0];
             }
         }
