@@ -86,7 +86,8 @@ namespace Host
                     string brace = Arg(a, "brace", hss || module.StartsWith("Triple") ? "CHS114.3x5" : "L100x100x10");
                     int braces = module.StartsWith("Single") ? 1 : module.StartsWith("Double") ? 2 : module.StartsWith("Triple") ? 3 : 2;
                     beam(column, P(0, 0, -3000), P(0, 0, 3000), "Column");
-                    double[] angles = { 45, -45, 0 };
+                    // the three braces of a triple gusset in order round the gusset: the middle one is the second
+                    double[] angles = braces == 3 ? new double[] { 45, 0, -45 } : new double[] { 45, -45 };
                     for (int i = 0; i < braces; i++)
                     {
                         double r = angles[i] * Math.PI / 180, d0 = half + 300;
