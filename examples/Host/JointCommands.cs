@@ -166,6 +166,8 @@ namespace Host
                 case "SpliceJointDesign": // IPE300: 10 mm web plates 200 mm high, 130 mm onto each beam; 12 mm flange plates as wide as the flanges
                     return new[] { ("WidthWebPlate", (object)200.0), ("LengthWebPlate1stBeam", 130.0), ("LengthWebPlate2ndBeam", 130.0), ("ThicknessWebPlate", 10.0),
                         ("FlangePlateThicknessTop", 12.0), ("FlangePlateThicknessBottom", 12.0), ("FlangePlateWidthTop", 150.0), ("FlangePlateWidthBottom", 150.0) };
+                case "HSSBracingComplexDesign": // a 3 mm butt weld on the 5 mm tube wall (at most 0.7 t)
+                    return new[] { ("WeldButDiag", (object)3.0) };
                 default: return new (string, object)[0];
             }
         }
