@@ -146,7 +146,7 @@ namespace EC3JointDesign
             // The supplementary moment from the joint angle is added to the design moment before
             // the check. It is set by AddSupplimentaryBendingMoment, so that method must run
             // first, or the value left from an earlier run is used.
-            status |= RotationalInspector.Check(m_dfN_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex], m_dfM[nTorsorsIndex] + m_dSupplimentaryBendingMoment) != CheckState.kOK ?
+            status |= RotationalInspector.Check(m_dfN_proj[nTorsorsIndex], m_dfV_proj[nTorsorsIndex], m_dfM[nTorsorsIndex] + m_dSupplimentaryBendingMoment) == CheckState.kOK ?
                 AstSTEELAUTOMATIONLib.eJointStatus.eJointStatus_Ok : AstSTEELAUTOMATIONLib.eJointStatus.eJointStatus_Warning;
 
             // This restores the caller's row order. Any early return or exception between the two
