@@ -60,8 +60,10 @@ namespace Host
                     beam(sec, P(-half, 0, 0), P(-half - 5000, 0, 0), "Beam");
                     break;
                 case "ApexSingleHaunchDesign":
-                    beam(sec, P(0, 0, 0), P(-6000, 0, -600), "Rafter");
-                    beam(sec, P(0, 0, 0), P(6000, 0, -600), "Rafter");
+                    // a low-pitch apex (1 %): the module measures the rafters' side offset through their mid-points, so a steeper
+                    // pitch reads as a side offset (m of the end plate comes out negative from about 4 % up)
+                    beam(sec, P(0, 0, 0), P(-6000, 0, -60), "Rafter");
+                    beam(sec, P(0, 0, 0), P(6000, 0, -60), "Rafter");
                     break;
                 case "ClipAngleSkewedDesign":
                 {
@@ -168,6 +170,8 @@ namespace Host
                         ("FlangePlateThicknessTop", 12.0), ("FlangePlateThicknessBottom", 12.0), ("FlangePlateWidthTop", 150.0), ("FlangePlateWidthBottom", 150.0) };
                 case "HSSBracingComplexDesign": // a 3 mm butt weld on the 5 mm tube wall (at most 0.7 t)
                     return new[] { ("WeldButDiag", (object)3.0) };
+                case "ApexSingleHaunchDesign": // the second group of bolt rows between the first group's: rows 50 mm apart
+                    return new[] { ("StartDistance2", (object)100.0) };
                 default: return new (string, object)[0];
             }
         }
