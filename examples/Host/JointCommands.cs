@@ -61,7 +61,7 @@ namespace Host
                     break;
                 case "ApexSingleHaunchDesign":
                     // a low-pitch apex (1 %): the module measures the rafters' side offset through their mid-points, so a steeper
-                    // pitch reads as a side offset (m of the end plate comes out negative from about 4 % up)
+                    // pitch reads as a side offset (the end plate's m comes out negative above about 1.1 %)
                     beam(sec, P(0, 0, 0), P(-6000, 0, -60), "Rafter");
                     beam(sec, P(0, 0, 0), P(6000, 0, -60), "Rafter");
                     break;
