@@ -25,6 +25,14 @@ namespace EC3JointDesign.Tests
         [InlineData("DoubleGussetDesign", "N")]
         [InlineData("SingleSideEndPlateDesign", "V")]
         [InlineData("MomentEndPlateDesign", "M")]
+        [InlineData("BasePlateDesign", "M")]
+        [InlineData("TubeBasePlateDesign", "M")]
+        [InlineData("ShearPlateDesign", "V")]
+        [InlineData("ClipAngleSkewedDesign", "V")]
+        [InlineData("DoubleSideClipAngle", "V")]
+        [InlineData("SpliceJointDesign", "M")]
+        [InlineData("SingleGussetDesign", "N")]
+        [InlineData("HSSBracingComplexDesign", "N")]
         public void LightLoadIsVerifiedAndOverloadIsNot(string module, string load)
         {
             var light = JointRun.Check(module, "M=0", "N=1", "V=1");
@@ -55,6 +63,25 @@ namespace EC3JointDesign.Tests
         }
 
         [Fact]
+        public void ApexJointPassingEveryCheckIsVerified()
+        {
+            var light = JointRun.Check("ApexSingleHaunchDesign", "M=0", "N=1", "V=1");
+            var over = JointRun.Check("ApexSingleHaunchDesign", "M=0", "N=1", "V=1", "M=3000");
+
+            Assert.Equal(1, light.Status);
+            Assert.Equal(3, over.Status);
+        }
+
+        [Fact]
+        public void BoltsOfAnEndPlateTakeTheShearOfTheBeam()
+        {
+            var run = JointRun.Check("MomentEndPlateDesign", "M=10", "N=5", "V=200");
+            string text = System.IO.File.ReadAllText(run.Module.GetLastReportFilename(true));
+
+            Assert.Contains("F_v,Ed = 200kN / (1 · 4)", text);
+        }
+
+        [Fact]
         public void ReportDescribesTheJointParametersWithTheirArithmetic()
         {
             var run = JointRun.Check("BasePlateDesign", "param:ColumnNumber=3");
@@ -62,6 +89,8 @@ namespace EC3JointDesign.Tests
 
             Assert.Contains("Base plate thickness: 25mm", text);
             Assert.Contains("Number of anchors: 6", text);
+            string endPlate = System.IO.File.ReadAllText(JointRun.Check("MomentEndPlateDesign").Module.GetLastReportFilename(true));
+            Assert.Contains("Bolt diameter: 20mm", endPlate);
         }
 
         [Theory]
