@@ -172,6 +172,8 @@ namespace Host
                     return new[] { ("WeldButDiag", (object)3.0) };
                 case "ApexSingleHaunchDesign": // the second group of bolt rows between the first group's: rows 50 mm apart
                     return new[] { ("StartDistance2", (object)100.0) };
+                case "CornerBasePlateDesign": // legs 310 mm long and 160 mm wide round the column's corner, two anchors 80 mm apart across each
+                    return new[] { ("LegLength1", (object)310.0), ("LegLength2", 310.0), ("LegWidth1", 160.0), ("LegWidth2", 160.0), ("Leg1DistRows", 80.0), ("Leg2DistRows", 80.0) };
                 default: return new (string, object)[0];
             }
         }
