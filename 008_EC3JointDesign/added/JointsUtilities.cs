@@ -11,13 +11,13 @@ namespace EC3JointDesign
     /// </summary>
     static class JointsUtilities
     {
-        /// <summary>Orders the points along the vector.</summary>
+        /// <summary>Orders the points along the vector, the highest first (the callers take [0] as the highest point).</summary>
         public static void SortPoints(ref IPoint3dArray points, IVector3d vector)
         {
             var list = new List<Point3dClass>();
             for (int i = 0; i < points.Count; i++) list.Add(points[i]);
             var v = new Vector3dClass(vector.x, vector.y, vector.z);
-            list.Sort((a, b) => new Vector3dClass(a.x, a.y, a.z).DotProduct(v).CompareTo(new Vector3dClass(b.x, b.y, b.z).DotProduct(v)));
+            list.Sort((a, b) => new Vector3dClass(b.x, b.y, b.z).DotProduct(v).CompareTo(new Vector3dClass(a.x, a.y, a.z).DotProduct(v)));
             var sorted = new Point3dArrayClass();
             foreach (var p in list) sorted.Add(p);
             points = sorted;
