@@ -60,8 +60,10 @@ namespace Host
                     beam(sec, P(-half, 0, 0), P(-half - 5000, 0, 0), "Beam");
                     break;
                 case "ApexSingleHaunchDesign":
-                    beam(sec, P(0, 0, 0), P(-6000, 0, -600), "Rafter");
-                    beam(sec, P(0, 0, 0), P(6000, 0, -600), "Rafter");
+                    // a low-pitch apex (1 %): the module measures the rafters' side offset through their mid-points, so a steeper
+                    // pitch reads as a side offset (the end plate's m comes out negative above about 1.1 %)
+                    beam(sec, P(0, 0, 0), P(-6000, 0, -60), "Rafter");
+                    beam(sec, P(0, 0, 0), P(6000, 0, -60), "Rafter");
                     break;
                 case "ClipAngleSkewedDesign":
                 {
@@ -86,7 +88,8 @@ namespace Host
                     string brace = Arg(a, "brace", hss || module.StartsWith("Triple") ? "CHS114.3x5" : "L100x100x10");
                     int braces = module.StartsWith("Single") ? 1 : module.StartsWith("Double") ? 2 : module.StartsWith("Triple") ? 3 : 2;
                     beam(column, P(0, 0, -3000), P(0, 0, 3000), "Column");
-                    double[] angles = { 45, -45, 0 };
+                    // the three braces of a triple gusset in order round the gusset: the middle one is the second
+                    double[] angles = braces == 3 ? new double[] { 45, 0, -45 } : new double[] { 45, -45 };
                     for (int i = 0; i < braces; i++)
                     {
                         double r = angles[i] * Math.PI / 180, d0 = half + 300;
@@ -130,13 +133,8 @@ namespace Host
             joint.LoadingCases = cases;
 
             // the joint's own parameters where its layout needs other than the modules' defaults
-            if (module == "TubeBasePlateDesign") joint.Parameters["PlateShape"] = 1;
-            if (module == "MomentEndPlateDesign")
-                foreach (var p in new[] { ("PlateHeight", (object)400.0), ("Width", 180.0), ("PlateThickness", 20.0), ("BoltDiameter", 20.0) })
-                    joint.Parameters[p.Item1] = p.Item2;
-            if (module == "BasePlateDesign")
-                foreach (var p in new[] { ("BaseThickness", (object)25.0), ("BaseLength", 400.0), ("BaseWidth", 400.0), ("ColumnNumber", 2), ("RowNumber", 2), ("AnchorDiameter", 24.0) })
-                    joint.Parameters[p.Item1] = p.Item2;
+            foreach (var p in LayoutParameters(module))
+                joint.Parameters[p.Item1] = p.Item2;
 
             foreach (var kv in a)
             {
@@ -144,6 +142,40 @@ namespace Host
                 if (kv.Key.StartsWith("setting:")) joint.ModuleData[kv.Key.Substring(8)] = Value(kv.Value);
             }
             return joint;
+        }
+
+        /// <summary>The parameters a joint of the module holds for the host's layout (sections as BuildJoint's
+        /// defaults), where the modules' own defaults (zero plate sizes, thin plates, ...) make no joint.</summary>
+        private static (string, object)[] LayoutParameters(string module)
+        {
+            switch (module)
+            {
+                case "BasePlateDesign": // a 400 mm square plate, 100 mm round the HEB200, anchors 200 mm apart
+                    return new[] { ("BaseThickness", (object)25.0), ("BaseLength", 400.0), ("BaseWidth", 400.0), ("ColumnNumber", 2), ("RowNumber", 2), ("AnchorDiameter", 24.0),
+                        ("BaseProj1", 100.0), ("BaseProj2", 100.0), ("BaseProj3", 100.0), ("BaseProj4", 100.0), ("ColumnInterDist", 200.0), ("RowInterDist", 200.0) };
+                case "TubeBasePlateDesign": // a round plate 80 mm beyond the tube, eight anchors on a ring 40 mm outside it
+                    return new[] { ("PlateShape", (object)1), ("PlateLayout", 0), ("Projection1", 80.0), ("BoltLayoutVert", 1), ("VerticalDistance", 40.0), ("BoltsHoriz", 8), ("PlateThick1", 25.0) };
+                case "MomentEndPlateDesign":
+                    return new[] { ("PlateHeight", (object)400.0), ("Width", 180.0), ("PlateThickness", 20.0), ("BoltDiameter", 20.0) };
+                case "ShearPlateDesign": // a 180 x 180 plate, 2 x 2 bolts 80 mm apart
+                    return new[] { ("PlateLength", (object)180.0), ("PlateHeight", 180.0), ("Gr1VertIntermedDist", 80.0), ("HorizIntermedDist", 80.0) };
+                case "ClipAngleSkewedDesign": // 100 mm legs on the secondary beam, so that the bolts keep their edge distance at the skew
+                    return new[] { ("SecLegLength", (object)100.0) };
+                case "DoubleSideClipAngle": // the main leg's bolts 60 mm off the web's centre, three bolts 90 mm apart
+                    return new[] { ("MainHorizBackMark", (object)60.0), ("SpacingGroup1", 90.0) };
+                case "SingleGussetDesign": // the angle's bolts on its 55 mm gauge line, 45 mm from the edge of its 100 mm leg
+                    return new[] { ("EdgeDist", (object)45.0) };
+                case "SpliceJointDesign": // IPE300: 10 mm web plates 200 mm high, 130 mm onto each beam; 12 mm flange plates as wide as the flanges
+                    return new[] { ("WidthWebPlate", (object)200.0), ("LengthWebPlate1stBeam", 130.0), ("LengthWebPlate2ndBeam", 130.0), ("ThicknessWebPlate", 10.0),
+                        ("FlangePlateThicknessTop", 12.0), ("FlangePlateThicknessBottom", 12.0), ("FlangePlateWidthTop", 150.0), ("FlangePlateWidthBottom", 150.0) };
+                case "HSSBracingComplexDesign": // a 3 mm butt weld on the 5 mm tube wall (at most 0.7 t)
+                    return new[] { ("WeldButDiag", (object)3.0) };
+                case "ApexSingleHaunchDesign": // the second group of bolt rows between the first group's: rows 50 mm apart
+                    return new[] { ("StartDistance2", (object)100.0) };
+                case "CornerBasePlateDesign": // legs 310 mm long and 160 mm wide round the column's corner, two anchors 80 mm apart across each
+                    return new[] { ("LegLength1", (object)310.0), ("LegLength2", 310.0), ("LegWidth1", 160.0), ("LegWidth2", 160.0), ("Leg1DistRows", 80.0), ("Leg2DistRows", 80.0) };
+                default: return new (string, object)[0];
+            }
         }
 
         /// <summary>The roles of the plates a joint of the module holds.</summary>
