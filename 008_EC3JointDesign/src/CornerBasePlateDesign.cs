@@ -256,10 +256,8 @@ namespace EC3JointDesign
             getLegBoltPatterns(JointData, cs, out BoltPatterns);
 
             for (int index = 0; index < m_sCaseName.Length; index++){
-                if (bShowLoadCaseName)
-                {
-                    Report.AddChapter(GenericString.Format(Prompts.Instance["LoadingCaseName"], m_sCaseName[index]));
-                }
+                // The load case holds the chapters below, as in the other joints.
+                Report.AddLoadCase(GenericString.Format(Prompts.Instance["LoadingCaseName"], m_sCaseName[index]));
 
                 Report.AddChapter(Prompts.Instance["JCheck_BoltLeg1Checking"]);
                 // Status values are combined with OR, so any NotOK result from a leg or case
@@ -1061,15 +1059,16 @@ namespace EC3JointDesign
             if( m_dfM[nIndex] < 0 )
                 distances.Reverse();
 
-            // Each gap between distances is one bolt row, so there are Count - 1 rows. The hole
-            // safety tolerance is added to the bolt diameter here.
+            // Each gap between distances is one bolt row, so there are Count - 1 rows. The pattern
+            // takes the bolt diameter, as the legs' patterns do; its hole adds the tolerance.
             BoltPattern = new RectangularBoltPattern(
                 m_DesignSystem,
                 distances.Count - 1,
                 0,
-                boltPatterns[0].BoltDiameter + boltPatterns[0].Hole.SafetyTolerance,
+                boltPatterns[0].BoltDiameter,
                 boltPatterns[0].Hole.NoConnObjs
             );
+            distances.CopyTo(BoltPattern.IntermedDistRows);
 
             // The total counts both legs even when bolts are not created on a leg, because nv and
             // nh come from the filler counts.
@@ -1130,13 +1129,17 @@ namespace EC3JointDesign
 
             //Bolt centroid in tension calculation
             BoltStrengthCheck Checker = new BoltStrengthCheck(EC3Joints.CornerBasePlate, new UnitsManager(m_joint.Units),
-                                                              Report, m_DesignSystem, BoltPattern, new double[0], new double[0]);
+                                                              Report, m_DesignSystem, BoltPattern, new double[] { System.Math.Min(fillerData.dLandingThickness, fillerData.dWasherPlateThickness), fillerData.dBasePlateThickness }, new double[] { m_PlateMaterial.Fu, m_BeamMaterial.Fu });
             
             Checker.ThreadCondition = m_BoltThreadCondition;
             Checker.BoltStandard = fillerData.sBoltType;
             Checker.BoltMaterial = fillerData.sBoltGrade;
+            Checker.NoOfColumns = NumberOfAllBolts;
+            Checker.NoOfRows = 1;
             
-            eRetVal = eJointStatus.kJointSolved;
+            // The spacings were checked leg by leg; this reads the bolts' f_ub for the tension check.
+            Checker.ComputeShearForce();
+            eRetVal = Checker.BoltShearAndTensionVerification(m_dfN[nTorsorsIndex], m_dfV[nTorsorsIndex], System.Math.Abs(m_dfM[nTorsorsIndex])) == CheckState.kOK ? eJointStatus.kJointSolved : eJointStatus.kJointSolvedNotOK;
             return eRetVal;
         }
     #endregion

@@ -33,6 +33,7 @@ namespace EC3JointDesign.Tests
         [InlineData("SpliceJointDesign", "M")]
         [InlineData("SingleGussetDesign", "N")]
         [InlineData("HSSBracingComplexDesign", "N")]
+        [InlineData("CornerBasePlateDesign", "N")]
         public void LightLoadIsVerifiedAndOverloadIsNot(string module, string load)
         {
             var light = JointRun.Check(module, "M=0", "N=1", "V=1");
