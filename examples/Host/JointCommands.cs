@@ -170,6 +170,8 @@ namespace Host
                         ("FlangePlateThicknessTop", 12.0), ("FlangePlateThicknessBottom", 12.0), ("FlangePlateWidthTop", 150.0), ("FlangePlateWidthBottom", 150.0) };
                 case "HSSBracingComplexDesign": // a 3 mm butt weld on the 5 mm tube wall (at most 0.7 t)
                     return new[] { ("WeldButDiag", (object)3.0) };
+                case "FlangeHaunchDesign": // a haunch cut from the rafter's IPE300, as deep as the rafter and 900 mm long
+                    return new[] { ("HaunchClass", (object)"IPE"), ("HaunchSection", "IPE300"), ("CalculatedHaunchHeight", 300.0), ("CalculatedHaunchLength", 900.0) };
                 case "ApexSingleHaunchDesign": // the second group of bolt rows between the first group's: rows 50 mm apart
                     return new[] { ("StartDistance2", (object)100.0) };
                 case "CornerBasePlateDesign": // legs 310 mm long and 160 mm wide round the column's corner, two anchors 80 mm apart across each

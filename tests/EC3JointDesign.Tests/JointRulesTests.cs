@@ -34,6 +34,7 @@ namespace EC3JointDesign.Tests
         [InlineData("SingleGussetDesign", "N")]
         [InlineData("HSSBracingComplexDesign", "N")]
         [InlineData("CornerBasePlateDesign", "N")]
+        [InlineData("FlangeHaunchDesign", "M")]
         public void LightLoadIsVerifiedAndOverloadIsNot(string module, string load)
         {
             var light = JointRun.Check(module, "M=0", "N=1", "V=1");

@@ -5,12 +5,13 @@ using DSCGEOMCOMLib;
 
 namespace AstSTEELAUTOMATIONLib
 {
-    /// <summary>The solid of a straight beam: its profile outline extruded along the beam.</summary>
+    /// <summary>The solid of a straight beam: its profile outline (or the outline's envelope) extruded along the beam.</summary>
     public class BeamModeler : IAstModeler
     {
         private readonly StraightBeamClass m_beam;
+        private readonly bool m_envelope;
 
-        public BeamModeler(StraightBeamClass beam) { m_beam = beam; }
+        public BeamModeler(StraightBeamClass beam, bool envelope = false) { m_beam = beam; m_envelope = envelope; }
 
         /// <summary>Where the line enters and leaves the solid, ordered along the line.</summary>
         public Point3dArrayClass intersectWithLine(ILine3d line)
@@ -25,7 +26,7 @@ namespace AstSTEELAUTOMATIONLib
             var d0 = lo.Subtract(o);
             double a0 = d0.DotProduct(ex), u0 = d0.DotProduct(ey), v0 = d0.DotProduct(ez);
             double da = ld.DotProduct(ex), du = ld.DotProduct(ey), dv = ld.DotProduct(ez);
-            var sec = m_beam.Section();
+            var sec = m_envelope ? m_beam.Envelope() : m_beam.Section();
             int n = sec.Points.Count;
             Action<double> add = t =>
             {

@@ -64,7 +64,16 @@ namespace AstSTEELAUTOMATIONLib
         public CS3dClass get_PhysicalCSAt(eBeamEnd end) { return (int)end == 0 ? At(0) : At(1); }
         public CS3dClass getSysCSAt(eBeamEnd end) { return get_PhysicalCSAt(end); }
 
-        public DSCPROFILESACCESSCOMLib.ProfTypeClass getProfType() { return Profile; }
+        /// <summary>A new profile object describing the beam's section: redefining it (createProfType) leaves the
+        /// beam's own section as it is.</summary>
+        public DSCPROFILESACCESSCOMLib.ProfTypeClass getProfType()
+        {
+            string user, english, cls;
+            Profile.getSectionClass(out user, out english, out cls);
+            var copy = new DSCPROFILESACCESSCOMLib.ProfTypeClass();
+            copy.createProfType(cls, Profile.getSectionName());
+            return copy;
+        }
 
         private double Param(IPoint3d p)
         {
@@ -120,8 +129,21 @@ namespace AstSTEELAUTOMATIONLib
             getCutOuterCS(end <= 0, other, ref cs1, ref cs2, ref type1, ref type2, false);
         }
 
-        public IAstModeler getAstModeler(eBodyContext context) { return new BeamModeler(this); }
+        /// <summary>The beam's solid in the given context: the body the joints are fitted against (with its end
+        /// fillets) fills the profile's outer envelope, so that a line across the profile meets its outer edges;
+        /// the other contexts are the profile's own outline.</summary>
+        public IAstModeler getAstModeler(eBodyContext context) { return new BeamModeler(this, context == eBodyContext.JOINTER_BODY_WITH_END_FILLETS); }
 
         internal AugPolygon3dClass Section() { return Profile.getOuterAugPolygon(false, 1e-4, false, false); }
+
+        /// <summary>The profile's outer envelope: the rectangle round its outline.</summary>
+        internal AugPolygon3dClass Envelope()
+        {
+            var e = Section().Extents;
+            var p = new AugPolygon3dClass();
+            p.AppendVertex(new Point3dClass(e.MinPoint.x, e.MinPoint.y, 0)); p.AppendVertex(new Point3dClass(e.MaxPoint.x, e.MinPoint.y, 0));
+            p.AppendVertex(new Point3dClass(e.MaxPoint.x, e.MaxPoint.y, 0)); p.AppendVertex(new Point3dClass(e.MinPoint.x, e.MaxPoint.y, 0));
+            return p;
+        }
     }
 }
