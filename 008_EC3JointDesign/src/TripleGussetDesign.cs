@@ -630,9 +630,9 @@ namespace EC3JointDesign
 
         private eJointStatus checkWeldOnGusset(JointDesignReport Report, JointFillerData fillerData, int nTorsorsIndex)
         {
-            // The status starts at warning and results are only OR-ed in, so this method never
-            // returns plain OK.
-            eJointStatus weldStatus = eJointStatus.J_WARN;
+            // The status starts at OK, as in the other checks, and the weld checks' results are
+            // OR-ed in.
+            eJointStatus weldStatus = eJointStatus.J_OK;
 
             Material[] Material = new Material[2];
             // Without an end plate the gusset is welded to the column, so the column material is

@@ -88,11 +88,12 @@ namespace Host
                     string brace = Arg(a, "brace", hss || module.StartsWith("Triple") ? "CHS114.3x5" : "L100x100x10");
                     int braces = module.StartsWith("Single") ? 1 : module.StartsWith("Double") ? 2 : module.StartsWith("Triple") ? 3 : 2;
                     beam(column, P(0, 0, -3000), P(0, 0, 3000), "Column");
-                    // the three braces of a triple gusset in order round the gusset: the middle one is the second
+                    // the three braces of a triple gusset in order round the gusset: the middle one is the second; they
+                    // run from the column's face, as the module measures the gusset from their uncut bodies there
                     double[] angles = braces == 3 ? new double[] { 45, 0, -45 } : new double[] { 45, -45 };
                     for (int i = 0; i < braces; i++)
                     {
-                        double r = angles[i] * Math.PI / 180, d0 = half + 300;
+                        double r = angles[i] * Math.PI / 180, d0 = braces == 3 ? half / Math.Cos(r) : half + 300;
                         beam(brace, P(d0 * Math.Cos(r), 0, d0 * Math.Sin(r)), P((d0 + 4000) * Math.Cos(r), 0, (d0 + 4000) * Math.Sin(r)), "Bracing");
                     }
                     break;

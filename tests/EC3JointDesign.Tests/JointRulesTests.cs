@@ -35,6 +35,7 @@ namespace EC3JointDesign.Tests
         [InlineData("HSSBracingComplexDesign", "N")]
         [InlineData("CornerBasePlateDesign", "N")]
         [InlineData("FlangeHaunchDesign", "M")]
+        [InlineData("TripleGussetDesign", "N")]
         public void LightLoadIsVerifiedAndOverloadIsNot(string module, string load)
         {
             var light = JointRun.Check(module, "M=0", "N=1", "V=1");

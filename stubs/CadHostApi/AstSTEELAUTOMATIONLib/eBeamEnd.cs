@@ -10,7 +10,7 @@ namespace AstSTEELAUTOMATIONLib
         END = 1,
         eBA = 0,
         eBE_Start = 0,
-        eBeamEnd1 = 0,
+        eBeamEnd1 = 1,
         eBeamEnd_End = 1,
         eBeamEnd_End1 = 0,
         eBeamEnd_End2 = 1,
