@@ -50,6 +50,17 @@ namespace EC3JointDesign.Tests
         }
 
         [Theory]
+        [InlineData("L100x100x10", 55.0)]
+        [InlineData("CHS114.3x5", 57.15)]
+        public void TripleGussetBracesTakeTheirBoltsEdgeDistanceFromTheirGaugeLines(string brace, double edge)
+        {
+            var run = JointRun.Check("TripleGussetDesign", "brace=" + brace);
+
+            Assert.True(run.Calculated);
+            Assert.Equal(edge, (double)run.Joint.Parameters["EdgeDist1"], 6);
+        }
+
+        [Theory]
         [InlineData("BasePlateDesign", "2")]
         [InlineData("MomentEndPlateDesign", "1")]
         [InlineData("DoubleSideClipAngle", "2")]

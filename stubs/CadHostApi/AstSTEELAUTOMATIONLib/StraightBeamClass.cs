@@ -93,14 +93,19 @@ namespace AstSTEELAUTOMATIONLib
             return Matrix3dClass.FromCS(new Point3dClass(), new Vector3dClass(0, 1, 0), new Vector3dClass(0, 0, 1), new Vector3dClass(1, 0, 0));
         }
 
-        /// <summary>A point of the profile outline at the start (row 0 top .. 2 bottom, column 0 left .. 2 right) and the beam axis.</summary>
+        /// <summary>A point of the profile outline at the start (row 0 top .. 2 bottom, column 0 left .. 2 right) and the beam axis.
+        /// The left top of the flange is the flange's upper face at the left: the profile's top left corner, but on an
+        /// angle, whose flange is the leg along the bottom, the top of that leg at the heel.</summary>
         public void getRefAxisWCS(eProfRefAxis axis, out IPoint3d point, out IVector3d direction)
         {
             var c = At(0);
-            int v = (int)axis, row = v / 10, col = v % 10;
+            int v = (int)axis == (int)eProfRefAxis.kProfRefAxisLeftTopFlange ? 0 : (int)axis, row = v / 10, col = v % 10;
             double h = Profile.getGeometricalData((eProfCommonData)0), b = Profile.getGeometricalData((eProfCommonData)1);
+            string kind, english, cls;
+            Profile.getSectionClass(out kind, out english, out cls);
+            double up = axis == eProfRefAxis.kProfRefAxisLeftTopFlange && kind == "W" ? Profile.getGeometricalData((eProfCommonData)3) - h / 2 : (1 - row) * h / 2;
             Point3dClass p = c.Origin;
-            p.Add(((Vector3dClass)c.ZAxis).Multiply((1 - row) * h / 2)).Add(((Vector3dClass)c.YAxis).Multiply((col - 1) * b / 2));
+            p.Add(((Vector3dClass)c.ZAxis).Multiply(up)).Add(((Vector3dClass)c.YAxis).Multiply((col - 1) * b / 2));
             point = p;
             direction = (Vector3dClass)c.XAxis;
         }

@@ -24,7 +24,7 @@ namespace AstSTEELAUTOMATIONLib
         kProfCenter = 11,
         kProfRefAxisLeftBottomFlange = 20,
         kProfRefAxisLeftBottomWeb = 20,
-        kProfRefAxisLeftTopFlange = 0,
+        kProfRefAxisLeftTopFlange = 100,
         kProfRefAxisRightBottomFlange = 22,
         kProfXMinus = 10,
         kProfXMinusYMinus = 20,

@@ -86,11 +86,11 @@ namespace DSCGEOMCOMLib
         }
 
         public bool IsParallelWith(IVector3d o) { return IsParallelTo(o, 1e-6); }
-        /// <summary>Whether the vectors lie along one line; a zero-length vector has no direction, so it is neither
-        /// parallel nor codirectional to any other.</summary>
-        public bool IsParallelTo(IVector3d o, double tol) { if (Length * o.Length < 1e-15) return false; double a = GetAngle(o); return a < tol || Math.PI - a < tol; }
+        /// <summary>Whether the vectors lie along one line; a vector of zero length (within 1e-9) has no direction, so
+        /// it is neither parallel nor codirectional to any other.</summary>
+        public bool IsParallelTo(IVector3d o, double tol) { if (Length < 1e-9 || o.Length < 1e-9) return false; double a = GetAngle(o); return a < tol || Math.PI - a < tol; }
         public bool IsCodirectionalWith(IVector3d o) { return IsCodirectionalWithTol(o, 1e-6); }
-        public bool IsCodirectionalWithTol(IVector3d o, double tol) { return Length * o.Length >= 1e-15 && GetAngle(o) < tol; }
+        public bool IsCodirectionalWithTol(IVector3d o, double tol) { return Length >= 1e-9 && o.Length >= 1e-9 && GetAngle(o) < tol; }
         public bool IsPerpendicularTo(IVector3d o) { return IsPerpendicularToTol(o, 1e-6); }
         public bool IsPerpendicularToTol(IVector3d o, double tol) { return Math.Abs(GetAngle(o) - Math.PI / 2) < tol; }
 
