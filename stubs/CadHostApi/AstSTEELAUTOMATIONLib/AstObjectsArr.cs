@@ -1,0 +1,7 @@
+// Stands in for the host's array-of-objects type.
+namespace AstSTEELAUTOMATIONLib
+{
+    public interface AstObjectsArr : IAstObjectsArr
+    {
+    }
+}

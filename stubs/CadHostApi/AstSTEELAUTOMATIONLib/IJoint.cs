@@ -1,0 +1,13 @@
+// Stands in for the host's interface of a joint (the object a rule builds on).
+namespace AstSTEELAUTOMATIONLib
+{
+    public interface IJoint
+    {
+        Role CreateRole(string RoleName);
+        AstObjectsArr CreateObjectsArray();
+        AstObjectsArr InputObjects { get; set; }
+        RulePage CreateRulePage();
+        IPlate CreatePlatePoly(Role PlateRole, IAugPolygon3d Polygon, double Thickness);
+        BoltHoleParameter CreateBoltHoleParameter();
+    }
+}

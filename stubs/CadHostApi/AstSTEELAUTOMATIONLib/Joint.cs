@@ -1,0 +1,7 @@
+// Stands in for the host's joint type.
+namespace AstSTEELAUTOMATIONLib
+{
+    public interface Joint : IJoint
+    {
+    }
+}

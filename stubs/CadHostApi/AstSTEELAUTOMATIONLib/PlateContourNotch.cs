@@ -1,0 +1,7 @@
+// Stands in for the host's plate contour notch.
+namespace AstSTEELAUTOMATIONLib
+{
+    public interface PlateContourNotch : IAstObject
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stands in for the host's joint role type.
+namespace AstSTEELAUTOMATIONLib
+{
+    public interface Role : IRole
+    {
+    }
+}

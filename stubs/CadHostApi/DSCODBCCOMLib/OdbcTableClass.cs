@@ -1,0 +1,7 @@
+// Stands in for the host's creatable ODBC table class.
+namespace DSCODBCCOMLib
+{
+    public class OdbcTableClass : OdbcTable
+    {
+    }
+}
