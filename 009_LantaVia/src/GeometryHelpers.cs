@@ -165,7 +165,7 @@ namespace LantaVia
             return TargetLine.IntersectWithPlane(TargetPlane);
         }
 
-        public static Point3d CrossSectionCentre(IBeam FromBeam, eBeamEnd BeamEnd)
+        public static Point3d CrossSectionCentre(IBeam FromBeam, eBeamEnd BeamEnd = eBeamEnd.kStart)
         {
             CS3d BeamCS;
             Point3d ReturnValue;

@@ -7,7 +7,7 @@ namespace AstSTEELAUTOMATIONLib
         AstObjectsArr CreateObjectsArray();
         AstObjectsArr InputObjects { get; set; }
         RulePage CreateRulePage();
-        IPlate CreatePlatePoly(Role PlateRole, IAugPolygon3d Polygon, double Thickness);
+        Plate CreatePlatePoly(Role PlateRole, IAugPolygon3d Polygon, double Thickness);
         BoltHoleParameter CreateBoltHoleParameter();
     }
 }

@@ -3,7 +3,7 @@ namespace AstSTEELAUTOMATIONLib
 {
     public interface IPlate : IAstObject
     {
-        void addFillet(double Radius, eFilletTypes FilletType, int Corner);
+        IAstObject addFillet(double Radius, eFilletTypes FilletType, int Corner);
         PlateContourNotch addPlateCircularContourNotch(Role NotchRole, int Side, IVector3d Normal, IPoint3d Centre, double Radius);
     }
 }

@@ -33,7 +33,7 @@ namespace AstSTEELAUTOMATIONLib
             return new RulePageClass();
         }
 
-        public IPlate CreatePlatePoly(Role PlateRole, IAugPolygon3d Polygon, double Thickness)
+        public Plate CreatePlatePoly(Role PlateRole, IAugPolygon3d Polygon, double Thickness)
         {
             var plate = new PlateClass(PlateRole, (DSCGEOMCOMLib.AugPolygon3d)Polygon, Thickness);
             CreatedObjects.Add(plate);

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace AstSTEELAUTOMATIONLib
 {
-    public class PlateClass : IPlate
+    public class PlateClass : Plate
     {
         public PlateClass(Role PlateRole, DSCGEOMCOMLib.AugPolygon3d Contour, double Thickness)
         {
@@ -27,9 +27,10 @@ namespace AstSTEELAUTOMATIONLib
             return ClassType == eClassType.eClass_PLATE;
         }
 
-        public void addFillet(double Radius, eFilletTypes FilletType, int Corner)
+        public IAstObject addFillet(double Radius, eFilletTypes FilletType, int Corner)
         {
             Features.Add("fillet " + Radius + " at corner " + Corner);
+            return new PlateFilletClass(Radius, Corner);
         }
 
         public PlateContourNotch addPlateCircularContourNotch(Role NotchRole, int Side, IVector3d Normal, IPoint3d Centre, double Radius)

@@ -11,6 +11,7 @@ namespace AstSTEELAUTOMATIONLib
         kBeamClass = 6,
         eClass_CONTOUR_NOTCH = 20,
         eClass_BEAM_MULTI_CONTOUR_NOTCH = 21,
+        eClass_PLATE_FILLET = 22,
         eClass_SID_PROFILE = 30,
         eClass_BEAM = 31,
         eClass_PLATE = 32,

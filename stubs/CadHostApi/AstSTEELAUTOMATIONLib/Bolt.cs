@@ -1,0 +1,7 @@
+// Stands in for the host's bolt type.
+namespace AstSTEELAUTOMATIONLib
+{
+    public interface Bolt : IBolt
+    {
+    }
+}
