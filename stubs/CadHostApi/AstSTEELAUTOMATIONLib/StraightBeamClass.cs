@@ -94,8 +94,8 @@ namespace AstSTEELAUTOMATIONLib
             get { return m_Start.DistanceTo(m_End); }
         }
 
-        /// <summary>kBeamSystemlinOrigin: the start point and the section normal (Y). kSec_X_Pos: the +Y face line.
-        /// kCenterAxisMinus / kCenterAxisPlus: the -Z / +Z face line. The direction given is the beam axis except for the system line.</summary>
+        /// <summary>A reference line along the beam, given by its start point and the beam axis: kBeamSystemlinOrigin the
+        /// system line, kSec_X_Pos the +Y face line, kCenterAxisMinus / kCenterAxisPlus the -Z / +Z face lines.</summary>
         public void getRefAxisWCS(eProfRefAxis RefAxis, ref IPoint3d Point, ref IVector3d Direction)
         {
             CS3d c = SystemCS(0);
@@ -106,9 +106,6 @@ namespace AstSTEELAUTOMATIONLib
             var offset = new Vector3d();
             switch (RefAxis)
             {
-                case eProfRefAxis.kBeamSystemlinOrigin:
-                    d.setFrom(c.YAxis);
-                    break;
                 case eProfRefAxis.kSec_X_Pos:
                     offset.setFrom(c.YAxis); offset.Multiply(Profile.Width / 2);
                     break;
