@@ -17,6 +17,7 @@ namespace Host
             {
                 switch (args[0])
                 {
+                    case "rule": return Rule(rest);
                     default:
                         return Usage();
                 }
