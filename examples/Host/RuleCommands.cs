@@ -250,14 +250,14 @@ namespace Host
                 offRail = int.Parse(offset.Split(':')[0], CultureInfo.InvariantCulture);
                 offBy = double.Parse(offset.Split(':')[1], CultureInfo.InvariantCulture);
             }
-            double height = (rails + 1) * pitch, y = Profile("UC203").Width / 2 + Profile(section).Height / 2;
+            double height = (rails + 1) * pitch, y = Profile("UC203").Width / 2 + Profile(section).Height / 2, overhang = 150;
             var c1 = Beam("column C1", P(0, 0, 0), P(0, 0, height), "UC203");
             var c2 = Beam("column C2", P(span, 0, 0), P(span, 0, height), "UC203");
             var picks = new List<IAstObject> { c1, c2 };
             for (int i = 1; i <= rails; i++)
             {
                 double yi = y + (i == offRail ? offBy : 0);
-                picks.Add(Beam("rail S" + i, P(0, yi, i * pitch), P(span, yi, i * pitch), section, 90));
+                picks.Add(Beam("rail S" + i, P(-overhang, yi, i * pitch), P(span + overhang, yi, i * pitch), section, 90));
             }
             ui.QueuePick(Pick(picks.Take(2).ToArray()));
             ui.QueuePick(Pick(picks.Skip(2).ToArray()));
