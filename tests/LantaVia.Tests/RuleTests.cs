@@ -1,0 +1,171 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.InteropServices;
+using AstSTEELAUTOMATIONLib;
+using DSCGEOMCOMLib;
+using Xunit;
+
+namespace LantaVia.Tests
+{
+    /// <summary>Each rule base run as the host runs it: Joint, Query, CreateObjects.</summary>
+    public class RuleTests
+    {
+        private static void Run(IRule rule, JointClass joint, AstUI ui = null)
+        {
+            rule.Joint = joint;
+            rule.Query(ui);
+            rule.CreateObjects();
+        }
+
+        [Fact]
+        public void RoofAntiSagFindsSlopeSpanAndSettingOutFromTheRafters()
+        {
+            AstObjectsArr rafters;
+            var purlins = Model.Roof(6000, 10, 3, 1500, Model.Zed("Z20016", 200), out rafters);
+            var rule = new TestRoofAntiSag(rafters, purlins);
+            var joint = new JointClass();
+
+            Run(rule, joint);
+
+            Assert.Equal(10, rule.RoofSlope, 6);
+            Assert.Equal(6000, rule.RoofBaySpan, 6);
+            Assert.Equal("ThirdSpan", rule.RoofSystemType);
+            Assert.Equal(new[] { 2000.0, 2000, 2000, 0 }, new[] { rule.SettingOut1, rule.SettingOut2, rule.SettingOut3, rule.SettingOut4 }.Select(v => Math.Round(v, 6)));
+            Assert.Equal("ZCR:Z20016", rule.PurlinName);
+            Assert.Equal(0, rule.Frame.Origin.x, 6);
+            Assert.True(rule.Frame.XAxis.IsCodirectionalWith(Vec(1, 0, 0)));
+            Assert.Contains(joint.Roles, r => r.Name == "Purlin bolt#11" && r.ClassType == eClassType.kBolt);
+        }
+
+        [Fact]
+        public void RoofAntiSagRefusesAPurlinMissingFromTheAccessoriesTable()
+        {
+            AstObjectsArr rafters;
+            var purlins = Model.Roof(6000, 10, 2, 1500, Model.Zed("Z99999", 200), out rafters);
+
+            var e = Assert.Throws<COMException>(() => Run(new TestRoofAntiSag(rafters, purlins), new JointClass()));
+
+            Assert.Equal("Section Z99999 is not listed in the cold-rolled accessories table for this manufacturer.", e.Message);
+        }
+
+        [Fact]
+        public void ApexTieMeasuresBothSlopesAndSplitsTheRoofWidth()
+        {
+            var joint = new JointClass();
+            var ui = new AstUIClass();
+            QueueApex(ui, width: 4000, slope1: 10, slope2: 20);
+            var rule = new TestApexTie();
+
+            Run(rule, joint, ui);
+
+            Assert.Equal(10, rule.RoofSlope1);
+            Assert.Equal(20, rule.RoofSlope2);
+            Assert.Equal("MidSpan", rule.ApexSystemType);
+            Assert.Equal(2000, rule.SettingOut1, 6);
+            Assert.Equal(4, joint.InputObjects.Count);
+            Assert.Equal(new[] { 83033, 83034, 83035, 83526, 83527 }, ui.Prompts);
+        }
+
+        [Fact]
+        public void ApexTieStopsOnAPickOfTheWrongKind()
+        {
+            var ui = new AstUIClass();
+            ui.QueuePick(new PlateClass(null, new AugPolygon3d(), 10));
+            var rule = new TestApexTie();
+            ((IRule)rule).Joint = new JointClass();
+
+            var e = Assert.Throws<COMException>(() => ((IRule)rule).Query(ui));
+
+            Assert.Equal(909994, e.ErrorCode);
+            Assert.Equal("The selected object is not of the required kind.", e.Message);
+        }
+
+        [Fact]
+        public void SideAntiSagTakesTheBaySpanBetweenTheColumns()
+        {
+            AstObjectsArr columns;
+            var rails = Model.Wall(4500, 4, 1500, Model.Zed("Z23218", 232), 0, 0, out columns);
+            var joint = new JointClass { InputObjects = Model.Arr(columns.Cast<IAstObject>().Concat(rails)) };
+            var rule = new TestSideAntiSag(4);
+
+            Run(rule, joint);
+
+            Assert.Equal(4500, rule.BaySpan, 6);
+            Assert.Equal("ThirdSpan", rule.SideRailSystemType);
+            Assert.Equal(1500, rule.SettingOut1, 6);
+            Assert.Equal(232, rule.RailData.Height);
+            Assert.Equal("C1", rule.RailSupports[0].ToString());
+        }
+
+        [Fact]
+        public void SideAntiSagReportsARailOffTheWallPlane()
+        {
+            AstObjectsArr columns;
+            var rails = Model.Wall(6000, 3, 1800, Model.Zed("Z17016", 170), 3, 25, out columns);
+            var joint = new JointClass { InputObjects = Model.Arr(columns.Cast<IAstObject>().Concat(rails)) };
+
+            var e = Assert.Throws<COMException>(() => Run(new TestSideAntiSag(3), joint));
+
+            Assert.Equal("These members do not match the first one: \r\nThe members do not lie in one plane.", e.Message);
+        }
+
+        [Fact]
+        public void VcrSetsOutFromTheColumnOnTheRailFace()
+        {
+            var joint = new JointClass { InputObjects = Model.Arr(ColumnWithRails("Z17016", 170, 0)) };
+            var rule = new TestVcr(2, 2);
+
+            Run(rule, joint);
+
+            Assert.Equal(Model.ColumnWidth / 2 + 85, rule.Frame.Origin.y, 6);
+            Assert.True(rule.Frame.YAxis.IsCodirectionalWith(Vec(0, 0, 1)));
+            Assert.Equal("NR_Z170", rule.Rail.StandardKEY);
+            Assert.Equal("UC:UC203", rule.JointProperties["SuppotingColumn"].Value);
+        }
+
+        [Fact]
+        public void VcrNamesTheRailOfAnotherHeight()
+        {
+            var joint = new JointClass { InputObjects = Model.Arr(ColumnWithRails("Z17016", 170, 3)) };
+
+            var e = Assert.Throws<COMException>(() => Run(new TestVcr(2, 2), joint));
+
+            Assert.StartsWith("These members do not match the first one: 3,3\r\nThe members do not all have the same height.", e.Message);
+        }
+
+        internal static Vector3d Vec(double x, double y, double z)
+        {
+            var v = new Vector3dClass();
+            v.Create(x, y, z);
+            return v;
+        }
+
+        /// <summary>A column, two rails on its left and two on its right; rail number odd (1-based) is a Z20016.</summary>
+        private static IEnumerable<IAstObject> ColumnWithRails(string section, double depth, int odd)
+        {
+            yield return Model.Column("C1", 0, 5400);
+            for (int i = 1; i <= 4; i++)
+            {
+                var profile = i == odd ? Model.Zed("Z20016", 200) : Model.Zed(section, depth);
+                double y = Model.ColumnWidth / 2 + profile.Height / 2, z = (i <= 2 ? i : i - 2) * 1800;
+                yield return i <= 2
+                    ? new StraightBeamClass("L" + i, Model.P(-6000, y, z), Model.P(0, y, z), profile, 90)
+                    : new StraightBeamClass("R" + i, Model.P(0, y, z), Model.P(6000, y, z), profile, 90);
+            }
+        }
+
+        private static void QueueApex(AstUIClass ui, double width, double slope1, double slope2)
+        {
+            double a1 = slope1 * Math.PI / 180, a2 = slope2 * Math.PI / 180, lift = Model.RafterDepth / 2 + 100, gap = 300;
+            var zed = Model.Zed("Z20016", 200);
+            double y1 = -gap * Math.Cos(a1) - lift * Math.Sin(a1), z1 = -gap * Math.Sin(a1) + lift * Math.Cos(a1);
+            double y2 = gap * Math.Cos(a2) + lift * Math.Sin(a2), z2 = -gap * Math.Sin(a2) + lift * Math.Cos(a2);
+            ui.QueuePick(new StraightBeamClass("P1", Model.P(0, y1, z1), Model.P(width, y1, z1), zed, slope1));
+            ui.QueuePick(new StraightBeamClass("P2", Model.P(0, y2, z2), Model.P(width, y2, z2), zed, -slope2));
+            ui.QueuePick(null);
+            ui.QueuePick(Model.Rafter("R1", Model.P(0, -6000 * Math.Cos(a1), -6000 * Math.Sin(a1)), Model.P(0, 0, 0)));
+            ui.QueuePick(Model.Rafter("R2", Model.P(width, -6000 * Math.Cos(a1), -6000 * Math.Sin(a1)), Model.P(width, 0, 0)));
+        }
+    }
+}
