@@ -222,7 +222,7 @@ namespace LantaVia
             return ReturnValue;
         }
 
-        public static DSCGEOMCOMLib.IPoint3dArray CrossSectionCorners(IBeam FromBeam, eBeamEnd BeamEnd)
+        public static AstSTEELAUTOMATIONLib.IPoint3dArray CrossSectionCorners(IBeam FromBeam, eBeamEnd BeamEnd)
         {
             Point3dArray ReturnValue;
             CS3d BeamCS;

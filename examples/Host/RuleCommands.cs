@@ -77,7 +77,7 @@ namespace Host
             {
                 ir.Joint = joint;
                 ir.Query(ui);
-                Console.WriteLine("picked: " + string.Join(", ", joint.InputObjects.Cast<object>().Select(o => o.ToString())));
+                Console.WriteLine("picked: " + string.Join(", ", Items(joint.InputObjects).Select(Name)));
                 if (systemType != null)
                     rule.SetSystemType(systemType);
                 ir.CreateObjects();
@@ -107,11 +107,11 @@ namespace Host
                 Console.WriteLine("property pages: skipped (no display)");
             else
             {
-                var pages = new RulePageArrayClass();
-                var sheet = new PropertySheetDataClass();
+                var pages = new RulePageArray();
+                var sheet = new PropertySheetData();
                 ir.GetUserPages(pages, sheet);
-                Console.WriteLine("property pages: " + pages.Pages.Count + ", sheet prompt " + sheet.SheetPrompt + ": "
-                    + string.Join("; ", pages.Pages.Select(pg => "title " + pg.title + (pg.hWnd != 0 ? " (window made)" : ""))));
+                Console.WriteLine("property pages: " + pages.Count + ", sheet prompt " + sheet.SheetPrompt + ": "
+                    + string.Join("; ", pages.Select(pg => "title " + pg.title + (pg.hWnd != 0 ? " (window made)" : ""))));
                 foreach (string line in ExampleSettingsPage.LastShown)
                     Console.WriteLine("  " + line);
                 ir.FreeUserPages();
@@ -148,22 +148,13 @@ namespace Host
 
         // ---- the model the host builds from the command's input ----
 
-        private static readonly Dictionary<string, double[]> Sections = new Dictionary<string, double[]>
-        {
-            // name: width (along the beam's Y), depth (along its Z)
-            { "Z14614", new[] { 62.0, 145 } }, { "Z17016", new[] { 65.0, 170 } }, { "Z20016", new[] { 65.0, 200 } },
-            { "Z23218", new[] { 75.0, 232 } }, { "Z30025", new[] { 100.0, 300 } }, { "C20018", new[] { 70.0, 200 } },
-            { "UB406", new[] { 178.0, 406 } }, { "UC203", new[] { 203.6, 203.2 } },
-        };
+        /// <summary>The names the host gives the beams it makes, for printing.</summary>
+        private static readonly Dictionary<object, string> BeamNames = new Dictionary<object, string>();
 
-        /// <summary>A profile from the small catalogue above; other names take their depth from the digits after the letter.</summary>
-        private static ProfTypeClass Profile(string name)
+        /// <summary>A profile of the host's catalogue (IPE400 rafters, HEB200 columns, cold-rolled Z and C sections by name).</summary>
+        private static DSCPROFILESACCESSCOMLib.ProfTypeClass Profile(string name)
         {
-            string cls = name.StartsWith("UB") ? "UB" : name.StartsWith("UC") ? "UC" : name.StartsWith("C") ? "CCR" : "ZCR";
-            double[] size;
-            if (!Sections.TryGetValue(name, out size))
-                size = new[] { 65.0, double.Parse(new string(name.Skip(1).TakeWhile(char.IsDigit).Take(3).ToArray()), CultureInfo.InvariantCulture) };
-            return new ProfTypeClass(cls, name, size[0], size[1]);
+            return new DSCPROFILESACCESSCOMLib.ProfTypeClass(name);
         }
 
         private static Point3d P(double x, double y, double z)
@@ -173,9 +164,29 @@ namespace Host
             return p;
         }
 
+        /// <summary>A straight beam of the section from a to b, its profile turned by roll degrees about its axis.</summary>
         private static StraightBeamClass Beam(string name, Point3d a, Point3d b, string section, double roll = 0)
         {
-            return new StraightBeamClass(name, a, b, Profile(section), roll);
+            var beam = new StraightBeamClass(section, "S235", a, b, roll * Math.PI / 180);
+            BeamNames[beam] = name;
+            return beam;
+        }
+
+        internal static string Frame(CS3d cs)
+        {
+            return "O" + cs.Origin + " X" + cs.XAxis + " Y" + cs.YAxis + " Z" + cs.ZAxis;
+        }
+
+        internal static IEnumerable<object> Items(AstObjectsArr array)
+        {
+            foreach (object o in array)
+                yield return o;
+        }
+
+        internal static string Name(object o)
+        {
+            string name;
+            return BeamNames.TryGetValue(o, out name) ? name : o.GetType().Name;
         }
 
         private static AstObjectsArr Pick(params IAstObject[] objects)
@@ -192,13 +203,13 @@ namespace Host
             double span = input.Number("span", 6000), slope = input.Number("slope", 10), pitch = input.Number("pitch", 1500);
             int purlins = (int)input.Number("purlins", 3);
             string section = input.Get("section", "Z20016"), eaves = input.Get("eaves", null);
-            double a = slope * Math.PI / 180, c = Math.Cos(a), s = Math.Sin(a), rafterDepth = Profile("UB406").Height;
+            double a = slope * Math.PI / 180, c = Math.Cos(a), s = Math.Sin(a), rafterDepth = Profile("IPE400").getGeometricalData(eProfCommonData.kProfGeom_H);
             double length = (purlins + 1) * pitch;
-            var r1 = Beam("rafter R1", P(0, 0, 0), P(0, length * c, length * s), "UB406");
-            var r2 = Beam("rafter R2", P(span, 0, 0), P(span, length * c, length * s), "UB406");
+            var r1 = Beam("rafter R1", P(0, 0, 0), P(0, length * c, length * s), "IPE400");
+            var r2 = Beam("rafter R2", P(span, 0, 0), P(span, length * c, length * s), "IPE400");
             Func<string, double, string, StraightBeamClass> onRoof = (name, d, sec) =>
             {
-                double lift = rafterDepth / 2 + Profile(sec).Height / 2;
+                double lift = rafterDepth / 2 + Profile(sec).getGeometricalData(eProfCommonData.kProfGeom_H) / 2;
                 double y = d * c - lift * s, z = d * s + lift * c;
                 return Beam(name, P(0, y, z), P(span, y, z), sec, slope);
             };
@@ -217,16 +228,16 @@ namespace Host
             double width = input.Number("width", 5000), slope1 = input.Number("slope", 15), slope2 = input.Number("slope2", slope1);
             double gap = input.Number("gap", 300), length = 6000;
             string section = input.Get("section", "Z20016");
-            double a1 = slope1 * Math.PI / 180, a2 = slope2 * Math.PI / 180, rafterDepth = Profile("UB406").Height;
-            double lift = rafterDepth / 2 + Profile(section).Height / 2;
-            var r1 = Beam("rafter R1", P(0, -length * Math.Cos(a1), -length * Math.Sin(a1)), P(0, 0, 0), "UB406");
-            var r2 = Beam("rafter R2", P(width, -length * Math.Cos(a1), -length * Math.Sin(a1)), P(width, 0, 0), "UB406");
+            double a1 = slope1 * Math.PI / 180, a2 = slope2 * Math.PI / 180, rafterDepth = Profile("IPE400").getGeometricalData(eProfCommonData.kProfGeom_H);
+            double lift = rafterDepth / 2 + Profile(section).getGeometricalData(eProfCommonData.kProfGeom_H) / 2;
+            var r1 = Beam("rafter R1", P(0, -length * Math.Cos(a1), -length * Math.Sin(a1)), P(0, 0, 0), "IPE400");
+            var r2 = Beam("rafter R2", P(width, -length * Math.Cos(a1), -length * Math.Sin(a1)), P(width, 0, 0), "IPE400");
             double y1 = -gap * Math.Cos(a1) - lift * Math.Sin(a1), z1 = -gap * Math.Sin(a1) + lift * Math.Cos(a1);
             double y2 = gap * Math.Cos(a2) + lift * Math.Sin(a2), z2 = -gap * Math.Sin(a2) + lift * Math.Cos(a2);
             var p1 = Beam("purlin P1", P(0, y1, z1), P(width, y1, z1), section, slope1);
             var p2 = Beam("purlin P2", P(0, y2, z2), P(width, y2, z2), section, -slope2);
             if (input.Get("first", null) == "plate")
-                ui.QueuePick(new PlateClass(null, new AugPolygon3d(), 10));
+                ui.QueuePick(new PlateClass("Plate", "S235", new CS3dClass(), 200, 100, 10));
             else
                 ui.QueuePick(p1);
             ui.QueuePick(p2);
@@ -250,9 +261,9 @@ namespace Host
                 offRail = int.Parse(offset.Split(':')[0], CultureInfo.InvariantCulture);
                 offBy = double.Parse(offset.Split(':')[1], CultureInfo.InvariantCulture);
             }
-            double height = (rails + 1) * pitch, y = Profile("UC203").Width / 2 + Profile(section).Height / 2, overhang = 150;
-            var c1 = Beam("column C1", P(0, 0, 0), P(0, 0, height), "UC203");
-            var c2 = Beam("column C2", P(span, 0, 0), P(span, 0, height), "UC203");
+            double height = (rails + 1) * pitch, y = Profile("HEB200").getGeometricalData(eProfCommonData.BEAM_WIDTH) / 2 + Profile(section).getGeometricalData(eProfCommonData.kProfGeom_H) / 2, overhang = 150;
+            var c1 = Beam("column C1", P(0, 0, 0), P(0, 0, height), "HEB200");
+            var c2 = Beam("column C2", P(span, 0, 0), P(span, 0, height), "HEB200");
             var picks = new List<IAstObject> { c1, c2 };
             for (int i = 1; i <= rails; i++)
             {
@@ -278,7 +289,7 @@ namespace Host
                 oddSection = odd.Split(':')[1];
             }
             double height = (Math.Max(left, right) + 1) * pitch;
-            var column = Beam("column C1", P(0, 0, 0), P(0, 0, height), "UC203");
+            var column = Beam("column C1", P(0, 0, 0), P(0, 0, height), "HEB200");
             var leftRails = new List<IAstObject>();
             var rightRails = new List<IAstObject>();
             int n = 0;
@@ -287,7 +298,7 @@ namespace Host
                 bool isLeft = i <= left;
                 int level = isLeft ? i : i - left;
                 string sec = ++n == oddRail ? oddSection : section;
-                double y = Profile("UC203").Width / 2 + Profile(sec).Height / 2;
+                double y = Profile("HEB200").getGeometricalData(eProfCommonData.BEAM_WIDTH) / 2 + Profile(sec).getGeometricalData(eProfCommonData.kProfGeom_H) / 2;
                 var rail = isLeft
                     ? Beam("left rail L" + level, P(-span, y, level * pitch), P(0, y, level * pitch), sec, 90)
                     : Beam("right rail R" + level, P(0, y, level * pitch), P(span, y, level * pitch), sec, 90);
@@ -424,7 +435,7 @@ namespace Host
 
         public IEnumerable<string> Report()
         {
-            yield return "system: " + SystemCS;
+            yield return "system: " + Program.Frame(SystemCS);
             yield return "roof slope " + RoofSlope.ToString("0.##", CultureInfo.InvariantCulture) + " deg, bay span " + RoofBaySpan.ToString("0.#", CultureInfo.InvariantCulture)
                 + ", setting-out " + string.Join(" / ", new[] { SettingOut1, SettingOut2, SettingOut3, SettingOut4 }.Select(v => v.ToString("0.#", CultureInfo.InvariantCulture)));
             yield return "purlin data: height " + PurlinData.Height + ", thickness " + PurlinData.Thickness + ", gauge lines " + PurlinData.GaugeLines
@@ -464,8 +475,8 @@ namespace Host
 
         public IEnumerable<string> Report()
         {
-            yield return "system 1: " + SystemCS1;
-            yield return "system 2: " + SystemCS2;
+            yield return "system 1: " + Program.Frame(SystemCS1);
+            yield return "system 2: " + Program.Frame(SystemCS2);
             yield return "roof slopes " + RoofSlope1.ToString("0.##", CultureInfo.InvariantCulture) + " / " + RoofSlope2.ToString("0.##", CultureInfo.InvariantCulture)
                 + " deg, setting-out " + string.Join(" / ", new[] { SettingOut1, SettingOut2, SettingOut3, SettingOut4 }.Select(v => v.ToString("0.#", CultureInfo.InvariantCulture)))
                 + ", cladding " + CladdingType;
@@ -511,11 +522,11 @@ namespace Host
 
         public IEnumerable<string> Report()
         {
-            yield return "system: " + SystemCS;
+            yield return "system: " + Program.Frame(SystemCS);
             yield return "bay span " + BaySpan.ToString("0.#", CultureInfo.InvariantCulture) + ", rails " + NumberOfRails + ", setting-out "
                 + string.Join(" / ", new[] { SettingOut1, SettingOut2, SettingOut3, SettingOut4 }.Select(v => v.ToString("0.#", CultureInfo.InvariantCulture)));
             yield return "rail data: height " + RailData.Height + ", thickness " + RailData.Thickness + ", gauge lines " + RailData.GaugeLines + ", key " + RailData.StandardKEY;
-            yield return "supports in order: " + string.Join(", ", RailSupports.Cast<object>());
+            yield return "supports in order: " + string.Join(", ", Program.Items(RailSupports).Select(Program.Name));
         }
     }
 
@@ -580,7 +591,7 @@ namespace Host
 
         public IEnumerable<string> Report()
         {
-            yield return "system: " + m_SystemCS;
+            yield return "system: " + Program.Frame(m_SystemCS);
             yield return "column " + ColumnName + ", rails " + SideRailName + ": " + NumberOfLeftRails + " left, " + NumberOfRightRails + " right";
             yield return "rail data: height " + m_RailData.Height + ", thickness " + m_RailData.Thickness + ", gauge lines " + m_RailData.GaugeLines + " at "
                 + m_RailData.GaugeLine1 + " / " + m_RailData.GaugeLine2 + ", key " + m_RailData.StandardKEY;

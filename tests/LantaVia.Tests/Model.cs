@@ -8,7 +8,7 @@ namespace LantaVia.Tests
     /// <summary>The small models the rules run on: rafters with purlins, an apex, columns with rails.</summary>
     internal static class Model
     {
-        public const double RafterDepth = 406, ColumnWidth = 203.6;
+        public const double RafterDepth = 400, ColumnWidth = 200;
 
         public static Point3d P(double x, double y, double z)
         {
@@ -17,19 +17,25 @@ namespace LantaVia.Tests
             return p;
         }
 
-        public static ProfTypeClass Zed(string name, double depth)
+        /// <summary>A beam of the catalogue section, its profile turned by roll degrees about its axis.</summary>
+        public static StraightBeamClass Beam(string section, Point3d a, Point3d b, double roll = 0)
         {
-            return new ProfTypeClass("ZCR", name, 65, depth);
+            return new StraightBeamClass(section, "S235", a, b, roll * Math.PI / 180);
         }
 
-        public static StraightBeamClass Rafter(string name, Point3d a, Point3d b)
+        public static double Depth(string section)
         {
-            return new StraightBeamClass(name, a, b, new ProfTypeClass("UB", "UB406", 178, RafterDepth));
+            return new DSCPROFILESACCESSCOMLib.ProfTypeClass(section).getGeometricalData(eProfCommonData.kProfGeom_H);
         }
 
-        public static StraightBeamClass Column(string name, double x, double height)
+        public static StraightBeamClass Rafter(Point3d a, Point3d b)
         {
-            return new StraightBeamClass(name, P(x, 0, 0), P(x, 0, height), new ProfTypeClass("UC", "UC203", ColumnWidth, 203.2));
+            return Beam("IPE400", a, b);
+        }
+
+        public static StraightBeamClass Column(double x, double height)
+        {
+            return Beam("HEB200", P(x, 0, 0), P(x, 0, height));
         }
 
         public static AstObjectsArr Arr(IEnumerable<IAstObject> objects)
@@ -41,30 +47,30 @@ namespace LantaVia.Tests
         }
 
         /// <summary>Rafters at x = 0 and span rising at the slope; purlins sitting on them every pitch up the slope.</summary>
-        public static List<IAstObject> Roof(double span, double slopeDegrees, int purlins, double pitch, ProfTypeClass purlin, out AstObjectsArr rafters)
+        public static List<IAstObject> Roof(double span, double slopeDegrees, int purlins, double pitch, string purlin, out AstObjectsArr rafters)
         {
             double a = slopeDegrees * Math.PI / 180, c = Math.Cos(a), s = Math.Sin(a), length = (purlins + 1) * pitch;
-            rafters = Arr(new IAstObject[] { Rafter("R1", P(0, 0, 0), P(0, length * c, length * s)), Rafter("R2", P(span, 0, 0), P(span, length * c, length * s)) });
+            rafters = Arr(new IAstObject[] { Rafter(P(0, 0, 0), P(0, length * c, length * s)), Rafter(P(span, 0, 0), P(span, length * c, length * s)) });
             var list = new List<IAstObject>();
-            double lift = RafterDepth / 2 + purlin.Height / 2;
+            double lift = RafterDepth / 2 + Depth(purlin) / 2;
             for (int i = 1; i <= purlins; i++)
             {
                 double d = i * pitch, y = d * c - lift * s, z = d * s + lift * c;
-                list.Add(new StraightBeamClass("P" + i, P(0, y, z), P(span, y, z), purlin, slopeDegrees));
+                list.Add(Beam(purlin, P(0, y, z), P(span, y, z), slopeDegrees));
             }
             return list;
         }
 
         /// <summary>Rails every pitch up on the face of two columns span apart (depth across the wall); one rail may stand off the face.</summary>
-        public static List<IAstObject> Wall(double span, int rails, double pitch, ProfTypeClass rail, int offRail, double offBy, out AstObjectsArr columns)
+        public static List<IAstObject> Wall(double span, int rails, double pitch, string rail, int offRail, double offBy, out AstObjectsArr columns)
         {
-            columns = Arr(new IAstObject[] { Column("C1", 0, (rails + 1) * pitch), Column("C2", span, (rails + 1) * pitch) });
+            columns = Arr(new IAstObject[] { Column(0, (rails + 1) * pitch), Column(span, (rails + 1) * pitch) });
             var list = new List<IAstObject>();
-            double y = ColumnWidth / 2 + rail.Height / 2;
+            double y = ColumnWidth / 2 + Depth(rail) / 2;
             for (int i = 1; i <= rails; i++)
             {
                 double yi = y + (i == offRail ? offBy : 0);
-                list.Add(new StraightBeamClass("S" + i, P(-150, yi, i * pitch), P(span + 150, yi, i * pitch), rail, 90));
+                list.Add(Beam(rail, P(-150, yi, i * pitch), P(span + 150, yi, i * pitch), 90));
             }
             return list;
         }

@@ -68,8 +68,8 @@ namespace LantaVia.Tests
             Assert.Equal(444.0, loaded["SettingOut2"].Value);
             Assert.Equal(true, loaded["Mirrored"].Value);
             var frame = (CS3d)loaded["Frame"].Value;
-            Assert.Equal(300, frame.Origin.z, 9);
-            Assert.Equal(1, frame.XAxis.y, 9);
+            Assert.Equal(300, (double)frame.Origin.z, 9);
+            Assert.Equal(1, (double)frame.XAxis.y, 9);
         }
 
         [Fact]
@@ -105,16 +105,16 @@ namespace LantaVia.Tests
         {
             var rule = new TestPageRule();
             ((IRule)rule).Joint = new JointClass();
-            var pages = new RulePageArrayClass();
-            var sheet = new PropertySheetDataClass();
+            var pages = new RulePageArray();
+            var sheet = new PropertySheetData();
 
             ((IRule)rule).GetUserPages(pages, sheet);
             var page = rule.Page;
             ((IRule)rule).FreeUserPages();
 
-            Assert.Single(pages.Pages);
-            Assert.Equal(77, pages.Pages[0].title);
-            Assert.NotEqual(0, pages.Pages[0].hWnd);
+            Assert.Single(pages);
+            Assert.Equal(77, pages[0].title);
+            Assert.NotEqual(0, pages[0].hWnd);
             Assert.Same(null, page.CurrentRule);
             Assert.True(page.IsDisposed);
         }

@@ -22,7 +22,7 @@ namespace LantaVia.Tests
         public void RoofAntiSagFindsSlopeSpanAndSettingOutFromTheRafters()
         {
             AstObjectsArr rafters;
-            var purlins = Model.Roof(6000, 10, 3, 1500, Model.Zed("Z20016", 200), out rafters);
+            var purlins = Model.Roof(6000, 10, 3, 1500, "Z20016", out rafters);
             var rule = new TestRoofAntiSag(rafters, purlins);
             var joint = new JointClass();
 
@@ -32,9 +32,9 @@ namespace LantaVia.Tests
             Assert.Equal(6000, rule.RoofBaySpan, 6);
             Assert.Equal("ThirdSpan", rule.RoofSystemType);
             Assert.Equal(new[] { 2000.0, 2000, 2000, 0 }, new[] { rule.SettingOut1, rule.SettingOut2, rule.SettingOut3, rule.SettingOut4 }.Select(v => Math.Round(v, 6)));
-            Assert.Equal("ZCR:Z20016", rule.PurlinName);
-            Assert.Equal(0, rule.Frame.Origin.x, 6);
-            Assert.True(rule.Frame.XAxis.IsCodirectionalWith(Vec(1, 0, 0)));
+            Assert.Equal("ZCR#Z20016", rule.PurlinName);
+            Assert.Equal(0, (double)rule.Frame.Origin.x, 6);
+            Assert.True((bool)rule.Frame.XAxis.IsCodirectionalWith(Vec(1, 0, 0)));
             Assert.Contains(joint.Roles, r => r.Name == "Purlin bolt#11" && r.ClassType == eClassType.kBolt);
         }
 
@@ -42,7 +42,7 @@ namespace LantaVia.Tests
         public void RoofAntiSagRefusesAPurlinMissingFromTheAccessoriesTable()
         {
             AstObjectsArr rafters;
-            var purlins = Model.Roof(6000, 10, 2, 1500, Model.Zed("Z99999", 200), out rafters);
+            var purlins = Model.Roof(6000, 10, 2, 1500, "Z99999", out rafters);
 
             var e = Assert.Throws<COMException>(() => Run(new TestRoofAntiSag(rafters, purlins), new JointClass()));
 
@@ -71,7 +71,7 @@ namespace LantaVia.Tests
         public void ApexTieStopsOnAPickOfTheWrongKind()
         {
             var ui = new AstUIClass();
-            ui.QueuePick(new PlateClass(null, new AugPolygon3d(), 10));
+            ui.QueuePick(new PlateClass("Plate", "S235", new CS3dClass(), 200, 100, 10));
             var rule = new TestApexTie();
             ((IRule)rule).Joint = new JointClass();
 
@@ -85,8 +85,8 @@ namespace LantaVia.Tests
         public void SideAntiSagTakesTheBaySpanBetweenTheColumns()
         {
             AstObjectsArr columns;
-            var rails = Model.Wall(4500, 4, 1500, Model.Zed("Z23218", 232), 0, 0, out columns);
-            var joint = new JointClass { InputObjects = Model.Arr(columns.Cast<IAstObject>().Concat(rails)) };
+            var rails = Model.Wall(4500, 4, 1500, "Z23218", 0, 0, out columns);
+            var joint = new JointClass { InputObjects = Model.Arr(new[] { (IAstObject)columns[0], (IAstObject)columns[1] }.Concat(rails)) };
             var rule = new TestSideAntiSag(4);
 
             Run(rule, joint);
@@ -95,15 +95,15 @@ namespace LantaVia.Tests
             Assert.Equal("ThirdSpan", rule.SideRailSystemType);
             Assert.Equal(1500, rule.SettingOut1, 6);
             Assert.Equal(232, rule.RailData.Height);
-            Assert.Equal("C1", rule.RailSupports[0].ToString());
+            Assert.Same(columns[0], rule.RailSupports[0]);
         }
 
         [Fact]
         public void SideAntiSagReportsARailOffTheWallPlane()
         {
             AstObjectsArr columns;
-            var rails = Model.Wall(6000, 3, 1800, Model.Zed("Z17016", 170), 3, 25, out columns);
-            var joint = new JointClass { InputObjects = Model.Arr(columns.Cast<IAstObject>().Concat(rails)) };
+            var rails = Model.Wall(6000, 3, 1800, "Z17016", 3, 25, out columns);
+            var joint = new JointClass { InputObjects = Model.Arr(new[] { (IAstObject)columns[0], (IAstObject)columns[1] }.Concat(rails)) };
 
             var e = Assert.Throws<COMException>(() => Run(new TestSideAntiSag(3), joint));
 
@@ -113,21 +113,21 @@ namespace LantaVia.Tests
         [Fact]
         public void VcrSetsOutFromTheColumnOnTheRailFace()
         {
-            var joint = new JointClass { InputObjects = Model.Arr(ColumnWithRails("Z17016", 170, 0)) };
+            var joint = new JointClass { InputObjects = Model.Arr(ColumnWithRails("Z17016", 0)) };
             var rule = new TestVcr(2, 2);
 
             Run(rule, joint);
 
-            Assert.Equal(Model.ColumnWidth / 2 + 85, rule.Frame.Origin.y, 6);
-            Assert.True(rule.Frame.YAxis.IsCodirectionalWith(Vec(0, 0, 1)));
+            Assert.Equal(Model.ColumnWidth / 2 + 85, (double)rule.Frame.Origin.y, 6);
+            Assert.True((bool)rule.Frame.YAxis.IsCodirectionalWith(Vec(0, 0, 1)));
             Assert.Equal("NR_Z170", rule.Rail.StandardKEY);
-            Assert.Equal("UC:UC203", rule.JointProperties["SuppotingColumn"].Value);
+            Assert.Equal("HEB#HEB200", rule.JointProperties["SuppotingColumn"].Value);
         }
 
         [Fact]
         public void VcrNamesTheRailOfAnotherHeight()
         {
-            var joint = new JointClass { InputObjects = Model.Arr(ColumnWithRails("Z17016", 170, 3)) };
+            var joint = new JointClass { InputObjects = Model.Arr(ColumnWithRails("Z17016", 3)) };
 
             var e = Assert.Throws<COMException>(() => Run(new TestVcr(2, 2), joint));
 
@@ -142,30 +142,30 @@ namespace LantaVia.Tests
         }
 
         /// <summary>A column, two rails on its left and two on its right; rail number odd (1-based) is a Z20016.</summary>
-        private static IEnumerable<IAstObject> ColumnWithRails(string section, double depth, int odd)
+        private static IEnumerable<IAstObject> ColumnWithRails(string section, int odd)
         {
-            yield return Model.Column("C1", 0, 5400);
+            yield return Model.Column(0, 5400);
             for (int i = 1; i <= 4; i++)
             {
-                var profile = i == odd ? Model.Zed("Z20016", 200) : Model.Zed(section, depth);
-                double y = Model.ColumnWidth / 2 + profile.Height / 2, z = (i <= 2 ? i : i - 2) * 1800;
+                string profile = i == odd ? "Z20016" : section;
+                double y = Model.ColumnWidth / 2 + Model.Depth(profile) / 2, z = (i <= 2 ? i : i - 2) * 1800;
                 yield return i <= 2
-                    ? new StraightBeamClass("L" + i, Model.P(-6000, y, z), Model.P(0, y, z), profile, 90)
-                    : new StraightBeamClass("R" + i, Model.P(0, y, z), Model.P(6000, y, z), profile, 90);
+                    ? Model.Beam(profile, Model.P(-6000, y, z), Model.P(0, y, z), 90)
+                    : Model.Beam(profile, Model.P(0, y, z), Model.P(6000, y, z), 90);
             }
         }
 
         private static void QueueApex(AstUIClass ui, double width, double slope1, double slope2)
         {
             double a1 = slope1 * Math.PI / 180, a2 = slope2 * Math.PI / 180, lift = Model.RafterDepth / 2 + 100, gap = 300;
-            var zed = Model.Zed("Z20016", 200);
+            var zed = "Z20016";
             double y1 = -gap * Math.Cos(a1) - lift * Math.Sin(a1), z1 = -gap * Math.Sin(a1) + lift * Math.Cos(a1);
             double y2 = gap * Math.Cos(a2) + lift * Math.Sin(a2), z2 = -gap * Math.Sin(a2) + lift * Math.Cos(a2);
-            ui.QueuePick(new StraightBeamClass("P1", Model.P(0, y1, z1), Model.P(width, y1, z1), zed, slope1));
-            ui.QueuePick(new StraightBeamClass("P2", Model.P(0, y2, z2), Model.P(width, y2, z2), zed, -slope2));
+            ui.QueuePick(Model.Beam("Z20016", Model.P(0, y1, z1), Model.P(width, y1, z1), slope1));
+            ui.QueuePick(Model.Beam("Z20016", Model.P(0, y2, z2), Model.P(width, y2, z2), -slope2));
             ui.QueuePick(null);
-            ui.QueuePick(Model.Rafter("R1", Model.P(0, -6000 * Math.Cos(a1), -6000 * Math.Sin(a1)), Model.P(0, 0, 0)));
-            ui.QueuePick(Model.Rafter("R2", Model.P(width, -6000 * Math.Cos(a1), -6000 * Math.Sin(a1)), Model.P(width, 0, 0)));
+            ui.QueuePick(Model.Rafter(Model.P(0, -6000 * Math.Cos(a1), -6000 * Math.Sin(a1)), Model.P(0, 0, 0)));
+            ui.QueuePick(Model.Rafter(Model.P(width, -6000 * Math.Cos(a1), -6000 * Math.Sin(a1)), Model.P(width, 0, 0)));
         }
     }
 }

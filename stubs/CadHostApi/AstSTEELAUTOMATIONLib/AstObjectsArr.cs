@@ -1,7 +1,13 @@
-// Stands in for the host's array-of-objects type.
+// Stand-in for the CAD host API type AstSTEELAUTOMATIONLib.AstObjectsArr.
+using System;
+using System.Collections.Generic;
+using DSCGEOMCOMLib;
+
 namespace AstSTEELAUTOMATIONLib
 {
     public interface AstObjectsArr : IAstObjectsArr
     {
+        void Add(object item);
+        System.Collections.IEnumerator GetEnumerator();
     }
 }

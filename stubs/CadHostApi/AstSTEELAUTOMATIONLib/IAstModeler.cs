@@ -1,8 +1,12 @@
-// Stands in for the host's body modeler of an object (intersections with its solid).
+// Stand-in for the CAD host API type AstSTEELAUTOMATIONLib.IAstModeler.
+using System;
+using System.Collections.Generic;
+using DSCGEOMCOMLib;
+
 namespace AstSTEELAUTOMATIONLib
 {
     public interface IAstModeler
     {
-        object intersectWithLine(ILine3d Line);
+        Point3dArrayClass intersectWithLine(ILine3d line);
     }
 }

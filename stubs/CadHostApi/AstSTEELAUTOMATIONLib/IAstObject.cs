@@ -1,9 +1,13 @@
-// Stands in for the host's base interface of model objects.
+// Stand-in for the CAD host API type AstSTEELAUTOMATIONLib.IAstObject.
+using System;
+using System.Collections.Generic;
+using DSCGEOMCOMLib;
+
 namespace AstSTEELAUTOMATIONLib
 {
     public interface IAstObject
     {
+        bool IsKindOf(eClassType type);
         eClassType Type { get; }
-        bool IsKindOf(eClassType ClassType);
     }
 }

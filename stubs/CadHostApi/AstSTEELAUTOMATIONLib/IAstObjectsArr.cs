@@ -1,12 +1,13 @@
-// Stands in for the host's array of model objects.
-using System.Collections;
+// Stand-in for the CAD host API type AstSTEELAUTOMATIONLib.IAstObjectsArr.
+using System;
+using System.Collections.Generic;
+using DSCGEOMCOMLib;
 
 namespace AstSTEELAUTOMATIONLib
 {
-    public interface IAstObjectsArr : IEnumerable
+    public interface IAstObjectsArr
     {
         int Count { get; }
-        IAstObject this[object Index] { get; }
-        void Add(IAstObject Item);
+        dynamic this[object index] { get; }
     }
 }

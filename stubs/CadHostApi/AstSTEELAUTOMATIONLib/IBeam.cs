@@ -1,22 +1,40 @@
-// Stands in for the host's beam interface.
+// Stand-in for the CAD host API type AstSTEELAUTOMATIONLib.IBeam.
+using System;
+using System.Collections.Generic;
+using DSCGEOMCOMLib;
+
 namespace AstSTEELAUTOMATIONLib
 {
     public interface IBeam : IAstObject
     {
-        IProfType getProfType();
-        ICS3d PhysicalCSStart { get; }
-        ICS3d PhysicalCSMid { get; }
-        ICS3d PhysicalCSEnd { get; }
-        ICS3d getSysCSStart();
-        ICS3d getSysCSMid();
-        ICS3d getSysCSEnd();
+        object Id { get; }
+        IRole RoleObject { get; }
+        Point3dClass StartPoint { get; }
+        Point3dClass EndPoint { get; }
+        double SystemlineLength { get; }
+        double BeamOffsetX { get; }
+        CS3dClass cs { get; }
+        CS3dClass PhysicalCSStart { get; }
+        CS3dClass PhysicalCSEnd { get; }
+        CS3dClass PhysicalCSMid { get; }
+        DSCPROFILESACCESSCOMLib.ProfTypeClass getProfType();
+        IAstModeler getAstModeler(eBodyContext context);
+        void getRefAxisWCS(eProfRefAxis axis, out IPoint3d point, out IVector3d direction);
+        void getCutOuterCS(bool atStart, IBeam other, ref ICS3d cs1, ref ICS3d cs2, ref int conj1, ref int conj2, bool flag);
+        void getCutMiterCS(int end, IBeam other, ref ICS3d cs1, ref ICS3d cs2, ref int type1, ref int type2);
+        Matrix3dClass getMatSysAsXY2Sys();
+        CS3dClass getCSAtPoint(IPoint3d point);
+        CS3dClass get_PhysicalCSAt(eBeamEnd end);
+        eBeamEnd get_EndAt(IPoint3d point);
+        CS3dClass getSysCSAt(eBeamEnd end);
+        CS3dClass getSysCSMid();
+        Point3dClass getClosestPointToSystemline(IPoint3d point);
+        Vector3dClass GetCurrentSys2Phys3dOffset();
+        CS3dClass getSysCSStart();
+        CS3dClass getSysCSEnd();
         double StartLengthOffset { get; set; }
         double EndLengthOffset { get; set; }
         bool CrossSectionMirrored { get; }
-        IPoint3d StartPoint { get; }
-        IPoint3d EndPoint { get; }
-        ICS3d cs { get; }
-        void getRefAxisWCS(eProfRefAxis RefAxis, ref IPoint3d Point, ref IVector3d Direction);
-        void getPhysMinMaxPointOnSystemline(ref IPoint3d MinPoint, ref IPoint3d MaxPoint, ref IPoint3d MidPoint);
+        void getPhysMinMaxPointOnSystemline(ref IPoint3d minPoint, ref IPoint3d maxPoint, ref IPoint3d midPoint);
     }
 }

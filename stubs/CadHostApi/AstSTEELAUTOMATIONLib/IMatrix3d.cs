@@ -1,4 +1,7 @@
-// Stands in for the host API's matrix interface (a DSCGEOMCOMLib.Matrix3d).
+// Stand-in for the CAD host API type AstSTEELAUTOMATIONLib.IMatrix3d.
+using System;
+using DSCGEOMCOMLib;
+
 namespace AstSTEELAUTOMATIONLib
 {
     public interface IMatrix3d

@@ -1,4 +1,7 @@
-// Stands in for the host API's point interface (coordinates of a DSCGEOMCOMLib.Point3d).
+// Stand-in for the CAD host API type AstSTEELAUTOMATIONLib.IPoint3d.
+using System;
+using DSCGEOMCOMLib;
+
 namespace AstSTEELAUTOMATIONLib
 {
     public interface IPoint3d
@@ -6,5 +9,13 @@ namespace AstSTEELAUTOMATIONLib
         double x { get; set; }
         double y { get; set; }
         double z { get; set; }
+        Point3dClass Create(double x, double y, double z);
+        Point3dClass setFrom(IPoint3d other);
+        double DistanceTo(IPoint3d other);
+        Point3dClass orthoProject(IPlane plane);
+        Point3dClass Project(IPlane plane, IVector3d direction);
+        Vector3dClass Subtract(IPoint3d other);
+        Point3dClass Add(IVector3d vector);
+        Point3dClass TransformBy(IMatrix3d matrix);
     }
 }

@@ -1,12 +1,21 @@
-// Stands in for the host's profile (cross-section) of a beam.
+// Stand-in for the CAD host API type AstSTEELAUTOMATIONLib.IProfType: a cross-section (profile) of a beam.
+using DSCGEOMCOMLib;
+
 namespace AstSTEELAUTOMATIONLib
 {
     public interface IProfType
     {
+        double getGeometricalData(eProfCommonData what);
+        double getGeometricalData(DSCPROFILESACCESSCOMLib.eProfCommonData what);
+        double getGeometricalData(eProfGeneralData what);
+        string getRunname();
         string getSectionName();
         string getKey();
-        void getSectionClass(ref string ClassName, ref string SectionType, ref string ClassKey);
-        double getGeometricalData(eProfCommonData Data);
-        object getGeomExtents();
+        void createProfType(string sectionClass, string sectionName);
+        void getSectionClass(out string classUser, out string classEnglish, out string classInternal);
+        AugPolygon3dClass getOuterAugPolygon(bool withRadii, double tolerance, bool a, bool b);
+        Point3dArrayClass getDraftLines();
+        DSCPROFILESACCESSCOMLib.IProfTypeDSTVValues getDSTVValues();
+        int getNumberOfStiffeners(eProfStiffenerType type);
     }
 }

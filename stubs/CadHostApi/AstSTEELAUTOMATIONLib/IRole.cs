@@ -1,9 +1,14 @@
-// Stands in for the host's interface of a joint role (the name and class of objects a joint makes).
+// Stand-in for the CAD host API type AstSTEELAUTOMATIONLib.IRole.
+using System;
+using System.Collections.Generic;
+using DSCGEOMCOMLib;
+
 namespace AstSTEELAUTOMATIONLib
 {
     public interface IRole
     {
+        string Name { get; }
         eClassType ClassType { get; set; }
-        void set_Attribute(eAttributeCodes Attribute, int Flag);
+        void set_Attribute(eAttributeCodes attribute, int flag);
     }
 }

@@ -1,4 +1,8 @@
-// Stands in for the host's straight-beam interface.
+// Stand-in for the CAD host API type AstSTEELAUTOMATIONLib.IStraightBeam.
+using System;
+using System.Collections.Generic;
+using DSCGEOMCOMLib;
+
 namespace AstSTEELAUTOMATIONLib
 {
     public interface IStraightBeam : IBeam

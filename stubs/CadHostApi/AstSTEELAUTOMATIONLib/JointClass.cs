@@ -30,12 +30,12 @@ namespace AstSTEELAUTOMATIONLib
 
         public RulePage CreateRulePage()
         {
-            return new RulePageClass();
+            return new RulePage();
         }
 
         public Plate CreatePlatePoly(Role PlateRole, IAugPolygon3d Polygon, double Thickness)
         {
-            var plate = new PlateClass(PlateRole, (DSCGEOMCOMLib.AugPolygon3d)Polygon, Thickness);
+            var plate = new PlateClass(PlateRole, (DSCGEOMCOMLib.AugPolygon3dClass)Polygon, Thickness);
             CreatedObjects.Add(plate);
             return plate;
         }

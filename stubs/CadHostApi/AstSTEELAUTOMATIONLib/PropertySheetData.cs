@@ -1,10 +1,14 @@
-// Stands in for the host's property-sheet settings a rule fills.
+// Stand-in for the CAD host API type AstSTEELAUTOMATIONLib.PropertySheetData.
+using System;
+using System.Collections.Generic;
+using DSCGEOMCOMLib;
+
 namespace AstSTEELAUTOMATIONLib
 {
-    public interface PropertySheetData
+    public class PropertySheetData
     {
-        int SheetPrompt { get; set; }
-        int FirstPageBitmapIndex { get; set; }
-        eGUIDimension ResizeOption { get; set; }
+        public int SheetPrompt { get; set; }
+        public int FirstPageBitmapIndex { get; set; }
+        public eGUIDimension ResizeOption { get; set; }
     }
 }

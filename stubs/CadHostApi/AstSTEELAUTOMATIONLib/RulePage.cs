@@ -1,9 +1,14 @@
-// Stands in for the host's property page record of a rule.
+// Stand-in for the CAD host API type AstSTEELAUTOMATIONLib.RulePage.
+using System;
+using System.Collections.Generic;
+using DSCGEOMCOMLib;
+
 namespace AstSTEELAUTOMATIONLib
 {
-    public interface RulePage
+    /// <summary>A page the host shows in its joint dialog: the window handle of the page and its title.</summary>
+    public class RulePage
     {
-        int hWnd { get; set; }
-        int title { get; set; }
+        public int hWnd { get; set; }
+        public int title { get; set; }
     }
 }

@@ -1,8 +1,11 @@
-// Stands in for the host's list of property pages a rule hands over.
+// Stand-in for the CAD host API type AstSTEELAUTOMATIONLib.RulePageArray.
+using System;
+using System.Collections.Generic;
+using DSCGEOMCOMLib;
+
 namespace AstSTEELAUTOMATIONLib
 {
-    public interface RulePageArray
+    public class RulePageArray : List<RulePage>
     {
-        void Add(RulePage Page);
     }
 }

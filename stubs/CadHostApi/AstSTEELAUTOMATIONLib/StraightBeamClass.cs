@@ -1,190 +1,124 @@
-// Stands in for the host's straight beam: a system line from StartPoint to EndPoint, a profile, and a
-// roll angle. Its CS has X along the beam, Z the profile's depth direction (world Z turned about X by
-// the roll, or world X for a vertical beam), Y = Z x X. The section box is centred on the system line.
+// Stand-in for the CAD host API type AstSTEELAUTOMATIONLib.StraightBeamClass.
 using System;
+using System.Collections.Generic;
 using DSCGEOMCOMLib;
 
 namespace AstSTEELAUTOMATIONLib
 {
+    /// <summary>A straight prismatic beam from a start point to an end point: its X axis runs along it, its Z
+    /// axis is the height of the profile (rotated about X by Rotation), Y the width.</summary>
     public class StraightBeamClass : StraightBeam
     {
-        private readonly Point3d m_Start = new Point3d();
-        private readonly Point3d m_End = new Point3d();
-
-        public StraightBeamClass(string Name, IPoint3d Start, IPoint3d End, ProfTypeClass Profile, double RollDegrees = 0, bool Mirrored = false)
+        public StraightBeamClass(string profile, string material, IPoint3d start, IPoint3d end, double rotation = 0, string role = "Beam")
         {
-            this.Name = Name;
-            m_Start.setFrom(Start);
-            m_End.setFrom(End);
-            this.Profile = Profile;
-            this.RollDegrees = RollDegrees;
-            CrossSectionMirrored = Mirrored;
+            Profile = new DSCPROFILESACCESSCOMLib.ProfTypeClass(profile);
+            Material = material;
+            m_start = new Point3dClass(start.x, start.y, start.z);
+            m_end = new Point3dClass(end.x, end.y, end.z);
+            Rotation = rotation;
+            RoleObject = new RoleClass(role);
+            Id = Guid.NewGuid().ToString();
         }
 
-        public string Name { get; }
-        public ProfTypeClass Profile { get; }
-        public double RollDegrees { get; }
-        public bool CrossSectionMirrored { get; }
+        private readonly Point3dClass m_start, m_end;
+        public DSCPROFILESACCESSCOMLib.ProfTypeClass Profile { get; private set; }
+        public string Material { get; set; }
+        public double Rotation { get; set; }
+
+        public object Id { get; private set; }
+        public IRole RoleObject { get; set; }
+        public Point3dClass StartPoint { get { return m_start.Clone(); } }
+        public Point3dClass EndPoint { get { return m_end.Clone(); } }
+        public double SystemlineLength { get { return m_start.DistanceTo(m_end); } }
+        public double BeamOffsetX { get; set; }
+
+        public eClassType Type { get { return eClassType.eClassBeam; } }
+
+        public bool IsKindOf(eClassType type)
+        {
+            return type == eClassType.kStraightBeam || type == eClassType.kIStraightBeamObject || type == eClassType.eClassBeam;
+        }
+
+        private CS3dClass At(double t)
+        {
+            var x = m_end.Subtract(m_start).Normalize();
+            var up = Math.Abs(x.z) > 0.999 ? new Vector3dClass(1, 0, 0) : new Vector3dClass(0, 0, 1);
+            var y = up.CrossProduct(x).Normalize();
+            var z = x.CrossProduct(y).Normalize();
+            y.RotateBy(x, Rotation); z.RotateBy(x, Rotation);
+            var o = m_start.Clone().Add(m_end.Subtract(m_start).Multiply(t));
+            return new CS3dClass(o, x, y, z);
+        }
+
+        public CS3dClass cs { get { return At(0); } }
+        public CS3dClass PhysicalCSStart { get { return At(0); } }
+        public CS3dClass PhysicalCSEnd { get { return At(1); } }
+        public CS3dClass PhysicalCSMid { get { return At(0.5); } }
+        public CS3dClass getSysCSMid() { return At(0.5); }
+        public CS3dClass getSysCSStart() { return At(0); }
+        public CS3dClass getSysCSEnd() { return At(1); }
         public double StartLengthOffset { get; set; }
         public double EndLengthOffset { get; set; }
+        public bool CrossSectionMirrored { get; set; }
 
-        public eClassType Type
+        public void getPhysMinMaxPointOnSystemline(ref IPoint3d minPoint, ref IPoint3d maxPoint, ref IPoint3d midPoint)
         {
-            get { return eClassType.eClass_BEAM; }
+            minPoint = At(0).Origin; maxPoint = At(1).Origin; midPoint = At(0.5).Origin;
+        }
+        public CS3dClass get_PhysicalCSAt(eBeamEnd end) { return (int)end == 0 ? At(0) : At(1); }
+        public CS3dClass getSysCSAt(eBeamEnd end) { return get_PhysicalCSAt(end); }
+
+        public DSCPROFILESACCESSCOMLib.ProfTypeClass getProfType() { return Profile; }
+
+        private double Param(IPoint3d p)
+        {
+            double l = SystemlineLength;
+            return l < 1e-12 ? 0 : new Point3dClass(p.x, p.y, p.z).Subtract(m_start).DotProduct(m_end.Subtract(m_start)) / (l * l);
         }
 
-        public bool IsKindOf(eClassType ClassType)
+        public eBeamEnd get_EndAt(IPoint3d p) { return (eBeamEnd)(Param(p) < 0.5 ? 0 : 1); }
+        public CS3dClass getCSAtPoint(IPoint3d p) { return At(Param(p)); }
+        public Point3dClass getClosestPointToSystemline(IPoint3d p) { return At(Param(p)).Origin; }
+        public Vector3dClass GetCurrentSys2Phys3dOffset() { return new Vector3dClass(); }
+
+        /// <summary>Profile XY (x across the width, y along the height) to the beam system at its start.</summary>
+        public Matrix3dClass getMatSysAsXY2Sys()
         {
-            return ClassType == eClassType.kBeam || ClassType == eClassType.kBeamClass || ClassType == eClassType.kStraightBeamClass || ClassType == eClassType.eClass_BEAM;
+            var c = At(0);
+            return Matrix3dClass.FromCS(c.Origin, c.YAxis, c.ZAxis, c.XAxis);
         }
 
-        public IProfType getProfType()
+        /// <summary>A point of the profile outline at the start (row 0 top .. 2 bottom, column 0 left .. 2 right) and the beam axis.</summary>
+        public void getRefAxisWCS(eProfRefAxis axis, out IPoint3d point, out IVector3d direction)
         {
-            return Profile;
+            var c = At(0);
+            int v = (int)axis, row = v / 10, col = v % 10;
+            double h = Profile.getGeometricalData((eProfCommonData)0), b = Profile.getGeometricalData((eProfCommonData)1);
+            Point3dClass p = c.Origin;
+            p.Add(((Vector3dClass)c.ZAxis).Multiply((1 - row) * h / 2)).Add(((Vector3dClass)c.YAxis).Multiply((col - 1) * b / 2));
+            point = p;
+            direction = (Vector3dClass)c.XAxis;
         }
 
-        public IPoint3d StartPoint
+        /// <summary>The end systems: the first at the end nearer the other beam (or the start when asked), the
+        /// second at the far end; both with X pointing out of the beam.</summary>
+        public void getCutOuterCS(bool atStart, IBeam other, ref ICS3d cs1, ref ICS3d cs2, ref int conj1, ref int conj2, bool flag)
         {
-            get { return Copy(m_Start); }
+            bool startNear = other == null ? atStart : m_start.DistanceTo(other.PhysicalCSMid.Origin) <= m_end.DistanceTo(other.PhysicalCSMid.Origin);
+            var near = startNear ? At(0) : At(1);
+            var far = startNear ? At(1) : At(0);
+            if (startNear) near.RotateCSAroundZ(Math.PI); else far.RotateCSAroundZ(Math.PI);
+            cs1 = near; cs2 = far;
+            conj1 = startNear ? 0 : 1; conj2 = startNear ? 1 : 0;
         }
 
-        public IPoint3d EndPoint
+        public void getCutMiterCS(int end, IBeam other, ref ICS3d cs1, ref ICS3d cs2, ref int type1, ref int type2)
         {
-            get { return Copy(m_End); }
+            getCutOuterCS(end <= 0, other, ref cs1, ref cs2, ref type1, ref type2, false);
         }
 
-        public ICS3d cs
-        {
-            get { return SystemCS(0); }
-        }
+        public IAstModeler getAstModeler(eBodyContext context) { return new BeamModeler(this); }
 
-        public ICS3d getSysCSStart()
-        {
-            return SystemCS(0);
-        }
-
-        public ICS3d getSysCSMid()
-        {
-            return SystemCS(0.5);
-        }
-
-        public ICS3d getSysCSEnd()
-        {
-            return SystemCS(1);
-        }
-
-        /// <summary>The physical ends include the length offsets.</summary>
-        public ICS3d PhysicalCSStart
-        {
-            get { return Physical(-StartLengthOffset, 0); }
-        }
-
-        public ICS3d PhysicalCSMid
-        {
-            get { return Physical((EndLengthOffset - StartLengthOffset) / 2, 0.5); }
-        }
-
-        public ICS3d PhysicalCSEnd
-        {
-            get { return Physical(EndLengthOffset, 1); }
-        }
-
-        public double Length
-        {
-            get { return m_Start.DistanceTo(m_End); }
-        }
-
-        /// <summary>A reference line along the beam, given by its start point and the beam axis: kBeamSystemlinOrigin the
-        /// system line, kSec_X_Pos the +Y face line, kCenterAxisMinus / kCenterAxisPlus the -Z / +Z face lines.</summary>
-        public void getRefAxisWCS(eProfRefAxis RefAxis, ref IPoint3d Point, ref IVector3d Direction)
-        {
-            CS3d c = SystemCS(0);
-            var p = new Point3d();
-            p.setFrom(c.Origin);
-            var d = new Vector3d();
-            d.setFrom(c.XAxis);
-            var offset = new Vector3d();
-            switch (RefAxis)
-            {
-                case eProfRefAxis.kSec_X_Pos:
-                    offset.setFrom(c.YAxis); offset.Multiply(Profile.Width / 2);
-                    break;
-                case eProfRefAxis.kCenterAxisMinus:
-                    offset.setFrom(c.ZAxis); offset.Multiply(-Profile.Height / 2);
-                    break;
-                case eProfRefAxis.kCenterAxisPlus:
-                    offset.setFrom(c.ZAxis); offset.Multiply(Profile.Height / 2);
-                    break;
-            }
-            p.Add(offset);
-            Point = p;
-            Direction = d;
-        }
-
-        public void getPhysMinMaxPointOnSystemline(ref IPoint3d MinPoint, ref IPoint3d MaxPoint, ref IPoint3d MidPoint)
-        {
-            MinPoint = Copy(((CS3d)PhysicalCSStart).Origin);
-            MaxPoint = Copy(((CS3d)PhysicalCSEnd).Origin);
-            MidPoint = Copy(((CS3d)PhysicalCSMid).Origin);
-        }
-
-        /// <summary>The beam's solid: its section box swept over the physical length.</summary>
-        public IAstModeler getAstModeler(eBodyContext Context)
-        {
-            return new BoxModeler(SystemCS(0), -StartLengthOffset, Length + EndLengthOffset, Profile.Width, Profile.Height);
-        }
-
-        private CS3d Physical(double Shift, double Fraction)
-        {
-            CS3d c = SystemCS(Fraction);
-            c.TranslateCS(ConstructVector(Shift, 0, 0));
-            return c;
-        }
-
-        private CS3d SystemCS(double Fraction)
-        {
-            var x = m_End.Subtract(m_Start);
-            x.Normalize();
-            var up = new Vector3d();
-            if (Math.Abs(x.z) > 0.999)
-                up.Create(1, 0, 0);
-            else
-                up.Create(0, 0, 1);
-            var y = up.CrossProduct(x);
-            y.Normalize();
-            var z = x.CrossProduct(y);
-            z.Normalize();
-            var c = new CS3dClass();
-            c.XAxis = x;
-            c.YAxis = y;
-            c.ZAxis = z;
-            c.RotateCSAroundX(RollDegrees * Math.PI / 180);
-            var o = new Point3d();
-            o.setFrom(m_Start);
-            var along = m_End.Subtract(m_Start);
-            along.Multiply(Fraction);
-            o.Add(along);
-            c.Origin = o;
-            return c;
-        }
-
-        private static Vector3d ConstructVector(double X, double Y, double Z)
-        {
-            var v = new Vector3d();
-            v.Create(X, Y, Z);
-            return v;
-        }
-
-        private static Point3d Copy(IPoint3d p)
-        {
-            var r = new Point3dClass();
-            r.setFrom(p);
-            return r;
-        }
-
-        public override string ToString()
-        {
-            return Name;
-        }
+        internal AugPolygon3dClass Section() { return Profile.getOuterAugPolygon(false, 1e-4, false, false); }
     }
 }

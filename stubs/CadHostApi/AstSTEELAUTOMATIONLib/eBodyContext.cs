@@ -1,10 +1,43 @@
-// Stands in for the host's body contexts of a modeler.
+// Stand-in for the CAD host API enum AstSTEELAUTOMATIONLib.eBodyContext (names as the plug-in code calls them).
 namespace AstSTEELAUTOMATIONLib
 {
     public enum eBodyContext
     {
-        kClosest = 0,
-        kInwardLine = 1,
-        kPosSystem = 2
+        BASIC_SHAPE = 0,
+        BC_INSERTBODY = 1,
+        BodyContext_Connect_CoEnd = 2,
+        BodyContext_Connect_CoStart = 3,
+        BodyContext_Web_1_Default = 4,
+        JOINTER_BODY_WITH_END_FILLETS = 5,
+        PHYSICAL = 6,
+        eBODY_CONTEXT_BEAM_OUTERLINE = 7,
+        eBODY_CONTEXT_BEAM_PURECUT = 8,
+        eBodyContextProfile = 9,
+        eBodyContextWebTopFlangeTop = 10,
+        eBodyContextWebWithStiffeners = 11,
+        eBodyContext_FullBeamProfile = 12,
+        eBodyFEAContext = 13,
+        eBodyGraphicalContext = 14,
+        eBodyPhysicalContext = 15,
+        eBody_All = 16,
+        eBody_WebMid = 17,
+        eBody_eFlangeMid = 18,
+        eOriginal = 19,
+        eProfile_CsRotated = 20,
+        ebcAxisArea = 21,
+        ebcAxisLine = 22,
+        ebcSolid = 23,
+        exPhysicalWithAllCont = 24,
+        exPhysicalWithAllContCutOrig = 25,
+        exPhysicalWithAllContSSCutOrig = 26,
+        kContextBodyOuter = 27,
+        kContextBodyPhysical = 28,
+        kContextBodyPhysicalPC = 29,
+        kFullBody = 30,
+        kMaxDetailed = 31,
+        kWholeBody = 32,
+        kClosest = 33,
+        kInwardLine = 34,
+        kPosSystem = 35,
     }
 }

@@ -1,36 +1,12 @@
-// Stands in for the host geometry library's circular arc through three points.
-using System;
+// Stands in for the host geometry library's arc type (creatable; its coclass is Arc3dClass).
+using System.Runtime.InteropServices;
 using AstSTEELAUTOMATIONLib;
 
 namespace DSCGEOMCOMLib
 {
-    public class Arc3d
+    [ComImport, Guid("4d1c3a10-0009-4000-8000-00000000000a"), CoClass(typeof(Arc3dClass))]
+    public interface Arc3d : IArc3d
     {
-        public Point3d StartPoint { get; } = new Point3d();
-        public Point3d EndPoint { get; } = new Point3d();
-        public Point3d Center { get; } = new Point3d();
-        public double Radius { get; private set; }
-
-        public void CreateFromPoints(IPoint3d Start, IPoint3d Mid, IPoint3d End)
-        {
-            StartPoint.setFrom(Start);
-            EndPoint.setFrom(End);
-            var a = new Point3d(); a.setFrom(Start);
-            var u = new Point3d(); u.setFrom(Mid);
-            Vector3d ab = u.Subtract(a);
-            var c = new Point3d(); c.setFrom(End);
-            Vector3d ac = c.Subtract(a);
-            Vector3d n = ab.CrossProduct(ac);
-            double nn = n.DotProduct(n);
-            if (nn < 1e-12)
-                throw new ArgumentException("The three points are in line.");
-            Vector3d t1 = n.CrossProduct(ab); t1.Multiply(ac.DotProduct(ac));
-            Vector3d t2 = ac.CrossProduct(n); t2.Multiply(ab.DotProduct(ab));
-            var centre = new Vector3d();
-            centre.Create((t1.x + t2.x) / (2 * nn), (t1.y + t2.y) / (2 * nn), (t1.z + t2.z) / (2 * nn));
-            Center.setFrom(a);
-            Center.Add(centre);
-            Radius = centre.Length;
-        }
+        void CreateFromPoints(IPoint3d start, IPoint3d mid, IPoint3d end);
     }
 }

@@ -1,24 +1,14 @@
-// Stands in for the host geometry library's polygon (a list of vertices).
+// Stand-in for the CAD host geometry type DSCGEOMCOMLib.AugPolygon3d.
+using System;
 using System.Collections.Generic;
 using AstSTEELAUTOMATIONLib;
 
 namespace DSCGEOMCOMLib
 {
-    public class AugPolygon3d : IAugPolygon3d
+    [System.Runtime.InteropServices.ComImport, System.Runtime.InteropServices.Guid("4d1c3a10-0009-4000-8000-000000000005"), System.Runtime.InteropServices.CoClass(typeof(AugPolygon3dClass))]
+    public interface AugPolygon3d : IAugPolygon3d
     {
-        public List<Point3d> Vertices { get; } = new List<Point3d>();
-
-        public void AppendVertex(IPoint3d Vertex)
-        {
-            var p = new Point3d();
-            p.setFrom(Vertex);
-            Vertices.Add(p);
-        }
-
-        public void TransformBy(IMatrix3d Matrix)
-        {
-            foreach (Point3d p in Vertices)
-                p.TransformBy(Matrix);
-        }
+        new DSCGEOMCOMLib.ePolyValidity Validity { get; }
+        void Subtract(IAugPolygon3d other, int flags);
     }
 }

@@ -1,9 +1,7 @@
-// Stands in for the host geometry library's bounding box (minimum and maximum point).
+// Stands in for the host geometry library's extents type (a box given by its minimum and maximum point).
 namespace DSCGEOMCOMLib
 {
-    public class Extents
+    public interface Extents : AstSTEELAUTOMATIONLib.IExtents
     {
-        public Point3d MinPoint { get; } = new Point3d();
-        public Point3d MaxPoint { get; } = new Point3d();
     }
 }

@@ -1,17 +1,12 @@
-// Stands in for the host geometry library's line segment.
-using AstSTEELAUTOMATIONLib;
+// Stands in for the host geometry library's line-segment type (creatable; its coclass is LineSeg3dClass).
+using System.Runtime.InteropServices;
 
 namespace DSCGEOMCOMLib
 {
-    public class LineSeg3d
+    [ComImport, Guid("4d1c3a10-0009-4000-8000-000000000009"), CoClass(typeof(LineSeg3dClass))]
+    public interface LineSeg3d
     {
-        public Point3d StartPoint { get; } = new Point3d();
-        public Point3d EndPoint { get; } = new Point3d();
-
-        public void CreateFromPoints_2(IPoint3d Start, IPoint3d End)
-        {
-            StartPoint.setFrom(Start);
-            EndPoint.setFrom(End);
-        }
+        Point3dClass StartPoint { get; }
+        Point3dClass EndPoint { get; }
     }
 }

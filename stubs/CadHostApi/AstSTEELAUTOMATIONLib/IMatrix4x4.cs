@@ -1,0 +1,10 @@
+// Stand-in for the CAD host API type AstSTEELAUTOMATIONLib.IMatrix4x4.
+using System;
+using DSCGEOMCOMLib;
+
+namespace AstSTEELAUTOMATIONLib
+{
+    public interface IMatrix4x4
+    {
+    }
+}

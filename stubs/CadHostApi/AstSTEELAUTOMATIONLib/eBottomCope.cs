@@ -1,0 +1,9 @@
+// Stand-in for the CAD host API enum AstSTEELAUTOMATIONLib.eBottomCope (names as the plug-in code calls them).
+namespace AstSTEELAUTOMATIONLib
+{
+    public enum eBottomCope
+    {
+        CantCope = 0,
+        Control = 1,
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the CAD host API enum AstSTEELAUTOMATIONLib.eGussetPlCentering (names as the plug-in code calls them).
+namespace AstSTEELAUTOMATIONLib
+{
+    public enum eGussetPlCentering
+    {
+        GP_CENTERED_DOUBLE = 0,
+        GP_CENTERED_SINGLE = 1,
+        GP_ONE_SIDE = 2,
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for the CAD host API enum AstSTEELAUTOMATIONLib.eTopCope (names as the plug-in code calls them).
+namespace AstSTEELAUTOMATIONLib
+{
+    public enum eTopCope
+    {
+        CantCope = 0,
+        Control = 1,
+    }
+}

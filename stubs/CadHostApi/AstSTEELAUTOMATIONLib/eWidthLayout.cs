@@ -1,0 +1,10 @@
+// Stand-in for the CAD host API enum AstSTEELAUTOMATIONLib.eWidthLayout (names as the plug-in code calls them).
+namespace AstSTEELAUTOMATIONLib
+{
+    public enum eWidthLayout
+    {
+        WLayoutOffset = 0,
+        WLayoutOverall = 1,
+        WLayoutTrue = 2,
+    }
+}
