@@ -9,6 +9,6 @@ namespace AstSTEELAUTOMATIONLib
     public class RulePage
     {
         public int hWnd { get; set; }
-        public int title { get; set; }
+        public object title { get; set; }
     }
 }
