@@ -7,7 +7,7 @@ namespace AstSTEELAUTOMATIONLib
 {
     public class PropertySheetData
     {
-        public int SheetPrompt { get; set; }
+        public object SheetPrompt { get; set; }
         public int FirstPageBitmapIndex { get; set; }
         public eGUIDimension ResizeOption { get; set; }
     }

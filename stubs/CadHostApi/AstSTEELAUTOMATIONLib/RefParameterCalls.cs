@@ -1,4 +1,4 @@
-// Stands in for the host API's by-reference forms of two calls: callers that pass ref (not out) arguments.
+// Stands in for the host API's by-reference forms of calls that callers make with ref (not out) arguments.
 namespace AstSTEELAUTOMATIONLib
 {
     public static class RefParameterCalls
