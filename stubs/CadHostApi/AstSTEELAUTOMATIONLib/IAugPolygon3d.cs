@@ -22,7 +22,7 @@ namespace AstSTEELAUTOMATIONLib
         void Project(IPlane plane, IVector3d direction);
         Vector3dClass Normal();
         Point3dClass GetGravityCenter(ref double area);
-        void GetMomentsOfInertia(out double ixx, out double iyy, out double ixy, out IPoint3d center);
+        void GetMomentsOfInertia(ref double ixx, ref double iyy, ref double ixy, ref IPoint3d center);
         Point3dArrayClass IntersectWithCurve(ICurve3d curve);
         bool IsPointInside(IPoint3d point, bool onBorderIsInside, double tolerance);
         AugPolygonsArrayClass SeparateByPolyline(IAugPolyline3d polyline, int flags);

@@ -20,8 +20,8 @@ namespace AstSTEELAUTOMATIONLib
         DSCPROFILESACCESSCOMLib.ProfTypeClass getProfType();
         IAstModeler getAstModeler(eBodyContext context);
         void getRefAxisWCS(eProfRefAxis axis, out IPoint3d point, out IVector3d direction);
-        void getCutOuterCS(bool atStart, IBeam other, ref ICS3d cs1, ref ICS3d cs2, ref int conj1, ref int conj2, bool flag);
-        void getCutMiterCS(int end, IBeam other, ref ICS3d cs1, ref ICS3d cs2, ref int type1, ref int type2);
+        void getCutOuterCS(bool atStart, IBeam other, ref ICS3d cs1, ref ICS3d cs2, ref eBeamEnd conj1, ref eBeamEnd conj2, bool flag = false);
+        void getCutMiterCS(int end, IBeam other, ref ICS3d cs1, ref ICS3d cs2, ref eBeamEnd type1, ref eBeamEnd type2);
         Matrix3dClass getMatSysAsXY2Sys();
         CS3dClass getCSAtPoint(IPoint3d point);
         CS3dClass get_PhysicalCSAt(eBeamEnd end);

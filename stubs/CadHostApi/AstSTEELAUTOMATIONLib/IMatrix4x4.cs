@@ -4,7 +4,7 @@ using DSCGEOMCOMLib;
 
 namespace AstSTEELAUTOMATIONLib
 {
-    public interface IMatrix4x4
+    public interface IMatrix4x4 : IMatrix3d
     {
     }
 }

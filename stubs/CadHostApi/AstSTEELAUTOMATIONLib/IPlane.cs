@@ -11,8 +11,8 @@ namespace AstSTEELAUTOMATIONLib
         void CreateFromPointAndNormal(IPoint3d point, IVector3d normal);
         double get_DistanceTo(IPoint3d point);
         void Translate(double distance);
-        bool intersectWithLine(ILine3d line, out IPoint3d point);
+        bool intersectWithLine(ILine3d line, ref IPoint3d point);
         bool intersectWithPlanes(IPlane plane1, IPlane plane2, out IPoint3d point);
-        void intersectWithArc(IArc3d arc, ref int count, ref IPoint3d point1, ref IPoint3d point2);
+        bool intersectWithArc(IArc3d arc, ref int count, ref IPoint3d point1, ref IPoint3d point2);
     }
 }

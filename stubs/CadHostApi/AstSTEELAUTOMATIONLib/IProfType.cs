@@ -15,7 +15,7 @@ namespace AstSTEELAUTOMATIONLib
         void getSectionClass(out string classUser, out string classEnglish, out string classInternal);
         AugPolygon3dClass getOuterAugPolygon(bool withRadii, double tolerance, bool a, bool b);
         Point3dArrayClass getDraftLines();
-        DSCPROFILESACCESSCOMLib.IProfTypeDSTVValues getDSTVValues();
+        DSCPROFILESACCESSCOMLib.ProfTypeDSTVValues getDSTVValues();
         int getNumberOfStiffeners(eProfStiffenerType type);
     }
 }

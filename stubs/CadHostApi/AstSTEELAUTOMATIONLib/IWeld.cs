@@ -7,7 +7,7 @@ namespace AstSTEELAUTOMATIONLib
 {
     public interface IWeld : IAstObject
     {
-        bool IsCombiWelding();
+        int IsCombiWelding();
         eWeldType GetWeldType(eWeldSeam seam);
     }
 }

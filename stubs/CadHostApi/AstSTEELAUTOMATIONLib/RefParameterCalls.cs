@@ -3,15 +3,6 @@ namespace AstSTEELAUTOMATIONLib
 {
     public static class RefParameterCalls
     {
-        public static void getRefAxisWCS(this IBeam beam, eProfRefAxis axis, ref IPoint3d point, ref IVector3d direction)
-        {
-            IPoint3d p;
-            IVector3d d;
-            beam.getRefAxisWCS(axis, out p, out d);
-            point = p;
-            direction = d;
-        }
-
         public static void getSectionClass(this IProfType profile, ref string classUser, ref string classEnglish, ref string classInternal)
         {
             profile.getSectionClass(out classUser, out classEnglish, out classInternal);

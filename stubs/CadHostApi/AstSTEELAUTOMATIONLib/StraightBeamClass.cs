@@ -102,17 +102,17 @@ namespace AstSTEELAUTOMATIONLib
 
         /// <summary>The end systems: the first at the end nearer the other beam (or the start when asked), the
         /// second at the far end; both with X pointing out of the beam.</summary>
-        public void getCutOuterCS(bool atStart, IBeam other, ref ICS3d cs1, ref ICS3d cs2, ref int conj1, ref int conj2, bool flag)
+        public void getCutOuterCS(bool atStart, IBeam other, ref ICS3d cs1, ref ICS3d cs2, ref eBeamEnd conj1, ref eBeamEnd conj2, bool flag = false)
         {
             bool startNear = other == null ? atStart : m_start.DistanceTo(other.PhysicalCSMid.Origin) <= m_end.DistanceTo(other.PhysicalCSMid.Origin);
             var near = startNear ? At(0) : At(1);
             var far = startNear ? At(1) : At(0);
             if (startNear) near.RotateCSAroundZ(Math.PI); else far.RotateCSAroundZ(Math.PI);
             cs1 = near; cs2 = far;
-            conj1 = startNear ? 0 : 1; conj2 = startNear ? 1 : 0;
+            conj1 = (eBeamEnd)(startNear ? 0 : 1); conj2 = (eBeamEnd)(startNear ? 1 : 0);
         }
 
-        public void getCutMiterCS(int end, IBeam other, ref ICS3d cs1, ref ICS3d cs2, ref int type1, ref int type2)
+        public void getCutMiterCS(int end, IBeam other, ref ICS3d cs1, ref ICS3d cs2, ref eBeamEnd type1, ref eBeamEnd type2)
         {
             getCutOuterCS(end <= 0, other, ref cs1, ref cs2, ref type1, ref type2, false);
         }

@@ -18,7 +18,7 @@ namespace AstSTEELAUTOMATIONLib
         public string Material { get { return ""; } }
         public bool IsKindOf(eClassType type) { return false; }
         public eClassType Type { get { return eClassType.kWeld; } }
-        public bool IsCombiWelding() { return false; }
+        public int IsCombiWelding() { return 0; }
         public eWeldType GetWeldType(eWeldSeam seam) { return m_type; }
     }
 }

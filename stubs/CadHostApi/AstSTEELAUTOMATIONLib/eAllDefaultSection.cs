@@ -1,11 +1,11 @@
-// Stand-in for the CAD host API enum AstSTEELAUTOMATIONLib.eAllDefaultSection (names as the plug-in code calls them).
+// Stand-in for the CAD host API enum AstSTEELAUTOMATIONLib.eAllDefaultSection: the default settings sections (bolts 401, plates 300, welds 800, general 0).
 namespace AstSTEELAUTOMATIONLib
 {
     public enum eAllDefaultSection
     {
-        kSE_BOLT = 0,
-        kSE_CORRECTION = 1,
-        kSE_PLATE = 2,
-        kSE_WELD = 3,
+        kSE_BOLT = 401,
+        kSE_CORRECTION = 0,
+        kSE_PLATE = 300,
+        kSE_WELD = 800,
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the CAD host API enum AstSTEELAUTOMATIONLib.eProfCommonData (names as the plug-in code calls them).
+// Stand-in for the CAD host API enum AstSTEELAUTOMATIONLib.eProfCommonData (names as the plug-in code calls them): 0 height, 1 width, 2 web thickness, 3 flange thickness, 4 root radius, 5 flange bevel, 6 half width.
 namespace AstSTEELAUTOMATIONLib
 {
     public enum eProfCommonData
@@ -119,5 +119,13 @@ namespace AstSTEELAUTOMATIONLib
         kProfGeom_H = 0,
         kProfGeom_W = 10,
         kProfCommonBTF = 11,
+        PROF_HEIGHT = 0,
+        PROF_FLANGE_WIDTH = 1,
+        eProfCommonData_SectionWidth = 1,
+        exTopFlangeWidth = 1,
+        PROF_TW = 2,
+        PROF_TF = 3,
+        PROF_FLANGE_THICK = 3,
+        exHalfTopFlangeWidth = 6,
     }
 }

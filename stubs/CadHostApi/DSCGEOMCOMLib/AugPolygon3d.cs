@@ -9,6 +9,7 @@ namespace DSCGEOMCOMLib
     public interface AugPolygon3d : IAugPolygon3d
     {
         new DSCGEOMCOMLib.ePolyValidity Validity { get; }
-        void Subtract(IAugPolygon3d other, int flags);
+        new void GetMomentsOfInertia(out double ixx, out double iyy, out double ixy, out Point3d center);
+        AugPolygonsArrayClass Subtract(IAugPolygon3d other, int flags);
     }
 }

@@ -118,10 +118,17 @@ namespace DSCGEOMCOMLib
             return c;
         }
 
-        public void GetMomentsOfInertia(out double ixx, out double iyy, out double ixy, out IPoint3d center)
+        public void GetMomentsOfInertia(out double ixx, out double iyy, out double ixy, out Point3d center)
         {
             double a; Point3dClass c;
             Moments(out a, out c, out ixx, out iyy, out ixy);
+            center = c;
+        }
+
+        void IAugPolygon3d.GetMomentsOfInertia(ref double ixx, ref double iyy, ref double ixy, ref IPoint3d center)
+        {
+            Point3d c;
+            GetMomentsOfInertia(out ixx, out iyy, out ixy, out c);
             center = c;
         }
 
@@ -256,23 +263,26 @@ namespace DSCGEOMCOMLib
             return r;
         }
 
-        /// <summary>Removes the part of this polygon inside the other one when the other is convex and cuts a
-        /// single piece off (the common case of a cope or a notch); otherwise keeps this polygon.</summary>
-        public void Subtract(IAugPolygon3d other, int flags)
+        /// <summary>This polygon less the other (convex) one, as pieces: for each edge of the other polygon the part
+        /// of what is left that lies outside that edge. This polygon is not changed.</summary>
+        public AugPolygonsArrayClass Subtract(IAugPolygon3d other, int flags)
         {
+            var res = new AugPolygonsArrayClass();
             var o = (AugPolygon3dClass)other;
-            if (o.Points.Count < 3) return;
+            if (o.Points.Count < 3) { var copy = new AugPolygon3dClass(); copy.setFrom(this); res.Add(copy); return res; }
             var n = o.Normal();
-            AugPolygon3dClass best = null;
-            for (int i = 0; i < o.Points.Count; i++)
+            var remaining = new AugPolygon3dClass();
+            remaining.setFrom(this);
+            for (int i = 0; i < o.Points.Count && remaining.Points.Count >= 3; i++)
             {
                 var a = o.Points[i]; var b = o.Points[(i + 1) % o.Points.Count];
                 var plane = new planeClass();
                 plane.CreateFromPointAndNormal(a, b.Subtract(a).CrossProduct(n).Normalize());
-                var outside = Clip(plane, 1);
-                if (outside.Points.Count >= 3 && outside.Area > 1e-9 && (best == null || outside.Area > best.Area)) best = outside;
+                var outside = remaining.Clip(plane, 1);
+                if (outside.Points.Count >= 3 && outside.Area > 1e-9) res.Add(outside);
+                remaining = remaining.Clip(plane, -1);
             }
-            if (best != null && best.Area < Area - 1e-9) setFrom(best);
+            return res;
         }
     }
 }

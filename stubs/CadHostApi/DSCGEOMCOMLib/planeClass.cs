@@ -29,9 +29,8 @@ namespace DSCGEOMCOMLib
 
         public void Translate(double distance) { m_point.Add(m_normal.Clone().Multiply(distance)); }
 
-        public bool intersectWithLine(ILine3d line, out IPoint3d point)
+        public bool intersectWithLine(ILine3d line, ref IPoint3d point)
         {
-            point = null;
             var d = line.Direction;
             double dn = d.DotProduct(m_normal);
             if (Math.Abs(dn) < 1e-12) return false;
@@ -54,12 +53,13 @@ namespace DSCGEOMCOMLib
             return true;
         }
 
-        public void intersectWithArc(IArc3d arc, ref int count, ref IPoint3d point1, ref IPoint3d point2)
+        public bool intersectWithArc(IArc3d arc, ref int count, ref IPoint3d point1, ref IPoint3d point2)
         {
             var pts = ((Arc3dClass)arc).IntersectPlane(this);
             count = pts.Count;
             if (pts.Count > 0) point1 = pts[0];
             if (pts.Count > 1) point2 = pts[1];
+            return pts.Count > 0;
         }
     }
 }

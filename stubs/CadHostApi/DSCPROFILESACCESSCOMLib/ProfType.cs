@@ -20,7 +20,7 @@ namespace DSCPROFILESACCESSCOMLib
             m_class = sectionClass ?? (m_dim != null ? m_dim.ClassName : "");
         }
 
-        public bool existsInDatabase() { return m_dim != null; }
+        public int existsInDatabase() { return m_dim != null ? 1 : 0; }
 
         private double Dim(int what)
         {
@@ -34,6 +34,7 @@ namespace DSCPROFILESACCESSCOMLib
                 case 4: return m_dim.R;
                 case 10:
                 case 11: return m_dim.H; // the depth the rule joints set members out by, along the member's Z
+                case 6: return m_dim.B / 2;
                 default: return 0;
             }
         }
@@ -111,7 +112,7 @@ namespace DSCPROFILESACCESSCOMLib
         }
 
         /// <summary>Gauge distance w1 between the bolt lines of a flange: about 55% of the width, in steps of 5 mm.</summary>
-        public IProfTypeDSTVValues getDSTVValues()
+        public ProfTypeDSTVValues getDSTVValues()
         {
             double b = m_dim == null ? 0 : m_dim.B;
             return new ProfTypeDSTVValues { W1 = Math.Round(b * 0.55 / 5) * 5, W2 = 0, W3 = 0 };
