@@ -54,7 +54,7 @@ namespace LantaVia.Tests
             saved["SideRailSystemType"].Value = "MidSpan";
             saved["SettingOut2"].Value = 444.0;
             saved["Mirrored"].Value = true;
-            ((CS3d)saved["Frame"].Value).RotateCSAroundZ(Math.PI / 2);
+            ((Point3d)saved["Anchor"].Value).Add(RuleTests.Vec(0, 0, 50));
             var filer = new FilerClass();
 
             ((IRule)saved).OutField(filer);
@@ -67,9 +67,8 @@ namespace LantaVia.Tests
             Assert.Equal("MidSpan", loaded["SideRailSystemType"].Value);
             Assert.Equal(444.0, loaded["SettingOut2"].Value);
             Assert.Equal(true, loaded["Mirrored"].Value);
-            var frame = (CS3d)loaded["Frame"].Value;
-            Assert.Equal(300, (double)frame.Origin.z, 9);
-            Assert.Equal(1, (double)frame.XAxis.y, 9);
+            Assert.Equal("(100, 200, 350)", loaded["Anchor"].Value.ToString());
+            Assert.Equal("100,200,350", filer.Items.Find(i => i.Key == "Anchor").Value);
         }
 
         [Fact]

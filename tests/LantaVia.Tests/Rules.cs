@@ -89,13 +89,11 @@ namespace LantaVia.Tests
 
         protected override void SupplyProperties()
         {
-            var origin = new CS3dClass();
-            origin.Origin = new Point3dClass(100, 200, 300);
             JointProperties.Add("SideRailSystemType", "Standard", ePersistency.kSaveWithJoint, 1, null, true, true);
             JointProperties.Add("SettingOut1", 1000.0, ePersistency.kDontSave, 1, new GreaterThanZeroValidation(), true, false);
             JointProperties.Add("SettingOut2", 0.0, ePersistency.kSaveWithJoint, 2, null, true, true);
             JointProperties.Add("Mirrored", false, ePersistency.kSaveWithJoint, 1);
-            JointProperties.Add("Frame", origin, ePersistency.kSaveWithJoint, 2);
+            JointProperties.Add("Anchor", new Point3dClass(100, 200, 300), ePersistency.kSaveWithJoint, 2);
             JointProperties.Add("Count", 3, ePersistency.kSaveWithJoint, 1);
         }
     }

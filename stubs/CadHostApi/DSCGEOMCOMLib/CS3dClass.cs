@@ -20,12 +20,11 @@ namespace DSCGEOMCOMLib
             m_z = new Vector3dClass(zAxis.x, zAxis.y, zAxis.z);
         }
 
-        // The host hands out the system's own origin and axes: changing a returned axis changes the system
-        // (callers move an origin with cs.Origin.Add(...) or fill one with cs.Origin.x = ...). Setting one copies the value in.
-        public dynamic Origin { get { return m_origin; } set { m_origin.setFrom((IPoint3d)value); } }
-        public dynamic XAxis { get { return m_x; } set { m_x.setFrom((IVector3d)value); } }
-        public dynamic YAxis { get { return m_y; } set { m_y.setFrom((IVector3d)value); } }
-        public dynamic ZAxis { get { return m_z; } set { m_z.setFrom((IVector3d)value); } }
+        // The host hands out copies: changing a returned axis does not change the system.
+        public dynamic Origin { get { return m_origin.Clone(); } set { m_origin = new Point3dClass(value.x, value.y, value.z); } }
+        public dynamic XAxis { get { return m_x.Clone(); } set { m_x = new Vector3dClass(value.x, value.y, value.z); } }
+        public dynamic YAxis { get { return m_y.Clone(); } set { m_y = new Vector3dClass(value.x, value.y, value.z); } }
+        public dynamic ZAxis { get { return m_z.Clone(); } set { m_z = new Vector3dClass(value.x, value.y, value.z); } }
 
         /// <summary>Local to world; setting it sets the origin and axes from its columns.</summary>
         public Matrix3dClass Matrix3d
@@ -33,10 +32,10 @@ namespace DSCGEOMCOMLib
             get { return Matrix3dClass.FromCS(m_origin, m_x, m_y, m_z); }
             set
             {
-                m_x.Create(value.M[0, 0], value.M[1, 0], value.M[2, 0]);
-                m_y.Create(value.M[0, 1], value.M[1, 1], value.M[2, 1]);
-                m_z.Create(value.M[0, 2], value.M[1, 2], value.M[2, 2]);
-                m_origin.Create(value.M[0, 3], value.M[1, 3], value.M[2, 3]);
+                m_x = new Vector3dClass(value.M[0, 0], value.M[1, 0], value.M[2, 0]);
+                m_y = new Vector3dClass(value.M[0, 1], value.M[1, 1], value.M[2, 1]);
+                m_z = new Vector3dClass(value.M[0, 2], value.M[1, 2], value.M[2, 2]);
+                m_origin = new Point3dClass(value.M[0, 3], value.M[1, 3], value.M[2, 3]);
             }
         }
 
@@ -51,8 +50,8 @@ namespace DSCGEOMCOMLib
         /// <summary>Makes the cross-section plane (Y, Z) the XY plane: X takes Y, Y takes Z, Z takes X.</summary>
         public void ChangeCS2XY()
         {
-            var x = m_x.Clone();
-            m_x.setFrom(m_y); m_y.setFrom(m_z); m_z.setFrom(x);
+            var x = m_x;
+            m_x = m_y; m_y = m_z; m_z = x;
         }
 
         public CS3dClass setFrom(ICS3d o)
@@ -61,8 +60,8 @@ namespace DSCGEOMCOMLib
             return this;
         }
 
-        public void RotateCSAroundX(double angle) { var x = m_x.Clone(); m_y.RotateBy(x, angle); m_z.RotateBy(x, angle); }
-        public void RotateCSAroundZ(double angle) { var z = m_z.Clone(); m_x.RotateBy(z, angle); m_y.RotateBy(z, angle); }
+        public void RotateCSAroundX(double angle) { m_y.RotateBy(m_x, angle); m_z.RotateBy(m_x, angle); }
+        public void RotateCSAroundZ(double angle) { m_x.RotateBy(m_z, angle); m_y.RotateBy(m_z, angle); }
 
         public void TransformBy(IMatrix3d matrix)
         {
