@@ -14,5 +14,6 @@ namespace AstSTEELAUTOMATIONLib
         public dynamic this[object index] { get { return m_items[Convert.ToInt32(index)]; } }
         public void Add(object item) { m_items.Add(item); }
         public System.Collections.IEnumerator GetEnumerator() { return m_items.GetEnumerator(); }
+        public void RemoveAt(int index) { m_items.RemoveAt(index); }
     }
 }

@@ -6,7 +6,7 @@ using DSCGEOMCOMLib;
 namespace AstSTEELAUTOMATIONLib
 {
     /// <summary>A rectangular plate lying in the XY plane of its system, thickness along Z.</summary>
-    public class PlateClass : Plate, IEqualPartObject
+    public class PlateClass : Plate, EqualPartObject
     {
         public PlateClass(string role, string material, ICS3d cs, double length, double width, double thickness)
         {

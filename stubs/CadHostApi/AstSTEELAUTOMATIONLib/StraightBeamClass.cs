@@ -7,7 +7,7 @@ namespace AstSTEELAUTOMATIONLib
 {
     /// <summary>A straight prismatic beam from a start point to an end point: its X axis runs along it, its Z
     /// axis is the height of the profile (rotated about X by Rotation), Y the width.</summary>
-    public class StraightBeamClass : StraightBeam
+    public class StraightBeamClass : StraightBeam, EqualPartObject
     {
         public StraightBeamClass(string profile, string material, IPoint3d start, IPoint3d end, double rotation = 0, string role = "Beam")
         {
@@ -81,11 +81,11 @@ namespace AstSTEELAUTOMATIONLib
         public Point3dClass getClosestPointToSystemline(IPoint3d p) { return At(Param(p)).Origin; }
         public Vector3dClass GetCurrentSys2Phys3dOffset() { return new Vector3dClass(); }
 
-        /// <summary>Profile XY (x across the width, y along the height) to the beam system at its start.</summary>
+        /// <summary>Profile XY (x across the width, y along the height) to the beam's own system (X along the beam,
+        /// Y across, Z up); the beam's coordinate systems then take it to the model.</summary>
         public Matrix3dClass getMatSysAsXY2Sys()
         {
-            var c = At(0);
-            return Matrix3dClass.FromCS(c.Origin, c.YAxis, c.ZAxis, c.XAxis);
+            return Matrix3dClass.FromCS(new Point3dClass(), new Vector3dClass(0, 1, 0), new Vector3dClass(0, 0, 1), new Vector3dClass(1, 0, 0));
         }
 
         /// <summary>A point of the profile outline at the start (row 0 top .. 2 bottom, column 0 left .. 2 right) and the beam axis.</summary>

@@ -20,7 +20,8 @@ namespace AstSTEELAUTOMATIONLib
         public readonly Dictionary<string, object> ModuleData = new Dictionary<string, object>();
         public readonly Dictionary<string, List<EffortSetClass>> NodeEfforts = new Dictionary<string, List<EffortSetClass>>();
         public readonly List<int> Messages = new List<int>();
-        private readonly Dictionary<string, JointLoadingCases> m_cases = new Dictionary<string, JointLoadingCases>();
+        /// <summary>The joint's load cases (the module's simple maximum torsors and detailed cases).</summary>
+        public JointLoadingCases LoadingCases { get; set; } = new JointLoadingCasesClass();
 
         private static string ModuleName(object module) { return module == null ? "" : module.GetType().Name; }
 
@@ -29,22 +30,20 @@ namespace AstSTEELAUTOMATIONLib
             return System.IO.Path.Combine(OutputFolder, (JointName ?? "Joint") + "_" + ModuleName(module));
         }
 
+        /// <summary>The module's stored value; like the host, a key never stored is an error.</summary>
         public object GetJointNSAModuleSpecificData(object module, string key)
         {
             object v;
-            return ModuleData.TryGetValue(key, out v) ? v : null;
+            if (!ModuleData.TryGetValue(key, out v))
+                throw new System.Runtime.InteropServices.COMException("No module data " + key, unchecked((int)0x80004005));
+            return v;
         }
 
         public void SetJointNSAModuleSpecificData(object module, object value, string key) { ModuleData[key] = value; }
 
-        public JointLoadingCases GetJointNSAModuleLoadingCases(object module)
-        {
-            JointLoadingCases c;
-            if (!m_cases.TryGetValue(ModuleName(module), out c)) m_cases[ModuleName(module)] = c = new JointLoadingCasesClass();
-            return c;
-        }
+        public JointLoadingCases GetJointNSAModuleLoadingCases(object module) { return LoadingCases; }
 
-        public void SetJointNSAModuleLoadingCases(object module, IJointLoadingCases cases) { m_cases[ModuleName(module)] = (JointLoadingCases)cases; }
+        public void SetJointNSAModuleLoadingCases(object module, IJointLoadingCases cases) { LoadingCases = (JointLoadingCases)cases; }
 
         public JointEffort CreateJointEffort() { return new JointEffortClass(); }
         public JointEfforts CreateJointEfforts() { return new JointEffortsClass(); }
@@ -71,10 +70,13 @@ namespace AstSTEELAUTOMATIONLib
 
         public EffortSet GetNodeEffortSetAtId(string id, int index) { return NodeEfforts[id][index]; }
 
+        /// <summary>The joint parameter; like the host, a parameter the joint doesn't have is an error.</summary>
         public object GetJointParam(string key, ref bool exists)
         {
             object v;
             exists = Parameters.TryGetValue(key, out v);
+            if (!exists)
+                throw new System.Runtime.InteropServices.COMException("No joint parameter " + key, unchecked((int)0x80004005));
             return v;
         }
 

@@ -5,7 +5,7 @@ using DSCGEOMCOMLib;
 
 namespace AstSTEELAUTOMATIONLib
 {
-    public class WeldClass : IWeld, IEqualPartObject
+    public class WeldClass : IWeld, EqualPartObject
     {
         public WeldClass(string role, double thickness, eWeldType type = eWeldType.Fillet)
         {

@@ -3,7 +3,7 @@ namespace AstSTEELAUTOMATIONLib
 {
     public enum eBottomCope
     {
-        CantCope = 0,
+        CantCope = 2,
         Control = 1,
     }
 }

@@ -3,7 +3,7 @@ namespace AstSTEELAUTOMATIONLib
 {
     public enum eCope
     {
-        IP1Cope = 0,
-        NoCope = 1,
+        IP1Cope = 1,
+        NoCope = 0,
     }
 }

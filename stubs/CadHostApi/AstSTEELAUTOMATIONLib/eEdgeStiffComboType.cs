@@ -3,6 +3,6 @@ namespace AstSTEELAUTOMATIONLib
 {
     public enum eEdgeStiffComboType
     {
-        eNoStiffener = 0,
+        eNoStiffener = 2,
     }
 }

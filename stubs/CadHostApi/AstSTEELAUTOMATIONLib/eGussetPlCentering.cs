@@ -3,8 +3,8 @@ namespace AstSTEELAUTOMATIONLib
 {
     public enum eGussetPlCentering
     {
-        GP_CENTERED_DOUBLE = 0,
+        GP_CENTERED_DOUBLE = 2,
         GP_CENTERED_SINGLE = 1,
-        GP_ONE_SIDE = 2,
+        GP_ONE_SIDE = 0,
     }
 }

@@ -3,9 +3,9 @@ namespace AstSTEELAUTOMATIONLib
 {
     public enum eHeightLayout
     {
-        HLayoutFixedBolts = 0,
-        HLayoutOffset = 1,
-        HLayoutOverall = 2,
-        HLayoutTrue = 3,
+        HLayoutFixedBolts = 3,
+        HLayoutOffset = 2,
+        HLayoutOverall = 1,
+        HLayoutTrue = 0,
     }
 }

@@ -4,6 +4,6 @@ namespace AstSTEELAUTOMATIONLib
     public enum eSlotDirection
     {
         Horizontal = 0,
-        SLOT_HORIZONTAL = 1,
+        SLOT_HORIZONTAL = 0,
     }
 }

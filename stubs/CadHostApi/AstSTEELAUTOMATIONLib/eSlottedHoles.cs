@@ -3,7 +3,7 @@ namespace AstSTEELAUTOMATIONLib
 {
     public enum eSlottedHoles
     {
-        eBothBeams = 0,
+        eBothBeams = 3,
         eMainBeam = 1,
         eSecondaryBeam = 2,
     }

@@ -3,12 +3,12 @@ namespace AstSTEELAUTOMATIONLib
 {
     public enum eSlottedParts
     {
-        Beam = 0,
-        Both = 1,
+        Beam = 1,
+        Both = 3,
         Bottom = 2,
-        Cleat1 = 3,
-        None = 4,
-        SLOTTED_PARTS_NONE = 5,
-        Top = 6,
+        Cleat1 = 2,
+        None = 0,
+        SLOTTED_PARTS_NONE = 0,
+        Top = 1,
     }
 }

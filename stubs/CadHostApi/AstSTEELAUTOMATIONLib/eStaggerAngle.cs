@@ -3,12 +3,12 @@ namespace AstSTEELAUTOMATIONLib
 {
     public enum eStaggerAngle
     {
-        BackActual = 0,
-        BackDifferent = 1,
-        BackTransposed = 2,
-        DoNotStagger = 3,
-        FrontActual = 4,
-        FrontDifferent = 5,
-        FrontTransposed = 6,
+        BackActual = 4,
+        BackDifferent = 6,
+        BackTransposed = 5,
+        DoNotStagger = 0,
+        FrontActual = 1,
+        FrontDifferent = 3,
+        FrontTransposed = 2,
     }
 }

@@ -3,9 +3,9 @@ namespace AstSTEELAUTOMATIONLib
 {
     public enum eStiffType
     {
-        Doubler = 0,
+        Doubler = 3,
         Stiffener_Half = 1,
-        Stiffener_None = 2,
-        Stiffener_ThreeQuarter = 3,
+        Stiffener_None = 0,
+        Stiffener_ThreeQuarter = 2,
     }
 }

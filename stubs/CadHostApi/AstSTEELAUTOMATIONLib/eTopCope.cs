@@ -3,7 +3,7 @@ namespace AstSTEELAUTOMATIONLib
 {
     public enum eTopCope
     {
-        CantCope = 0,
+        CantCope = 2,
         Control = 1,
     }
 }

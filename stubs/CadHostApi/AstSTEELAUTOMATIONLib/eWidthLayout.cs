@@ -3,8 +3,8 @@ namespace AstSTEELAUTOMATIONLib
 {
     public enum eWidthLayout
     {
-        WLayoutOffset = 0,
+        WLayoutOffset = 2,
         WLayoutOverall = 1,
-        WLayoutTrue = 2,
+        WLayoutTrue = 0,
     }
 }

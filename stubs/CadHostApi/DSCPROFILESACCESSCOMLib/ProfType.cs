@@ -91,7 +91,8 @@ namespace DSCPROFILESACCESSCOMLib
                     for (int i = 0; i < 32; i++) add(w * Math.Cos(i * Math.PI / 16), w * Math.Sin(i * Math.PI / 16));
                     break;
                 case "L":
-                    add(0, 0); add(m_dim.B, 0); add(m_dim.B, m_dim.Tf); add(m_dim.Tw, m_dim.Tf); add(m_dim.Tw, m_dim.H); add(0, m_dim.H);
+                    // heel at the lower left corner of the bounding box, which is centred like the other sections
+                    add(-w, -h); add(w, -h); add(w, -h + tf); add(-w + m_dim.Tw, -h + tf); add(-w + m_dim.Tw, h); add(-w, h);
                     break;
                 default:
                     add(-w, -h); add(w, -h); add(w, h); add(-w, h);
@@ -100,14 +101,22 @@ namespace DSCPROFILESACCESSCOMLib
             return p;
         }
 
-        /// <summary>The gauge lines: on each flange, at the DSTV distance w1 from the web.</summary>
+        /// <summary>The gauge lines: on each flange at the distance w1 between them; on each leg of an angle.</summary>
         public Point3dArrayClass getDraftLines()
         {
             var r = new Point3dArrayClass();
-            if (m_dim == null) return r;
+            if (m_dim == null || m_dim.Kind == "CHS" || m_dim.Kind == "FL") return r;
+            double h = m_dim.H / 2, w = m_dim.B / 2;
+            if (m_dim.Kind == "L")
+            {
+                // one gauge line on each leg, measured from the heel
+                r.Add(new Point3dClass(-w + Math.Round(m_dim.B * 0.55 / 5) * 5, -h, 0));
+                r.Add(new Point3dClass(-w, -h + Math.Round(m_dim.H * 0.55 / 5) * 5, 0));
+                return r;
+            }
             double w1 = getDSTVValues().W1 / 2;
-            r.Add(new Point3dClass(-w1, m_dim.H / 2, 0)); r.Add(new Point3dClass(w1, m_dim.H / 2, 0));
-            r.Add(new Point3dClass(-w1, -m_dim.H / 2, 0)); r.Add(new Point3dClass(w1, -m_dim.H / 2, 0));
+            r.Add(new Point3dClass(-w1, h, 0)); r.Add(new Point3dClass(w1, h, 0));
+            r.Add(new Point3dClass(-w1, -h, 0)); r.Add(new Point3dClass(w1, -h, 0));
             return r;
         }
 

@@ -10,7 +10,8 @@ namespace DSCROOTSCOMLib
         public string Symbol { get; set; } = "";
         public double Factor { get; set; } = 1;
         public int Precision { get; set; } = 2;
-        public int LengthDim { get; set; }
+        /// <summary>The unit's key in the host's unit table.</summary>
+        public int Key { get; set; }
 
         public string getSymbol() { return Symbol; }
         public double getFactor() { return Factor; }
@@ -24,7 +25,7 @@ namespace DSCROOTSCOMLib
 
         public void getKeys(out int lengthDim, out int massDim, out int timeDim)
         {
-            lengthDim = LengthDim; massDim = 0; timeDim = 0;
+            lengthDim = Key; massDim = 0; timeDim = 0;
         }
     }
 }
