@@ -114,7 +114,7 @@ namespace LantaVia.Tests
             Assert.Single(pages);
             Assert.Equal(77, pages[0].title);
             Assert.NotEqual(0, pages[0].hWnd);
-            Assert.Same(null, page.CurrentRule);
+            Assert.Null(page.CurrentRule);
             Assert.True(page.IsDisposed);
         }
 
