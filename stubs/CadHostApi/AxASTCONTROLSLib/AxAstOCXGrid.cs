@@ -68,6 +68,14 @@ namespace AxASTCONTROLSLib
         public void set_DataTypeForColumn(int column, ASTCONTROLSLib.eColumnDataType type) { }
         public void set_ColumnUnits(int column, ASTCONTROLSLib.eColumnUnitType type) { }
 
+        /// <summary>What a user's edit of a cell does: the cell takes the text, gets the focus, and the edit is reported.</summary>
+        public void EditCell(int row, int column, string text)
+        {
+            m_grid[column, row].Value = text;
+            m_focusRow = row;
+            if (OnGridCellEdited != null) OnGridCellEdited(this, new _DAstOCXGridEvents_OnGridCellEditedEvent(row, column));
+        }
+
         public void BeginInit() { }
         public void EndInit() { }
     }
