@@ -100,16 +100,23 @@ namespace AstSTEELAUTOMATIONLib
             direction = (Vector3dClass)c.XAxis;
         }
 
-        /// <summary>The end systems: the first at the end nearer the other beam (or the start when asked), the
-        /// second at the far end; both with X pointing out of the beam.</summary>
+        /// <summary>The systems at the beam's ends, the first at its start (or at its end when atStart is false) and
+        /// the second at the other end, X pointing out of the beam; and which end is joined to the other beam
+        /// (the end nearer to its system line) and which is free.</summary>
         public void getCutOuterCS(bool atStart, IBeam other, ref ICS3d cs1, ref ICS3d cs2, ref eBeamEnd conj1, ref eBeamEnd conj2, bool flag = false)
         {
-            bool startNear = other == null ? atStart : m_start.DistanceTo(other.PhysicalCSMid.Origin) <= m_end.DistanceTo(other.PhysicalCSMid.Origin);
-            var near = startNear ? At(0) : At(1);
-            var far = startNear ? At(1) : At(0);
-            if (startNear) near.RotateCSAroundZ(Math.PI); else far.RotateCSAroundZ(Math.PI);
-            cs1 = near; cs2 = far;
-            conj1 = (eBeamEnd)(startNear ? 0 : 1); conj2 = (eBeamEnd)(startNear ? 1 : 0);
+            var start = At(0); var end = At(1);
+            start.RotateCSAroundZ(Math.PI);
+            cs1 = atStart ? start : end;
+            cs2 = atStart ? end : start;
+            bool startJoined = true;
+            if (other != null)
+            {
+                Point3dClass a = other.getClosestPointToSystemline(m_start), b = other.getClosestPointToSystemline(m_end);
+                startJoined = m_start.DistanceTo(a) <= m_end.DistanceTo(b);
+            }
+            conj1 = (eBeamEnd)(startJoined ? 0 : 1);
+            conj2 = (eBeamEnd)(startJoined ? 1 : 0);
         }
 
         public void getCutMiterCS(int end, IBeam other, ref ICS3d cs1, ref ICS3d cs2, ref eBeamEnd type1, ref eBeamEnd type2)
