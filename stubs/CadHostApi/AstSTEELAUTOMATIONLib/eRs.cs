@@ -1,13 +1,13 @@
-// Stand-in for the CAD host API enum AstSTEELAUTOMATIONLib.eRs (names as the plug-in code calls them).
+// Stand-in for the CAD host API enum AstSTEELAUTOMATIONLib.eRs (names as the plug-in code calls them): prompt ids of page titles and element names.
 namespace AstSTEELAUTOMATIONLib
 {
     public enum eRs
     {
-        kuColumnBeam = 0,
-        kuGussetPlatePageTitle = 1,
-        kuSecondContactedObjWithBraceBeam = 2,
-        kuSettingsPageCaption = 3,
-        kuTheDiagonalBeam = 4,
-        kuTorsorsPageCaption = 5,
+        kuColumnBeam = 40102,
+        kuGussetPlatePageTitle = 96848,
+        kuSecondContactedObjWithBraceBeam = 81385,
+        kuSettingsPageCaption = 88140,
+        kuTheDiagonalBeam = 87279,
+        kuTorsorsPageCaption = 88136,
     }
 }
