@@ -80,7 +80,8 @@ namespace AstSTEELAUTOMATIONLib
             return v;
         }
 
-        public void SetJointParam(object value, string key) { Parameters[key] = value; }
+        /// <summary>Stores the parameter; an empty value (null) stores nothing, as the host keeps no empty parameters.</summary>
+        public void SetJointParam(object value, string key) { if (value != null) Parameters[key] = value; }
 
         public object GetCreator() { return this; }
         public RulePage CreateRulePage() { return new RulePage(); }

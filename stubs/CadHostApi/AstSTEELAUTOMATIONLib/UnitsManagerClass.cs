@@ -7,15 +7,16 @@ namespace AstSTEELAUTOMATIONLib
 {
     /// <summary>The display units of the model, metric or imperial. Values are held in mm and kN (moments in kN m,
     /// stresses in kN/mm2, which the joint code scales by 1000 to N/mm2 before showing them);
-    /// each getUnitOf... fills the given unit with its symbol, factor, precision and unit key (distance: 1 inch, 3 mm).</summary>
+    /// each getUnitOf... fills the given unit with its symbol, factor, decimals and unit type key (distance: 1 inch, 3 mm).</summary>
     public class UnitsManagerClass : IUnitsManager
     {
         public bool Imperial { get; set; }
 
-        private void Set(IUnit unit, string symbol, double factor, int precision, int key)
+        private void Set(IUnit unit, string symbol, double factor, int decimals, int key)
         {
-            var u = (DSCROOTSCOMLib.Unit)unit;
-            u.Symbol = symbol; u.Factor = factor; u.Precision = precision; u.Key = key;
+            var u = (DSCROOTSCOMLib.UnitClass)unit;
+            u.Symbol = symbol; u.Factor = factor;
+            u.setKeys(key, key, decimals);
         }
 
         public void getUnitOfDistance(IUnit u) { if (Imperial) Set(u, "in", 1 / 25.4, 3, 1); else Set(u, "mm", 1, 2, 3); }

@@ -5,12 +5,14 @@ using AstSTEELAUTOMATIONLib;
 
 namespace DSCGEOMCOMLib
 {
-    public class planeClass : plane
+    public class planeClass : IPlane, plane
     {
         private Point3dClass m_point = new Point3dClass();
         private Vector3dClass m_normal = new Vector3dClass(0, 0, 1);
 
         public Point3dClass PointOnPlane { get { return m_point.Clone(); } }
+        Vector3d plane.Normal { get { return Normal; } }
+        void plane.CreateFromPointAndNormal(Point3d point, Vector3d normal) { CreateFromPointAndNormal(point, normal); }
         public Vector3dClass Normal { get { return m_normal.Clone(); } }
 
         public void CreateFromPointAndNormal(IPoint3d point, IVector3d normal)

@@ -1,31 +1,16 @@
-// Stand-in for the CAD host units type DSCROOTSCOMLib.Unit: a display unit filled in by the units manager.
-using System;
-using System.Globalization;
-using AstSTEELAUTOMATIONLib;
+// Stand-in for the CAD host's unit of a quantity and its display format (DSCROOTSCOMLib.Unit); as in the host's
+// type library, `new Unit()` makes a UnitClass.
+using System.Runtime.InteropServices;
 
 namespace DSCROOTSCOMLib
 {
-    public class Unit : IUnit
+    [ComImport, Guid("6C3C1D2A-3E55-4B8F-9D7E-0A5B1C2D3E4F"), CoClass(typeof(UnitClass))]
+    public interface Unit : AstSTEELAUTOMATIONLib.IUnit
     {
-        public string Symbol { get; set; } = "";
-        public double Factor { get; set; } = 1;
-        public int Precision { get; set; } = 2;
-        /// <summary>The unit's key in the host's unit table.</summary>
-        public int Key { get; set; }
-
-        public string getSymbol() { return Symbol; }
-        public double getFactor() { return Factor; }
-        public int getPrecision() { return Precision; }
-
-        /// <summary>The internal value in this unit, rounded to the unit's precision.</summary>
-        public string getDisplayString(double value, int flags)
-        {
-            return (value * Factor).ToString("F" + Precision, CultureInfo.InvariantCulture);
-        }
-
-        public void getKeys(out int lengthDim, out int massDim, out int timeDim)
-        {
-            lengthDim = Key; massDim = 0; timeDim = 0;
-        }
+        int UseRegionalSettings { get; set; }
+        void setKeys(int type, int representation, int precision);
+        new void getKeys(out int type, out int representation, out int precision);
+        new string getDisplayString(double value, int suppressLastZeros);
+        void setUseCosmeticDefaults(int use);
     }
 }
