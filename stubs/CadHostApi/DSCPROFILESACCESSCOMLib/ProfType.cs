@@ -69,9 +69,13 @@ namespace DSCPROFILESACCESSCOMLib
         public string getSectionName() { return m_section; }
         public string getKey() { return m_class + "#" + m_section; }
 
+        /// <summary>The section's type letter as the host's profile tables give it (I rolled I and H sections, H
+        /// rectangular and Q square hollow, O circular hollow, W angle, F flat), and its class name.</summary>
         public void getSectionClass(out string classUser, out string classEnglish, out string classInternal)
         {
-            classUser = classEnglish = classInternal = m_class;
+            string kind = m_dim == null ? "" : m_dim.Kind;
+            classUser = kind == "I" ? "I" : kind == "RHS" ? (m_dim.H == m_dim.B ? "Q" : "H") : kind == "CHS" ? "O" : kind == "L" ? "W" : kind == "FL" ? "F" : "";
+            classEnglish = classInternal = m_class;
         }
 
         /// <summary>The outline in the XY plane (x across the width, y along the height), centred on the origin.</summary>
