@@ -73,7 +73,16 @@ namespace DSCGEOMCOMLib
             Infos.Add(vi);
         }
 
-        public void Reinitialize(bool keepNormal) { Clear(); }
+        /// <summary>Brings the polygon's own data up to date after its vertices were set: a last vertex repeating the
+        /// first is dropped (area, centroid and inertia are computed from the vertices when asked).</summary>
+        public void Reinitialize(bool keepNormal)
+        {
+            while (Points.Count > 1 && Points[Points.Count - 1].DistanceTo(Points[0]) < 1e-9)
+            {
+                Points.RemoveAt(Points.Count - 1);
+                Infos.RemoveAt(Infos.Count - 1);
+            }
+        }
         public void Clear() { Points.Clear(); Infos.Clear(); }
 
         public void setFrom(IAugPolygon3d other)
