@@ -32,7 +32,7 @@ namespace LantaVia.Tests
             Assert.Equal(6000, rule.RoofBaySpan, 6);
             Assert.Equal("ThirdSpan", rule.RoofSystemType);
             Assert.Equal(new[] { 2000.0, 2000, 2000, 0 }, new[] { rule.SettingOut1, rule.SettingOut2, rule.SettingOut3, rule.SettingOut4 }.Select(v => Math.Round(v, 6)));
-            Assert.Equal("ZCR#Z20016", rule.PurlinName);
+            Assert.Equal(new DSCPROFILESACCESSCOMLib.ProfTypeClass("Z20016").getKey(), rule.PurlinName);
             Assert.Equal(0, (double)rule.Frame.Origin.x, 6);
             Assert.True((bool)rule.Frame.XAxis.IsCodirectionalWith(Vec(1, 0, 0)));
             Assert.Contains(joint.Roles, r => r.Name == "Purlin bolt#11" && r.ClassType == eClassType.kBolt);
@@ -121,7 +121,7 @@ namespace LantaVia.Tests
             Assert.Equal(Model.ColumnWidth / 2 + 85, (double)rule.Frame.Origin.y, 6);
             Assert.True((bool)rule.Frame.YAxis.IsCodirectionalWith(Vec(0, 0, 1)));
             Assert.Equal("NR_Z170", rule.Rail.StandardKEY);
-            Assert.Equal("HEB#HEB200", rule.JointProperties["SuppotingColumn"].Value);
+            Assert.Equal(new DSCPROFILESACCESSCOMLib.ProfTypeClass("HEB200").getKey(), rule.JointProperties["SuppotingColumn"].Value);
         }
 
         [Fact]

@@ -67,7 +67,7 @@ namespace DSCPROFILESACCESSCOMLib
 
         public string getRunname() { return m_section; }
         public string getSectionName() { return m_section; }
-        public string getKey() { return m_class + "#" + m_section; }
+        public string getKey() { return m_class + "#@§@#" + m_section; }
 
         /// <summary>The section's type letter as the host's profile tables give it (I rolled I and H sections, H
         /// rectangular and Q square hollow, O circular hollow, W angle, F flat), and its class name.</summary>
