@@ -165,7 +165,7 @@ namespace LantaVia
             return TargetLine.IntersectWithPlane(TargetPlane);
         }
 
-        public static Point3d CrossSectionCentre(IBeam FromBeam, eBeamEnd BeamEnd)
+        public static Point3d CrossSectionCentre(IBeam FromBeam, eBeamEnd BeamEnd = eBeamEnd.kStart)
         {
             CS3d BeamCS;
             Point3d ReturnValue;
@@ -222,7 +222,7 @@ namespace LantaVia
             return ReturnValue;
         }
 
-        public static DSCGEOMCOMLib.IPoint3dArray CrossSectionCorners(IBeam FromBeam, eBeamEnd BeamEnd)
+        public static AstSTEELAUTOMATIONLib.IPoint3dArray CrossSectionCorners(IBeam FromBeam, eBeamEnd BeamEnd)
         {
             Point3dArray ReturnValue;
             CS3d BeamCS;

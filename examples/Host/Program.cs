@@ -37,6 +37,7 @@ namespace Host
                     case "dc-report": return DcReport(rest);
                     case "joint": return Joint(rest);
                     case "joint-page": return JointPage(rest);
+                    case "rule": return Rule(rest);
                     default:
                         return Usage();
                 }

@@ -8,5 +8,6 @@ namespace AstSTEELAUTOMATIONLib
     public interface AstObjectsArr : IAstObjectsArr
     {
         void Add(object item);
+        System.Collections.IEnumerator GetEnumerator();
     }
 }

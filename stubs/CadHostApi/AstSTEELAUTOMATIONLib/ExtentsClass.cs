@@ -6,7 +6,7 @@ using DSCGEOMCOMLib;
 namespace AstSTEELAUTOMATIONLib
 {
     /// <summary>An axis-aligned box around points.</summary>
-    public class ExtentsClass : IExtents
+    public class ExtentsClass : DSCGEOMCOMLib.Extents
     {
         public Point3dClass MinPoint { get; private set; }
         public Point3dClass MaxPoint { get; private set; }

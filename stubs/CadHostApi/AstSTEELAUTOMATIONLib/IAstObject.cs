@@ -8,5 +8,6 @@ namespace AstSTEELAUTOMATIONLib
     public interface IAstObject
     {
         bool IsKindOf(eClassType type);
+        eClassType Type { get; }
     }
 }

@@ -30,5 +30,11 @@ namespace AstSTEELAUTOMATIONLib
         CS3dClass getSysCSMid();
         Point3dClass getClosestPointToSystemline(IPoint3d point);
         Vector3dClass GetCurrentSys2Phys3dOffset();
+        CS3dClass getSysCSStart();
+        CS3dClass getSysCSEnd();
+        double StartLengthOffset { get; set; }
+        double EndLengthOffset { get; set; }
+        bool CrossSectionMirrored { get; }
+        void getPhysMinMaxPointOnSystemline(ref IPoint3d minPoint, ref IPoint3d maxPoint, ref IPoint3d midPoint);
     }
 }

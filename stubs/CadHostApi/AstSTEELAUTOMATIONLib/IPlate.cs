@@ -12,5 +12,7 @@ namespace AstSTEELAUTOMATIONLib
         string Material { get; }
         void getUpperAndLowerPlane(out IPlane upper, out IPlane lower);
         CS3dClass getDefinitionPlaneCS();
+        IAstObject addFillet(double radius, eFilletTypes filletType, int corner);
+        PlateContourNotch addPlateCircularContourNotch(Role notchRole, int side, IVector3d normal, IPoint3d centre, double radius);
     }
 }

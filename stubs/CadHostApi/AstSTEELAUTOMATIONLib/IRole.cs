@@ -8,5 +8,7 @@ namespace AstSTEELAUTOMATIONLib
     public interface IRole
     {
         string Name { get; }
+        eClassType ClassType { get; set; }
+        void set_Attribute(eAttributeCodes attribute, int flag);
     }
 }

@@ -12,6 +12,7 @@ namespace AstSTEELAUTOMATIONLib
         double Length { get; }
         Vector3dClass Create(double x, double y, double z);
         Vector3dClass setFrom(IVector3d other);
+        Vector3dClass setFromPoint(IPoint3d point);
         Vector3dClass Multiply(double factor);
         Vector3dClass Normalize();
         Vector3dClass Add(IVector3d other);

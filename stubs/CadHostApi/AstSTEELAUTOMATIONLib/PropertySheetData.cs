@@ -8,5 +8,7 @@ namespace AstSTEELAUTOMATIONLib
     public class PropertySheetData
     {
         public object SheetPrompt { get; set; }
+        public int FirstPageBitmapIndex { get; set; }
+        public eGUIDimension ResizeOption { get; set; }
     }
 }

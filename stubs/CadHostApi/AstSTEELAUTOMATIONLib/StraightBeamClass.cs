@@ -32,6 +32,8 @@ namespace AstSTEELAUTOMATIONLib
         public double SystemlineLength { get { return m_start.DistanceTo(m_end); } }
         public double BeamOffsetX { get; set; }
 
+        public eClassType Type { get { return eClassType.eClassBeam; } }
+
         public bool IsKindOf(eClassType type)
         {
             return type == eClassType.kStraightBeam || type == eClassType.kIStraightBeamObject || type == eClassType.eClassBeam;
@@ -61,6 +63,16 @@ namespace AstSTEELAUTOMATIONLib
         public CS3dClass PhysicalCSEnd { get { return At(1); } }
         public CS3dClass PhysicalCSMid { get { return At(0.5); } }
         public CS3dClass getSysCSMid() { return At(0.5); }
+        public CS3dClass getSysCSStart() { return At(0); }
+        public CS3dClass getSysCSEnd() { return At(1); }
+        public double StartLengthOffset { get; set; }
+        public double EndLengthOffset { get; set; }
+        public bool CrossSectionMirrored { get; set; }
+
+        public void getPhysMinMaxPointOnSystemline(ref IPoint3d minPoint, ref IPoint3d maxPoint, ref IPoint3d midPoint)
+        {
+            minPoint = At(0).Origin; maxPoint = At(1).Origin; midPoint = At(0.5).Origin;
+        }
         public CS3dClass get_PhysicalCSAt(eBeamEnd end) { return (int)end == 0 ? At(0) : At(1); }
         public CS3dClass getSysCSAt(eBeamEnd end) { return get_PhysicalCSAt(end); }
 

@@ -17,6 +17,7 @@ namespace AstSTEELAUTOMATIONLib
         public double Thickness { get; private set; }
         public string Material { get { return ""; } }
         public bool IsKindOf(eClassType type) { return false; }
+        public eClassType Type { get { return eClassType.kWeld; } }
         public int IsCombiWelding() { return 0; }
         public eWeldType GetWeldType(eWeldSeam seam) { return m_type; }
     }

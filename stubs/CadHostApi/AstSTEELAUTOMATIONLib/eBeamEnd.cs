@@ -27,5 +27,13 @@ namespace AstSTEELAUTOMATIONLib
         kEnd_I = 0,
         kOnAxisAtEnd = 1,
         kOnAxisAtOrigin = 0,
+        kStart = 0,
+        kEnd = 1,
+        kMid = 2,
+        kLowEnd = 3,
+        kHighEnd = 4,
+        kMiddle = 5,
+        kBegin = 6,
+        eBeamEnd_Bottom = 7,
     }
 }

@@ -36,5 +36,8 @@ namespace AstSTEELAUTOMATIONLib
         kFullBody = 30,
         kMaxDetailed = 31,
         kWholeBody = 32,
+        kClosest = 33,
+        kInwardLine = 34,
+        kPosSystem = 35,
     }
 }

@@ -35,5 +35,9 @@ namespace AstSTEELAUTOMATIONLib
         kProfYPlus = 1,
         kTOP_LEFT = 0,
         kTOP_MID = 1,
+        kBeamSystemlinOrigin = 11,
+        kSec_X_Pos = 12,
+        kCenterAxisMinus = 21,
+        kCenterAxisPlus = 1,
     }
 }

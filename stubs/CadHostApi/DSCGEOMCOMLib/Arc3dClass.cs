@@ -6,7 +6,7 @@ using AstSTEELAUTOMATIONLib;
 namespace DSCGEOMCOMLib
 {
     /// <summary>A full circle in the plane through its centre normal to its normal.</summary>
-    public class Arc3dClass : IArc3d
+    public class Arc3dClass : Arc3d
     {
         private Point3dClass m_center = new Point3dClass();
         private Vector3dClass m_normal = new Vector3dClass(0, 0, 1);
@@ -20,6 +20,19 @@ namespace DSCGEOMCOMLib
             m_center = new Point3dClass(center.x, center.y, center.z);
             m_normal = new Vector3dClass(normal.x, normal.y, normal.z).Normalize();
             Radius = radius;
+        }
+
+        /// <summary>The circle through three points.</summary>
+        public void CreateFromPoints(IPoint3d start, IPoint3d mid, IPoint3d end)
+        {
+            var a = new Point3dClass(start.x, start.y, start.z);
+            var ab = new Point3dClass(mid.x, mid.y, mid.z).Subtract(a);
+            var ac = new Point3dClass(end.x, end.y, end.z).Subtract(a);
+            var n = ab.CrossProduct(ac);
+            double nn = n.DotProduct(n);
+            if (nn < 1e-12) throw new ArgumentException("The three points are in line.");
+            var toCentre = n.CrossProduct(ab).Multiply(ac.DotProduct(ac)).Add(ac.CrossProduct(n).Multiply(ab.DotProduct(ab))).Multiply(1 / (2 * nn));
+            CreateFromPointAndNormal(a.Clone().Add(toCentre), n, toCentre.Length);
         }
 
         public Point3dArrayClass IntersectCurve(ICurve3d other)

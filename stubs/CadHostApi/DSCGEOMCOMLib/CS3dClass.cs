@@ -26,7 +26,33 @@ namespace DSCGEOMCOMLib
         public dynamic YAxis { get { return m_y.Clone(); } set { m_y = new Vector3dClass(value.x, value.y, value.z); } }
         public dynamic ZAxis { get { return m_z.Clone(); } set { m_z = new Vector3dClass(value.x, value.y, value.z); } }
 
-        public Matrix3dClass Matrix3d { get { return Matrix3dClass.FromCS(m_origin, m_x, m_y, m_z); } }
+        /// <summary>Local to world; setting it sets the origin and axes from its columns.</summary>
+        public Matrix3dClass Matrix3d
+        {
+            get { return Matrix3dClass.FromCS(m_origin, m_x, m_y, m_z); }
+            set
+            {
+                m_x = new Vector3dClass(value.M[0, 0], value.M[1, 0], value.M[2, 0]);
+                m_y = new Vector3dClass(value.M[0, 1], value.M[1, 1], value.M[2, 1]);
+                m_z = new Vector3dClass(value.M[0, 2], value.M[1, 2], value.M[2, 2]);
+                m_origin = new Point3dClass(value.M[0, 3], value.M[1, 3], value.M[2, 3]);
+            }
+        }
+
+        public void RotateCSAroundY(double angle) { m_z.RotateBy(m_y, angle); m_x.RotateBy(m_y, angle); }
+
+        /// <summary>Moves the origin by the offset, given in this system's own axes.</summary>
+        public void TranslateCS(IVector3d offset)
+        {
+            m_origin.Add(m_x.Clone().Multiply(offset.x)).Add(m_y.Clone().Multiply(offset.y)).Add(m_z.Clone().Multiply(offset.z));
+        }
+
+        /// <summary>Makes the cross-section plane (Y, Z) the XY plane: X takes Y, Y takes Z, Z takes X.</summary>
+        public void ChangeCS2XY()
+        {
+            var x = m_x;
+            m_x = m_y; m_y = m_z; m_z = x;
+        }
 
         public CS3dClass setFrom(ICS3d o)
         {

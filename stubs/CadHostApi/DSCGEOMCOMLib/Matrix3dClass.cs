@@ -6,7 +6,7 @@ using AstSTEELAUTOMATIONLib;
 namespace DSCGEOMCOMLib
 {
     /// <summary>An affine 4x4 matrix (rotation and translation) acting on points and vectors.</summary>
-    public class Matrix3dClass : IMatrix4x4
+    public class Matrix3dClass : Matrix3d, IMatrix4x4
     {
         public readonly double[,] M = new double[4, 4];
 
@@ -44,6 +44,23 @@ namespace DSCGEOMCOMLib
                     r.M[i, j] = s;
                 }
             return r;
+        }
+
+        /// <summary>The inverse of the affine map (any invertible 3x3 part, then the translation).</summary>
+        public Matrix3dClass Inverse
+        {
+            get
+            {
+                double a = M[0, 0], b = M[0, 1], c = M[0, 2], d = M[1, 0], e = M[1, 1], f = M[1, 2], g = M[2, 0], h = M[2, 1], k = M[2, 2];
+                double det = a * (e * k - f * h) - b * (d * k - f * g) + c * (d * h - e * g);
+                var r = new Matrix3dClass();
+                r.M[0, 0] = (e * k - f * h) / det; r.M[0, 1] = (c * h - b * k) / det; r.M[0, 2] = (b * f - c * e) / det;
+                r.M[1, 0] = (f * g - d * k) / det; r.M[1, 1] = (a * k - c * g) / det; r.M[1, 2] = (c * d - a * f) / det;
+                r.M[2, 0] = (d * h - e * g) / det; r.M[2, 1] = (b * g - a * h) / det; r.M[2, 2] = (a * e - b * d) / det;
+                for (int i = 0; i < 3; i++)
+                    r.M[i, 3] = -(r.M[i, 0] * M[0, 3] + r.M[i, 1] * M[1, 3] + r.M[i, 2] * M[2, 3]);
+                return r;
+            }
         }
 
         /// <summary>The inverse of a rigid motion (orthonormal rotation part).</summary>

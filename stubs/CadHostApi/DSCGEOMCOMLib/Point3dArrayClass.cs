@@ -13,6 +13,7 @@ namespace DSCGEOMCOMLib
         public Point3dClass this[int index] { get { return Items[index]; } }
         public void Add(IPoint3d p) { Items.Add(new Point3dClass(p.x, p.y, p.z)); }
         public void Clear() { Items.Clear(); }
+        public System.Collections.IEnumerator GetEnumerator() { return Items.GetEnumerator(); }
 
         public void setFrom(IPoint3dArray other)
         {

@@ -17,6 +17,7 @@ namespace DSCGEOMCOMLib
         public double Length { get { return Math.Sqrt(x * x + y * y + z * z); } }
         public Vector3dClass Create(double x, double y, double z) { this.x = x; this.y = y; this.z = z; return this; }
         public Vector3dClass setFrom(IVector3d o) { x = o.x; y = o.y; z = o.z; return this; }
+        public Vector3dClass setFromPoint(IPoint3d p) { x = p.x; y = p.y; z = p.z; return this; }
         public Vector3dClass Multiply(double f) { x *= f; y *= f; z *= f; return this; }
         public Vector3dClass Add(IVector3d o) { x += o.x; y += o.y; z += o.z; return this; }
 

@@ -27,6 +27,8 @@ namespace DSCGEOMCOMLib
             return (p.x - m_point.x) * m_normal.x + (p.y - m_point.y) * m_normal.y + (p.z - m_point.z) * m_normal.z;
         }
 
+        public bool PointIsOnPlaneTol(IPoint3d p, double tolerance) { return Math.Abs(get_DistanceTo(p)) <= tolerance; }
+
         public void Translate(double distance) { m_point.Add(m_normal.Clone().Multiply(distance)); }
 
         public bool intersectWithLine(ILine3d line, ref IPoint3d point)

@@ -32,6 +32,8 @@ namespace DSCPROFILESACCESSCOMLib
                 case 2: return m_dim.Tw;
                 case 3: return m_dim.Tf;
                 case 4: return m_dim.R;
+                case 10:
+                case 11: return m_dim.H; // the depth the rule joints set members out by, along the member's Z
                 case 6: return m_dim.B / 2;
                 default: return 0;
             }
@@ -49,6 +51,18 @@ namespace DSCPROFILESACCESSCOMLib
                 case eProfGeneralData.kProfTw: return Dim(2);
                 default: return Dim(3);
             }
+        }
+
+        /// <summary>The box of the section, in section coordinates (x across the width, y along the height), centred.</summary>
+        public ExtentsClass getGeomExtents()
+        {
+            var corners = new Point3dArrayClass();
+            double w = Dim(1) / 2, h = Dim(0) / 2;
+            corners.Add(new Point3dClass(-w, -h, 0));
+            corners.Add(new Point3dClass(w, h, 0));
+            var e = new ExtentsClass();
+            e.ExtendByPoints(corners);
+            return e;
         }
 
         public string getRunname() { return m_section; }

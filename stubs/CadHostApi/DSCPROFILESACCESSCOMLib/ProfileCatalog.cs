@@ -49,6 +49,13 @@ namespace DSCPROFILESACCESSCOMLib
             double[] d;
             if (s_rolled.TryGetValue(key, out d))
                 return new Dimensions { Kind = "I", ClassName = Regex.Match(key, "^[A-Za-z]+").Value.ToUpperInvariant(), H = d[0], B = d[1], Tw = d[2], Tf = d[3], R = d[4] };
+            Match cold = Regex.Match(key, "^([ZC])(\\d{3})(\\d{2})$", RegexOptions.IgnoreCase);
+            if (cold.Success)
+            {
+                // Cold-rolled Z and C sections: depth (3 digits) and thickness (2 digits, tenths of mm).
+                double depth = N(cold.Groups[2].Value), t = N(cold.Groups[3].Value) / 10;
+                return new Dimensions { Kind = cold.Groups[1].Value.ToUpperInvariant(), ClassName = cold.Groups[1].Value.ToUpperInvariant() + "CR", H = depth, B = 40 + depth / 8, Tw = t, Tf = t };
+            }
             const string num = @"(\d+(?:\.\d+)?)";
             Match m = Regex.Match(key, "^RHS" + num + "[xX*]" + num + "[xX*]" + num + "$", RegexOptions.IgnoreCase);
             if (m.Success) return new Dimensions { Kind = "RHS", ClassName = "RHS", H = N(m.Groups[1].Value), B = N(m.Groups[2].Value), Tw = N(m.Groups[3].Value), Tf = N(m.Groups[3].Value), R = 2 * N(m.Groups[3].Value) };
