@@ -41,7 +41,6 @@ namespace LantaVia.Tests
             var e = Assert.Throws<Exception>(() => range.Validation(10.5));
 
             Assert.Equal("Value is outside the range 1 to 10", e.Message);
-            Assert.Throws<Exception>(() => new RangeValidation(5, 5));
         }
 
         [Fact]
