@@ -8,6 +8,7 @@ namespace EC3JointDesign
 
 	using DotNetRoots;
 	using DotNetRoots.DatabaseAccess;
+	using DatabaseAccess = DotNetRoots.DatabaseAccess;
 
 	[ComVisible(true), Guid("E6A99AAB-99C2-441d-8588-F379DFC0934D")]
 	public partial class SpliceJointDesign: INodeStressAppModule, INodeStressAppModuleExtension
@@ -118,7 +119,7 @@ namespace EC3JointDesign
 			} else {
 				// Reading the detailed format here also updates m_DetailedReportFormat. As a
 				// result, CheckJoint writes the same extension that this method reported.
-				int detailedReportFormat = (int)(int)Utils.getJointNSAModuleSpecificData(m_joint, this, "ReportFormat", AstorSettings.Instance.GetDefaultInt(0, "JointDesignReportFormat"));
+				int detailedReportFormat = (int)(int)Utils.getJointNSAModuleSpecificData(m_joint, this, "ReportFormat", DatabaseAccess.AstorSettings.Instance.GetDefaultInt(0, "JointDesignReportFormat"));
 				if (detailedReportFormat == 0) {
 					m_DetailedReportFormat = eDetailedReportFormat.RTF;
 					return m_joint.GetModuleOutputFileName(this) + ".rtf";
@@ -458,10 +459,10 @@ namespace EC3JointDesign
 		/// </summary>
 		void readFillerData(ref JointFillerData fillerData)
 		{
-			fillerData.sWebBoltsStandard = (string)Utils.getJointParameter(m_joint, "WebBoltsStandard", AstorSettings.Instance.GetDefaultString(401, "Norm"));
-			fillerData.sWebBoltsMaterial = (string)Utils.getJointParameter(m_joint, "WebBoltsMaterial", AstorSettings.Instance.GetDefaultString(401, "Material"));
-			fillerData.sWebBoltsSet = (string)Utils.getJointParameter(m_joint, "WebBoltsSet", AstorSettings.Instance.GetDefaultString(401, "Garnitur"));
-			fillerData.dWebBoltsDiameter = (double)Utils.getJointParameter(m_joint, "WebBoltsDiameter", AstorSettings.Instance.GetDefaultDouble(401, "Diameter"));
+			fillerData.sWebBoltsStandard = (string)Utils.getJointParameter(m_joint, "WebBoltsStandard", DatabaseAccess.AstorSettings.Instance.GetDefaultString(401, "Norm"));
+			fillerData.sWebBoltsMaterial = (string)Utils.getJointParameter(m_joint, "WebBoltsMaterial", DatabaseAccess.AstorSettings.Instance.GetDefaultString(401, "Material"));
+			fillerData.sWebBoltsSet = (string)Utils.getJointParameter(m_joint, "WebBoltsSet", DatabaseAccess.AstorSettings.Instance.GetDefaultString(401, "Garnitur"));
+			fillerData.dWebBoltsDiameter = (double)Utils.getJointParameter(m_joint, "WebBoltsDiameter", DatabaseAccess.AstorSettings.Instance.GetDefaultDouble(401, "Diameter"));
 			// Bolt spacing defaults scale with the diameter read just above: 2d for edge and plane
 			// distances and 3d for intermediate pitch. A 20 mm bolt gives 40 mm edges and 60 mm
 			// pitch, so the diameter line must stay first.
@@ -480,15 +481,15 @@ namespace EC3JointDesign
 			fillerData.dLengthWebPlate1stBeam = (double)Utils.getJointParameter(m_joint, "LengthWebPlate1stBeam", 0);
 			fillerData.dLengthWebPlate2ndBeam = (double)Utils.getJointParameter(m_joint, "LengthWebPlate2ndBeam", 0);
 			fillerData.dWidthWebPlate = (double)Utils.getJointParameter(m_joint, "WidthWebPlate", 0);
-			fillerData.dThicknessWebPlate = (double)Utils.getJointParameter(m_joint, "ThicknessWebPlate", AstorSettings.Instance.GetDefaultDouble(300, "Thickness"));
+			fillerData.dThicknessWebPlate = (double)Utils.getJointParameter(m_joint, "ThicknessWebPlate", DatabaseAccess.AstorSettings.Instance.GetDefaultDouble(300, "Thickness"));
 			fillerData.nWebPlateConnectionType = (int)Utils.getJointParameter(m_joint, "WebPlateConnectionType", 0);
 			fillerData.nWebPlateSide = (int)Utils.getJointParameter(m_joint, "WebPlateSide", 0);
 			fillerData.nWebPlateAlignment = (int)Utils.getJointParameter(m_joint, "WebPlateAlignment", 0);
 			fillerData.nDistanceRelation = (int)Utils.getJointParameter(m_joint, "DistanceRelation", 0);
-			fillerData.sFlangeBoltsStandardTop = (string)Utils.getJointParameter(m_joint, "FlangeBoltsStandardTop", AstorSettings.Instance.GetDefaultString(401, "Norm"));
-			fillerData.sFlangeBoltsMaterialTop = (string)Utils.getJointParameter(m_joint, "FlangeBoltsMaterialTop", AstorSettings.Instance.GetDefaultString(401, "Material"));
-			fillerData.sFlangeBoltsSetTop = (string)Utils.getJointParameter(m_joint, "FlangeBoltsSetTop", AstorSettings.Instance.GetDefaultString(401, "Garnitur"));
-			fillerData.dFlangeBoltsDiameterTop = (double)Utils.getJointParameter(m_joint, "FlangeBoltsDiameterTop", AstorSettings.Instance.GetDefaultDouble(401, "Diameter"));
+			fillerData.sFlangeBoltsStandardTop = (string)Utils.getJointParameter(m_joint, "FlangeBoltsStandardTop", DatabaseAccess.AstorSettings.Instance.GetDefaultString(401, "Norm"));
+			fillerData.sFlangeBoltsMaterialTop = (string)Utils.getJointParameter(m_joint, "FlangeBoltsMaterialTop", DatabaseAccess.AstorSettings.Instance.GetDefaultString(401, "Material"));
+			fillerData.sFlangeBoltsSetTop = (string)Utils.getJointParameter(m_joint, "FlangeBoltsSetTop", DatabaseAccess.AstorSettings.Instance.GetDefaultString(401, "Garnitur"));
+			fillerData.dFlangeBoltsDiameterTop = (double)Utils.getJointParameter(m_joint, "FlangeBoltsDiameterTop", DatabaseAccess.AstorSettings.Instance.GetDefaultDouble(401, "Diameter"));
 			fillerData.nFlangeBoltsNoCols1stBeamTop = (int)Utils.getJointParameter(m_joint, "FlangeBoltsNoCols1stBeamTop", 2);
 			fillerData.nFlangeBoltsNoCols2ndBeamTop = (int)Utils.getJointParameter(m_joint, "FlangeBoltsNoCols2ndBeamTop", 2);
 			fillerData.nFlangeBoltsNoRowsTop = (int)Utils.getJointParameter(m_joint, "FlangeBoltsNoRowsTop", 1);
@@ -501,10 +502,10 @@ namespace EC3JointDesign
 			fillerData.dFlangeBoltsEdgeDist2ndBeamTop = (double)Utils.getJointParameter(m_joint, "FlangeBoltsEdgeDist2ndBeamTop", 2 * fillerData.dFlangeBoltsDiameterTop);
 			fillerData.dFlangeBoltsIntermDist2ndBeamTop = (double)Utils.getJointParameter(m_joint, "FlangeBoltsIntermDist2ndBeamTop", 3 * fillerData.dFlangeBoltsDiameterTop);
 			fillerData.dFlangeBoltsPlaneDist2ndBeamTop = (double)Utils.getJointParameter(m_joint, "FlangeBoltsPlaneDist2ndBeamTop", 2 * fillerData.dFlangeBoltsDiameterTop);
-			fillerData.sFlangeBoltsStandardBottom = (string)Utils.getJointParameter(m_joint, "FlangeBoltsStandardBottom", AstorSettings.Instance.GetDefaultString(401, "Norm"));
-			fillerData.sFlangeBoltsMaterialBottom = (string)Utils.getJointParameter(m_joint, "FlangeBoltsMaterialBottom", AstorSettings.Instance.GetDefaultString(401, "Material"));
-			fillerData.sFlangeBoltsSetBottom = (string)Utils.getJointParameter(m_joint, "FlangeBoltsSetBottom", AstorSettings.Instance.GetDefaultString(401, "Garnitur"));
-			fillerData.dFlangeBoltsDiameterBottom = (double)Utils.getJointParameter(m_joint, "FlangeBoltsDiameterBottom", AstorSettings.Instance.GetDefaultDouble(401, "Diameter"));
+			fillerData.sFlangeBoltsStandardBottom = (string)Utils.getJointParameter(m_joint, "FlangeBoltsStandardBottom", DatabaseAccess.AstorSettings.Instance.GetDefaultString(401, "Norm"));
+			fillerData.sFlangeBoltsMaterialBottom = (string)Utils.getJointParameter(m_joint, "FlangeBoltsMaterialBottom", DatabaseAccess.AstorSettings.Instance.GetDefaultString(401, "Material"));
+			fillerData.sFlangeBoltsSetBottom = (string)Utils.getJointParameter(m_joint, "FlangeBoltsSetBottom", DatabaseAccess.AstorSettings.Instance.GetDefaultString(401, "Garnitur"));
+			fillerData.dFlangeBoltsDiameterBottom = (double)Utils.getJointParameter(m_joint, "FlangeBoltsDiameterBottom", DatabaseAccess.AstorSettings.Instance.GetDefaultDouble(401, "Diameter"));
 			fillerData.nFlangeBoltsNoCols1stBeamBottom = (int)Utils.getJointParameter(m_joint, "FlangeBoltsNoCols1stBeamBottom", 2);
 			fillerData.nFlangeBoltsNoCols2ndBeamBottom = (int)Utils.getJointParameter(m_joint, "FlangeBoltsNoCols2ndBeamBottom", 2);
 			fillerData.nFlangeBoltsNoRowsBottom = (int)Utils.getJointParameter(m_joint, "FlangeBoltsNoRowsBottom", 1);
