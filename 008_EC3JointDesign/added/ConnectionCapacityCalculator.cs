@@ -19,8 +19,6 @@ namespace EC3JointDesign
 
         private readonly List<Capacity> m_capacities = new List<Capacity>();
 
-        public IList<Capacity> Capacities { get { return m_capacities; } }
-
         public void setCapacity(string sInequality, double dfVal1, double dfVal2, string sChapter, string sSection)
         {
             m_capacities.Add(new Capacity { Inequality = sInequality, Action = dfVal1, Resistance = dfVal2, Chapter = sChapter, Section = sSection });
