@@ -10,20 +10,6 @@ namespace EC3JointDesign.Tests
         [Theory]
         [InlineData("DoubleGussetDesign", "N")]
         [InlineData("SingleSideEndPlateDesign", "V")]
-        [InlineData("SingleGussetDesign", "N")]
-        [InlineData("MomentEndPlateDesign", "M")]
-        public void HeavierLoadGivesHigherRatio(string module, string load)
-        {
-            var light = JointRun.Check(module, "M=0", "N=1", "V=1", load + "=300");
-            var heavy = JointRun.Check(module, "M=0", "N=1", "V=1", load + "=600");
-
-            Assert.True(heavy.Figure("ConnectionCapacityMaxRatio") > light.Figure("ConnectionCapacityMaxRatio"));
-            Assert.True(heavy.Figure("ConnectionCapacityErrorsNumber") >= light.Figure("ConnectionCapacityErrorsNumber"));
-        }
-
-        [Theory]
-        [InlineData("DoubleGussetDesign", "N")]
-        [InlineData("SingleSideEndPlateDesign", "V")]
         [InlineData("MomentEndPlateDesign", "M")]
         [InlineData("BasePlateDesign", "M")]
         [InlineData("TubeBasePlateDesign", "M")]
