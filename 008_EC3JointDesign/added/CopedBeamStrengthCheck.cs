@@ -12,10 +12,8 @@ namespace EC3JointDesign
     /// </summary>
     class CopedBeamStrengthCheck
     {
-        private readonly EC3Joints m_EC3Joint;
         private readonly UnitFormattableString m_UnitFormattableString;
         private readonly JointDesignReport m_Report;
-        private readonly DesignSystem m_DesignSystem;
         private readonly ProfileData m_Profile;
         private readonly Material m_Material;
         private readonly double m_dTopCopeLength, m_dTopCopeDepth, m_dBottomCopeLength, m_dBottomCopeDepth, m_dCutBack;
@@ -24,10 +22,8 @@ namespace EC3JointDesign
             ProfileData profile, Material material, double dTopCopeLength, double dTopCopeDepth, double dBottomCopeLength,
             double dBottomCopeDepth, double dCutBack)
         {
-            m_EC3Joint = _EC3Joint;
             m_UnitFormattableString = new UnitFormattableString(UM);
             m_Report = Report;
-            m_DesignSystem = _DesignSystem;
             m_Profile = profile;
             m_Material = material;
             m_dTopCopeLength = Math.Max(0, dTopCopeLength);
