@@ -4,14 +4,13 @@ using System.Collections.Generic;
 namespace EC3JointDesign
 {
     /// <summary>
-    /// Collects the checks made while a report is written: each check's action against its resistance, with the
-    /// chapter and section it belongs to; gives the number of failed checks and the largest and smallest ratio.
+    /// Collects the checks made while a report is written: each check's action against its resistance; gives the
+    /// number of failed checks and the largest and smallest ratio.
     /// </summary>
     public class ConnectionCapacityCalculator
     {
         public class Capacity
         {
-            public string Inequality, Chapter, Section;
             public double Action, Resistance;
             public double Ratio { get { return Resistance == 0 ? (Action == 0 ? 0 : double.PositiveInfinity) : Math.Abs(Action / Resistance); } }
             public bool Failed { get { return !(Action < Resistance || Utils.Equals(Action, Resistance)); } }
@@ -21,7 +20,7 @@ namespace EC3JointDesign
 
         public void setCapacity(string sInequality, double dfVal1, double dfVal2, string sChapter, string sSection)
         {
-            m_capacities.Add(new Capacity { Inequality = sInequality, Action = dfVal1, Resistance = dfVal2, Chapter = sChapter, Section = sSection });
+            m_capacities.Add(new Capacity { Action = dfVal1, Resistance = dfVal2 });
         }
 
         public int NumberOfErrors
