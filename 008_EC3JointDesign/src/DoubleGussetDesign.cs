@@ -249,7 +249,7 @@ namespace EC3JointDesign
             eJointStatus status = eJointStatus.kJStatusNone;
 
             // A joint with fewer than three input objects (column plus two braces) is not checked.
-            // It returns jsOK, and no report is written.
+            // It returns no calculation, and no report is written.
             if (m_joint.InputObjects.Count < 3)
             {
                 return status;
