@@ -28,14 +28,6 @@ namespace DotNetRoots.DatabaseAccess
             get { return s_instance ?? (s_instance = new AstorBase()); }
         }
 
-        /// <summary>A copy of the whole table.</summary>
-        private DataTable Copy(string tableName)
-        {
-            DataTable table = ReadTable(tableName).Copy();
-            table.TableName = tableName;
-            return table;
-        }
-
         private static string Str(DataRow row, string column)
         {
             return row.Table.Columns.Contains(column) && row[column] != DBNull.Value ? Convert.ToString(row[column], CultureInfo.InvariantCulture) : string.Empty;

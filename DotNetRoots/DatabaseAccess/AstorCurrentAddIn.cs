@@ -25,13 +25,6 @@ namespace DotNetRoots.DatabaseAccess
             get { return s_instance ?? (s_instance = new AstorCurrentAddIn()); }
         }
 
-        private DataTable Copy(string tableName)
-        {
-            DataTable table = ReadTable(tableName).Copy();
-            table.TableName = tableName;
-            return table;
-        }
-
         private static int ToInt(object value)
         {
             return value == null || value == DBNull.Value ? 0 : Convert.ToInt32(value, CultureInfo.InvariantCulture);

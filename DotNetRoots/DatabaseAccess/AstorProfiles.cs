@@ -26,13 +26,6 @@ namespace DotNetRoots.DatabaseAccess
 
         public const char NameSeparator = '#';
 
-        private DataTable Copy(string tableName)
-        {
-            DataTable table = ReadTable(tableName).Copy();
-            table.TableName = tableName;
-            return table;
-        }
-
         public DataTable getSectionsTable(string tableName)
         {
             return Copy(tableName);

@@ -54,6 +54,12 @@ namespace DotNetRoots.DatabaseAccess
             return table;
         }
 
+        /// <summary>A copy of the whole table, which the caller may change and hand back to the Save methods.</summary>
+        protected DataTable Copy(string tableName)
+        {
+            return ReadTable(tableName).Copy();
+        }
+
         /// <summary>Runs a query whose values are passed as ODBC parameters (? in the text).</summary>
         public DataTable Query(string sql, params object[] values)
         {
