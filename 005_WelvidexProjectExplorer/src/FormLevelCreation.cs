@@ -205,6 +205,8 @@ namespace Welvidex.ProjectExplorer
             // assignments do not trigger recomputation.
             ControlAltitudeValue.TextChanged += ControlAltitudeValue_TextChanged;
             ControlHeightValue.TextChanged += ControlHeightValue_TextChanged;
+            ControlAltitudeValue.ValueChanged += ControlAltitudeValue_ValueChanged;
+            ControlHeightValue.ValueChanged += ControlHeightValue_ValueChanged;
             this.IsParallel = isReferenceLevelPlanParallelWithXoY;
             this.SelectedItem = levelToBeUsed;
 
