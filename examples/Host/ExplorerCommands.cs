@@ -162,23 +162,28 @@ namespace Host
             Console.WriteLine("User work planes: " + string.Join(", ", ProjectExplorerInquirer.GetUserWorkPlanesNames(structureName)) + "; upper work plane: " + ProjectExplorerInquirer.GetCurrentWorkingPlaneName(true)
                 + "; objects linked to it: " + document.CurrentDatabase.GetLinkedObjects(plane).Count + "; link method: " + linkMethods[plane.WorkingPlaneLinkBehavior()]);
 
-            // A group the user made earlier, holding every model object.
-            ObjectsGroup group = ObjectsGroup.create(bso.GroupsTreeObject, "Group 1");
-            group.AddObjects(model);
-            document.Selection.Clear();
-            document.Selection.Add(model[0]);
-            ProjectExplorerCommands.RemoveElementsFromGroup(structureName, "Group 1");
-            Console.WriteLine("Group 1 after removing the selected object: " + group.getObjectsIDs().Count + " of " + model.Count + " objects");
-            try
+            if (model.Count == 0)
+                Console.WriteLine("No model objects: the group steps are skipped.");
+            else
             {
-                ProjectExplorerCommands.AddElementsToGroup(structureName, "Group 1");
-                Console.WriteLine("Group 1 after adding the selected object back: " + group.getObjectsIDs().Count + " objects");
-            }
-            catch (TypeLoadException e)
-            {
-                // Adding first gives the focus back to the drawing through the panels' utilities, whose class
-                // holds the WPF panels and so can't load where WPF is missing.
-                Console.WriteLine("Adding to Group 1 needs WPF here: " + e.Message);
+                // A group the user made earlier, holding every model object.
+                ObjectsGroup group = ObjectsGroup.create(bso.GroupsTreeObject, "Group 1");
+                group.AddObjects(model);
+                document.Selection.Clear();
+                document.Selection.Add(model[0]);
+                ProjectExplorerCommands.RemoveElementsFromGroup(structureName, "Group 1");
+                Console.WriteLine("Group 1 after removing the selected object: " + group.getObjectsIDs().Count + " of " + model.Count + " objects");
+                try
+                {
+                    ProjectExplorerCommands.AddElementsToGroup(structureName, "Group 1");
+                    Console.WriteLine("Group 1 after adding the selected object back: " + group.getObjectsIDs().Count + " objects");
+                }
+                catch (TypeLoadException e)
+                {
+                    // Adding first gives the focus back to the drawing through the panels' utilities, whose class
+                    // holds the WPF panels and so can't load where WPF is missing.
+                    Console.WriteLine("Adding to Group 1 needs WPF here: " + e.Message);
+                }
             }
 
             bool checkedOut = ProjectExplorerCommands.CheckOutPanel(structureName, TreeViewType.kLevel);
