@@ -111,7 +111,7 @@ namespace LantaVia.Tests
         }
 
         [Fact]
-        public void VcrSetsOutFromTheColumnOnTheRailFace()
+        public void VcrSetsOutFromTheColumnsFootOnTheRailFace()
         {
             var joint = new JointClass { InputObjects = Model.Arr(ColumnWithRails("Z17016", 0)) };
             var rule = new TestVcr(2, 2);
@@ -119,6 +119,7 @@ namespace LantaVia.Tests
             Run(rule, joint);
 
             Assert.Equal(Model.ColumnWidth / 2 + 85, (double)rule.Frame.Origin.y, 6);
+            Assert.Equal(0, (double)rule.Frame.Origin.z, 6);
             Assert.True((bool)rule.Frame.YAxis.IsCodirectionalWith(Vec(0, 0, 1)));
             Assert.Equal("NR_Z170", rule.Rail.StandardKEY);
             Assert.Equal(new DSCPROFILESACCESSCOMLib.ProfTypeClass("HEB200").getKey(), rule.JointProperties["SuppotingColumn"].Value);

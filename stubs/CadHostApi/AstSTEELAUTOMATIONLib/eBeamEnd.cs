@@ -30,10 +30,11 @@ namespace AstSTEELAUTOMATIONLib
         kStart = 0,
         kEnd = 1,
         kMid = 2,
-        kLowEnd = 3,
-        kHighEnd = 4,
-        kMiddle = 5,
-        kBegin = 6,
+        // The rules' other names of the ends: kBegin and kLowEnd the start, kMiddle the middle, kHighEnd the end.
+        kLowEnd = 0,
+        kHighEnd = 1,
+        kMiddle = 2,
+        kBegin = 0,
         eBeamEnd_Bottom = 7,
     }
 }
