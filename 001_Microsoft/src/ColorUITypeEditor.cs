@@ -7,7 +7,7 @@ using System.Runtime.InteropServices;
 /// <summary>
 /// Draws colour values for the grid, using the converter it shares with the descriptor.
 /// </summary>
-internal class ColorUITypeEditor : UITypeEditor, IDisposable
+internal partial class ColorUITypeEditor : UITypeEditor, IDisposable
 {
     protected ColorTypeConverter m_TypeConverter;
     unsafe protected IPropInteractionInterface* m_propInteractionInterface;

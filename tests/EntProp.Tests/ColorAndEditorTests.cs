@@ -1,5 +1,7 @@
 using System;
 using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Design;
 using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
@@ -57,6 +59,23 @@ namespace EntProp.Tests
 
             Assert.Equal(new[] { "ByLayer", "Red", "Yellow" }, converter.GetStandardValues(null).Cast<string>());
             Assert.Equal((1, -1), (converter.findColorByName("Red"), converter.findColorByName("RED")));
+        }
+
+        [Fact]
+        public void ColorEditor_PaintsTheSwatchInTheNamedColour()
+        {
+            EPColorDescriptor d = new EPColorDescriptor(data.AddColorProperty("General:Color", "Red"), data.Interface);
+            UITypeEditor editor = (UITypeEditor)d.GetEditor(typeof(UITypeEditor));
+
+            using (Bitmap swatch = new Bitmap(20, 14))
+            {
+                using (Graphics g = Graphics.FromImage(swatch))
+                {
+                    g.Clear(Color.White);
+                    editor.PaintValue(new PaintValueEventArgs(null, d.GetValue(null), g, new Rectangle(0, 0, 20, 14)));
+                }
+                Assert.Equal(Color.FromArgb(255, 0, 0).ToArgb(), swatch.GetPixel(10, 7).ToArgb());
+            }
         }
 
         [Fact]
