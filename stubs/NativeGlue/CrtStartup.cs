@@ -1,8 +1,10 @@
 // Stands in for the Visual C++ 2008 C runtime as the module's glue calls it: the mixed-mode start-up
 // support (msvcmrt, <CrtImplementationDetails>) with its globals, and the CRT functions (msvcr90:
 // operator new/delete, _cexit, _encode_pointer, _invalid_parameter_noinfo). The functions are declared
-// only; a call off Windows fails plainly (DllNotFoundException).
+// only, so a call off Windows fails plainly (DllNotFoundException), except operator new and delete: a small
+// working replacement on the runtime's own native memory (see OperatorNew).
 using System;
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using CrtImplementationDetails;
 
@@ -55,8 +57,70 @@ public static unsafe class Crt
     [DllImport(Rt)] public static extern void _cexit();
     [DllImport(Rt)] public static extern void* _encode_pointer(void* ptr);
     [DllImport(Rt)] public static extern void _invalid_parameter_noinfo();
-    /// <summary>operator new(size_t).</summary>
-    [DllImport(Rt, EntryPoint = "??2@YAPAXI@Z")] public static extern void* OperatorNew(uint size);
-    /// <summary>operator delete(void*).</summary>
-    [DllImport(Rt, EntryPoint = "??3@YAXPAX@Z")] public static extern void OperatorDelete(void* pointer);
+
+    // The blocks operator new handed out, with their lengths.
+    static readonly Dictionary<IntPtr, int> blocks = new Dictionary<IntPtr, int>();
+
+    /// <summary>
+    /// operator new(size_t): Marshal.AllocHGlobal in the module's own 32-bit process. The glue keeps
+    /// pointers in 32-bit ints, so in a 64-bit process off Windows the block is mapped below 2 GB.
+    /// </summary>
+    public static void* OperatorNew(uint size)
+    {
+        int length = (int)Math.Max(size, 1u);
+        IntPtr block = IntPtr.Size == 4 || Environment.OSVersion.Platform == PlatformID.Win32NT
+            ? Marshal.AllocHGlobal(length)
+            : MapLow(length);
+        lock (blocks)
+        {
+            blocks.Add(block, length);
+        }
+        return (void*)block;
+    }
+
+    /// <summary>
+    /// operator delete(void*): frees a block operator new handed out. Any other pointer (a buffer the
+    /// host allocated itself, which in the product comes from the same heap) is left to its owner.
+    /// </summary>
+    public static void OperatorDelete(void* pointer)
+    {
+        int length;
+        lock (blocks)
+        {
+            if (!blocks.TryGetValue((IntPtr)pointer, out length))
+            {
+                return;
+            }
+            blocks.Remove((IntPtr)pointer);
+        }
+        if (IntPtr.Size == 4 || Environment.OSVersion.Platform == PlatformID.Win32NT)
+        {
+            Marshal.FreeHGlobal((IntPtr)pointer);
+        }
+        else
+        {
+            munmap((IntPtr)pointer, (UIntPtr)(uint)length);
+        }
+    }
+
+    static IntPtr MapLow(int length)
+    {
+        for (long hint = 0x10000000; hint < 0x7F000000; hint += 0x10000)
+        {
+            IntPtr p = mmap((IntPtr)hint, (UIntPtr)(uint)length, 3, 0x22 | 0x100000, -1, IntPtr.Zero);
+            if (p != (IntPtr)(-1) && (ulong)p.ToInt64() + (ulong)length <= 0x80000000UL)
+            {
+                return p;
+            }
+            if (p != (IntPtr)(-1))
+            {
+                munmap(p, (UIntPtr)(uint)length);
+            }
+        }
+        throw new OutOfMemoryException("No free address range below 2 GB.");
+    }
+
+    // PROT_READ | PROT_WRITE, MAP_PRIVATE | MAP_ANONYMOUS | MAP_FIXED_NOREPLACE.
+    [DllImport("libc")] static extern IntPtr mmap(IntPtr addr, UIntPtr length, int prot, int flags, int fd, IntPtr offset);
+    [DllImport("libc")] static extern int munmap(IntPtr addr, UIntPtr length);
 }

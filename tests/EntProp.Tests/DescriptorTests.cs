@@ -57,6 +57,19 @@ namespace EntProp.Tests
         }
 
         [Fact]
+        public void String_LongerThanItsBuffer_IsSetWhole()
+        {
+            ParamCoordinator* p = data.AddText("General:Layer", "Beams");
+            EPStringDescriptor d = new EPStringDescriptor(p, data.Interface);
+            string text = new string('x', 299) + "!";
+
+            d.SetValue(null, text);
+
+            Assert.Equal(text, EntityPropertyData.TextValue(p));
+            Assert.Equal(text, d.GetValue(null));
+        }
+
+        [Fact]
         public void PointComponent_ShowsOneCoordinate_AndWritesItBack()
         {
             ParamCoordinator* p = data.AddPoint3D("Geometry:Centre", "1.5", "2", "-3");
