@@ -350,7 +350,7 @@ namespace AstDocReport {
 
                 RTFDocumentReport UMReport = new RTFDocumentReport(m_SerializedStream, ReportPath);
                 UMReport.SupportMathMlAndGreekLetters = m_bMakeGreekSubstitutions && m_bSupportMathMl;
-                UMReport.ParseXML();
+                rc = UMReport.ParseXML();
 
             }
             catch (Exception )

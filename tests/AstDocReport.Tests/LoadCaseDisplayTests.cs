@@ -12,7 +12,7 @@ namespace AstDocReport.Tests
             DocumentReport report = ReportFiles.TwoLoadCases();
             report.DisplayOptions = display;
             string file = Path.Combine(TestEnvironment.NewFolder(), "joint.rtf");
-            report.GenerateDetailedRTFReport(file);
+            Assert.True(report.GenerateDetailedRTFReport(file));
             return ReportFiles.ReadRtf(file);
         }
 
