@@ -48,11 +48,10 @@ namespace ControlLibrary.Properties
         public string _Reg_Steel_HKLM_AddPath { get { return "_17_ENVADDPATH"; } }
         public string _Reg_Steel_Locator { get { return @"SOFTWARE\Welvidex\AdvanceSteel\2012\Locator"; } }
 
-        // The prompt database: the path of the database file is appended to the driver part. Here the prompts are
-        // the ODBC data source BridetraPrompts, and the appended DBQ (the Access driver's file key) is not used by
-        // the SQLite driver.
-        public string _SQL_Driver_x86 { get { return "DSN=BridetraPrompts;DBQ="; } }
-        public string _SQL_Driver_x64 { get { return "DSN=BridetraPrompts;DBQ="; } }
+        // The driver part of a database file's connection string (the prompt database, and the files the database
+        // conversion opens): the file's path is appended to the SQLite3 driver's own key for it.
+        public string _SQL_Driver_x86 { get { return "Driver=SQLite3;Database="; } }
+        public string _SQL_Driver_x64 { get { return "Driver=SQLite3;Database="; } }
         public string _SQL_Query_AllData { get { return "SELECT PromptClass, PromptId, {0}, English FROM Prompts"; } }
         public string _SQL_Select_Columns { get { return "SELECT {0} FROM {1}"; } }
         public string _SQL_Select_Clause { get { return "SELECT * FROM {0} WHERE {1}"; } }
