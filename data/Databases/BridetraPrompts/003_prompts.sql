@@ -264,11 +264,11 @@ INSERT OR REPLACE INTO Prompts (PromptClass, PromptId, English) VALUES ('BRIDETR
 INSERT OR REPLACE INTO Prompts (PromptClass, PromptId, English) VALUES ('BRIDETRA-Controls', 'IDS_HELP_DESIGN', 'Help design');
 INSERT OR REPLACE INTO Prompts (PromptClass, PromptId, English) VALUES ('BRIDETRA-Controls', 'IDS_HELP_STEEL', 'Help steel');
 INSERT OR REPLACE INTO Prompts (PromptClass, PromptId, English) VALUES ('BRIDETRA-Controls', 'IDS_HELP_HOME', 'Help home');
-INSERT OR REPLACE INTO Prompts (PromptClass, PromptId, English) VALUES ('BRIDETRA-Controls', 'IDS_HELP_HOME_LINK', 'Help home link');
+INSERT OR REPLACE INTO Prompts (PromptClass, PromptId, English) VALUES ('BRIDETRA-Controls', 'IDS_HELP_HOME_LINK', 'https://www.example.com/manager/');
 INSERT OR REPLACE INTO Prompts (PromptClass, PromptId, English) VALUES ('BRIDETRA-Controls', 'IDS_HELP_ADVANTAGES', 'Help advantages');
-INSERT OR REPLACE INTO Prompts (PromptClass, PromptId, English) VALUES ('BRIDETRA-Controls', 'IDS_HELP_ADV_LINK', 'Help adv link');
+INSERT OR REPLACE INTO Prompts (PromptClass, PromptId, English) VALUES ('BRIDETRA-Controls', 'IDS_HELP_ADV_LINK', 'https://www.example.com/manager/advantages/');
 INSERT OR REPLACE INTO Prompts (PromptClass, PromptId, English) VALUES ('BRIDETRA-Controls', 'IDS_HELP_CONTACT', 'Help contact');
-INSERT OR REPLACE INTO Prompts (PromptClass, PromptId, English) VALUES ('BRIDETRA-Controls', 'IDS_HELP_CONTACT_LINK', 'Help contact link');
+INSERT OR REPLACE INTO Prompts (PromptClass, PromptId, English) VALUES ('BRIDETRA-Controls', 'IDS_HELP_CONTACT_LINK', 'https://www.example.org/contact/');
 INSERT OR REPLACE INTO Prompts (PromptClass, PromptId, English) VALUES ('BRIDETRA-Controls', 'IDS_HELP_PDF_ERR', 'Help pdf error');
 INSERT OR REPLACE INTO Prompts (PromptClass, PromptId, English) VALUES ('BRIDETRA-Controls', 'IDS_WND_AUTHOR_TITLE', 'Author title');
 INSERT OR REPLACE INTO Prompts (PromptClass, PromptId, English) VALUES ('BRIDETRA-Controls', 'IDS_WND_CREATE_AUTHOR', 'Create author');
