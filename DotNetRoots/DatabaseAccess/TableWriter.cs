@@ -49,9 +49,10 @@ namespace DotNetRoots.DatabaseAccess
             return "[" + name.Replace("]", "]]") + "]";
         }
 
+        /// <summary>The key cells matched with SQLite's IS (equal, or both empty): "= ?" never matches an empty (NULL) cell.</summary>
         private static string KeyClause(string[] keyColumns)
         {
-            return string.Join(" AND ", keyColumns.Select(k => Quote(k) + " = ?"));
+            return string.Join(" AND ", keyColumns.Select(k => Quote(k) + " IS ?"));
         }
     }
 }
