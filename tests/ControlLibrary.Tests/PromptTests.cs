@@ -1,3 +1,4 @@
+using System.IO;
 using Microsoft.Win32;
 using Xunit;
 
@@ -27,6 +28,15 @@ namespace ControlLibrary.Tests
             Assert.Equal("Tip of the day", OleDbReader.ReadPrompt("IDS_TIP_CATEGORY_1", OleDbReader.PromptClass.BridetraTips));
             Assert.Equal("[DB Err]", OleDbReader.ReadPrompt("IDS_TIP_CATEGORY_1", OleDbReader.PromptClass.BridetraControl));
             Assert.Equal("[DB Err]", OleDbReader.ReadPrompt("IDS_NO_SUCH_PROMPT", OleDbReader.PromptClass.Tab));
+        }
+
+        [Fact]
+        public void StartFindsTheSteelApplicationInstalledWithItsEnvironmentPath()
+        {
+            // What DependencyResolver.SetEnvironmentPaths checks before it adds the path, or else greys out the editors.
+            Assert.True(Utilities.IsProductInstalled(OleDbReader.Products.Steel));
+            string path = Utilities.ReadRegistryEntry(Properties.Settings.Default._Reg_Steel_HKLM_Environment, Properties.Settings.Default._Reg_Steel_HKLM_AddPath) as string;
+            Assert.True(File.Exists(Path.Combine(path, "CadHostApi.dll")));
         }
 
         [Fact]
