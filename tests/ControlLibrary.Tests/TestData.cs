@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.Odbc;
 using System.IO;
+using System.Reflection;
 using Program.Tests;
 
 namespace ControlLibrary.Tests
@@ -48,6 +49,10 @@ namespace ControlLibrary.Tests
             CopyFolder(Path.Combine(TestEnvironment.RepoRoot, ".local", "registry"), Path.Combine(folder, "registry"));
             Environment.SetEnvironmentVariable("ODBCINI", Path.Combine(folder, "odbc.ini"));
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(folder, "registry"));
+            // The user's settings file and registry keys (which Mono keeps under the home it read at start) go there too.
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(folder, "config"));
+            typeof(Microsoft.Win32.RegistryKey).Assembly.GetType("Microsoft.Win32.KeyHandler")?
+                .GetField("user_store", BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(null, Path.Combine(folder, "user-registry"));
             return folder;
         }
 
