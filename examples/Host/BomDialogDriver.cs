@@ -15,6 +15,7 @@ namespace Host
         private readonly Queue<KeyValuePair<string, Action<Form>>> m_steps = new Queue<KeyValuePair<string, Action<Form>>>();
         private readonly Timer m_timer = new Timer { Interval = 400 };
         private readonly List<string> m_log = new List<string>();
+        private readonly HashSet<Form> m_acted = new HashSet<Form>();
         private Form m_waiting;
         private DateTime m_waitingSince;
 
@@ -49,12 +50,17 @@ namespace Host
 
         private void Tick()
         {
+            // A modal window acted on that is hidden but whose ShowDialog hasn't returned yet: a step
+            // taken now would run inside its modal loop, not in the loop of the window it is meant for.
+            m_acted.RemoveWhere(f => f.IsDisposed || !f.Modal);
+            if (m_acted.Any(f => !f.Visible)) return;
             Form form = Front();
             if (form == null) return;
             string type = form.GetType().Name;
             if (m_steps.Count > 0 && m_steps.Peek().Key == type)
             {
                 var step = m_steps.Dequeue();
+                m_acted.Add(form);
                 m_log.Add(type + ": " + form.Text);
                 if (Environment.GetEnvironmentVariable("BOM_DRIVER_TRACE") != null) Console.Error.WriteLine("driver: " + type);
                 // The step runs after this tick, so a window it opens modally leaves the timer free.
@@ -83,6 +89,7 @@ namespace Host
                 {
                     m_log.Add(type + " failed: nothing scripted for it, closed");
                     m_waiting = null;
+                    m_acted.Add(form);
                     form.BeginInvoke((Action)(() => form.Close()));
                 }
             }
@@ -92,6 +99,7 @@ namespace Host
                                .Where(f => f.FieldType == typeof(string)).Select(f => f.GetValue(form) as string).FirstOrDefault(t => !string.IsNullOrEmpty(t));
                 m_log.Add("message: " + form.Text + ": " + text);
                 Button b = Controls(form).OfType<Button>().FirstOrDefault();
+                m_acted.Add(form);
                 form.BeginInvoke((Action)(() => { if (b != null) b.PerformClick(); else form.Close(); }));
             }
         }
