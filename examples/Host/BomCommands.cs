@@ -242,7 +242,7 @@ namespace Host
             return 0;
         }
 
-        /// <summary>The user's steps at the designer: copy, export, import, close.</summary>
+        /// <summary>The user's steps at the designer: copy, page setup, border and group order of the copy, export, import, close.</summary>
         public static void DesignerScript(BomDialogDriver driver, string copyName, string exportFile)
         {
             driver
@@ -252,7 +252,9 @@ namespace Host
                     BomDialogDriver.Field<TextBox>(f, "txtValue").Text = copyName;
                     BomDialogDriver.Field<RadioButton>(f, "radioUser").Checked = true;
                     BomDialogDriver.Field<Button>(f, "btnOk").PerformClick();
-                })
+                });
+            DesignerActionsScript(driver);
+            driver
                 .Then("frmDesignerForm", f => BomDialogDriver.Click(f, "exportToolStripMenuItem_Click"))
                 .Then("frmExportTemplates", f =>
                 {
@@ -275,6 +277,68 @@ namespace Host
                     BomDialogDriver.Field<Button>(f, "btnOk").PerformClick();
                 })
                 .Then("frmDesignerForm", f => f.Close());
+        }
+
+        /// <summary>
+        /// The user's steps at the designer's page setup, border and group order, then Save: A4
+        /// landscape with a one-inch left margin; a border round the detail's mark; a group by material and one
+        /// by name, each showing the detail's field copied into it, the group by name then moved up to come first.
+        /// </summary>
+        public static void DesignerActionsScript(BomDialogDriver driver)
+        {
+            Func<Form, PropertyGrid> grid = f => BomDialogDriver.Controls(f).OfType<PropertyGrid>().First();
+            Action<Form, string> press = (f, text) => BomDialogDriver.Controls(f).OfType<Button>().First(b => b.Text == text).PerformClick();
+            driver
+                .Then("frmDesignerForm", f => BomDialogDriver.Click(f, "SettingsMenu_Click"))
+                .Then("Form", f =>
+                {
+                    var page = (DataDynamics.ActiveReports.PageSettings)grid(f).SelectedObject;
+                    page.Orientation = DataDynamics.ActiveReports.PageOrientation.Landscape;
+                    page.PaperWidth = 8.27f;
+                    page.PaperHeight = 11.69f;
+                    page.Margins.Left = 1f;
+                    press(f, "OK");
+                })
+                .Then("frmDesignerForm", f =>
+                {
+                    SelectInDesigner(f, "txtIPNum");
+                    BomDialogDriver.Click(f, "FormatBorderMenu_Click");
+                })
+                .Then("Form", f =>
+                {
+                    var border = (DataDynamics.ActiveReports.Border)grid(f).SelectedObject;
+                    border.Left = border.Top = border.Right = border.Bottom = true;
+                    press(f, "OK");
+                })
+                .Then("frmDesignerForm", f =>
+                {
+                    foreach (string field in new[] { "IMaterial", "IName" })
+                    {
+                        BomDialogDriver.Click(f, "InsGHFMenu_Click");
+                        SelectInDesigner(f, "txt" + field);
+                        BomDialogDriver.Click(f, "CopyMenu_Click");
+                        var header = (DataDynamics.ActiveReports.GroupHeader)SelectInDesigner(f, field == "IName" ? "GroupHeader2" : "GroupHeader1");
+                        header.DataField = field;
+                        BomDialogDriver.Click(f, "PasteMenu_Click");
+                    }
+                    BomDialogDriver.Click(f, "GroupReOrderMenu_Click");
+                })
+                .Then("Form", f =>
+                {
+                    BomDialogDriver.Controls(f).OfType<ListBox>().First().SelectedIndex = 1;
+                    press(f, "Up");
+                    press(f, "OK");
+                })
+                .Then("frmDesignerForm", f => BomDialogDriver.Click(f, "saveToolStripMenuItem_Click"));
+        }
+
+        /// <summary>Selects the named section or control in the designer's tree, as a click on it does.</summary>
+        private static object SelectInDesigner(Form designerForm, string name)
+        {
+            var tree = BomDialogDriver.Controls(BomDialogDriver.Field<Control>(designerForm, "arDesigner")).OfType<TreeView>().First();
+            TreeNode node = Flatten(tree.Nodes).First(n => n.Text == name || n.Text.StartsWith(name + "  "));
+            tree.SelectedNode = node;
+            return node.Tag;
         }
 
         private static IEnumerable<TreeNode> Flatten(TreeNodeCollection nodes)

@@ -11,6 +11,7 @@ namespace DataDynamics.ActiveReports
         public float Top { get; set; }
         public float Width { get; set; } = 1f;
         public float Height { get; set; } = 0.2f;
+        public Border Border { get; } = new Border();
 
         /// <summary>The RPX control type name this control is stored under.</summary>
         internal abstract string LayoutType { get; }
@@ -23,6 +24,7 @@ namespace DataDynamics.ActiveReports
             Top = Layout.Twips(e, "Top", 0);
             Width = Layout.Twips(e, "Width", 1440);
             Height = Layout.Twips(e, "Height", 288);
+            Border.Read(e);
         }
 
         internal virtual void WriteLayout(XmlElement e)
@@ -34,6 +36,7 @@ namespace DataDynamics.ActiveReports
             Layout.SetTwips(e, "Top", Top);
             Layout.SetTwips(e, "Width", Width);
             Layout.SetTwips(e, "Height", Height);
+            Border.Write(e);
         }
 
         internal ARControl Clone()

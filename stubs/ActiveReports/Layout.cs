@@ -55,8 +55,8 @@ namespace DataDynamics.ActiveReports
                 report.PageSettings.Margins.Bottom = Twips(ps, "BottomMargin", 720);
                 report.PageSettings.PaperWidth = Twips(ps, "PaperWidth", 12240);
                 report.PageSettings.PaperHeight = Twips(ps, "PaperHeight", 15840);
-                if (ps.GetAttribute("Orientation") == "2" || ps.GetAttribute("Orientation") == "Landscape")
-                    report.PageSettings.Orientation = PageOrientation.Landscape;
+                bool landscape = ps.GetAttribute("Orientation") == "2" || ps.GetAttribute("Orientation") == "Landscape";
+                report.PageSettings.Orientation = landscape ? PageOrientation.Landscape : PageOrientation.Portrait;
             }
             foreach (XmlElement s in root.SelectNodes("Sections/Section"))
             {

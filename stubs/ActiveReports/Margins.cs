@@ -1,6 +1,9 @@
 // Stand-in for DataDynamics.ActiveReports.Margins: page margins in inches.
+using System.ComponentModel;
+
 namespace DataDynamics.ActiveReports
 {
+    [TypeConverter(typeof(ExpandableObjectConverter))]
     public class Margins
     {
         public float Left { get; set; } = 0.5f;

@@ -151,7 +151,7 @@ namespace DataDynamics.ActiveReports
                 m_page.Items.Add(new PageItem { Left = left, Top = m_y, Width = m_report.PrintWidth, Height = section.Height, BackColor = section.BackColor.ToArgb() });
             foreach (ARControl c in section.Controls)
             {
-                var item = new PageItem { Left = left + c.Left, Top = m_y + c.Top, Width = c.Width, Height = c.Height };
+                var item = new PageItem { Left = left + c.Left, Top = m_y + c.Top, Width = c.Width, Height = c.Height, Border = c.Border };
                 var tb = c as TextBox;
                 var lb = c as Label;
                 var pic = c as Picture;

@@ -141,6 +141,35 @@ namespace TorviTo.Tests
         }
 
         [Fact]
+        public void DesignerPageSetupBorderAndGroupOrder_AreFollowedByTheListOfTheTemplate()
+        {
+            File.WriteAllText(Path.Combine(Folder, "Model.dwg"), "");
+            BomDbAccess.Init(Path.Combine(Folder, "Model.dwg"));
+            var vendor = new BomTemplate(VendorPartsList, eReportLocation.kAdvance, -1, Folder, "Model.dwg");
+            int key = BomDbAccess.SaveTemplate(eReportLocation.kUser, vendor.ReportDefinitionXml.InnerXml, vendor.ReportTypeKey, "Actions " + Guid.NewGuid().ToString("N"), -1, 1, "", "");
+            int code = 0;
+            using (var driver = new BomDialogDriver())
+            {
+                Host.Program.DesignerActionsScript(driver);
+                driver.Then("frmDesignerForm", f => f.Close());
+                new AsAccess(false).DesignBomAs(key, eReportLocation.kUser, -1, Folder, "Model.dwg", ref code);
+                Assert.Equal(0, driver.Pending);
+            }
+
+            AstBomStarter starter = Host.Program.RunBomStarter(Folder, WriteExtract(Parts), key, (int)eReportLocation.kUser, 2);
+            var document = new DataDynamics.ActiveReports.Document.Document();
+            document.Load(Path.ChangeExtension(starter.DetailFullPathName, "rdf"));
+            DataDynamics.ActiveReports.Document.Page page = document.Pages[0];
+            // A4 landscape, a one-inch left margin, the marks bordered, and the group moved first (by name) heads the rows.
+            Assert.Equal(new[] { 11.69f, 8.27f }, new[] { page.Width, page.Height });
+            var rows = page.Rows();
+            int b1 = rows.FindIndex(r => r[0].Text == "b1");
+            Assert.Equal(1f, rows[b1][0].Left);
+            Assert.True(rows[b1][0].Border.Left && rows[b1][0].Border.Bottom);
+            Assert.Equal(new[] { "HEA200" }, rows[b1 - 1].Select(i => i.Text));
+        }
+
+        [Fact]
         public void InvalidTemplate_ReturnsMinusOneAndWritesNothing()
         {
             AstBomStarter starter = Run(999, 6);

@@ -1,10 +1,13 @@
 // Stand-in for DataDynamics.ActiveReports.Design.Designer: a plain layout editor. It keeps a report, shows its
 // sections and controls in a tree, edits the selected one in the property grid, and carries out the designer
-// actions (insert header/footer pairs, copy, cut, paste, delete, bring to front, send to back) on the layout.
+// actions (insert header/footer pairs, copy, cut, paste, delete, bring to front, send to back) on the layout; page
+// setup, border and group order open a small dialog (a property grid of the page settings or of the selected
+// control's border, a list of the group headers to move up or down), whose edits the layout keeps.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml;
@@ -214,11 +217,82 @@ namespace DataDynamics.ActiveReports.Design
                     section.Controls.Remove(control);
                     section.Controls.Insert(0, control);
                     break;
+                case DesignerAction.PageSetup:
+                    if (!Edit("Page setup", new PropertyGrid { SelectedObject = m_report.PageSettings, ToolbarVisible = false })) return;
+                    break;
+                case DesignerAction.FormatBorder:
+                    if (!Edit("Border", new PropertyGrid { SelectedObject = control.Border, ToolbarVisible = false })) return;
+                    break;
+                case DesignerAction.GroupReOrder:
+                    {
+                        var list = new ListBox { DisplayMember = "Name", Dock = DockStyle.Fill };
+                        list.Items.AddRange(m_report.Sections.FindAll(s => s.Type == SectionType.GroupHeader).ToArray());
+                        var order = new Panel();
+                        order.Controls.Add(list);
+                        order.Controls.Add(MoveButton(list, "Down", 1));
+                        order.Controls.Add(MoveButton(list, "Up", -1));
+                        if (!Edit("Group order", order)) return;
+                        Reorder(list.Items.Cast<Section>().ToList());
+                    }
+                    break;
                 default:
                     return;
             }
             Changed();
             Rebuild();
+        }
+
+        /// <summary>Shows a small dialog of the editor with OK and Cancel; on Cancel the layout is put back as it was.</summary>
+        private bool Edit(string title, Control editor)
+        {
+            XmlDocument before = ActiveReports.Layout.Write(m_report);
+            using (var form = new Form { Text = title, ClientSize = new System.Drawing.Size(360, 300), FormBorderStyle = FormBorderStyle.FixedDialog, MaximizeBox = false, MinimizeBox = false, StartPosition = FormStartPosition.CenterParent })
+            {
+                var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36 };
+                var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
+                var ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
+                buttons.Controls.Add(cancel);
+                buttons.Controls.Add(ok);
+                editor.Dock = DockStyle.Fill;
+                form.Controls.Add(editor);
+                form.Controls.Add(buttons);
+                form.AcceptButton = ok;
+                form.CancelButton = cancel;
+                if (form.ShowDialog(FindForm()) == DialogResult.OK) return true;
+            }
+            ActiveReports.Layout.Read(m_report, before);
+            Select(null);
+            Rebuild();
+            return false;
+        }
+
+        private static Button MoveButton(ListBox list, string text, int step)
+        {
+            var button = new Button { Text = text, Dock = DockStyle.Right };
+            button.Click += (s, e) =>
+            {
+                int i = list.SelectedIndex, j = i + step;
+                if (i < 0 || j < 0 || j >= list.Items.Count) return;
+                object item = list.Items[i];
+                list.Items.RemoveAt(i);
+                list.Items.Insert(j, item);
+                list.SelectedIndex = j;
+            };
+            return button;
+        }
+
+        /// <summary>Puts the group headers in the given order; each footer moves with its header (the last footer
+        /// closes the first header), as the report runs them.</summary>
+        private void Reorder(List<Section> headers)
+        {
+            List<Section> old = m_report.Sections.FindAll(s => s.Type == SectionType.GroupHeader);
+            List<Section> footers = m_report.Sections.FindAll(s => s.Type == SectionType.GroupFooter);
+            if (footers.Count == old.Count)
+                footers = headers.Select(h => footers[old.Count - 1 - old.IndexOf(h)]).Reverse().ToList();
+            int header = 0, footer = 0;
+            for (int i = 0; i < m_report.Sections.Count; i++)
+                if (m_report.Sections[i].Type == SectionType.GroupHeader) m_report.Sections[i] = headers[header++];
+                else if (m_report.Sections[i].Type == SectionType.GroupFooter) m_report.Sections[i] = footers[footer++];
         }
 
         private void Changed()

@@ -55,6 +55,7 @@ namespace DataDynamics.ActiveReports.Document
                     if (item.Alignment != null) i.SetAttribute("Alignment", item.Alignment);
                     if (item.BackColor != 0) i.SetAttribute("BackColor", item.BackColor.ToString(CultureInfo.InvariantCulture));
                     if (item.Text != null) i.SetAttribute("Text", item.Text);
+                    item.Border.Write(i);
                     if (item.Image != null)
                         using (var ms = new MemoryStream())
                         {
@@ -82,6 +83,7 @@ namespace DataDynamics.ActiveReports.Document
                     var item = new PageItem { Left = P(i, "Left"), Top = P(i, "Top"), Width = P(i, "Width"), Height = P(i, "Height") };
                     if (i.HasAttribute("Text")) item.Text = i.GetAttribute("Text");
                     if (i.HasAttribute("Alignment")) item.Alignment = i.GetAttribute("Alignment");
+                    item.Border.Read(i);
                     if (i.HasAttribute("BackColor")) item.BackColor = int.Parse(i.GetAttribute("BackColor"), CultureInfo.InvariantCulture);
                     if (i.HasAttribute("Image"))
                         item.Image = Image.FromStream(new MemoryStream(Convert.FromBase64String(i.GetAttribute("Image"))));

@@ -36,6 +36,14 @@ namespace DataDynamics.ActiveReports.Document
                         using (var b = new SolidBrush(Color.FromArgb(item.BackColor))) g.FillRectangle(b, box);
                     if (item.Image != null)
                         g.DrawImage(item.Image, box);
+                    if (item.Border.Any)
+                        using (var pen = new Pen(item.Border.Color))
+                        {
+                            if (item.Border.Left) g.DrawLine(pen, box.Left, box.Top, box.Left, box.Bottom);
+                            if (item.Border.Top) g.DrawLine(pen, box.Left, box.Top, box.Right, box.Top);
+                            if (item.Border.Right) g.DrawLine(pen, box.Right, box.Top, box.Right, box.Bottom);
+                            if (item.Border.Bottom) g.DrawLine(pen, box.Left, box.Bottom, box.Right, box.Bottom);
+                        }
                     if (!string.IsNullOrEmpty(item.Text))
                     {
                         var format = new StringFormat();

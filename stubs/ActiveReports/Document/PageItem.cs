@@ -14,5 +14,7 @@ namespace DataDynamics.ActiveReports.Document
         public Image Image { get; set; }
         /// <summary>The fill colour (ARGB) of a band, or 0 for none.</summary>
         public int BackColor { get; set; }
+        /// <summary>The lines round the item, those of the control it was laid out from.</summary>
+        public Border Border { get; set; } = new Border();
     }
 }
