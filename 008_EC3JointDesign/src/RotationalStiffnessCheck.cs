@@ -115,8 +115,8 @@ namespace EC3JointDesign
 			m_Report.AddParagraph(Prompts.Instance["JCheck_RotationalStiff_k13"], ParagraphStatus.kNormal);
 			double dE = m_BeamMaterial.E;
 			double dPartialSFMJ0;
-			// The concrete design bearing strength comes back in MPa together with a partial
-			// factor; that factor is divided by 1000 below before it goes into k13.
+			// The concrete's strength comes back in MPa together with its modulus E_cm (MPa),
+			// which is divided by 1000 below (kN/mm2) before it goes into k13.
 			double dSigmaC = AstorJointsCalculation.Instance.getDesignBearingStrength(m_sConcreteClass, out dPartialSFMJ0);// [MPa]
 			dPartialSFMJ0 /= 1000;
 			double dk13;

@@ -64,14 +64,12 @@ namespace DotNetRoots.DatabaseAccess
         /// <summary>Imperfection factor alpha of the buckling curve (EN 1993-1-1 Table 6.1).</summary>
         public double getImperfectionFactorAlpha(string curve) { return Scalar("SELECT [Alpha] FROM ImperfectionFactors WHERE [Curve] = ?", curve ?? ""); }
 
-        /// <summary>Bearing strength f_jd of the concrete class (alpha_cc fck / gamma_c with beta_j = 2/3 and k_j = 1),
-        /// and the characteristic strength fck.</summary>
-        public double getDesignBearingStrength(string concreteClass, out double fck)
+        /// <summary>The concrete class's strength f_ck (N/mm2, EN 1992-1-1 Table 3.1; alpha_cc = k_j = 1), to which the
+        /// callers apply gamma_c and beta_j = 2/3 themselves, and its secant modulus E_cm (N/mm2, same table).</summary>
+        public double getDesignBearingStrength(string concreteClass, out double ecm)
         {
-            fck = Scalar("SELECT [Fck] FROM ConcreteClasses WHERE [Class] = ?", concreteClass ?? "");
-            double gammaC = getPartialSafetyFactors("gammaC");
-            if (gammaC == 0) gammaC = 1.5;
-            return 2.0 / 3.0 * fck / gammaC * 1.5;
+            ecm = Scalar("SELECT [Ecm] FROM ConcreteClasses WHERE [Class] = ?", concreteClass ?? "");
+            return Scalar("SELECT [Fck] FROM ConcreteClasses WHERE [Class] = ?", concreteClass ?? "");
         }
 
         /// <summary>Oversized hole diameter for the bolt (EN 1090-2 Table 11).</summary>

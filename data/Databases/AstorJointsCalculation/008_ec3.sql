@@ -7,7 +7,7 @@ CREATE TABLE IF NOT EXISTS FilletWeldCorrelation (Steel TEXT PRIMARY KEY, Beta R
 CREATE TABLE IF NOT EXISTS BoltGrades (Grade TEXT PRIMARY KEY, Fyb REAL, Fub REAL);
 CREATE TABLE IF NOT EXISTS BoltTensileArea (Diameter REAL PRIMARY KEY, "As" REAL);
 CREATE TABLE IF NOT EXISTS ImperfectionFactors (Curve TEXT PRIMARY KEY, Alpha REAL);
-CREATE TABLE IF NOT EXISTS ConcreteClasses (Class TEXT PRIMARY KEY, Fck REAL);
+CREATE TABLE IF NOT EXISTS ConcreteClasses (Class TEXT PRIMARY KEY, Fck REAL, Ecm REAL);
 CREATE TABLE IF NOT EXISTS OversizedHoles (Diameter REAL PRIMARY KEY, Hole REAL);
 CREATE TABLE IF NOT EXISTS JointParametersDescription (Module TEXT, Position INTEGER, Description TEXT, Value TEXT, Type INTEGER, PRIMARY KEY (Module, Position));
 CREATE TABLE IF NOT EXISTS JointDesignReportPictures (ModuleInternalName TEXT, ViewName TEXT, PRIMARY KEY (ModuleInternalName, ViewName));
@@ -20,8 +20,8 @@ INSERT OR REPLACE INTO BoltGrades VALUES ('4.6', 240, 400), ('4.8', 320, 400), (
 INSERT OR REPLACE INTO BoltTensileArea VALUES (12, 84.3), (14, 115), (16, 157), (18, 192), (20, 245), (22, 303), (24, 353),
   (27, 459), (30, 561), (33, 694), (36, 817);
 INSERT OR REPLACE INTO ImperfectionFactors VALUES ('a0', 0.13), ('a', 0.21), ('b', 0.34), ('c', 0.49), ('d', 0.76);
-INSERT OR REPLACE INTO ConcreteClasses VALUES ('C12/15', 12), ('C16/20', 16), ('C20/25', 20), ('C25/30', 25), ('C30/37', 30),
-  ('C35/45', 35), ('C40/50', 40), ('C45/55', 45), ('C50/60', 50);
+INSERT OR REPLACE INTO ConcreteClasses VALUES ('C12/15', 12, 27000), ('C16/20', 16, 29000), ('C20/25', 20, 30000), ('C25/30', 25, 31000),
+  ('C30/37', 30, 33000), ('C35/45', 35, 34000), ('C40/50', 40, 35000), ('C45/55', 45, 36000), ('C50/60', 50, 37000);
 INSERT OR REPLACE INTO OversizedHoles VALUES (12, 15), (14, 17), (16, 20), (18, 22), (20, 24), (22, 26), (24, 30), (27, 35), (30, 38), (36, 44);
 INSERT OR REPLACE INTO WeldNames VALUES (0, 'Weld on the column side'), (1, 'Web weld'), (2, 'Bottom flange weld'), (3, 'Top flange weld'),
   (4, 'Angle weld'), (5, 'Web weld'), (6, 'Weld on the main beam'), (7, 'Weld on the secondary beam'), (8, 'Weld of diagonal {0}'),
