@@ -78,7 +78,8 @@ namespace DSCPROFILESACCESSCOMLib
             classEnglish = classInternal = m_class;
         }
 
-        /// <summary>The outline in the XY plane (x across the width, y along the height), centred on the origin.</summary>
+        /// <summary>The outline in the XY plane (x across the width, y along the height), centred on the origin; a tube's
+        /// holds its bore.</summary>
         public AugPolygon3dClass getOuterAugPolygon(bool withRadii, double tolerance, bool a, bool b)
         {
             var p = new AugPolygon3dClass();
@@ -92,7 +93,9 @@ namespace DSCPROFILESACCESSCOMLib
                     add(w, h); add(-w, h); add(-w, h - tf); add(-tw, h - tf); add(-tw, -h + tf); add(-w, -h + tf);
                     break;
                 case "CHS":
-                    for (int i = 0; i < 32; i++) add(w * Math.Cos(i * Math.PI / 16), w * Math.Sin(i * Math.PI / 16));
+                    // the wall: the outer circle, then the bore the other way round, joined by a cut of no width at 0°
+                    for (int i = 0; i <= 32; i++) add(w * Math.Cos(i * Math.PI / 16), w * Math.Sin(i * Math.PI / 16));
+                    for (int i = 32; i >= 0; i--) add((w - m_dim.Tw) * Math.Cos(i * Math.PI / 16), (w - m_dim.Tw) * Math.Sin(i * Math.PI / 16));
                     break;
                 case "L":
                     // heel at the lower left corner of the bounding box, which is centred like the other sections
