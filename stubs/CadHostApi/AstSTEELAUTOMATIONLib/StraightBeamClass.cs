@@ -147,9 +147,14 @@ namespace AstSTEELAUTOMATIONLib
         }
 
         /// <summary>The beam's solid in the given context: the body the joints are fitted against (with its end
-        /// fillets) fills the profile's outer envelope, so that a line across the profile meets its outer edges;
-        /// the other contexts are the profile's own outline.</summary>
-        public IAstModeler getAstModeler(eBodyContext context) { return new BeamModeler(this, context == eBodyContext.JOINTER_BODY_WITH_END_FILLETS); }
+        /// fillets), the web-mid body and the whole body fill the profile's outer envelope, so that a line across
+        /// the profile meets its outer edges (a moment end plate measures the flange widths of the column and the
+        /// beam across them through their mid points); the other contexts are the profile's own outline.</summary>
+        public IAstModeler getAstModeler(eBodyContext context)
+        {
+            return new BeamModeler(this, context == eBodyContext.JOINTER_BODY_WITH_END_FILLETS || context == eBodyContext.eBody_WebMid
+                || context == eBodyContext.eBody_All);
+        }
 
         internal AugPolygon3dClass Section() { return Profile.getOuterAugPolygon(false, 1e-4, false, false); }
 
