@@ -84,7 +84,7 @@ namespace AstSTEELAUTOMATIONLib
         epcdR1 = 4,
         epcdWebThickness = 2,
         hgt_Web = 0,
-        kA = 2,
+        kA = 3,
         kB = 1,
         kDataB = 1,
         kDataH = 0,
