@@ -1,5 +1,5 @@
 // Stand-in for the CAD host's ActiveX grid (AxASTCONTROLSLib.AxAstOCXGrid) as a plain Windows Forms grid: a fixed
-// title row, typed numeric columns, cells that can be enabled or locked, and an event when a cell is edited.
+// title row, rows of 20 pixels, typed numeric columns, cells that can be enabled or locked, and an event when a cell is edited.
 using System;
 using System.ComponentModel;
 using System.Globalization;
@@ -18,6 +18,10 @@ namespace AxASTCONTROLSLib
             m_grid.AllowUserToDeleteRows = false;
             m_grid.RowHeadersVisible = false;
             m_grid.ColumnHeadersVisible = false;
+            // rows of 20 pixels and no border, as the pages size the grid (20 pixels a row)
+            m_grid.RowTemplate.Height = 20;
+            m_grid.AllowUserToResizeRows = false;
+            m_grid.BorderStyle = BorderStyle.None;
             m_grid.CellEndEdit += (s, e) =>
             {
                 m_focusRow = e.RowIndex;
