@@ -26,7 +26,7 @@ namespace Host
         private static int JointUsage()
         {
             Console.Error.WriteLine("usage: joint <module> [main=<section>] [sec=<section>] [brace=<section>] [mat=<steel>] [M=<kNm>] [N=<kN>] [V=<kN>]");
-            Console.Error.WriteLine("             [beams=<count>] [out=<folder>] [param:<Name>=<value>] [setting:<Name>=<value>]");
+            Console.Error.WriteLine("             [efforts=<case>:<M>:<N>:<V>,...] [beams=<count>] [out=<folder>] [param:<Name>=<value>] [setting:<Name>=<value>]");
             Console.Error.WriteLine("       joint-page <settings|simpletorsors|torsors> [<module>] [set:<control>=<value> ...]");
             Console.Error.WriteLine("modules: " + string.Join(", ", s_jointModules));
             return 2;
@@ -133,6 +133,20 @@ namespace Host
             }
             joint.LoadingCases = cases;
 
+            // The efforts of the analysis at the joint's node, for each beam (by its index among the input objects):
+            // one set of the command's loads (the second and third beams M2.. and M3..), or the sets given as
+            // efforts=<case>:<M>:<N>:<V>,... (efforts2=, efforts3= for those beams), which the joint then uses in place of
+            // its simple maximum torsors, as the torsors page's check box sets it
+            for (int i = 0; i < arr.Count; i++)
+            {
+                string s = i < 2 ? "" : i.ToString(CultureInfo.InvariantCulture);
+                Func<string, string, string> load = (key, dflt) => Arg(a, key + s, Arg(a, key, dflt));
+                string given = Arg(a, "efforts" + s, Arg(a, "efforts", "Loads" + s + ":" + load("M", "50") + ":" + load("N", "20") + ":" + load("V", "100")));
+                joint.NodeEfforts[i.ToString(CultureInfo.InvariantCulture)] = given.Split(',').Select(e => e.Split(':')).Select(f =>
+                    new EffortSetClass { LoadingCase = f[0], My = Num(f[1]), Fx = Num(f[2]), Fz = Num(f[3]) }).ToList();
+            }
+            joint.UseDetailedTorsors = a.Keys.Any(k => k.StartsWith("efforts"));
+
             // the joint's own parameters where its layout needs other than the modules' defaults
             foreach (var p in LayoutParameters(module))
                 joint.Parameters[p.Item1] = p.Item2;
@@ -160,12 +174,14 @@ namespace Host
                     return new[] { ("PlateHeight", (object)400.0), ("Width", 180.0), ("PlateThickness", 20.0), ("BoltDiameter", 20.0) };
                 case "ShearPlateDesign": // a 180 x 180 plate, 2 x 2 bolts 80 mm apart
                     return new[] { ("PlateLength", (object)180.0), ("PlateHeight", 180.0), ("Gr1VertIntermedDist", 80.0), ("HorizIntermedDist", 80.0) };
+                case "SingleSideEndPlateDesign": // a 10 mm end plate
+                    return new[] { ("PlateThickness", (object)10.0) };
                 case "ClipAngleSkewedDesign": // 100 mm legs on the secondary beam, so that the bolts keep their edge distance at the skew
                     return new[] { ("SecLegLength", (object)100.0) };
                 case "DoubleSideClipAngle": // the main leg's bolts 60 mm off the web's centre, three bolts 90 mm apart
                     return new[] { ("MainHorizBackMark", (object)60.0), ("SpacingGroup1", 90.0) };
-                case "SingleGussetDesign": // the angle's bolts on its 55 mm gauge line, 45 mm from the edge of its 100 mm leg
-                    return new[] { ("EdgeDist", (object)45.0) };
+                case "SingleGussetDesign": // the angle's bolts on its 55 mm gauge line, 45 mm from the edge of its 100 mm leg; a 10 mm gusset
+                    return new[] { ("EdgeDist", (object)45.0), ("PlateThickness", 10.0) };
                 case "SpliceJointDesign": // IPE300: 10 mm web plates 200 mm high, 130 mm onto each beam; 12 mm flange plates as wide as the flanges
                     return new[] { ("WidthWebPlate", (object)200.0), ("LengthWebPlate1stBeam", 130.0), ("LengthWebPlate2ndBeam", 130.0), ("ThicknessWebPlate", 10.0),
                         ("FlangePlateThicknessTop", 12.0), ("FlangePlateThicknessBottom", 12.0), ("FlangePlateWidthTop", 150.0), ("FlangePlateWidthBottom", 150.0) };
@@ -292,6 +308,7 @@ namespace Host
                     form.Controls.Add(control);
                     foreach (var kv in a.Where(k => k.Key.StartsWith("set:")))
                         Edit(control, kv.Key.Substring(4), kv.Value);
+                    PrintGrids(control);
                 }
                 form.Show();
                 Application.DoEvents();
@@ -315,6 +332,20 @@ namespace Host
                 Console.WriteLine("load case {0}: {1}", c.Name, string.Join(" ", values));
             }
             return 0;
+        }
+
+        /// <summary>The rows each grid of the page shows.</summary>
+        private static void PrintGrids(Control root)
+        {
+            foreach (Control c in root.Controls)
+            {
+                var grid = c as DataGridView;
+                if (grid != null)
+                    foreach (DataGridViewRow row in grid.Rows)
+                        Console.WriteLine("grid {0}: {1}", grid.Name != "" ? grid.Name : root.Name != "" ? root.Name : root.GetType().Name,
+                            string.Join(" | ", row.Cells.Cast<DataGridViewCell>().Where(x => x.Visible).Select(x => FormatValue(x.FormattedValue))));
+                PrintGrids(c);
+            }
         }
 
         private static string FormatValue(object v)
