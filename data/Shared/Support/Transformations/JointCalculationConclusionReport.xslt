@@ -1,6 +1,7 @@
 <?xml version="1.0" encoding="utf-8"?>
 <!-- Conclusion report (small text): the title, whether any verification failed, the failed ones and the work
-     ratios of each load case. Input: the XML that AstDocReport.DocumentReport writes. -->
+     ratios of each load case, under the work-ratio heading where their text doesn't already begin with it. Input:
+     the XML that AstDocReport.DocumentReport writes. -->
 <xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform">
   <xsl:output method="text" encoding="utf-8"/>
   <xsl:variable name="nl" select="'&#13;&#10;'"/>
@@ -29,8 +30,11 @@
       </xsl:for-each>
       <xsl:for-each select=".//Paragraph[@ParagraphStatus='6']">
         <xsl:text>  </xsl:text><xsl:value-of select="normalize-space(ancestor::Section[1]/Name)"/>
-        <xsl:text> - </xsl:text><xsl:value-of select="/DocumentReport/m_sWorkRatioMsg"/>
-        <xsl:text>: </xsl:text><xsl:value-of select="normalize-space(Text)"/><xsl:value-of select="$nl"/>
+        <xsl:text> - </xsl:text>
+        <xsl:if test="not(starts-with(normalize-space(Text), /DocumentReport/m_sWorkRatioMsg))">
+          <xsl:value-of select="/DocumentReport/m_sWorkRatioMsg"/><xsl:text>: </xsl:text>
+        </xsl:if>
+        <xsl:value-of select="normalize-space(Text)"/><xsl:value-of select="$nl"/>
       </xsl:for-each>
     </xsl:for-each>
   </xsl:template>
