@@ -9,8 +9,8 @@ namespace Host
     /// module's glue reads it (the 32-bit layout: ParamCoordinator +12 description wstring "Category:Name",
     /// +40 changed flag, +41 read-only flag, +52 is-set flag, +56 the value), the host's colour table (a
     /// std::vector of EPColor) and its IPropInteractionInterface, which records the changes reported to it.
-    /// The glue keeps pointers in 32-bit ints, so off Windows all of it lives in one block mapped below
-    /// 2 GB; in the module's own 32-bit process Marshal.AllocHGlobal serves.
+    /// All of it lives in one block from the C runtime's operator new (the stand-in's, which keeps it where the
+    /// glue's 32-bit pointers reach it).
     /// </summary>
     public unsafe sealed class EntityPropertyData : IDisposable
     {
@@ -19,7 +19,6 @@ namespace Host
         private const uint TextCapacity = 127;
 
         private readonly byte* arena;
-        private readonly bool mapped;
         private int used;
         private std.EPColorVector* colorTable;
         private readonly List<EPColorEntry> colors = new List<EPColorEntry>();
@@ -34,15 +33,7 @@ namespace Host
 
         public EntityPropertyData()
         {
-            if (IntPtr.Size == 4 || Environment.OSVersion.Platform == PlatformID.Win32NT)
-            {
-                arena = (byte*)Marshal.AllocHGlobal(ArenaSize);
-            }
-            else
-            {
-                arena = MapLow(ArenaSize);
-                mapped = true;
-            }
+            arena = (byte*)Crt.OperatorNew(ArenaSize);
             for (int i = 0; i < ArenaSize; i++)
             {
                 arena[i] = 0;
@@ -217,42 +208,7 @@ namespace Host
 
         public void Dispose()
         {
-            if (mapped)
-            {
-                munmap((IntPtr)arena, (UIntPtr)ArenaSize);
-            }
-            else
-            {
-                Marshal.FreeHGlobal((IntPtr)arena);
-            }
-        }
-
-        private const int ProtReadWrite = 3;
-        private const int MapPrivateAnonymous = 0x22;
-        private const int MapFixedNoReplace = 0x100000;
-
-        [DllImport("libc", SetLastError = true)]
-        private static extern IntPtr mmap(IntPtr addr, UIntPtr length, int prot, int flags, int fd, IntPtr offset);
-
-        [DllImport("libc")]
-        private static extern int munmap(IntPtr addr, UIntPtr length);
-
-        /// <summary>Maps a block at a free address below 2 GB, so that the glue's 32-bit pointers reach it.</summary>
-        private static byte* MapLow(int size)
-        {
-            for (long hint = 0x10000000; hint < 0x7F000000; hint += 0x1000000)
-            {
-                IntPtr p = mmap((IntPtr)hint, (UIntPtr)size, ProtReadWrite, MapPrivateAnonymous | MapFixedNoReplace, -1, IntPtr.Zero);
-                if (p != (IntPtr)(-1) && (ulong)p.ToInt64() + (ulong)size <= 0x80000000UL)
-                {
-                    return (byte*)p;
-                }
-                if (p != (IntPtr)(-1))
-                {
-                    munmap(p, (UIntPtr)size);
-                }
-            }
-            throw new OutOfMemoryException("No free address range below 2 GB for the property data.");
+            Crt.OperatorDelete(arena);
         }
     }
 }

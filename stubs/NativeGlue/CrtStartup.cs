@@ -60,6 +60,8 @@ public static unsafe class Crt
 
     // The blocks operator new handed out, with their lengths.
     static readonly Dictionary<IntPtr, int> blocks = new Dictionary<IntPtr, int>();
+    // Where the process's addresses fit the glue's 32-bit pointers, the global heap serves.
+    static readonly bool heap = IntPtr.Size == 4 || Environment.OSVersion.Platform == PlatformID.Win32NT;
 
     /// <summary>
     /// operator new(size_t): Marshal.AllocHGlobal in the module's own 32-bit process. The glue keeps
@@ -68,9 +70,7 @@ public static unsafe class Crt
     public static void* OperatorNew(uint size)
     {
         int length = (int)Math.Max(size, 1u);
-        IntPtr block = IntPtr.Size == 4 || Environment.OSVersion.Platform == PlatformID.Win32NT
-            ? Marshal.AllocHGlobal(length)
-            : MapLow(length);
+        IntPtr block = heap ? Marshal.AllocHGlobal(length) : MapLow(length);
         lock (blocks)
         {
             blocks.Add(block, length);
@@ -79,8 +79,8 @@ public static unsafe class Crt
     }
 
     /// <summary>
-    /// operator delete(void*): frees a block operator new handed out. Any other pointer (a buffer the
-    /// host allocated itself, which in the product comes from the same heap) is left to its owner.
+    /// operator delete(void*): frees a block operator new handed out. Any other pointer (a buffer inside
+    /// a block the host carved up itself, where in the product each buffer is a block of its own) is left to its owner.
     /// </summary>
     public static void OperatorDelete(void* pointer)
     {
@@ -93,7 +93,7 @@ public static unsafe class Crt
             }
             blocks.Remove((IntPtr)pointer);
         }
-        if (IntPtr.Size == 4 || Environment.OSVersion.Platform == PlatformID.Win32NT)
+        if (heap)
         {
             Marshal.FreeHGlobal((IntPtr)pointer);
         }
