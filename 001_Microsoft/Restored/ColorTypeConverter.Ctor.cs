@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 using System.Text;
 
 /// <summary>
-/// The constructor EPColorDescriptor calls, lost in decompilation: it takes the host's colour table from
+/// The constructor EPColorDescriptor calls: it takes the host's colour table from
 /// the interface and lists the colour names in table order.
 /// </summary>
 internal partial class ColorTypeConverter

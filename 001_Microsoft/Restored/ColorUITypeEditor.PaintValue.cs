@@ -2,7 +2,7 @@ using System.Drawing;
 using System.Drawing.Design;
 
 /// <summary>
-/// PaintValue, lost in decompilation: the grid calls it for the swatch box that GetPaintValueSupported
+/// PaintValue: the grid calls it for the swatch box that GetPaintValueSupported
 /// reserves, for the row and for each name of its drop-down list. The value is a colour's name; the box is
 /// filled with that entry of the host's colour table, its three ints taken as red, green and blue, as
 /// EPColorDescriptor copies them.

@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 using System.Text;
 
 /// <summary>
-/// GetValue and SetValue, lost in decompilation, written from their callers: the typed descriptors
+/// GetValue and SetValue: the typed descriptors
 /// call base.GetValue when the "is set" flag is off (the selected entities differ, so the grid shows a
 /// blank), and EPBoolDescriptor calls base.SetValue after writing its bool.
 /// </summary>

@@ -1,6 +1,6 @@
 /// <summary>
 /// The std::wstring members the descriptors call (size, operator[], clear, push_back) and the
-/// read-only accessor of ParamCoordinator: inline code of the module that decompilation lost. They work
+/// read-only accessor of ParamCoordinator. They work
 /// on the Visual C++ 2008 32-bit layout the rest of Module1 uses: +4 the characters in place while the
 /// capacity is under 8, else a 32-bit pointer to them; +20 the length; +24 the capacity.
 /// </summary>
