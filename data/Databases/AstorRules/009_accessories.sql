@@ -7,7 +7,7 @@ CREATE TABLE IF NOT EXISTS UK_SPT_CR_Accessories (
   Height REAL, Thickness REAL, GaugeLines INTEGER, GaugeLine1 REAL, GaugeLine2 REAL, GaugeLine3 REAL,
   IsRail INTEGER, IsPurlin INTEGER, IsEaves INTEGER, StandardKEY TEXT);
 INSERT OR REPLACE INTO UK_SPT_CR_Accessories VALUES
- (1, 'ZCR', 'Z14614', 'Northrail', 145, 1.4, 2, 45, 55, 0, 1, 1, 0, 'NR_Z145'),
+ (1, 'ZCR', 'Z14614', 'Northrail', 146, 1.4, 2, 45, 55, 0, 1, 1, 0, 'NR_Z145'),
  (2, 'ZCR', 'Z17016', 'Northrail', 170, 1.6, 2, 50, 70, 0, 1, 1, 0, 'NR_Z170'),
  (3, 'ZCR', 'Z20016', 'Northrail', 200, 1.6, 2, 55, 90, 0, 1, 1, 0, 'NR_Z200'),
  (4, 'ZCR', 'Z23218', 'Northrail', 232, 1.8, 2, 60, 112, 0, 1, 1, 0, 'NR_Z232'),
