@@ -99,10 +99,10 @@ namespace Host
         }
 
         /// <summary>
-        /// explorer-model [structure name] [level height in mm, default C0_LevelHeight] [levels] [model objects]: does, without WPF, what the
+        /// explorer-model [structure name] [level height in mm, default C0_LevelHeight] [levels] [model objects] [connected]: does, without WPF, what the
         /// panels ask of the host's model: makes the structure, stacks the levels one above the other, makes a
         /// user work plane and attaches the selected objects to it, removes the selected object from a group and
-        /// adds it back, checks out a panel, deletes the top level; prints the model after each step.
+        /// adds it back, checks out a panel (only a drawing connected to the multi-user database, "connected", can), deletes the top level; prints the model after each step.
         /// </summary>
         private static int ExplorerModel(string[] args)
         {
@@ -115,6 +115,7 @@ namespace Host
             Document document = Document.Open();
             document.CurrentDatabase.UnitsSet = new DotNetRoots.Units.UnitsSet();
             DocumentManager.CurrentDocument = document;
+            document.CurrentDatabase.ConnectedToMultiuser = args.Length > 4 && args[4] == "connected";
             for (int i = 0; i < objects; i++)
                 document.CurrentDatabase.AddModelObject();
 
