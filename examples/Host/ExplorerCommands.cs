@@ -189,6 +189,8 @@ namespace Host
 
             bool checkedOut = ProjectExplorerCommands.CheckOutPanel(structureName, TreeViewType.kLevel);
             Console.WriteLine("Levels panel checked out: " + (checkedOut ? "yes" : "no") + " (multi-user database connected: " + (ProjectExplorerInquirer.IsDwgConnectedToDatabase() ? "yes" : "no") + ")");
+            Console.WriteLine("Levels tree's check-out status: " + ProjectExplorerInquirer.GetFolderCheckOutStatus(structureName,
+                ProjectExplorerInquirer.GetTreeRoot(structureName, TreeViewType.kLevel).Name, TreeViewType.kLevel));
 
             ProjectExplorerCommands.DeleteLevel(structureName, below, false);
             Console.WriteLine("After deleting " + below + ": levels " + string.Join(", ", ProjectExplorerInquirer.GetLevels(structureName))
