@@ -141,13 +141,14 @@ namespace EC3JointDesign
             else
           {
             // Formats that match no unit prefix go to the value's own ToString with the same
-            // provider.
-            result = ((IFormattable)arg).ToString(format, provider);
+            // provider; "N" formats are written as "F" ones, the same digits with no group
+            // separator, so 1,234.5 comes out as "1234.5".
+            result = ((IFormattable)arg).ToString(format.StartsWith("N") ? "F" + format.Substring(1) : format, provider);
 
             // For "N" formats trailing zeros and then a dangling separator are removed, so 12.500
             // becomes "12.5" and 3.000 becomes "3". The trim runs only when a '.' or ',' is
-            // present, so integers such as "100" keep their zeros. Commas then become dots; with
-            // "N" this also turns group separators into dots, so 1,234.5 comes out as "1.234.5".
+            // present, so integers such as "100" keep their zeros. Commas, the decimal separator
+            // of some cultures, then become dots.
             if (format.StartsWith("N"))
             {
               if ((result.Split('.')).Length > 1 || (result.Split(',')).Length > 1)

@@ -93,6 +93,16 @@ namespace EC3JointDesign.Tests
             Assert.Contains("Bolt diameter: 20mm", endPlate);
         }
 
+        [Fact]
+        public void ReportPrintsValuesOfAThousandAndMoreWhole()
+        {
+            // the flange haunch's Σ h_r² of 421,520.04 mm², once printed with its group separator as a point
+            var run = JointRun.Check("FlangeHaunchDesign", "main=HEA300", "sec=IPE270", "mat=S235", "M=5", "N=5", "V=10");
+            string text = System.IO.File.ReadAllText(run.Module.GetLastReportFilename(true));
+
+            Assert.Contains("489.9mm / (2 · 421520.04)", text);
+        }
+
         [Theory]
         [InlineData("MomentEndPlateDesign")]
         [InlineData("FlangeHaunchDesign")]
