@@ -416,6 +416,7 @@ namespace EC3JointDesign
  
             }
  
+            Utils.SetParametersConnectionCapacity(m_joint, this, ecReport);
             EC3Utils.addWeldsThickness(ecReport, m_UnitFormattableString, m_WeldsThickness);
             //Conclusion
             EC3Utils.addConclusion(ecReport, ret);

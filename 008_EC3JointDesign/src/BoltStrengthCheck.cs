@@ -392,11 +392,10 @@ namespace EC3JointDesign
         public double ComputeShearForce()
         {
             Utils.getBoltNominalUltimateTensileStrength(m_sBoltStandard, m_sBoltMaterial, out m_dFub);
-            double Alfa, k1, Alfad, AlfaB;
-            GetCoefficients(out Alfa, out k1, out Alfad, out AlfaB,true);
-            // Bearing here uses alpha_d instead of k1, unlike BoltBearingVerification, and
-            // includes the hole-shape factor.
-            double FRdb = Alfa * Alfad * m_ConnObjTensileStrength[0] * m_BoltPattern.BoltDiameter * m_dTiSum_OnPlate / m_dGammaMb;
+            double Alfa, k1, Alfad, d0;
+            GetCoefficients(out k1, out Alfad, out Alfa, out d0,true);
+            // Bearing here includes the hole-shape factor, as in BoltBearingVerification.
+            double FRdb = Alfa * k1 * m_ConnObjTensileStrength[0] * m_BoltPattern.BoltDiameter * m_dTiSum_OnPlate / m_dGammaMb;
             FRdb *= Epsilon(0);
             double BoltNetArea = 0;
             Utils.getBoltTensileStressArea(m_sBoltStandard, m_BoltPattern.BoltDiameter, out BoltNetArea);
@@ -562,8 +561,8 @@ namespace EC3JointDesign
             if (m_EC3Joint == EC3Joints.BasePlateCut || m_EC3Joint == EC3Joints.BasePlate || m_EC3Joint == EC3Joints.TubeBasePlate)
             { //formula (3.22)
                 Utils.getBoltNominalUltimateTensileStrength(m_sBoltStandard, m_sBoltMaterial, out m_dFub);
-                double Alfa, k1, Alfad, AlfaB;
-                GetCoefficients(out Alfa, out k1, out Alfad, out AlfaB, true);
+                double Alfa, k1, Alfad, d0;
+                GetCoefficients(out k1, out Alfad, out Alfa, out d0, true);
                 double FRdb = Alfa * k1 * m_ConnObjTensileStrength[0] * m_BoltPattern.BoltDiameter * m_dTiSum_OnPlate / m_dGammaMb;
                 FRdb *= Epsilon(0);
                 double FvEd = Math.Abs(dV) / (m_nNumberOfIdenticalConnObjs * (m_nNoOfColumns * m_nNoOfRows));
@@ -716,13 +715,13 @@ namespace EC3JointDesign
             // shares are added. Both bolt counts must be non-zero.
             double FvEd = dV1 / numberOfBolts[0] + dV2 / numberOfBolts[1];
             Utils.getBoltNominalUltimateTensileStrength(m_sBoltStandard, m_sBoltMaterial, out m_dFub);
-            double Alfa, k1, Alfad, AlfaB;
-            GetCoefficients(out Alfa, out k1, out Alfad, out AlfaB,false);
-            double FRdb = Alfa * Alfad * m_ConnObjTensileStrength[1] * m_BoltPattern.BoltDiameter * m_dTiSum_OnBeam / m_dGammaMb;
+            double Alfa, k1, Alfad, d0;
+            GetCoefficients(out k1, out Alfad, out Alfa, out d0,false);
+            double FRdb = Alfa * k1 * m_ConnObjTensileStrength[1] * m_BoltPattern.BoltDiameter * m_dTiSum_OnBeam / m_dGammaMb;
             FRdb *= Epsilon(0);
             m_Report.AddParagraph(Prompts.Instance["JCheckBearingCapacity_Formula"]);
             m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheckBearingCapacity_Formula_Vals"],
-                Math.Abs(dV1),numberOfBolts[0],dV2,numberOfBolts[1],Alfa,Alfad,m_ConnObjTensileStrength[1],AlfaB,m_dTiSum_OnBeam,m_dGammaMb)
+                Math.Abs(dV1),numberOfBolts[0],dV2,numberOfBolts[1],Alfa,Alfad,m_ConnObjTensileStrength[1],Alfa,m_dTiSum_OnBeam,m_dGammaMb)
                 , ParagraphStatus.kPSValues);
             result |= m_Report.Inequality("Inequality_Force", Math.Abs( FvEd), FRdb);
             return result;
@@ -1226,7 +1225,7 @@ namespace EC3JointDesign
                         double NEd = 0;
                         // The flange force is the moment reduced by V·eV, divided by the lever
                         // arm. MomentArm must be non-zero.
-                        NEd = dM - (dV * m_deV);
+                        NEd = 1000.0 * dM - (dV * m_deV);
                         FvEd = NEd / m_dMomentArm;
                         int nSign = 1;
                         if (m_bBoltCheckingOnUpperFlange == false)
@@ -1360,7 +1359,7 @@ namespace EC3JointDesign
             int nNumberOfBolts = m_nNoOfColumns * m_nNoOfRows;
             double NEd = 0;
             double FvEd = 0;
-            NEd = dM - dV * m_deV;
+            NEd = 1000.0 * dM - dV * m_deV;
             FvEd = NEd / m_dMomentArm;
             // dFvEd stays 0 for grades other than 8.8 and 10.9. Bearing in Check then runs with
             // zero force.
@@ -1433,8 +1432,8 @@ namespace EC3JointDesign
             CheckState result = CheckState.kOK;
             m_Report.AddSection(Prompts.Instance["JCheck_BoltBearing"]) ;
 
-            double Alfa, k1, Alfad, AlfaB;
-            GetCoefficients(out Alfa, out k1, out Alfad, out AlfaB,true);
+            double Alfa, k1, Alfad, d0;
+            GetCoefficients(out k1, out Alfad, out Alfa, out d0,true);
             // Plate bearing is Alfa · k1 · fu · d · ΣT / γMb, scaled by the hole-shape factor
             // Epsilon(0).
             double FRdb = Alfa * k1 * m_ConnObjTensileStrength[0] * m_BoltPattern.BoltDiameter * m_dTiSum_OnPlate / m_dGammaMb;//formula (3.13)
@@ -1513,7 +1512,7 @@ namespace EC3JointDesign
             int SlotDirection = m_nSlotDirection;
             m_nSlottedHoles = m_nSlottedHolesOnMain;
             m_nSlotDirection = m_nSlotDirectionOnMain;
-            GetCoefficients(out Alfa, out k1, out Alfad, out AlfaB,false);
+            GetCoefficients(out k1, out Alfad, out Alfa, out d0,false);
             // The second bearing check uses the beam side: tensile strength index 1, the beam
             // thickness sum, and Epsilon(1) for the second hole definition.
             FRdb = Alfa * k1 * m_ConnObjTensileStrength[1] * m_BoltPattern.BoltDiameter * m_dTiSum_OnBeam / m_dGammaMb;

@@ -1074,7 +1074,7 @@ namespace EC3JointDesign
 
 			// This is the flange force from the moment after the shear's lever effect dfFv is
 			// removed, divided by the arm.
-			double fnVertical = (m_dfM[nTorsorsIndex] - m_dfV[nTorsorsIndex] * dfFv) / MomentArm;
+			double fnVertical = (1000.0 * m_dfM[nTorsorsIndex] - m_dfV[nTorsorsIndex] * dfFv) / MomentArm;
 
 			double gammaMw = AstorJointsCalculation.Instance.getPartialSafetyFactors("gammaMw");
 
@@ -1354,12 +1354,12 @@ namespace EC3JointDesign
 			// The sign of the eccentricity decides whether N*e adds to or takes away from V*e - M
 			// in the torsional part.
 			if (eccentricity > 0) {
-				addfnHorizontal = ((m_dfV[nTorsorsIndex] * eccentrictyMoment - m_dfM[nTorsorsIndex] - m_dfN[nTorsorsIndex] * eccentricity) * Cy) / (WeldInspector.NumberOfIdenticalConnObjs * (Ix + Iy));
-				addfvVertical = ((m_dfV[nTorsorsIndex] * eccentrictyMoment - m_dfM[nTorsorsIndex] - m_dfN[nTorsorsIndex] * eccentricity) * Cx) / (WeldInspector.NumberOfIdenticalConnObjs * (Ix + Iy));
+				addfnHorizontal = ((m_dfV[nTorsorsIndex] * eccentrictyMoment - 1000.0 * m_dfM[nTorsorsIndex] - m_dfN[nTorsorsIndex] * eccentricity) * Cy) / (WeldInspector.NumberOfIdenticalConnObjs * (Ix + Iy));
+				addfvVertical = ((m_dfV[nTorsorsIndex] * eccentrictyMoment - 1000.0 * m_dfM[nTorsorsIndex] - m_dfN[nTorsorsIndex] * eccentricity) * Cx) / (WeldInspector.NumberOfIdenticalConnObjs * (Ix + Iy));
 			}
 			else {
-				addfnHorizontal = ((m_dfV[nTorsorsIndex] * eccentrictyMoment - m_dfM[nTorsorsIndex] + m_dfN[nTorsorsIndex] * eccentricity) * Cy) / (WeldInspector.NumberOfIdenticalConnObjs * (Ix + Iy));
-				addfvVertical = ((m_dfV[nTorsorsIndex] * eccentrictyMoment - m_dfM[nTorsorsIndex] + m_dfN[nTorsorsIndex] * eccentricity) * Cx) / (WeldInspector.NumberOfIdenticalConnObjs * (Ix + Iy));
+				addfnHorizontal = ((m_dfV[nTorsorsIndex] * eccentrictyMoment - 1000.0 * m_dfM[nTorsorsIndex] + m_dfN[nTorsorsIndex] * eccentricity) * Cy) / (WeldInspector.NumberOfIdenticalConnObjs * (Ix + Iy));
+				addfvVertical = ((m_dfV[nTorsorsIndex] * eccentrictyMoment - 1000.0 * m_dfM[nTorsorsIndex] + m_dfN[nTorsorsIndex] * eccentricity) * Cx) / (WeldInspector.NumberOfIdenticalConnObjs * (Ix + Iy));
 			}
 
 			double dSigmaPer = fnHorizontal + addfnHorizontal;
@@ -1556,9 +1556,9 @@ namespace EC3JointDesign
 			double MomentArm = BoltInspector.MomentArm - fillerData.dInnerPlatesThicknessTop - fillerData.dInnerPlatesThicknessBottom;
 			double M_N, N_flange;
 			if (fillerData.nCreateInnerPlates == 1) {
-				M_N = m_dfM[nTorsorsIndex] / MomentArm;
+				M_N = 1000.0 * m_dfM[nTorsorsIndex] / MomentArm;
 			} else {
-				M_N = m_dfM[nTorsorsIndex] / BoltInspector.MomentArm;
+				M_N = 1000.0 * m_dfM[nTorsorsIndex] / BoltInspector.MomentArm;
 			}
 			if (top) {
 				N_flange = m_dfN[nTorsorsIndex] / BoltInspector.NumberOfFlanges + M_N;
@@ -1602,8 +1602,6 @@ namespace EC3JointDesign
 						m_dfN[nTorsorsIndex], BoltInspector.NumberOfFlanges, M_N, dAg, dFyMin, gammaM0));
 				}
 
-				// Each Inequality call overwrites returnState, so only the last check's state is
-				// returned from this branch.
 				returnState = Report.Inequality("Inequality_Force", N_flange, plateTensionResistance);
 
 				Report.AddSubSection(Prompts.Instance["JCheckBracing_TensonUltim"]);
@@ -1612,7 +1610,7 @@ namespace EC3JointDesign
 				AddReportLine(Report, GenericString.Format(Prompts.Instance["JCheck_SplicePlateVerifications_TensionUltim_Formula1_Vals"],
 					N_flange, dAnet, dFuMin, gammaM2));
 
-				returnState = Report.Inequality("Inequality_Force", N_flange, plateUltimateTensionResistance);
+				returnState |= Report.Inequality("Inequality_Force", N_flange, plateUltimateTensionResistance);
 
 				if (forBolts) {
 					Report.AddSubSection(Prompts.Instance["JCheck_ShearTear"]);
@@ -1627,13 +1625,13 @@ namespace EC3JointDesign
 						AddReportLine(Report, Prompts.Instance["JCheck_SplicePlate_BlockTearing_Formula_Extend1"]);
 						AddReportLine(Report, GenericString.Format(Prompts.Instance["JCheck_SplicePlate_BlockTearing_Formula_Vals1"],
 							N_flange, dFuMin, dAnt, gammaM2, dFyMin, dAnv, gammaM0, Math.Sqrt(3.0)));
-						returnState = Report.Inequality("Inequality_Force", N_flange, blockTear_ShearFactor);
+						returnState |= Report.Inequality("Inequality_Force", N_flange, blockTear_ShearFactor);
 					} else {
 						AddReportLine(Report, GenericString.Format(Prompts.Instance["JCheck_SplicePlate_BlockTearing_Formula"], 2));
 						AddReportLine(Report, Prompts.Instance["JCheck_SplicePlate_BlockTearing_Formula_Extend2"]);
 						AddReportLine(Report, GenericString.Format(Prompts.Instance["JCheck_SplicePlate_BlockTearing_Formula_Vals2"],
 							N_flange, dFuMin, dAnt, gammaM2, dFyMin, dAnv, gammaM0, Math.Sqrt(3.0)));
-						returnState = Report.Inequality("Inequality_Force", N_flange, blockTear_TensionFactor);
+						returnState |= Report.Inequality("Inequality_Force", N_flange, blockTear_TensionFactor);
 					}
 				}
 			} else {
@@ -1794,7 +1792,7 @@ namespace EC3JointDesign
 				}
 			}
 
-			M_N = m_dfM[nTorsorsIndex] / BoltInspector.MomentArm;
+			M_N = 1000.0 * m_dfM[nTorsorsIndex] / BoltInspector.MomentArm;
 			if (top)
 				N_flange = m_dfN[nTorsorsIndex] / BoltInspector.NumberOfFlanges + M_N;
 			else
@@ -1846,7 +1844,7 @@ namespace EC3JointDesign
 				AddReportLine(Report, GenericString.Format(Prompts.Instance["JCheck_FlangeVerifications_TensionUltim_Formula_Extended_Vals"],
 					N_flange, Anet, Fuk, gammaM2));
 
-				returnState = Report.Inequality("Inequality_Force", N_flange, plateUltimateTensionResistance);
+				returnState |= Report.Inequality("Inequality_Force", N_flange, plateUltimateTensionResistance);
 
 				if (forBolts) {
 					Report.AddSubSection(Prompts.Instance["JCheck_ShearTear"]);
@@ -1857,13 +1855,13 @@ namespace EC3JointDesign
 						AddReportLine(Report, Prompts.Instance["JCheck_FlangeVerifications_BlockTearing_Formula_Extended1"]);
 						AddReportLine(Report, GenericString.Format(Prompts.Instance["JCheck_SplicePlate_BlockTearing_Formula_Vals1"],
 							N_flange, Fuk, ex, gammaM2, Fyk, ey, gammaM0, Math.Sqrt(3.0)));
-						returnState = Report.Inequality("Inequality_Force", N_flange, blockTear_ShearFactor);
+						returnState |= Report.Inequality("Inequality_Force", N_flange, blockTear_ShearFactor);
 					} else {
 						AddReportLine(Report, GenericString.Format(Prompts.Instance["JCheck_FlangeVerifications_BlockTearing_Formula"], 2));
 						AddReportLine(Report, Prompts.Instance["JCheck_FlangeVerifications_BlockTearing_Formula_Extended2"]);
 						AddReportLine(Report, GenericString.Format(Prompts.Instance["JCheck_SplicePlate_BlockTearing_Formula_Vals2"],
 							N_flange, Fuk, ex, gammaM2, Fyk, ey, gammaM0, Math.Sqrt(3.0)));
-						returnState = Report.Inequality("Inequality_Force", N_flange, blockTear_TensionFactor);
+						returnState |= Report.Inequality("Inequality_Force", N_flange, blockTear_TensionFactor);
 					}
 				}
 			} else {
@@ -2234,7 +2232,7 @@ namespace EC3JointDesign
 
 			// The moment left after the shear's lever effect is turned into a flange force through
 			// the lever arm.
-			M_V = m_dfM[nTorsorsIndex] - m_dfV[nTorsorsIndex] * BoltInspector.Ev;
+			M_V = 1000.0 * m_dfM[nTorsorsIndex] - m_dfV[nTorsorsIndex] * BoltInspector.Ev;
 			M_N = M_V / BoltInspector.MomentArm;
 
 			if (top) {
@@ -2434,8 +2432,8 @@ namespace EC3JointDesign
 
 			for (int i = 1; i <= BoltPattern.IntermedDistCols.Length - 1; i++) {
 				for (int j = 1; j <= BoltPattern.IntermedDistRows.Length - 1; j++) {
-					dFvEdMx[ct] = (dV * loadTypeL - dM - dN * colocalL) * Cij_y[i, j] / sum;
-					dFvEdMy[ct] = (dV * loadTypeL - dM - dN * colocalL) * Cij_x[i, j] / sum;
+					dFvEdMx[ct] = (dV * loadTypeL - 1000.0 * dM - dN * colocalL) * Cij_y[i, j] / sum;
+					dFvEdMy[ct] = (dV * loadTypeL - 1000.0 * dM - dN * colocalL) * Cij_x[i, j] / sum;
 					double dFvEdGeometric = Math.Sqrt(Math.Pow(dFvEdNx + dFvEdMx[ct], 2) + Math.Pow(dFvEdVy + dFvEdMy[ct], 2));
 					if (dFvEdGeometric > dFvEd) {
 						k_max = ct;

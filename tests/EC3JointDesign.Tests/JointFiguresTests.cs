@@ -6,7 +6,7 @@ using Xunit;
 
 namespace EC3JointDesign.Tests
 {
-    /// <summary>The figures follow the joint: the concrete under a base plate, a tube's wall, the column's flange.</summary>
+    /// <summary>The figures follow the joint: the concrete under a base plate, a tube's wall, the column's flange, a bolt's bearing, a splice's lever arm.</summary>
     public class JointFiguresTests
     {
         [Fact]
@@ -38,6 +38,28 @@ namespace EC3JointDesign.Tests
             var run = JointRun.Check("MomentEndPlateDesign", "main=HEB240", "sec=IPE330", "mat=S275", "M=20", "N=5", "V=20");
 
             Assert.Equal(1, run.Status);
+        }
+
+        [Fact]
+        public void BoltBearingIsCappedByAlphaB()
+        {
+            // on the HEA300's 14 mm flange the bolts' alpha_d is 2.25: alpha_b = min(alpha_d, f_ub / f_u, 1) = 1
+            var run = JointRun.Check("FlangeHaunchDesign", "main=HEA300", "sec=IPE270", "mat=S235", "M=5", "N=5", "V=10");
+            string text = File.ReadAllText(run.Module.GetLastReportFilename(true));
+
+            Assert.Contains("F_b,Rd = 2.5 · 1 · 360N/mm2 · 16mm · 14mm / (1 · 1.25)", text);
+            Assert.Contains("≤ 161.28kN", text);
+        }
+
+        [Fact]
+        public void SpliceFlangeForceFollowsMOverH()
+        {
+            // flange plates on an IPE270: M_Ed / h = 1000 · 20 kN·m / (270 - 10.2) mm
+            var run = JointRun.Check("SpliceJointDesign", "main=HEA300", "sec=IPE270", "mat=S235", "M=20", "N=5", "V=20", "param:TypeOfSplice=1");
+            var terms = Regex.Matches(File.ReadAllText(run.Module.GetLastReportFilename(false)), @"5kN / 2 [-+] ([0-9.]+)").Cast<Match>().ToList();
+
+            Assert.NotEmpty(terms);
+            Assert.All(terms, m => Assert.Equal(20000 / 259.8, double.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture), 2));
         }
     }
 }

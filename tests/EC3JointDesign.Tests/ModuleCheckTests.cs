@@ -43,9 +43,7 @@ namespace EC3JointDesign.Tests
             string title = new ResourceManager("EC3JointDesign.Properties.Resources", run.Module.GetType().Assembly)
                 .GetString(Regex.Replace(module, "Design$", "") + "_ReportTitle");
             Assert.Contains(title, File.ReadAllText(quick));
-            // every module but the apex haunch writes its capacity figures back to the joint
-            if (module != "ApexSingleHaunchDesign")
-                Assert.True(run.Figure("ConnectionCapacityMaxRatio") >= run.Figure("ConnectionCapacityMinRatio"));
+            Assert.True(run.Figure("ConnectionCapacityMaxRatio") >= run.Figure("ConnectionCapacityMinRatio"));
         }
     }
 }
