@@ -182,9 +182,10 @@ namespace Host
                     return new[] { ("MainHorizBackMark", (object)60.0), ("SpacingGroup1", 90.0) };
                 case "SingleGussetDesign": // the angle's bolts on its 55 mm gauge line, 45 mm from the edge of its 100 mm leg; a 10 mm gusset
                     return new[] { ("EdgeDist", (object)45.0), ("PlateThickness", 10.0) };
-                case "SpliceJointDesign": // IPE300: 10 mm web plates 200 mm high, 130 mm onto each beam; 12 mm flange plates as wide as the flanges
+                case "SpliceJointDesign": // IPE300: 10 mm web plates 200 mm high, 130 mm onto each beam; 12 mm flange plates as wide as the flanges, their bolts 80 mm apart across
                     return new[] { ("WidthWebPlate", (object)200.0), ("LengthWebPlate1stBeam", 130.0), ("LengthWebPlate2ndBeam", 130.0), ("ThicknessWebPlate", 10.0),
-                        ("FlangePlateThicknessTop", 12.0), ("FlangePlateThicknessBottom", 12.0), ("FlangePlateWidthTop", 150.0), ("FlangePlateWidthBottom", 150.0) };
+                        ("FlangePlateThicknessTop", 12.0), ("FlangePlateThicknessBottom", 12.0), ("FlangePlateWidthTop", 150.0), ("FlangePlateWidthBottom", 150.0),
+                        ("FlangeBoltsGaugeDistTop", 80.0), ("FlangeBoltsGaugeDistBottom", 80.0) };
                 case "HSSBracingComplexDesign": // a 3 mm butt weld on the 5 mm tube wall (at most 0.7 t)
                     return new[] { ("WeldButDiag", (object)3.0) };
                 case "FlangeHaunchDesign": // a haunch cut from the rafter's IPE300, as deep as the rafter and 900 mm long
