@@ -42,16 +42,7 @@ namespace DSCPROFILESACCESSCOMLib
         public double getGeometricalData(AstSTEELAUTOMATIONLib.eProfCommonData what) { return Dim((int)what); }
         public double getGeometricalData(DSCPROFILESACCESSCOMLib.eProfCommonData what) { return Dim((int)what); }
 
-        public double getGeometricalData(eProfGeneralData what)
-        {
-            switch (what)
-            {
-                case eProfGeneralData.kProfH: return Dim(0);
-                case eProfGeneralData.kProfW: return Dim(1);
-                case eProfGeneralData.kProfTw: return Dim(2);
-                default: return Dim(3);
-            }
-        }
+        public double getGeometricalData(eProfGeneralData what) { return Dim((int)what); }
 
         /// <summary>The box of the section, in section coordinates (x across the width, y along the height), centred.</summary>
         public ExtentsClass getGeomExtents()
