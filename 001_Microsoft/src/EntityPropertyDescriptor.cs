@@ -64,7 +64,8 @@ internal partial class EntityPropertyDescriptor : PropertyDescriptor, IDisposabl
         uint l;
         for (l = 0; l < Module1.ahf(Module1.qe(m_propertyData)) && *(ushort*)Module1.ahc(Module1.qe(m_propertyData), l) != ':';
             l = (uint)(l + 1)) ;
-        l = (uint)(l + 1);
+        if (l < Module1.ahf(Module1.qe(m_propertyData)))
+            l = (uint)(l + 1);
         b.Length = (int)(Module1.ahf(Module1.qe(m_propertyData)) - l);
         for (uint o = l; o < Module1.ahf(Module1.qe(m_propertyData));
             o = (uint)(o + 1)) {
