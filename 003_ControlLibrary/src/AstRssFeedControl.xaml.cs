@@ -45,6 +45,8 @@ namespace ControlLibrary
 
         private List<List<AstFeedData>> RssDataCache = new List<List<AstFeedData>>();
 
+        private List<List<AstFeedData>> LoadedDataCache = new List<List<AstFeedData>>();
+
         private List<string> RssAdresses = new List<string>();
 
         /// <summary>
@@ -276,6 +278,7 @@ namespace ControlLibrary
         /// </summary>
         void BackgroundWorkCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            RssDataCache = LoadedDataCache;
             if (RandomizeTips)
             {
                 System.Random rRandom = new Random();
@@ -297,25 +300,26 @@ namespace ControlLibrary
         /// </summary>
         private void GetLatestFeeds()
         {
+            List<List<AstFeedData>> tDataCache = new List<List<AstFeedData>>();
             try
             {
-                RssDataCache.Clear();
                 for (int i = 0; i < RssServices.Count; i++)
                 {
                     AstRssFeedService tService = RssServices[i] as AstRssFeedService;
                     // The local tip is turned on only when all three online feeds returned
                     // nothing, so the panel always has something when they fail.
-                    if (i > 2 && RssDataCache[0] == null && RssDataCache[1] == null && RssDataCache[2] == null)
+                    if (i > 2 && tDataCache[0] == null && tDataCache[1] == null && tDataCache[2] == null)
                     {
                         tService.IsEnabled = true;
                     }
-                    RssDataCache.Add(tService.GetLatest());
+                    tDataCache.Add(tService.GetLatest());
                 }         
             }
             catch (Exception exKey)
             {
                 Utilities.LogException(exKey);
             }
+            LoadedDataCache = tDataCache;
         }
     }
 }
