@@ -90,11 +90,13 @@ namespace ControlLibrary
                     wbReq.Timeout = 5000;
                 }
                 
-                HttpWebResponse wbRes = (HttpWebResponse)wbReq.GetResponse();
-                var feedResponse = wbRes.GetResponseStream();
-                var feedReader = System.Xml.XmlReader.Create(feedResponse);
-
-                XDocument doc = XDocument.Load(feedReader);
+                XDocument doc;
+                using (HttpWebResponse wbRes = (HttpWebResponse)wbReq.GetResponse())
+                using (var feedResponse = wbRes.GetResponseStream())
+                using (var feedReader = System.Xml.XmlReader.Create(feedResponse))
+                {
+                    doc = XDocument.Load(feedReader);
+                }
                 var channel = 
                     from channelItem in doc.Descendants("channel")
                     select new AstFeedData
