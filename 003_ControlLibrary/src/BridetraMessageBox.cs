@@ -64,9 +64,8 @@ namespace ControlLibrary
 		#region Static handling
 
 		/// <summary>
-		/// The result is static and shared by every dialog. It is not reset before each show, so
-		/// closing with Escape or the X button returns whatever the previous dialog produced, and
-		/// OK if none has run.
+		/// The result is static and shared by every dialog. The four-argument Show resets it before
+		/// each show, so closing with Escape or the X button returns a cancel or no result.
 		/// </summary>
 		static MessageBoxResult result = MessageBoxResult.OK;
 
@@ -337,8 +336,8 @@ namespace ControlLibrary
 		}
 
 		/// <summary>
-		/// Only this overload returns the shared static result, including a stale value from an
-		/// earlier dialog when Escape or the X button closed this one.
+		/// Only this overload returns the shared static result, which is reset to a cancel or no
+		/// value before showing, so Escape or the X button yield that value.
 		/// </summary>
 		public static MessageBoxResult Show(string message, string title, MessageBoxImage icon, MessageBoxButton button)
 		{
@@ -353,6 +352,10 @@ namespace ControlLibrary
 			messageBox.SetIcon(icon);
 			// Buttons
 			messageBox.SetButtons(button);
+
+			result = button == MessageBoxButton.YesNo ? MessageBoxResult.No
+				: (button == MessageBoxButton.OKCancel || button == MessageBoxButton.YesNoCancel)
+					? MessageBoxResult.Cancel : MessageBoxResult.OK;
 
 			// Show the dialog
 			messageBox.ShowDialog();
