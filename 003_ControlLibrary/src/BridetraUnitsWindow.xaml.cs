@@ -73,7 +73,8 @@ namespace ControlLibrary
             // Copied so edits in the popup do not change the caller's list until Accept.
             selectedValues.AddRange(values.ToArray());
 
-            // Items are added each time the popup opens and are never cleared here.
+            // Items are cleared and added again each time the popup opens.
+            CbUnitDistance.Items.Clear();
             foreach (DataRow row in tableUnitsDistance.Rows)
                 CbUnitDistance.Items.Add(row[RUN_NAME] as string);
 
@@ -116,10 +117,10 @@ namespace ControlLibrary
         {
             if (e.Key == Key.Escape)
             {
-                Close();
-                // Close runs before the flag is set; the owner reads IsCanceled when the toggle
-                // unchecks, so that ordering must still leave the flag visible in time.
+                // The flag is set before Close, because the owner reads IsCanceled when the
+                // toggle unchecks, which happens inside Close.
                 canceled = true;
+                Close();
             }
         }
 
@@ -135,6 +136,8 @@ namespace ControlLibrary
 
         private void UnitDistanceChanged(object sender, SelectionChangedEventArgs e)
         {
+            if (CbUnitDistance.SelectedItem == null)
+                return;
             // What has been selected ?
             DataRow[] searchResult = tableUnitsDistance.Select(RUN_NAME + " = '" + CbUnitDistance.SelectedItem.ToString().Replace("'", "''") + "'");
             selectedValues[0] = searchResult[0][KEY].ToString();
