@@ -35,7 +35,7 @@ namespace ControlLibrary
         protected virtual void OnCanExecutePaste(CanExecuteRoutedEventArgs args)
         {
             // Check the current cell.
-            if (CurrentCell != null)
+            if (CurrentCell.Item != null && CurrentCell.Column != null)
             {
                 // Enabled the Command.
                 args.CanExecute = true;
@@ -69,7 +69,7 @@ namespace ControlLibrary
             int maxRow = Items.Count - 1;
             // With full-row selection, paste always starts at the first column. Otherwise it
             // starts at the current column.
-            int currentColumn = (SelectionUnit != DataGridSelectionUnit.FullRow) ? Columns.IndexOf(CurrentColumn) : 0;
+            int currentColumn = (SelectionUnit != DataGridSelectionUnit.FullRow) ? CurrentColumn.DisplayIndex : 0;
             int maxColumn = Columns.Count - 1;
             // Clipboard rows fill grid rows from the current row downward. The loop stops at
             // whichever runs out first: grid rows or clipboard rows.
@@ -93,7 +93,7 @@ namespace ControlLibrary
                         }
                     }
                 }
-                else if (i == maxRow)
+                else if (Items[i] == CollectionView.NewItemPlaceholder)
                 {
                     continue;
                 }
@@ -128,7 +128,7 @@ namespace ControlLibrary
                 }
                 else if (SelectionUnit == DataGridSelectionUnit.CellOrRowHeader || SelectionUnit == DataGridSelectionUnit.Cell)
                 {
-                    this.SelectedCells.Add(new DataGridCellInfo(Items[currentRow], Columns[currentColumn]));
+                    this.SelectedCells.Add(new DataGridCellInfo(Items[currentRow], ColumnFromDisplayIndex(currentColumn)));
                 }
                 CommitEdit();
             }
