@@ -91,10 +91,10 @@ namespace ControlLibrary
 
     private void gridAnchors_SelectedCellsChanged(object sender, System.Windows.Controls.SelectedCellsChangedEventArgs e)
     {
-      // Assumes the grid index equals the table row index, which holds only while the DefaultView
-      // keeps its default order and no filter.
-      int index = gridAnchors.SelectedIndex;
-      DataRow row = _tableAnchorsName.Rows[index];
+      // Takes the row behind the selected grid item, so sorting or filtering the DefaultView is honoured.
+      DataRowView rowView = gridAnchors.SelectedItem as DataRowView;
+      if (rowView == null) return;
+      DataRow row = rowView.Row;
       AnchorsKey = row[ColumnNames.AnchorsName_ID].ToString();
       FillTextBoxWithData(row);
 
