@@ -226,9 +226,10 @@ namespace ControlLibrary
     private void FillGratingType(string gratingClass, string gratingType)
     {
       // The class is matched by run name with a single-quoted filter, so a quote in the name
-      // breaks the expression. Zero matches fail at selectedRow[0] after the message.
+      // breaks the expression. Zero matches return after the message.
       DataRow[] selectedRow = _masterTable.Select("ClassRunName = '" + gratingClass + "'");
       if (selectedRow.Length != 1) MessageBox.Show("Problem?");
+      if (selectedRow.Length == 0) return;
       string tableKey = selectedRow[0]["TableName"].ToString();
       DataTable collectionTable = _extAstorGratings.getGratingsTable(tableKey);
       gratingsType.Items.Clear();
