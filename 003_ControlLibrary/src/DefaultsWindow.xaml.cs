@@ -506,7 +506,8 @@ namespace ControlLibrary
             // null.
             filterString = filterString.ToLower();
             name = name.ToLower();
-            longName = longName.ToLower();
+            if (longName != null)
+                longName = longName.ToLower();
 
             bool filterShortDoesntContains = !name.Contains(filterString);
             bool filterLongDoesntContain = true;
@@ -997,6 +998,7 @@ namespace ControlLibrary
 
                 //logic for getting item in the _items
                 item.propertyValue = inputBox.Text;
+                PropertyListView.Items[i] = item;
                 break;
             }
         }
@@ -1882,7 +1884,7 @@ namespace ControlLibrary
                         rowReturn.defaultDbl.Copy(),
                         rowReturn.defaultStr.Copy(),
 
-                        _defaultsSubGroupsCache.Copy(),
+                        (_defaultsSubGroupsCache ?? new DataTable(DefaultDb.Default_SubGroups.ToString())).Copy(),
                         _defaultsGroupsCache.Copy(),
                         _defaultsAssignCache.Copy()
                     }
@@ -1935,7 +1937,7 @@ namespace ControlLibrary
                 tableDBData.Add(_defaultsDatabaseCache[0].defaultInt.Copy());
                 tableDBData.Add(_defaultsDatabaseCache[0].defaultDbl.Copy());
                 tableDBData.Add(_defaultsDatabaseCache[0].defaultStr.Copy());
-                tableDBData.Add(_defaultsSubGroupsCache.Copy());
+                tableDBData.Add((_defaultsSubGroupsCache ?? new DataTable(DefaultDb.Default_SubGroups.ToString())).Copy());
                 tableDBData.Add(_defaultsGroupsCache.Copy());
                 tableDBData.Add(_defaultsAssignCache.Copy());
 
