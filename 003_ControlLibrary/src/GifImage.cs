@@ -86,7 +86,8 @@ namespace ControlLibrary
                 {
                     // On hide the animation stops and frame 0 is drawn, so the image shows its
                     // first frame the next time it appears.
-                    _dispatcherTimer.Stop();
+                    if (_dispatcherTimer != null)
+                        _dispatcherTimer.Stop();
                     _curFrame = 0;
                     Draw();
                 }
@@ -118,8 +119,9 @@ namespace ControlLibrary
                 // Failures while selecting or converting a frame are ignored, so a bad frame
                 // leaves the previous image on screen.
                 _Bitmap.SelectActiveFrame(_dimension, _curFrame);
-                this.Source =
-                    GetBitmapSource(_Bitmap.Clone() as Bitmap);
+                using (var frame = _Bitmap.Clone() as Bitmap)
+                    this.Source =
+                        GetBitmapSource(frame);
                 this.InvalidateVisual();
             }
             catch
