@@ -186,8 +186,8 @@ namespace ControlLibrary
         /// <summary>
         /// Reads unit settings for length, weight, stress and density from the current user's
         /// registry key, or from the machine key when the user key is absent. Any value missing or
-        /// empty keeps the default set above. Any exception is logged and leaves the unit sets
-        /// unset.
+        /// empty keeps the default set above. A registry read or parse failure is logged and the
+        /// defaults stay for the values not yet read.
         /// </summary>
         private void SetUnits()
         {
@@ -215,13 +215,14 @@ namespace ControlLibrary
                 int stress_bu = 3300;
                 double stress_factor = 1.0;
 
-                // Opens the key writable although it is only read. Without write access the open
-                // can fail and fall through to the defaults.
-                RegistryKey regBRIDETRA = Registry.CurrentUser.OpenSubKey(UnitSelectionWindow.UnitsRegistryPath, true);
+                try
+                {
+                // Opens the key read-only, since it is only read.
+                RegistryKey regBRIDETRA = Registry.CurrentUser.OpenSubKey(UnitSelectionWindow.UnitsRegistryPath, false);
 
                 if (regBRIDETRA == null)
                 {
-                    regBRIDETRA = Registry.LocalMachine.OpenSubKey(UnitSelectionWindow.UnitsRegistryPath, true);
+                    regBRIDETRA = Registry.LocalMachine.OpenSubKey(UnitSelectionWindow.UnitsRegistryPath, false);
                 }
                 if (regBRIDETRA != null)
                 {
@@ -232,26 +233,26 @@ namespace ControlLibrary
                     if (strValue != "")
                     {
                         // The result is discarded; only a parse exception from a malformed value
-                        // has an effect, and that abandons all unit setup.
+                        // has an effect: it ends the reading, and the values not yet read keep their defaults.
                         Convert.ToInt32(strValue);
                     }
                     strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.LengthFormat);
-                    if (strValue != "")
+                    if (!string.IsNullOrEmpty(strValue))
                     {
                         distance_format = Convert.ToInt32(strValue);
                     }
                     strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.LengthPrec);
-                    if (strValue != "")
+                    if (!string.IsNullOrEmpty(strValue))
                     {
                         distance_prec = Convert.ToInt32(strValue);
                     }
                     strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.LengthBU);
-                    if (strValue != "")
+                    if (!string.IsNullOrEmpty(strValue))
                     {
                         distance_bu = Convert.ToInt32(strValue);
                     }
                     strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.LengthFactor);
-                    if (strValue != "")
+                    if (!string.IsNullOrEmpty(strValue))
                     {
                         distance_factor = Convert.ToDouble(strValue);
                     }
@@ -262,22 +263,22 @@ namespace ControlLibrary
                         Convert.ToInt32(strValue);
                     }
                     strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.WeightPrec);
-                    if (strValue != "")
+                    if (!string.IsNullOrEmpty(strValue))
                     {
                         weight_prec = Convert.ToInt32(strValue);
                     }
                     strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.WeightFormat);
-                    if (strValue != "")
+                    if (!string.IsNullOrEmpty(strValue))
                     {
                         weight_format = Convert.ToInt32(strValue);
                     }
                     strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.WeightBU);
-                    if (strValue != "")
+                    if (!string.IsNullOrEmpty(strValue))
                     {
                         weight_bu = Convert.ToInt32(strValue);
                     }
                     strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.WeightFactor);
-                    if (strValue != "")
+                    if (!string.IsNullOrEmpty(strValue))
                     {
                         weight_factor = Convert.ToDouble(strValue);
                     }
@@ -288,22 +289,22 @@ namespace ControlLibrary
                         Convert.ToInt32(strValue);
                     }
                     strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.StressPrec);
-                    if (strValue != "")
+                    if (!string.IsNullOrEmpty(strValue))
                     {
                         stress_prec = Convert.ToInt32(strValue);
                     }
                     strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.StressFormat);
-                    if (strValue != "")
+                    if (!string.IsNullOrEmpty(strValue))
                     {
                         stress_format = Convert.ToInt32(strValue);
                     }
                     strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.StressBU);
-                    if (strValue != "")
+                    if (!string.IsNullOrEmpty(strValue))
                     {
                         stress_bu = Convert.ToInt32(strValue);
                     }
                     strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.StressFactor);
-                    if (strValue != "")
+                    if (!string.IsNullOrEmpty(strValue))
                     {
                         stress_factor = Convert.ToDouble(strValue);
                     }
@@ -314,31 +315,36 @@ namespace ControlLibrary
                         Convert.ToInt32(strValue);
                     }
                     strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.DensityPrec);
-                    if (strValue != "")
+                    if (!string.IsNullOrEmpty(strValue))
                     {
                         density_prec = Convert.ToInt32(strValue);
                     }
                     strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.DensityFormat);
-                    if (strValue != "")
+                    if (!string.IsNullOrEmpty(strValue))
                     {
                         density_format = Convert.ToInt32(strValue);
                     }
                     strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.DensityBU);
-                    if (strValue != "")
+                    if (!string.IsNullOrEmpty(strValue))
                     {
                         density_bu = Convert.ToInt32(strValue);
                     }
                     strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.DensityFactor);
-                    if (strValue != "")
+                    if (!string.IsNullOrEmpty(strValue))
                     {
                         density_factor = Convert.ToDouble(strValue);
                     }
 
                     regBRIDETRA.Close();
                 }
+                }
+                catch (Exception exc)
+                {
+                    Utilities.LogException(exc);
+                }
 
-                // The unit sets are built only after every registry value has parsed. A failure
-                // above leaves them null, and the later GetUnit calls on them would then throw.
+                // The unit sets are built after the registry values are read. A read or parse
+                // failure above is logged and the defaults stay for the values not yet read.
                 this.unitSetDistance = new UnitsSet();
                 this.unitSetDistance.SetUnit(DotNetRoots.Units.Unit.eUnitType.Distance, (DotNetRoots.Units.Unit.eSystemUnits)distance_bu, (long)distance_prec, (DotNetRoots.Units.Unit.eSystemRepresentation)distance_format, distance_factor);
 
@@ -580,8 +586,9 @@ namespace ControlLibrary
         {
             Expander expander = new Expander();
             expander.Style = (Style)FindResource("PreffSizesExpanderMaster");
-            // Whitespace is removed because a WPF element Name may not contain spaces.
-            string expandName = Regex.Replace(name, @"\s", "");
+            // Non-word characters are removed and a leading digit gets an underscore, because a
+            // WPF element Name must be a valid identifier.
+            string expandName = Regex.Replace(Regex.Replace(name, @"\W", ""), @"^(?=\d)", "_");
             expander.Name = expandName;
             expander.Margin = new Thickness { Bottom = 0, Left = 2, Right = 2, Top = 2 };
 
@@ -815,8 +822,7 @@ namespace ControlLibrary
 
             txtMaterialDrawing.Text = drawing;
 
-            // With no stored density the box keeps whatever it showed before, unlike fy, fu and E,
-            // which are cleared.
+            // With no stored density the box is cleared, as for fy, fu and E.
             if (density != "")
             {
                 // Stored density is scaled up by 1e9 before display and divided back by 1e9 in
@@ -824,6 +830,10 @@ namespace ControlLibrary
                 // value. Example: a stored 7.85e-9 is shown from 7.85.
                 double density_value = Convert.ToDouble(density) * 1000000000;
                 txtMaterialWeight.Text = this.unitSetDensity.GetUnit(DotNetRoots.Units.Unit.eUnitType.Density).GetDisplayString(density_value,false,false,false,false,' ');
+            }
+            else
+            {
+                txtMaterialWeight.Text = "";
             }
 
         }
