@@ -312,7 +312,7 @@ namespace ControlLibrary
             {"1031", "Deutsch"},
             {"1038", "Hungarian"},
             {"1045", "Polish"},
-            {"1024", "Romanian"},
+            {"1048", "Romanian"},
             {"1049", "Russian"},
             {"2052", "Chinese"},
             {"1028", "TraditionalChinese"},
