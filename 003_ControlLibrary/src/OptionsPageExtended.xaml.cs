@@ -213,7 +213,7 @@ namespace ControlLibrary
         {
             string selectedRowValue = CbbAuthors.SelectedValue as string;
 
-            // Skips the write when the selection equals the owner loaded at startup, including the
+            // Skips the write when the selection equals the current owner, including the
             // selection made by SetDefaultAuthorInCombo.
             if (selectedRowValue == ownerText) return;
             if (string.IsNullOrEmpty(selectedRowValue))
@@ -236,6 +236,8 @@ namespace ControlLibrary
             DotNetRoots.DatabaseAccess.AstorSettings.Instance.SetStringValueInTable("ODBC_OwnerKey", authorKey, "Default_STR");
             DotNetRoots.DatabaseAccess.AstorSettings.Instance.SetStringValueInTable("ODBC_OwnerText", selectedRowValue, "Default_STR");
             ((DotNetRoots.DatabaseAccess.DatabaseAccessBasis)DotNetRoots.DatabaseAccess.AstorSettings.Instance).ResetCache();
+            ownerKey = authorKey;
+            ownerText = selectedRowValue;
         }
 
 
