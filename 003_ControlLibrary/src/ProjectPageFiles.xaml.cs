@@ -87,6 +87,14 @@ namespace ControlLibrary
         /// </summary>
         public void InitProjectFilesBrowser(String directory)
         {
+            if (watchFolder != null)
+            {
+                watchFolder.EnableRaisingEvents = false;
+                watchFolder.Created -= new FileSystemEventHandler(watchFolder_Changed);
+                watchFolder.Deleted -= new FileSystemEventHandler(watchFolder_Changed);
+                watchFolder.Renamed -= new RenamedEventHandler(watchFolder_Renamed);
+                watchFolder.Dispose();
+            }
             watchFolder = new FileSystemWatcher(directory);
             watchFolder.EnableRaisingEvents = true;
             watchFolder.Created += new FileSystemEventHandler(watchFolder_Changed);
@@ -419,7 +427,8 @@ namespace ControlLibrary
                     IsDuringAnimation = false;
                     UpdateUI();
                     // Inform that we already have finished with this focus
-                    strFileFocus = filesCache[selection].FullName;
+                    if (filesCache.Length > 0)
+                        strFileFocus = filesCache[selection].FullName;
                 };
                 // Set before Begin so any click arriving during the 0.4 s transition is dropped by
                 // the guard at the top.
