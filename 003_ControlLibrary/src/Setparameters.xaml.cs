@@ -209,10 +209,10 @@ namespace ControlLibrary
 
         private void cboWNGrade_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (cboWNGrade.SelectedIndex != -1)
+            if (cboWNGrade.SelectedIndex != -1 && cboWNTypes.SelectedIndex != -1)
             {              
-                // Assumes a type is still selected; a grade selection with no type selected would
-                // index with -1.
+                // Runs only while a type is still selected; a grade selection with no type selected
+                // is ignored.
                 DataRowView drv = cboWNTypes.Items[cboWNTypes.SelectedIndex] as DataRowView;
                 string wnType = drv[cboWNTypes.SelectedValuePath].ToString();
 
