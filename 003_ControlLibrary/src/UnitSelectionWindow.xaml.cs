@@ -163,10 +163,10 @@ namespace ControlLibrary
                 {
                 // Both ReadRegistry and WriteRegistry look in HKCU first, then HKLM, so a
                 // machine-wide key applies only when the user has none. The HKLM key is opened
-                // writable, so without write access there it throws and the exception is logged.
+                // read-only here, since it is only read.
                 RegistryKey myKey = Registry.CurrentUser.OpenSubKey(UnitsRegistryPath, true);
                 if (myKey == null)
-                    myKey = Registry.LocalMachine.OpenSubKey(UnitsRegistryPath, true);
+                    myKey = Registry.LocalMachine.OpenSubKey(UnitsRegistryPath, false);
 
                 if (myKey == null)
                     {
@@ -294,8 +294,10 @@ namespace ControlLibrary
             try
                 {
                 RegistryKey myKey = Registry.CurrentUser.OpenSubKey(UnitsRegistryPath, true);
+                // Without write access to the machine key, a per-user key is created instead.
                 if (myKey == null)
-                    myKey = Registry.LocalMachine.OpenSubKey(UnitsRegistryPath, true);
+                    try { myKey = Registry.LocalMachine.OpenSubKey(UnitsRegistryPath, true); }
+                    catch (System.Security.SecurityException) { }
 
                 if (myKey == null)
                     {
@@ -305,8 +307,8 @@ namespace ControlLibrary
 
 
                 // A combo with nothing selected gives a null SelectedValue. SetValue throws on
-                // null, the exception is logged, and the values after it in this run are not
-                // written.
+                // null, the exception is logged and shown by OK, and the values after it in this
+                // run are not written.
                 myKey.SetValue(LengthUnit, cboLengthScale.SelectedValue, RegistryValueKind.String);
                 myKey.SetValue(LengthFormat, cboLengthFormat.SelectedValue, RegistryValueKind.String);
                 myKey.SetValue(LengthPrec, cboLengthPrecision.SelectedValue, RegistryValueKind.String);
@@ -420,6 +422,7 @@ namespace ControlLibrary
             catch (Exception e)
                 {
                 Utilities.LogException(e);
+                throw;
                 }
             
             }
@@ -843,8 +846,15 @@ namespace ControlLibrary
             }
         private void btnOK_Click(object sender, RoutedEventArgs e)
             {
-            WriteRegistry();
-            CloseThisFromTaskbar();
+            try
+                {
+                WriteRegistry();
+                CloseThisFromTaskbar();
+                }
+            catch (Exception ex)
+                {
+                BridetraMessageBox.Show(ex.Message, Application.Current.MainWindow.Title, MessageBoxImage.Error);
+                }
             }
 
         /// <summary>
