@@ -288,9 +288,10 @@ namespace ControlLibrary
 
             expander.HorizontalContentAlignment = HorizontalAlignment.Stretch;
 
-            // Whitespace is removed because FrameworkElement.Name must be a valid identifier, for
-            // example "Hollow Sections" becomes "HollowSections".
-            string expanderName = Regex.Replace(name, "\\s", "");
+            // Non-word characters are removed and a leading digit gets an underscore, because
+            // FrameworkElement.Name must be a valid identifier, for example "Hollow Sections"
+            // becomes "HollowSections".
+            string expanderName = Regex.Replace(Regex.Replace(name, "\\W", ""), "^(?=\\d)", "_");
             expander.Name = expanderName;
 
             Grid grid = new Grid();
@@ -690,6 +691,8 @@ namespace ControlLibrary
                             }
 
                             AvailableItemsList.MouseDoubleClick += new MouseButtonEventHandler(AvailableItemsList_MouseDoubleClick);
+                            item.TableID = tableID; //update the struct to reflect the current table
+                            item.databaseName = databaseName;
                             AvailableItemsList.Tag = item;
                         }
 
