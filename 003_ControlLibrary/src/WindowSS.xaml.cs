@@ -90,28 +90,28 @@ namespace ControlLibrary
 
         /// <summary>
         /// Defaults apply for any value missing from the registry; the current user key is tried
-        /// first, then the local machine key. A failure leaves the unit sets unset and is only
-        /// logged.
+        /// first, then the local machine key. A failure is only logged, and the unit sets are then
+        /// built from the defaults and any values read before it.
         /// </summary>
         private void SetUnits()
 		{
+			int lengthFormat = 3;
+			int lengthPrec = 3;
+			int bu = 5;
+			double lengthFactor = 1.0;
+			int weightPrec = 111;
+			int weightFormat = 1009;
+			int weightBU = 1009;
+			double weightFactor = 1.0;
 			try
 			{
-				int lengthFormat = 3;
-				int lengthPrec = 3;
-				int bu = 5;
-				double lengthFactor = 1.0;
-				int weightPrec = 111;
-				int weightFormat = 1009;
-				int weightBU = 1009;
-				double weightFactor = 1.0;
 				
 				// Open the key which contains the unit settings.	
                 RegistryKey currentUser = Registry.CurrentUser.OpenSubKey(UnitSelectionWindow.UnitsRegistryPath, true);
 				
                 if (currentUser == null)
                 {
-                    currentUser = Registry.LocalMachine.OpenSubKey(UnitSelectionWindow.UnitsRegistryPath, true);
+                    currentUser = Registry.LocalMachine.OpenSubKey(UnitSelectionWindow.UnitsRegistryPath, false);
                 }
 								
 				if (currentUser != null)
@@ -125,25 +125,25 @@ namespace ControlLibrary
 					}
 					
 					sReturn = (string)currentUser.GetValue(UnitSelectionWindow.LengthFormat);
-					if (sReturn != "")
+					if (!string.IsNullOrEmpty(sReturn))
 					{
 						lengthFormat = Convert.ToInt32(sReturn);
 					}
 					
 					sReturn = (string)currentUser.GetValue(UnitSelectionWindow.LengthPrec);
-					if (sReturn != "")
+					if (!string.IsNullOrEmpty(sReturn))
 					{
 						lengthPrec = Convert.ToInt32(sReturn);
 					}
 					
 					sReturn = (string)currentUser.GetValue(UnitSelectionWindow.LengthBU);
-					if (sReturn != "")
+					if (!string.IsNullOrEmpty(sReturn))
 					{
 						bu = Convert.ToInt32(sReturn);
 					}
 
 					sReturn = (string)currentUser.GetValue(UnitSelectionWindow.LengthFactor);
-					if (sReturn != "")
+					if (!string.IsNullOrEmpty(sReturn))
 					{
 						lengthFactor = Convert.ToDouble(sReturn);
 					}
@@ -155,40 +155,40 @@ namespace ControlLibrary
 					}
 					
 					sReturn = (string)currentUser.GetValue(UnitSelectionWindow.WeightPrec);
-					if (sReturn != "")
+					if (!string.IsNullOrEmpty(sReturn))
 					{
 						weightPrec = Convert.ToInt32(sReturn);
 					}
 					
 					sReturn = (string)currentUser.GetValue(UnitSelectionWindow.WeightFormat);
-					if (sReturn != "")
+					if (!string.IsNullOrEmpty(sReturn))
 					{
 						weightFormat = Convert.ToInt32(sReturn);
 					}
 					sReturn = (string)currentUser.GetValue(UnitSelectionWindow.WeightBU);
-					if (sReturn != "")
+					if (!string.IsNullOrEmpty(sReturn))
 					{
 						weightBU = Convert.ToInt32(sReturn);
 					}
 					
 					sReturn = (string)currentUser.GetValue(UnitSelectionWindow.WeightFactor);
-					if (sReturn != "")
+					if (!string.IsNullOrEmpty(sReturn))
 					{
 						weightFactor = Convert.ToDouble(sReturn);
 					}
 					currentUser.Close();
 				}
 				
-				// assign the values
-				unitSetDistance = new UnitsSet();
-				unitSetDistance.SetUnit(Unit.eUnitType.LENGTH, (Unit.eSystemUnits)bu, lengthPrec, (Unit.eSystemRepresentation)lengthFormat, lengthFactor);
-				unitSetWeight = new UnitsSet();
-				unitSetWeight.SetUnit(Unit.eUnitType.FORCE, (Unit.eSystemUnits)weightBU, weightPrec, (Unit.eSystemRepresentation)weightFormat, weightFactor);
 			}
 			catch (Exception e)
 			{
 				Utility.LogException(e);
 			}
+			// assign the values
+			unitSetDistance = new UnitsSet();
+			unitSetDistance.SetUnit(Unit.eUnitType.LENGTH, (Unit.eSystemUnits)bu, lengthPrec, (Unit.eSystemRepresentation)lengthFormat, lengthFactor);
+			unitSetWeight = new UnitsSet();
+			unitSetWeight.SetUnit(Unit.eUnitType.FORCE, (Unit.eSystemUnits)weightBU, weightPrec, (Unit.eSystemRepresentation)weightFormat, weightFactor);
 		}
 
 		/// <summary>
@@ -455,14 +455,15 @@ namespace ControlLibrary
         }
 
         /// <summary>
-        /// Whitespace is removed from the name because a WPF element Name cannot contain spaces.
+        /// Non-word characters are removed from the name and a leading digit gets an underscore,
+        /// because a WPF element Name must be a valid identifier.
         /// </summary>
         private Expander CreateDynamicExpanderPanel(string name)
         {
             Expander exp = new Expander();
             exp.Style = (Style)FindResource("PreffSizesExpanderMaster");
 
-            String modifiedName = Regex.Replace(name, @"\s", "");
+            String modifiedName = Regex.Replace(Regex.Replace(name, @"\W", ""), @"^(?=\d)", "_");
             exp.Name = modifiedName;
             StackPanel stackPanelName = new StackPanel();
             stackPanelName.Orientation = Orientation.Horizontal;
@@ -706,6 +707,8 @@ namespace ControlLibrary
                             if (dr.Length == 0)
                             {
                                 string dispDiam = d.txtDisplDiameter.Text;
+                                double along = Convert.ToDouble(d.txtAlong.Text);
+                                double across = Convert.ToDouble(d.txtAcross.Text);
                                 DataRow newrow = StudDiameters.NewRow();
                                 astBase.CreateStudDiametersRow(newrow, diameter, dispDiam);
                                 StudDiameters.Rows.Add(newrow);
@@ -716,8 +719,6 @@ namespace ControlLibrary
                                 if (dr.Length == 0)
                                 {
                                     DataRow drnew = StudDiameterParameters.NewRow();
-                                    double along = Convert.ToDouble(d.txtAlong.Text);
-                                    double across = Convert.ToDouble(d.txtAcross.Text);
                                     astBase.CreateStudDiameterParametersRow(drnew, diameter, increment, along, across);
                                     StudDiameterParameters.Rows.Add(drnew);
                                     astBase.SaveStudDiameterParametersTable(StudDiameterParameters);
@@ -1326,8 +1327,8 @@ namespace ControlLibrary
 
                         astBase.ImportStudEditorStuds(folderDlg.FileName);
                         this.StudSources = astBase.GetSourcesTable();
-                        this.StudDiameters = astBase.GetDiametersTable();
-                        this.StudGrades = astBase.GetGradeTable();
+                        this.StudDiameters = astBase.GetStudDiametersTable();
+                        this.StudGrades = astBase.GetStudGradeTable();
                         this.StudSettings = astBase.GetSetBoltsTable();
                         this.StudSettingsConv = astBase.GetConvertedSetBoltsTable(unitSetDistance, unitSetWeight);
                         LoadBolts();
@@ -1462,7 +1463,7 @@ namespace ControlLibrary
         {
             if (!IsNewStud)
             {
-                if (cboStudGrade.SelectedIndex != -1)
+                if (cboStudGrade.SelectedIndex != -1 && cboStudName.SelectedIndex != -1)
                 {
                     // 0 stands for no previous diameter; restoring SelectedValue 0 simply selects
                     // nothing when no such key exists.
