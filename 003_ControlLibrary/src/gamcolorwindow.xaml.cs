@@ -141,7 +141,7 @@ namespace ControlLibrary
                     Color c2 = Colors.Yellow;
                     return new RgbData() { red = c2.R, green = c2.G, blue = c2.B };
                 case 3:
-                    Color c3 = Colors.Green;
+                    Color c3 = Colors.Lime;
                     return new RgbData() { red = c3.R, green = c3.G, blue = c3.B };
                 case 4:
                     Color c4 = Colors.Cyan;
