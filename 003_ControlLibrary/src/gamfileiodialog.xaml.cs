@@ -46,6 +46,12 @@ namespace ControlLibrary
                                                   ref SHFILEINFO psfi,
                                                   int cbFileInfo,
                                                   uint uFlags);
+
+        [DllImport("user32.dll")]
+        private static extern bool DestroyIcon(IntPtr hIcon);
+
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
         /// <summary>
         /// A panel entry keeps its file system info, so a click handler can read the path and tell
         /// folders from files.
@@ -234,9 +240,21 @@ namespace ControlLibrary
                     SHGFI_ICON);
 
             System.Drawing.Icon myIcon = System.Drawing.Icon.FromHandle(info.hIcon);
-            return Imaging.CreateBitmapSourceFromHBitmap(
-                myIcon.ToBitmap().GetHbitmap(), IntPtr.Zero, Int32Rect.Empty,
-                BitmapSizeOptions.FromEmptyOptions());
+            System.Drawing.Bitmap bmp = myIcon.ToBitmap();
+            IntPtr hBitmap = bmp.GetHbitmap();
+            try
+            {
+                return Imaging.CreateBitmapSourceFromHBitmap(
+                    hBitmap, IntPtr.Zero, Int32Rect.Empty,
+                    BitmapSizeOptions.FromEmptyOptions());
+            }
+            finally
+            {
+                DeleteObject(hBitmap);
+                bmp.Dispose();
+                myIcon.Dispose();
+                DestroyIcon(info.hIcon);
+            }
         }
 
         /// <summary>
@@ -304,7 +322,7 @@ namespace ControlLibrary
                         // from extensionList. The match is an exact string compare against
                         // FileInfo.Extension, which includes the dot, so ".txt" matches "a.txt"
                         // but not "a.TXT". Folders are always listed, whatever the filter.
-                        if (f.Extension == extensionList[CbExtension.SelectedIndex])
+                        if (CbExtension.SelectedIndex < 0 || f.Extension == extensionList[CbExtension.SelectedIndex])
                             PanelFolder.Children.Add(CreatePanelItem(f, src));
                     }
 
@@ -464,6 +482,7 @@ namespace ControlLibrary
         /// <param name="e"></param>
         private void CloseClick(Object sender, RoutedEventArgs e)
         {
+            selectedFile = string.Empty;
             Close();
             e.Handled = true;
         }
@@ -480,14 +499,14 @@ namespace ControlLibrary
                 case Key.Back:
                     // Backspace inside the file name or new folder box edits the text and must not
                     // move to the parent folder.
-                    if (EditFileName.IsFocused || EditNewFolder.IsFocused)  //Exceptions
+                    if (EditFileName.IsFocused || EditNewFolder.IsFocused || EditPath.IsFocused)  //Exceptions
                         return;
                     ParentFolderClicked(null, null);
                     break;
                 case Key.Return:
                     // Return in the new folder box is handled by EditNewFolderKeyUp, which creates
                     // the folder, so it must not also confirm the dialog.
-                    if (!EditNewFolder.IsFocused)  //Exception
+                    if (!EditNewFolder.IsFocused && !EditPath.IsFocused)  //Exception
                         BnOkClick(null, null);
                     break;
                 case Key.Escape:
@@ -495,6 +514,7 @@ namespace ControlLibrary
                     // dialog.
                     if (EditNewFolder.IsFocused)  //Exceptions
                         return;
+                    selectedFile = string.Empty;
                     Close();
                     break;
             }
@@ -518,7 +538,7 @@ namespace ControlLibrary
 
                 if (!File.Exists(selectedFile)) {
                     FileInfo file = new FileInfo(selectedFile);
-                    if (string.IsNullOrEmpty(file.Extension))
+                    if (string.IsNullOrEmpty(file.Extension) && CbExtension.SelectedIndex >= 0)
                         selectedFile += extensionList[CbExtension.SelectedIndex];
                 }
             }
