@@ -55,16 +55,46 @@ namespace Welvidex.ProjectExplorer
         {
             switch (message)
             {
-                // Relayouts the current controls from Utils, whatever control was passed; this
-                // case does not go through the dispatcher.
+                // Relayouts the current controls from Utils, whatever control was passed; each
+                // relayout runs on that control's dispatcher.
                 case MessageUpdateProjectExplorer:
-                    if (null != Utils.CurrentStructuresControl)
                     {
-                        Utils.CurrentStructuresControl.UpdateLayout();
-                    }
-                    if (null != Utils.CurrentWorkPlanesControl)
-                    {
-                        Utils.CurrentWorkPlanesControl.UpdateLayout();
+                        var currentStructuresControl = Utils.CurrentStructuresControl;
+                        if (null != currentStructuresControl)
+                        {
+                            if (currentStructuresControl.Dispatcher.CheckAccess())
+                            {
+                                currentStructuresControl.UpdateLayout();
+                            }
+                            else
+                            {
+                                currentStructuresControl.Dispatcher.Invoke(new Action(
+                                    () =>
+                                    {
+                                        currentStructuresControl.UpdateLayout();
+                                    }
+                                    )
+                                );
+                            }
+                        }
+                        var currentWorkPlanesControl = Utils.CurrentWorkPlanesControl;
+                        if (null != currentWorkPlanesControl)
+                        {
+                            if (currentWorkPlanesControl.Dispatcher.CheckAccess())
+                            {
+                                currentWorkPlanesControl.UpdateLayout();
+                            }
+                            else
+                            {
+                                currentWorkPlanesControl.Dispatcher.Invoke(new Action(
+                                    () =>
+                                    {
+                                        currentWorkPlanesControl.UpdateLayout();
+                                    }
+                                    )
+                                );
+                            }
+                        }
                     }
                     break;
 
