@@ -121,7 +121,7 @@ namespace Welvidex.ProjectExplorer
         {
             try
             {
-                if (MyUnits.GetUnit(Unit.eUnitType.kLength).IsValid(Text))
+                if (MyUnits == null || MyUnits.GetUnit(Unit.eUnitType.kLength).IsValid(Text))
                 {
                     if (MyUnits != null)
                     {
