@@ -104,8 +104,8 @@ namespace Welvidex.ProjectExplorer
             string sDisplay = sName;
             try
             {
-                // If anything throws before EndSafeCode, the safe block is left open and the
-                // caller gets the bare name.
+                // If anything throws before EndSafeCode, HandleSafeCode deals with the open safe
+                // block and the caller gets the bare name.
                 LocalTransactionManager.BeginSafeCode();
 
                 GCSNetLib.LevelObject level = ProjectExplorerInquirer.GetLevelObject(tvParent.StructuresControlParent.treeViewStructure.ActiveItemName, sName);
@@ -129,7 +129,7 @@ namespace Welvidex.ProjectExplorer
             }
             catch (Exception exception)
             {
-                ExceptionHandler.Handle(exception);
+                ExceptionHandler.HandleSafeCode(exception);
             }
 
             return sDisplay;
