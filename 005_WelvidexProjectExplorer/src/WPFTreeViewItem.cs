@@ -106,9 +106,9 @@ namespace Welvidex.ProjectExplorer
 
                 if (item != null)
                 {
-                    // A plain click on the icon toggles on/off; with Ctrl held the click is left
-                    // for selection handling elsewhere.
-                    if (e.Source.GetType().Name == "Image" && !WPFParentTree.CtrlPressed)
+                    // A plain click on this item's own icon, not a nested item's, toggles on/off;
+                    // with Ctrl held the click is left for selection handling elsewhere.
+                    if (e.Source.GetType().Name == "Image" && ((FrameworkElement)e.Source).Parent == item.Header && !WPFParentTree.CtrlPressed)
                     {
                         bool bOn = true;
 
