@@ -1308,7 +1308,7 @@ namespace Welvidex.ProjectExplorer
       }
       catch( System.Exception ex )
       {
-        ExceptionHandler.Handle( ex );
+        ExceptionHandler.HandleSafeCode( ex );
       }
     }
 
