@@ -56,10 +56,13 @@ namespace Welvidex.ProjectExplorer
                 IntPtr structureManager = ProjectExplorerInquirer.GetCurrentBuildingStructureManager();
                 if (AcadUtilities.isActiveLayoutModel() == true)
                 {
-                    workPlaneControl = new WorkPlanesControl(parentControlBarHandle, single, collapsed);
-                    // Add throws on a duplicate key, so this path depends on the lookup having
-                    // just missed for the same manager.
-                    buildingWorkPlanesMap.Add(structureManager, workPlaneControl);
+                    // A control already mapped to this manager (including a zero manager, which
+                    // the lookup skips) is reused, so Add only runs for a new key.
+                    if (!buildingWorkPlanesMap.TryGetValue(structureManager, out workPlaneControl))
+                    {
+                        workPlaneControl = new WorkPlanesControl(parentControlBarHandle, single, collapsed);
+                        buildingWorkPlanesMap.Add(structureManager, workPlaneControl);
+                    }
                 }
                 else
                 {
