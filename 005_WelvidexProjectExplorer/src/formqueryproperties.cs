@@ -47,6 +47,7 @@ namespace Welvidex.ProjectExplorer
             this.ControlNameValue.Text = queryName;
 
             this.ControlNameText.IsEnabled = isPanelLocked == false;
+            this.ControlNameValue.IsEnabled = isPanelLocked == false;
         }
 
         #endregion
