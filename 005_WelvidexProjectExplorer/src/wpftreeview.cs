@@ -3558,7 +3558,7 @@ namespace Welvidex.ProjectExplorer
 
                     if (tvi != null)
                     {
-                        if (includeFolders)
+                        if (!includeFolders)
                         {
                             if (tvi.HasStatus(TreeViewItemStatus.kFolder) == false)
                             {
