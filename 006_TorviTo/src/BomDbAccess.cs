@@ -906,7 +906,7 @@ namespace TorviTo
         /// Deletion order matters: first the linked data template named in the Data column, then
         /// the XML definition, then the template row itself. For a project template, each step
         /// first checks whether a report still references it. If one does, a message is shown and
-        /// false is returned, which can leave the data template already deleted.
+        /// false is returned before anything is deleted.
         /// </summary>
         static public bool RemoveTemplateFromDatabase(eReportLocation location, Int32 templateNewKey)
         {
@@ -948,7 +948,7 @@ namespace TorviTo
                 {
                     if (eReportLocation.kProject == location)
                     {
-                        if (-1 != AstorCurrentProject.Instance.getReportsKey(templateData))
+                        if (-1 != AstorCurrentProject.Instance.getReportsKey(templateData) || -1 != AstorCurrentProject.Instance.getReportsKey(templateNewKey))
                         {
                             MessageBox.Show(errmsgProjectTemplate, templateName);
                             return false;
@@ -1134,9 +1134,10 @@ namespace TorviTo
             else
             {
                 // A path that does not exist drops the project connection, so IsProjectDbAvailable
-                // becomes false. m_strProjectDatabaseName keeps its old value, so a later Init
-                // with that same path finds the names equal and leaves m_project null.
+                // becomes false. m_strProjectDatabaseName is cleared, so a later Init with an
+                // existing path registers the project again.
                 m_project = null;
+                m_strProjectDatabaseName = "";
             }
 
             // check for multiple calls
