@@ -341,8 +341,13 @@ namespace TorviTo
                   oNode.InnerText = m_nUseExplodedBoltAssemblies.ToString();
                   break;
                case "Separator":
-                  // Writes the character code of the first character; an empty separator throws
-                  // here.
+                  // Writes the character code of the first character; an empty separator is
+                  // written as empty text.
+                  if (string.IsNullOrEmpty(m_strSeparator))
+                  {
+                     oNode.InnerText = "";
+                     break;
+                  }
                   long value = m_strSeparator[0];
                   oNode.InnerText = value.ToString();
                   break;
