@@ -145,10 +145,6 @@ namespace TorviTo
 			NodeList = XmlSrc.SelectNodes("part/coatingInside");
 			if(NodeList.Count>0)
 			{
-				// When a coatingInside element exists, the bolt total is reset to the unit count
-				// and the multiplication by Quantity above no longer holds. Example: 5 bolts per
-				// part and quantity 3 give 15 above, but only 5 once this branch runs.
-				totalNumberOfBolts = unitNumberOfBolts;
 				coatingInside = NodeList.Item(0).InnerText;
 			}
 
@@ -1154,13 +1150,12 @@ Subroutine to generate calculation xml string content for the Part objects
 			writer.WriteElementString("IUnitPaint", System.Xml.XmlConvert.ToString(UnitPaint));
 			mySummaryInfo.AddChildValue("IUnitPaint", UnitPaint);
 
-			// These multiply by m_mainPartQuantity itself, not by GetMainpartQuantity(), so a zero
-			// main part quantity zeroes the global totals. They also change the fields in place,
-			// so a second call scales them again.
-			GlobalWeight *= m_mainPartQuantity;
-			GlobalExactWeight *= m_mainPartQuantity;
-			GlobalPaint *= m_mainPartQuantity;
-			GlobalPrice *= m_mainPartQuantity;
+			// These multiply by GetMainpartQuantity(), so a zero main part quantity counts as
+			// one. They also change the fields in place, so a second call scales them again.
+			GlobalWeight *= GetMainpartQuantity();
+			GlobalExactWeight *= GetMainpartQuantity();
+			GlobalPaint *= GetMainpartQuantity();
+			GlobalPrice *= GetMainpartQuantity();
 			
 			writer.WriteElementString("IGlobalWeight",  System.Xml.XmlConvert.ToString( GlobalWeight));
 			mySummaryInfo.AddChildValue("IGlobalWeight", GlobalWeight);
