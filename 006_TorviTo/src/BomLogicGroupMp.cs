@@ -270,7 +270,7 @@ namespace TorviTo
 			writer.WriteElementString("MAExactWeight", XmlConvert.ToString(parent.m_dfUnitExactWeight));
 			writer.WriteElementString("MAPaint", XmlConvert.ToString(parent.m_dfUnitPaint));
 			writer.WriteElementString("MAAmount", parent.m_nUnitAmount.ToString());
-			writer.WriteElementString("MAPrice", XmlConvert.ToString(m_dfUnitPrice));
+			writer.WriteElementString("MAPrice", XmlConvert.ToString(parent.m_dfUnitPrice));
 			foreach (System.Collections.Generic.KeyValuePair<string,object> attrib in m_EvaluatedMappingAttrs.getDictionary())
 			{
 				// A '#' in a mapping name is replaced with "XXX" because '#' is not allowed in an
