@@ -76,9 +76,12 @@ public class BomLogicHeader
         // negative value.
         int year = System.DateTime.Today.Year - 2000;
 
-        // Unlike Date, Time is written even for automatic tests, so that output still changes
+        // Like Date, Time is left out for automatic tests, since it changes
         // between runs.
-        writer.WriteElementString("Time", System.DateTime.Now.ToShortTimeString());
+        if (!BomUtils.AutomaticTests)
+        {
+            writer.WriteElementString("Time", System.DateTime.Now.ToShortTimeString());
+        }
         // ShortDate is day, month, year as two digits each, e.g. 5 March 2024 gives "050324".
         writer.WriteElementString("ShortDate", string.Format("{0:d02}{1:d02}{2:d02}",	System.DateTime.Today.Day, 
 			System.DateTime.Today.Month, year));
