@@ -89,13 +89,12 @@ namespace TorviTo
 
 
             // Each id in the other item's comma list is appended only when this item's list does
-            // not already contain it as a substring. So an id that is part of a longer id already
-            // present is never added. For example, with the list "12" and incoming "1", nothing is
-            // appended.
+            // not already hold it as a whole entry. For example, with the list "12" and incoming
+            // "1", "1" is appended.
             string[] icamsUsedIds = other.m_myItem.UpdReqUsedIds.Split(new Char[] { ',' });	//multiple selected icams (or icamPPs)
             foreach (string strUsedICam in icamsUsedIds)
             {
-                if (!m_myItem.UpdReqUsedIds.Contains(strUsedICam))
+                if (Array.IndexOf(m_myItem.UpdReqUsedIds.Split(new Char[] { ',' }), strUsedICam) < 0)
                         m_myItem.UpdReqUsedIds += ("," + strUsedICam);
             }
         }
@@ -833,59 +832,72 @@ namespace TorviTo
                         currentSorting.SortType[i] = eSortType.kNumericOnly;
                         break;
                     case "IMNum":
-                        // MainPart is used without a null check in all of these IM columns. This
-                        // differs from writeXml_TemplateSpecificData, which skips them when
-                        // MainPart is null.
+                        // Like writeXml_TemplateSpecificData, these IM columns are skipped when
+                        // MainPart is null, so the key stays null.
+                        if (null == m_myItem.MainPart) { break; }
                         m_myItem.strLexSort[i] = m_myItem.MainPart.Num;
                         currentSorting.SortType[i] = eSortType.kAlphaNumeric;
                         break;
                     case "IMName":
+                        if (null == m_myItem.MainPart) { break; }
                         m_myItem.strLexSort[i] = m_myItem.MainPart.BasePartName;
                         break;
                     case "IMAssembly":
+                        if (null == m_myItem.MainPart) { break; }
                         m_myItem.strLexSort[i] = m_myItem.MainPart.AssemblyName;
                         break;
                     case "IMQuantity":
+                        if (null == m_myItem.MainPart) { break; }
                         m_myItem.strLexSort[i] = m_myItem.MainPart.Quantity.ToString();
                         currentSorting.SortType[i] = eSortType.kNumericOnly;
                         break;
                     case "IMUnitWeight":
+                        if (null == m_myItem.MainPart) { break; }
                         m_myItem.strLexSort[i] = m_myItem.MainPart.UnitWeight.ToString();
                         currentSorting.SortType[i] = eSortType.kNumericOnly;
                         break;
                     case "IMUnitPaint":
+                        if (null == m_myItem.MainPart) { break; }
                         m_myItem.strLexSort[i] = m_myItem.MainPart.UnitPaint.ToString();
                         currentSorting.SortType[i] = eSortType.kNumericOnly;
                         break;
                     case "IMTotalWeight":
+                        if (null == m_myItem.MainPart) { break; }
                         m_myItem.strLexSort[i] = m_myItem.MainPart.TotalWeight.ToString();
                         currentSorting.SortType[i] = eSortType.kNumericOnly;
                         break;
                     case "IMTotalExactWeight":
+                        if (null == m_myItem.MainPart) { break; }
                         m_myItem.strLexSort[i] = m_myItem.MainPart.TotalExactWeight.ToString();
                         currentSorting.SortType[i] = eSortType.kNumericOnly;
                         break;
                     case "IMTotalAmount":
+                        if (null == m_myItem.MainPart) { break; }
                         m_myItem.strLexSort[i] = m_myItem.MainPart.TotalAmount.ToString();
                         currentSorting.SortType[i] = eSortType.kNumericOnly;
                         break;
                     case "IMTotalPaint":
+                        if (null == m_myItem.MainPart) { break; }
                         m_myItem.strLexSort[i] = m_myItem.MainPart.TotalPaint.ToString();
                         currentSorting.SortType[i] = eSortType.kNumericOnly;
                         break;
                     case "IMUnitAmount":
+                        if (null == m_myItem.MainPart) { break; }
                         m_myItem.strLexSort[i] = m_myItem.MainPart.UnitAmount.ToString();
                         currentSorting.SortType[i] = eSortType.kNumericOnly;
                         break;
                     case "IMX":
+                        if (null == m_myItem.MainPart) { break; }
                         m_myItem.strLexSort[i] = m_myItem.MainPart.xCollision.ToString();
                         currentSorting.SortType[i] = eSortType.kNumericOnly;
                         break;
                     case "IMY":
+                        if (null == m_myItem.MainPart) { break; }
                         m_myItem.strLexSort[i] = m_myItem.MainPart.yCollision.ToString();
                         currentSorting.SortType[i] = eSortType.kNumericOnly;
                         break;
                     case "IMZ":
+                        if (null == m_myItem.MainPart) { break; }
                         m_myItem.strLexSort[i] = m_myItem.MainPart.zCollision.ToString();
                         currentSorting.SortType[i] = eSortType.kNumericOnly;
                         break;
