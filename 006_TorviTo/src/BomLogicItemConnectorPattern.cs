@@ -166,7 +166,7 @@ namespace TorviTo
             attrSet.AddAttr("IClass", item.ItemClass);
             attrSet.AddAttr("IDStV", item.DStV);
             attrSet.AddAttr("IStandard", item.StandardKey);
-            attrSet.AddAttr("IDiameter", bomUnits.astUnitOfWeight.getDisplayString(item.Diameter, bomUnits.TrimLastZeros));
+            attrSet.AddAttr("IDiameter", bomUnits.astUnitOfDistance.getDisplayString(item.Diameter, bomUnits.TrimLastZeros));
             // SetAttr is used for ILength rather than AddAttr, unlike the other attributes here.
             attrSet.SetAttr("ILength", bomUnits.astUnitOfDistance.getDisplayString(item.BoltLength, bomUnits.TrimLastZeros));
             attrSet.AddAttr("IRadius", bomUnits.astUnitOfDistance.getDisplayString(item.Radius, bomUnits.TrimLastZeros));
@@ -195,18 +195,18 @@ namespace TorviTo
             attrSet.AddAttr("IClass", item.ItemClass);
             attrSet.AddAttr("IDStV", item.DStV);
             attrSet.AddAttr("IStandard", item.StandardKey);
-            attrSet.AddAttr("IDiameter", bomUnits.astUnitOfWeight.getDisplayString(item.Diameter, bomUnits.TrimLastZeros));
+            attrSet.AddAttr("IDiameter", bomUnits.astUnitOfDistance.getDisplayString(item.Diameter, bomUnits.TrimLastZeros));
             attrSet.SetAttr("ILength", bomUnits.astUnitOfDistance.getDisplayString(item.BoltLength, bomUnits.TrimLastZeros));
             attrSet.AddAttr("IRadius", bomUnits.astUnitOfDistance.getDisplayString(item.Radius, bomUnits.TrimLastZeros));
             attrSet.AddAttr("IMaterial", item.MaterialName);
             attrSet.AddAttr("IQuantity", m_nQuantity);
-            attrSet.AddAttr("IWeight", bomUnits.astUnitOfDistance.getDisplayString(m_dfWeight, bomUnits.TrimLastZeros));
-            attrSet.AddAttr("ITotalWeight", bomUnits.astUnitOfDistance.getDisplayString(m_dfTotalWeight, bomUnits.TrimLastZeros));
-            attrSet.AddAttr("ITotalExactWeight", bomUnits.astUnitOfDistance.getDisplayString(m_dfTotalExactWeight, bomUnits.TrimLastZeros));
-            attrSet.AddAttr("IUnitWeight", bomUnits.astUnitOfDistance.getDisplayString(m_dfWeight, bomUnits.TrimLastZeros));
-            attrSet.AddAttr("IUnitExactWeight", bomUnits.astUnitOfDistance.getDisplayString(m_dfExactWeight, bomUnits.TrimLastZeros));
-            attrSet.AddAttr("IGlobalWeight", bomUnits.astUnitOfDistance.getDisplayString(m_dfGroupWeight, bomUnits.TrimLastZeros));
-            attrSet.AddAttr("IGlobalExactWeight", bomUnits.astUnitOfDistance.getDisplayString(m_dfGroupExactWeight, bomUnits.TrimLastZeros));
+            attrSet.AddAttr("IWeight", bomUnits.astUnitOfWeight.getDisplayString(m_dfWeight, bomUnits.TrimLastZeros));
+            attrSet.AddAttr("ITotalWeight", bomUnits.astUnitOfWeight.getDisplayString(m_dfTotalWeight, bomUnits.TrimLastZeros));
+            attrSet.AddAttr("ITotalExactWeight", bomUnits.astUnitOfWeight.getDisplayString(m_dfTotalExactWeight, bomUnits.TrimLastZeros));
+            attrSet.AddAttr("IUnitWeight", bomUnits.astUnitOfWeight.getDisplayString(m_dfWeight, bomUnits.TrimLastZeros));
+            attrSet.AddAttr("IUnitExactWeight", bomUnits.astUnitOfWeight.getDisplayString(m_dfExactWeight, bomUnits.TrimLastZeros));
+            attrSet.AddAttr("IGlobalWeight", bomUnits.astUnitOfWeight.getDisplayString(m_dfGroupWeight, bomUnits.TrimLastZeros));
+            attrSet.AddAttr("IGlobalExactWeight", bomUnits.astUnitOfWeight.getDisplayString(m_dfGroupExactWeight, bomUnits.TrimLastZeros));
             attrSet.AddAttr("IGlobalQuantity", m_nGroupQuantity);
 
             // Filling items
