@@ -144,8 +144,8 @@ namespace TorviTo
           XmlAttribute AttributeX = BomUtils.FindAttributeByName(localNodeList[0].Attributes, "x");
           if (AttributeX != null)
           {
-            // double.Parse uses the current culture, so a decimal point in the export may be
-            // misread on systems with a comma separator.
+            // double.Parse uses the current culture, whose decimal separator AsAccess sets to
+            // "." on every locale.
             xCollision = double.Parse(AttributeX.Value);
           }
           XmlAttribute AttributeY = BomUtils.FindAttributeByName(localNodeList[0].Attributes, "y");
@@ -1034,6 +1034,7 @@ namespace TorviTo
       UnitWeight = 0;
       UnitPaint = 0;
       AmountBolts = 0;
+      AmountOfGratingConnectors = 0;
 
       // Both counters grow by separate amounts, so Quantity and XQuantity can differ after merging
       // even though the constructor starts them equal.
@@ -1197,10 +1198,9 @@ namespace TorviTo
             UnitAmount += item.Quantity;
             UnitTotalAmount += item.Quantity;
             TotalPrice += Quantity*item.Quantity*item.Price;
-            // UnitPrice accumulates the running TotalPrice rather than this item's price, so with
-            // two matching beams priced into totals of 4 and 6 the result is 4 + 10 = 14, not 10;
-            // any reordering of these lines changes the figure.
-            UnitPrice += TotalPrice;
+            // UnitPrice accumulates each item's quantity times its price, so two matching beams
+            // priced into totals of 4 and 6 give 10.
+            UnitPrice += item.Quantity*item.Price;
             UnitWeight += item.TotalWeight;
             UnitPaint += item.TotalPaint;
             AmountBolts += item.totalNumberOfBolts;
@@ -1219,7 +1219,7 @@ namespace TorviTo
           UnitAmount += item.Quantity;
           UnitTotalAmount += item.Quantity;
           TotalPrice += Quantity*item.Quantity*item.Price;
-          UnitPrice += TotalPrice;
+          UnitPrice += item.Quantity*item.Price;
           UnitWeight += item.TotalWeight;
           UnitPaint += item.TotalPaint;
           AmountBolts += item.totalNumberOfBolts;
@@ -1239,7 +1239,7 @@ namespace TorviTo
             UnitAmount += item.Quantity;
             UnitTotalAmount += item.Quantity;
             TotalPrice += Quantity*item.Quantity*item.Price;
-            UnitPrice += TotalPrice;
+            UnitPrice += item.Quantity*item.Price;
             UnitWeight += item.TotalWeight;
             UnitPaint += item.TotalPaint;
             AmountBolts += item.totalNumberOfBolts;
