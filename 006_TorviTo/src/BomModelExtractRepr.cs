@@ -391,8 +391,13 @@ namespace TorviTo
             XmlDocument xDomOrphans = (XmlDocument)bomXml.Clone();
 
             XmlNodeList parts = xDomOrphans.SelectNodes("//modelExtract/parts/part");
+            List<XmlNode> partNodes = new List<XmlNode>();
+            foreach (XmlNode partNode in parts)
+            {
+                partNodes.Add( partNode );
+            }
 
-            foreach (XmlNode node in parts )
+            foreach (XmlNode node in partNodes )
             {
                 XmlAttribute a = BomUtils.FindAttributeByName( node.Attributes, "class" );
                 string objectClass = "";
