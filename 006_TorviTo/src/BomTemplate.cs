@@ -696,8 +696,8 @@ namespace TorviTo
                         byte[] byteArray = new ASCIIEncoding().GetBytes(charArray);
                         tg.AddMetafileComment(byteArray);
                         rpt.Document.Pages[i].Draw(tg, r);
-                        mf.Dispose();
                         tg.Dispose();
+                        mf.Dispose();
                     }
                     g.ReleaseHdc(hdc);
                     g.Dispose();
