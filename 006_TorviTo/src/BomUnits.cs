@@ -158,10 +158,11 @@ namespace TorviTo
             astUnitsManager.setUnitOfArea(astUnitOfArea);
             astUnitsManager.getUnitOfArea(astUnitOfArea);
 
-            // This runs after astUnitOfDistance was set, so the manager's distance unit is left as
-            // the metric one when the method returns.
+            // This runs after astUnitOfDistance was set, so the manager's distance unit is set back
+            // to astUnitOfDistance once the metric one has been loaded.
             astUnitsManager.setUnitOfDistance(astUnitOfDistanceM);
             astUnitsManager.getUnitOfDistance(astUnitOfDistanceM);
+            astUnitsManager.setUnitOfDistance(astUnitOfDistance);
         }
 
         /// <summary>
