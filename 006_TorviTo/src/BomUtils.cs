@@ -141,8 +141,8 @@ namespace TorviTo
             } while (j < s1Len && i < s2Len);
 
             // Reached when all compared runs are equal; the shorter string wins. For "A1" and
-            // "A1B" with bSortUp true, this returns 3 - 2 = 1.
-            return bSortUp ? s2Len - s1Len : s1Len - s2Len;
+            // "A1B" with bSortUp true, this returns the sign of 3 - 2, which is 1.
+            return bSortUp ? Math.Sign(s2Len - s1Len) : Math.Sign(s1Len - s2Len);
         }
         //Utility function that compares BomItem with another, depending on the weight of all strings of each string array
         public static int BomItemIsLower(string[] s1, string[] s2, BomSorting sorting)
