@@ -810,6 +810,8 @@ namespace TorviTo
         public override bool isExplodable()
         {
             BoltTableInfo tableInfo = BomModelExtractRepr.m_Table.getAnchorTableInfo(this.BoltTableKey);
+            if (tableInfo == null)
+                return false;
             return tableInfo.explodable;
         }
 
@@ -820,6 +822,8 @@ namespace TorviTo
         public BomAnchorItem[] getAllFromAnchorSet()
         {
             BoltTableInfo tableInfo = BomModelExtractRepr.m_Table.getAnchorTableInfo(this.BoltTableKey);
+            if (tableInfo == null)
+                return new BomAnchorItem[0];
             int compCount = tableInfo.m_components.Count;
             BomAnchorItem[] anchors = new BomAnchorItem[compCount];
             for (int i = 0; i < compCount; i++)
