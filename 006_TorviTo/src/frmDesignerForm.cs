@@ -318,6 +318,7 @@ namespace TorviTo
 			{
 				arDesigner.Visible = false;
 				arDesigner.Enabled = false;
+				frmDstvControl.Visible = false;
 				saveToolStripMenuItem.Enabled = false;
 				mnusaveToolStripMenuItem.Enabled = false;
 				saveToolStripItem.Enabled = false;
@@ -327,7 +328,7 @@ namespace TorviTo
 				listTemplates.Visible = true;
 				btnUse.Enabled = false;
 			}
-			if (m_BomTemplate.IsDstvTemplate)
+			if (m_BomTemplate.IsDstvTemplate && newNode.Level >= 3)
 			{
 				if (doDesignerSaveAndLoad)
 				{
@@ -1156,7 +1157,7 @@ namespace TorviTo
 			if (m_BomTemplate.isValid )
 			{
 				arDesigner.ContextMenuStrip = cntxtMenu;
-				arDesigner.ContextMenuStrip.Show(this, new Point(MousePosition.X, MousePosition.Y));
+				arDesigner.ContextMenuStrip.Show(this, PointToClient(MousePosition));
 				isContextMenuOpen = true;
 			}
 		}
