@@ -88,8 +88,9 @@ namespace TorviTo
 
         /// <summary>
         /// Writes an &lt;Export Type="Welvidex"&gt; root with one &lt;Templates&gt; element, holding
-        /// a &lt;Template&gt; for each selected template that is valid. Invalid templates are
-        /// skipped without notice. Nothing is written if the save dialog is cancelled.
+        /// a &lt;Template&gt; for each selected template that is valid and holds its layout node.
+        /// Other templates are skipped without notice. Nothing is written if the save dialog is
+        /// cancelled.
         /// </summary>
         private void btnOk_Click(object sender, EventArgs e)
         {
@@ -115,7 +116,7 @@ namespace TorviTo
                     {
                         XmlNode node3 = document.CreateNode("element", "Template", "");
                         XmlAttribute attribute2 = document.CreateAttribute("name");
-                        attribute2.InnerXml = template.TemplateRunName;
+                        attribute2.Value = template.TemplateRunName;
                         node3.Attributes.Append(attribute2);
                         attribute2 = document.CreateAttribute("type");
                         BomDbKeyNamePair typeOfTemplate = BomDbAccess.getTypeOfTemplate(template.Location, template.TemplateKey);
@@ -150,8 +151,11 @@ namespace TorviTo
                                 node5.InnerXml = oldChild.OuterXml;
                             }
                         }
-                        node3.AppendChild(node5.FirstChild);
-                        newChild.AppendChild(node3);
+                        if (node5.FirstChild != null)
+                        {
+                            node3.AppendChild(node5.FirstChild);
+                            newChild.AppendChild(node3);
+                        }
                         element.AppendChild(newChild);
                     }
                 }
