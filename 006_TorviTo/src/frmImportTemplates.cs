@@ -103,9 +103,8 @@ namespace TorviTo
                 eBehave = eBehaviour.kOverwriteOld;
             }
             eBehaviour eBehaveDefault = eBehave;
-            // Item i of the list is matched to node i of the template node list. This holds only
-            // while no node was left out when the list was filled, that is every Template node has
-            // a name and no name repeats.
+            // Item i of the list is matched by name to the first Template node carrying that name,
+            // which is the node the list entry was made from.
             for (int i = 0; i < TemplatesList.Items.Count; i++)
             {
                 // Reset for every template, because a per-template answer in the question dialog
@@ -114,6 +113,7 @@ namespace TorviTo
                 if (TemplatesList.GetItemCheckState(i) == CheckState.Checked)
                 {
                     string strNameToSubmit = (string)TemplatesList.Items[i];
+                    System.Xml.XmlNode templateNode = FindTemplateNode(strNameToSubmit);
                     string strNameToVerify = strNameToSubmit;
                     // The lookup returns -1 when no template of that name exists in the target
                     // storage, otherwise the key of the existing template, which overwrite reuses.
@@ -123,15 +123,15 @@ namespace TorviTo
                     int nReportType = -1;
                     string strDesignation = "?";
                     int nCategory = -1;
-                    System.Xml.XmlAttribute attType = BomUtils.FindAttributeByName(m_TemplateXmlList[i].Attributes, "type");
+                    System.Xml.XmlAttribute attType = BomUtils.FindAttributeByName(templateNode.Attributes, "type");
                     if (attType != null) {
                         int.TryParse(attType.InnerXml, out nReportType);
                     }
-                    attType = BomUtils.FindAttributeByName(m_TemplateXmlList[i].Attributes, "typeName");
+                    attType = BomUtils.FindAttributeByName(templateNode.Attributes, "typeName");
                     if (attType != null) {
                         strDesignation = attType.InnerXml;
                     }
-                    attType = BomUtils.FindAttributeByName(m_TemplateXmlList[i].Attributes, "Category");
+                    attType = BomUtils.FindAttributeByName(templateNode.Attributes, "Category");
                     if (attType != null) {
                         int.TryParse(attType.InnerXml, out nCategory);
                     }
@@ -227,7 +227,7 @@ namespace TorviTo
                     // The declaration is prepended to the inner XML of the Template node so the
                     // stored text is a complete XML document.
                     string strTemplateExact = "<?xml version=\"1.0\" encoding=\"utf-16\"?>"
-                            + m_TemplateXmlList[i].InnerXml;
+                            + templateNode.InnerXml;
                     int nTemplateOption = 0;
                     string strTemplateInfo1 = "";
                     string strTemplateInfo2 = "";
@@ -328,6 +328,19 @@ namespace TorviTo
                     }
                 }
             }
+        }
+
+        private System.Xml.XmlNode FindTemplateNode(string strName)
+        {
+            foreach (System.Xml.XmlNode node in m_TemplateXmlList)
+            {
+                System.Xml.XmlAttribute attName = BomUtils.FindAttributeByName(node.Attributes, "name");
+                if (attName != null && attName.InnerText == strName)
+                {
+                    return node;
+                }
+            }
+            return null;
         }
 
         protected override void Dispose(bool disposing)
