@@ -19,6 +19,7 @@ namespace TorviTo
     public class frmViewerForm : System.Windows.Forms.Form
     {
         bool m_bIsDstv = true;
+        bool m_bSaveFailed = false;
         string m_ViewerName = "";
         BomTemplate m_Template = null;
 		string m_strSavedFileFullPath; 
@@ -225,6 +226,8 @@ namespace TorviTo
 				// If the save dialog is cancelled, the form still closes, because e.Cancel is left
 				// unset.
 				this.SaveReport();
+				// A failed save keeps the form open so the report is not lost.
+				if (m_bSaveFailed) e.Cancel = true;
 				break;
 			case DialogResult.No:
 				break;
@@ -237,6 +240,7 @@ namespace TorviTo
 
         private void SaveReport()
         {
+            m_bSaveFailed = false;
             SaveFileDialog saveFileDialog = new SaveFileDialog();
             saveFileDialog.CheckPathExists = true;
             saveFileDialog.SupportMultiDottedExtensions = true;
@@ -298,8 +302,11 @@ namespace TorviTo
                     this.m_strFilePath = strFilePath;
                     this.UpdateWindowName();
                 }
-                catch (Exception)
-                { }
+                catch (Exception ex)
+                {
+                    m_bSaveFailed = true;
+                    MessageBox.Show(ex.Message, m_ViewerName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
             }
         }
 	
