@@ -16,6 +16,7 @@ namespace AstDocReport
         private string m_sFilePath;
         private string m_sRTFName;
         private bool m_bSupportMathMlAndGreekLetters;
+        private Exception m_LoadError;
 
         public RTFDocumentReport(Stream stream, string path)
         {
@@ -25,13 +26,13 @@ namespace AstDocReport
             try
             {
                 // The stream is rewound before and after reading so the caller can read it again.
-                // A failed deserialize leaves m_Report null, and ParseXML then fails on
-                // m_Report.Name.
+                // A failed deserialize leaves m_Report null, and ParseXML then throws with the
+                // original error.
                 stream.Position = 0;
                 m_Report = (DocumentReport)serializer.Deserialize(stream);
                 stream.Position = 0;
             }
-            catch (Exception) { }
+            catch (Exception ex) { m_LoadError = ex; }
 
             m_bSupportMathMlAndGreekLetters = true;
 
@@ -59,6 +60,8 @@ namespace AstDocReport
             {
                 return false;
             }
+            if (m_Report == null)
+                throw new InvalidOperationException("The report could not be read.", m_LoadError);
             
             GrRtfDocumentEngine rtfDoc = new GrRtfDocumentEngine();
 
@@ -568,8 +571,8 @@ namespace AstDocReport
             // is a fresh array so CompareChapters can resize it. The element objects are shared,
             // not cloned, so renames and Section changes write through to the original report
             // objects. The outer loop repeats the whole merge once per chapter of load case 0, and
-            // it reads Chapter.Length before the null check.
-            for (int i = 0; i < m_Report.LoadCase[0].Chapter.Length; i++)
+            // it runs only when load case 0 has chapters.
+            for (int i = 0; m_Report.LoadCase[0].Chapter != null && i < m_Report.LoadCase[0].Chapter.Length; i++)
             {
                 if (m_Report.LoadCase[0].Chapter != null)
                 {
@@ -587,7 +590,7 @@ namespace AstDocReport
 
             //remove empty paragraphs and sections
             List<DocumentChapter> chapterList = new List<DocumentChapter>();
-            foreach (DocumentChapter chapter in m_Report.LoadCase[0].Chapter)
+            foreach (DocumentChapter chapter in m_Report.LoadCase[0].Chapter ?? new DocumentChapter[0])
             {
                 List<DocumentSection> sectionList = new List<DocumentSection>();
                 if (chapter.Section != null)
@@ -666,14 +669,17 @@ namespace AstDocReport
                 // so it must run while i still holds this value.
                 if (index != -1)
                 {
-                    DocumentSection[] sections = new DocumentSection[inputChapters[index].Section.Length];
-                    Array.Copy(inputChapters[index].Section, sections, sections.Length);
-                    
-                    CompareSections(ref sections, otherChapters[i].Section, caseName, firstCaseName);
+                    if (inputChapters[index].Section != null && otherChapters[i].Section != null)
+                    {
+                        DocumentSection[] sections = new DocumentSection[inputChapters[index].Section.Length];
+                        Array.Copy(inputChapters[index].Section, sections, sections.Length);
 
-                    inputChapters[index].Section = sections;
+                        CompareSections(ref sections, otherChapters[i].Section, caseName, firstCaseName);
+
+                        inputChapters[index].Section = sections;
+                    }
                 }
-                else if (i == inputChapters.Length)
+                else if (i >= inputChapters.Length)
                 {
                     Array.Resize(ref inputChapters, inputChapters.Length + 1);
                     inputChapters[inputChapters.Length - 1] = otherChapters[i];
@@ -731,7 +737,7 @@ namespace AstDocReport
                         inputSections[index].SubSection = subSections;
                     }
                 }
-                else if (i == inputSections.Length)
+                else if (i >= inputSections.Length)
                 {
                     Array.Resize(ref inputSections, inputSections.Length + 1);
                     inputSections[inputSections.Length - 1] = otherSections[i];
@@ -772,7 +778,7 @@ namespace AstDocReport
                             inputSubSections[index].Name = inputSubSections[index].Name + " - " + firstCaseName;
                     }
                 }
-                else if (i == inputSubSections.Length)
+                else if (i >= inputSubSections.Length)
                 {
                     Array.Resize(ref inputSubSections, inputSubSections.Length + 1);
                     inputSubSections[inputSubSections.Length - 1] = otherSubSections[i];
