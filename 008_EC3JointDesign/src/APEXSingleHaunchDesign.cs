@@ -353,8 +353,8 @@ namespace EC3JointDesign
             m_dBottomSecOff = getVerticalDistBtwPlateAndSecBeam(fillerData, false, false);
 
             // With a plate haunch, a zero flange plate width or thickness is taken to mean there
-            // is no haunch flange. The flag is only ever set to true here, so it stays set on this
-            // instance for later calls.
+            // is no haunch flange. The flag is cleared here first, so each call decides it afresh.
+            m_bFlangeHaunchMissing = false;
             if (fillerData.nSide2 == 2)
             {
                 //Haunch used as plate
