@@ -191,7 +191,7 @@ namespace EC3JointDesign
 
                 normal1 = pBeam0.getCSAtPoint(Point1Par1).ZAxis;
                 double dFlange0 = pBeam0.getProfType().getGeometricalData(eProfCommonData.COM_RH);
-                double dFlange1 = pBeam0.getProfType().getGeometricalData(eProfCommonData.COM_RH);
+                double dFlange1 = pBeam1.getProfType().getGeometricalData(eProfCommonData.COM_RH);
                 double dSize;
                 if (!Utils.Equals(dFlange0, dFlange1))
                 {
@@ -374,7 +374,7 @@ namespace EC3JointDesign
 			double dPi = Math.Acos(-1);
 
 			//StandardPlateDirection
-			double dTanAngle = Math.Tan(fillerData.dAngle*dPi/180);
+			double dTanAngle = fillerData.dAngle*dPi/180;
 			normal1=new Vector3dClass();
 			IVector3d Vector2 =new Vector3dClass();
 			IPoint3d PointPlate2,PointPlate3;
