@@ -112,9 +112,9 @@ namespace EC3JointDesign
                             dAngle4 = 0;
                             // Iterative solve: the offset dAngle4 grows by 0.001 each pass, so
                             // dLen2 shrinks until the recomputed length dLen1 matches the
-                            // requested dLen within the tolerance of Utils.Equals; the loop has no
-                            // pass limit.
-                            while (!Utils.Equals(dLen, dLen1))
+                            // requested dLen within the tolerance of Utils.Equals, or until the
+                            // offset reaches dLen.
+                            while (!Utils.Equals(dLen, dLen1) && dAngle4 < dLen)
                             {
                                 dLen2 = (dLen - dAngle4) / Math.Sin(dAngle);
                                 dGamma = dReqLenBeam2 - fillerData.dHaunchChamfer1;
@@ -153,7 +153,7 @@ namespace EC3JointDesign
                         // Same step search as the chamfered flange-follow case, but with the
                         // haunch depth from the UI (dReqHeight) with a chamfer at each end, so
                         // dGamma takes off two chamfers.
-                        while (!Utils.Equals(dLen, dLen1))
+                        while (!Utils.Equals(dLen, dLen1) && dAngle3 < dLen)
                         {
                             // using sine rule
                             dLen2 = (dLen - dAngle3) / Math.Sin(dAngle);
@@ -286,7 +286,7 @@ namespace EC3JointDesign
                     if (fillerData.nHeightHaunchChoice == 0 || 1 == fillerData.nHeightHaunchChoice ||
                      2 == fillerData.nHeightHaunchChoice)
                     {
-                        dHeight1 = dHaunchHeight;
+                        dHeight1 = dReqLenBeam2;
                         m_HaunchStart.setFrom(startpointonbeam);
                         vCoord2.Normalize();
                         vCoord2.Multiply(dHeight1);
@@ -484,19 +484,25 @@ namespace EC3JointDesign
                         // Step search on the curved rafter: each pass moves the section plane by
                         // dLen minus the growing offset dHeight1, re-intersects it with the arc
                         // and re-solves the triangle until dLen1 matches dLen.
-                        while (!Utils.Equals(dLen, dLen1))
+                        while (!Utils.Equals(dLen, dLen1) && dHeight1 < dLen)
                         {
                             if (1 == plateside)
                             {
-                                // Translate moves the shared spPlane cumulatively, so each pass
-                                // shifts it again from where the last pass left it, not from its
-                                // original position.
+                                // Translate moves the shared spPlane; it is moved back after the
+                                // intersection, so each pass shifts it from its original
+                                // position.
                                 spPlane.Translate(-dLen + dHeight1);
                             }
                             else { spPlane.Translate(dLen - dHeight1); }
 
                             spPlane.intersectWithArc(barArc, ref intersectCount,
                                         ref point1, ref point2);
+
+                            if (1 == plateside)
+                            {
+                                spPlane.Translate(dLen - dHeight1);
+                            }
+                            else { spPlane.Translate(-dLen + dHeight1); }
 
                             dDist2 = startpointonbeam.DistanceTo(point1);
                             dDist = startpointonbeam.DistanceTo(point2);
