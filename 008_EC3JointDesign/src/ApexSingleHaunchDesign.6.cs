@@ -336,7 +336,7 @@ namespace EC3JointDesign
 
             // The total haunch height adds the flange plate thickness and the two chamfers to the
             // clear distance between vectPX2 and vectPX3.
-            m_dHaunchHeight = vectPX2.DistanceTo(vectPX3) + fillerData.dFlangePlateThickness1 + fillerData.dHaunchChamfer1 + fillerData.dHaunchChamfer2;
+            m_dHaunchHeight = vectPX2.DistanceTo(vectPX3) + fillerData.dFlangePlateThickness1 + fillerData.dHaunchChamfer2 + fillerData.dHaunchChamfer3;
 
             return result;
         }
