@@ -544,8 +544,8 @@ namespace EC3JointDesign
             double angGrindNorm = vZAxis.GetAngle(vXBeam2OutsedeSecBeam);
             // Each angle is folded into the range 0 to pi/2, and the smaller one is taken as
             // alpha.
-            if (anglebetgrind > Math.PI / 2) anglebetgrind = anglebetgrind - Math.PI / 2;
-            if (angGrindNorm > Math.PI / 2) angGrindNorm = angGrindNorm - Math.PI / 2;
+            if (anglebetgrind > Math.PI / 2) anglebetgrind = Math.PI - anglebetgrind;
+            if (angGrindNorm > Math.PI / 2) angGrindNorm = Math.PI - angGrindNorm;
 
             dAlphaAngle = Math.Min(anglebetgrind, angGrindNorm);
         }
