@@ -63,7 +63,7 @@ namespace EC3JointDesign
 		            psi = 2 * Math.PI - psi;
 		        }
 		        if (psi > Math.PI/2) {
-		            psi -= Math.PI/2;
+		            psi = Math.PI - psi;
 		        }
 		        double dPlateThicknessTrimmedX = 0;
 		        // A value of 1 reads the flange thickness from the rolled section named by
