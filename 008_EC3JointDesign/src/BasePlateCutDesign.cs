@@ -300,6 +300,10 @@ namespace EC3JointDesign
 
                 checkStatus |= checkWelds(Report, fillerData, nTorsorsIndex);
                 checkStatus |= checkColumn(Report, fillerData, BoltPattern, stiffenerInspector, nTorsorsIndex);
+                // checkBolts_BasePlateCut leaves the rows reversed for checkColumn under a negative
+                // moment; they are put back for the next load case.
+                if (fillerData.nAnchorNumber != 0 && fillerData.nAnchorNumber2 != 0 && m_dfM[nTorsorsIndex] < 0.0)
+                    Array.Reverse(BoltPattern.IntermedDistRows);
             }
 
             Utils.SetParametersConnectionCapacity(m_joint, this, Report);
