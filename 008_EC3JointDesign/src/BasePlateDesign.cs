@@ -1486,14 +1486,16 @@ namespace EC3JointDesign
 			PlateInformation.W = m_LoadDirection == eLoadDirection.kParallelWithWeb ? fillerData.dBaseWidth : fillerData.dBaseLength;
 			PlateInformation.L = m_LoadDirection == eLoadDirection.kParallelWithWeb ? fillerData.dBaseLength : fillerData.dBaseWidth;
 			PlateInformation.Thick = fillerData.dBaseThickness;
-			// Every shim type is added here whether or not a leveling plate exists, unlike in
+			// Shim types are added here only when a leveling plate exists, as in
 			// checkBolts_BasePlateCut.
 			if (fillerData.nCreateLevelingPlate == 1)
+			{
 				PlateInformation.Thick += fillerData.dLevelingThickness;
-			PlateInformation.Thick += fillerData.nShimNumber1 * fillerData.dShimThick1;
-			PlateInformation.Thick += fillerData.nShimNumber2 * fillerData.dShimThick2;
-			PlateInformation.Thick += fillerData.nShimNumber3 * fillerData.dShimThick3;
-			PlateInformation.Thick += fillerData.nShimNumber4 * fillerData.dShimThick4;
+				PlateInformation.Thick += fillerData.nShimNumber1 * fillerData.dShimThick1;
+				PlateInformation.Thick += fillerData.nShimNumber2 * fillerData.dShimThick2;
+				PlateInformation.Thick += fillerData.nShimNumber3 * fillerData.dShimThick3;
+				PlateInformation.Thick += fillerData.nShimNumber4 * fillerData.dShimThick4;
+			}
 			
 			// find minimum grade material
 			Material material = m_PlateMaterial;
