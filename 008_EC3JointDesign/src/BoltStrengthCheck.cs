@@ -658,11 +658,10 @@ namespace EC3JointDesign
                 Utils.getBoltTensileStressArea(m_sBoltStandard, m_BoltPattern.BoltDiameter, out BoltNetArea);
                 double AlfaV = 0.7;
                 double FvRd = AlfaV * m_dFub * BoltNetArea;//(3.23) formula
-                // The axial share and the moment term are added first, and then both are
+                // The axial share is added to the moment term, and only the moment term is
                 // multiplied by 10³.
                 double FtEd = dN / (m_nNumberOfIdenticalConnObjs * nNumberOfBolts);//(3.24) formula
-                FtEd += dM * m_dYmax / m_dSum_yi;
-                FtEd *= Math.Pow(10, 3);
+                FtEd += dM * Math.Pow(10, 3) * m_dYmax / m_dSum_yi;
                 if ((FtEd < 0) || Utils.Equals(FtEd,0))
                 {
                     m_Report.AddParagraph(Prompts.Instance["JCheck_VerificationNotNecessary"],  ParagraphStatus.kPSInfo);
@@ -753,8 +752,8 @@ namespace EC3JointDesign
             // If both vertical edge distances exceed the 30° spread over the rows, the net width
             // uses the spread. Otherwise it uses the actual edges. The hole diameters are
             // subtracted in both cases.
-            if (m_BoltPattern.evT > (m_BoltPattern.nh - 1) * m_BoltPattern.IntermedDistRows[1] * Math.Tan(30 * Math.PI / 180) 
-                && m_BoltPattern.evB > (m_BoltPattern.nh - 1) * m_BoltPattern.IntermedDistRows[1] * Math.Tan(30 * Math.PI / 180))
+            if (m_BoltPattern.evT > (m_BoltPattern.nv - 1) * m_BoltPattern.IntermedDistRows[1] * Math.Tan(30 * Math.PI / 180) 
+                && m_BoltPattern.evB > (m_BoltPattern.nv - 1) * m_BoltPattern.IntermedDistRows[1] * Math.Tan(30 * Math.PI / 180))
             {
                 BoltNetArea = (m_BoltPattern.nh - 1)*m_BoltPattern.IntermedDistCols[1] + 2*(m_BoltPattern.nv - 1) * m_BoltPattern.IntermedDistRows[1] * Math.Tan(30 * Math.PI / 180) - m_BoltPattern.nh * HoleDiameter;
             }
@@ -1247,11 +1246,11 @@ namespace EC3JointDesign
                         m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheckBoltsStrength_Formula_Extended_Vals7"],
                              dN, nNumberOfBolts,m_nNumberOfFlanges, (nSign > 0) ? "+" : "-", FvEd, nNumberOfBolts, m_nNumberOfShearPlanes,
                              AlfaV, m_dFub, BoltArea, m_dGammaMb), ParagraphStatus.kPSValues);
-                        result |= m_Report.Inequality("Inequality_Force", dFvEd, FvRd);
                         if (Utils.Equals(m_dFvRdAdditional, 0) == false)
                         {
                             FvRd = FvRd * m_dFvRdAdditional;
                         }
+                        result |= m_Report.Inequality("Inequality_Force", dFvEd, FvRd);
                     }
                     else
                     {
