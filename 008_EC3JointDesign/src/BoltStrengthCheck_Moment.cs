@@ -2146,7 +2146,7 @@ namespace EC3JointDesign
 
                 if (m_BoltVerticalTopOffset[1] - auxLk > 0)
                 {
-                    if (m_EC3Joint == EC3Joints.BasePlateCut || m_EC3Joint == EC3Joints.BasePlateCut)
+                    if (m_EC3Joint == EC3Joints.BasePlate || m_EC3Joint == EC3Joints.BasePlateCut)
                         bIsOnExtension = true;
                 }
                 // Rows whose cumulative distance is inside the flange offset are extension rows
@@ -2645,9 +2645,9 @@ namespace EC3JointDesign
                 else
                     dMx = Math.Abs(m_BoltVerticalTopOffset[2] - e_x) - 0.8 * Math.Sqrt(2) * Welds.dFlangeWeldThickness;
             }
-			// w is taken from the middle column gap. Base plates shift this by one to select the
+			// w is taken from the middle column gap. Base plates use their own index to select the
 			// gap between the two central columns.
-			dW = m_BoltPattern.IntermedDistCols[nNoColumns - nNoColumns / 2];
+			dW = m_BoltPattern.IntermedDistCols[nNoColumns / 2];
 			if (m_EC3Joint == EC3Joints.BasePlate) 
 				dW = m_BoltPattern.IntermedDistCols[nNoColumns - nNoColumns / 2 - 1];
 
