@@ -370,8 +370,8 @@ namespace EC3JointDesign {
 				if(NumberOfBolts == 1){
 					m_Report.AddParagraph(Prompts.Instance["JCheckBracing_TensonUltim_Formula2_Extended"]);
 					
-					// The last entry of the row distances is used as the edge distance e2.
-					double e2 = m_BoltPattern.IntermedDistRows[m_BoltPattern.IntermedDistRows.Length - 1];
+					// The edge distance e2 across the axis is taken from the column distances.
+					double e2 = m_BoltPattern.IntermedDistCols[1];
 					m_Report.AddParagraph(GenericString.Format(Prompts.Instance["JCheckBracing_TensonUltim_Formula2_Vals"],
                         dN,
 						m_nNumberOfIdenticalConnObjs,
