@@ -611,9 +611,9 @@ namespace EC3JointDesign
             Report.AddSection(Prompts.Instance["JCheck_WeldVer"]);
             // One angle (nNoAngles != 0) uses formula 2, two angles use formula 1.
             if (0 == fillerData.nNoAngles)
-                eStatus = WeldCheck.CheckWeldFormula1(Math.Abs(m_dfN[nTorsorsIndex]), Math.Abs(m_dfV[nTorsorsIndex]));
+                eStatus |= WeldCheck.CheckWeldFormula1(Math.Abs(m_dfN[nTorsorsIndex]), Math.Abs(m_dfV[nTorsorsIndex]));
             else
-                eStatus = WeldCheck.CheckWeldFormula2(Math.Abs(m_dfN[nTorsorsIndex]), Math.Abs(m_dfV[nTorsorsIndex]));
+                eStatus |= WeldCheck.CheckWeldFormula2(Math.Abs(m_dfN[nTorsorsIndex]), Math.Abs(m_dfV[nTorsorsIndex]));
 
             // The weld size is recorded once, on the first load case, so the summary lists it only
             // once.
@@ -658,7 +658,7 @@ namespace EC3JointDesign
             Report.AddSection(Prompts.Instance["JCheckWeld_Conditions"]);
             eStatus = WeldCheck.CheckConditions();
             Report.AddSection(Prompts.Instance["JCheck_WeldVer"]);
-            eStatus = WeldCheck.CheckWeldFormula2(Math.Abs(m_dfN[nTorsorsIndex]), Math.Abs(m_dfV[nTorsorsIndex]));
+            eStatus |= WeldCheck.CheckWeldFormula2(Math.Abs(m_dfN[nTorsorsIndex]), Math.Abs(m_dfV[nTorsorsIndex]));
 
             if (0 == nTorsorsIndex)
             {
@@ -1338,6 +1338,7 @@ namespace EC3JointDesign
                 "AlignToSlope",
                 "AngleLength",
                 "AngleSize",
+                "AngleType",
                 "BoltsDiameter",
                 "BoltsStagger",
                 "BottomCope",
