@@ -522,7 +522,7 @@ namespace EC3JointDesign
 
 		private AstSTEELAUTOMATIONLib.eJointStatus checkWeldOnMain(JointDesignReport Report, JointFillerData fillerData, int nTorsorsIndex)
 		{
-			AstSTEELAUTOMATIONLib.eJointStatus eStatus = AstSTEELAUTOMATIONLib.eJointStatus.STATUS_BAD;
+			AstSTEELAUTOMATIONLib.eJointStatus eStatus = AstSTEELAUTOMATIONLib.eJointStatus.STATUS_OK;
 
 			////////////////////////////////////////////////////////
 			// input data
@@ -561,7 +561,7 @@ namespace EC3JointDesign
 
 		private AstSTEELAUTOMATIONLib.eJointStatus checkWeldOnSecondary(JointDesignReport Report, JointFillerData fillerData, int nTorsorsIndex)
 		{
-			AstSTEELAUTOMATIONLib.eJointStatus eStatus = AstSTEELAUTOMATIONLib.eJointStatus.STATUS_BAD;
+			AstSTEELAUTOMATIONLib.eJointStatus eStatus = AstSTEELAUTOMATIONLib.eJointStatus.STATUS_OK;
 
 			////////////////////////////////////////////////////////
 			// input data
@@ -722,12 +722,12 @@ namespace EC3JointDesign
 		{
 			AstSTEELAUTOMATIONLib.IVector3d mainVector = ((AstSTEELAUTOMATIONLib.IBeam)(m_joint.InputObjects[0])).PhysicalCSMid.XAxis;
 			AstSTEELAUTOMATIONLib.IVector3d secVector = ((AstSTEELAUTOMATIONLib.IBeam)(m_joint.InputObjects[1])).PhysicalCSMid.XAxis;
-			// The angle between the member axes is folded into 0..π/2. The skew offset of half the
-			// web thickness times tan(angle) is then taken from both the back mark and the end
-			// distance. For example, at 30° with a 10 mm web the offset is about 2.9 mm.
+			// The angle between the member axes is taken as the skew from square, 0..π/2 (0 when
+			// the members are perpendicular). The skew offset of half the web thickness times
+			// tan(skew) is then taken from both the back mark and the end distance. For example,
+			// at 30° with a 10 mm web the offset is about 2.9 mm.
 			double dAngle = mainVector.GetAngle(secVector);
-			if (dAngle > Math.PI / 2)
-				dAngle = dAngle - Math.PI / 2;
+			dAngle = Math.Abs(dAngle - Math.PI / 2);
 			double dWebThickness = Utils.getGeometricalData((AstSTEELAUTOMATIONLib.IBeam)m_joint.InputObjects[1], AstSTEELAUTOMATIONLib.eProfCommonData.PRF_Web_thick);
 			double dSkewOffset = Math.Tan(dAngle) * dWebThickness / 2;
 			double dBackMark = (double)Utils.getJointParameter(m_joint, "SecHorizBackMark", Utils.getUnitDependentValue(m_joint, 65, 63.5));
@@ -810,17 +810,17 @@ namespace EC3JointDesign
 		private void getBoltPatternOnMainBeam(out RectangularBoltPattern BoltPattern, JointFillerData fillerData)
 		{
 			double dLeftAngle, dRightAngle;
-			getAngles(out dLeftAngle, out dRightAngle);
+			double dSkewAngle = getAngles(out dLeftAngle, out dRightAngle);
 			double dBackMark = (double)Utils.getJointParameter(m_joint, "MainHorizBackMark", Utils.getUnitDependentValue(m_joint, 100, 101.6));
 			// Setting-out option 1 centres on the secondary web. The web, widened by 1/sin of the
 			// skew angle, is removed and the remainder is halved. For example, with a 100 back
 			// mark, a 10 web and 90°: (100 - 10)*0.5 gives 45.
 			if (1 == fillerData.nHorizSetOutMain)
-				dBackMark = (dBackMark - ((AstSTEELAUTOMATIONLib.IBeam)m_joint.InputObjects[1]).getProfType().getGeometricalData(AstSTEELAUTOMATIONLib.eProfCommonData.PRF_Web_thick) * (1 / Math.Sin(dLeftAngle))) * 0.5;
+				dBackMark = (dBackMark - ((AstSTEELAUTOMATIONLib.IBeam)m_joint.InputObjects[1]).getProfType().getGeometricalData(AstSTEELAUTOMATIONLib.eProfCommonData.PRF_Web_thick) * (1 / Math.Sin(dSkewAngle))) * 0.5;
 			// A clearance is measured along the skewed face, so it is divided by the sine of the
 			// angle.
 			if (!Utils.Equals(fillerData.dSecClearance, 0))
-				dBackMark -= fillerData.dSecClearance / Math.Sin(dLeftAngle);
+				dBackMark -= fillerData.dSecClearance / Math.Sin(dSkewAngle);
 
 			// For a stagger of type 3 this removes one row from group 1 of this local copy only.
 			// The main and secondary patterns each start again from CheckJoint's undecremented
@@ -955,7 +955,7 @@ namespace EC3JointDesign
 					dDist = fillerData.dVertSetOutDist - m_dfTopCopeDepth;
 					break;
 				case 1:
-					dDist = fillerData.dVertSetOutDist - BoltPattern.evT - m_dfTopCopeDepth;
+					dDist = fillerData.dVertSetOutDist - (null != BoltPattern ? BoltPattern.evT : fillerData.dGr1VertStartDist) - m_dfTopCopeDepth;
 					break;
 				case 2: // Centred on web
 					if (null != BoltPattern)
