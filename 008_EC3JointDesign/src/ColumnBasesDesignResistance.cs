@@ -407,7 +407,7 @@ namespace EC3JointDesign
                 // Case 2 uses the tension-side resistances, limited by web compression or bolt
                 // sum, and the tension arms.
                 double d_1 = dF_min_c1 * Zsum2 / (1 + dZcfdt / m_dE);
-                double d_2 = dF_min_c3 * Zsum2 / (1 + dZcftc / m_dE);
+                double d_2 = -dF_min_c3 * Zsum2 / (-1 + dZcftc / m_dE);
                 dF_column_min = Math.Min(Math.Abs(d_1), Math.Abs(d_2)) / 1000;
 
                 eCheckState |= m_Report.Inequality("Inequality_Force", Math.Abs(dM), dF_column_min);
@@ -648,12 +648,12 @@ namespace EC3JointDesign
                 if (m_EC3Joint == EC3Joints.TubeBasePlate)
                 {
                     m_dFlangeToolDistToAxisTOPT = (m_LoadDirection == eLoadDirection.kParallelWithFlange ? m_ColumnProfData.W / 2 : m_ColumnProfData.H / 2) - (m_BoltPattern.IntermedDistRows[0] - m_dColumnOffset[1]);
-                    m_dFlangeToolDistToAxisBOTTOM = (m_LoadDirection == eLoadDirection.kParallelWithFlange ? m_ColumnProfData.W / 2 : m_ColumnProfData.H / 2) + (m_BoltPattern.IntermedDistRows[m_BoltPattern.IntermedDistRows.Length - 1] - m_dColumnOffset[1]);
+                    m_dFlangeToolDistToAxisBOTTOMT = (m_LoadDirection == eLoadDirection.kParallelWithFlange ? m_ColumnProfData.W / 2 : m_ColumnProfData.H / 2) + (m_BoltPattern.IntermedDistRows[m_BoltPattern.IntermedDistRows.Length - 1] - m_dColumnOffset[1]);
                 }
                 else
                 {
                     m_dFlangeToolDistToAxisTOPT = m_ColumnProfData.H / 2 - (m_BoltPattern.IntermedDistCols[0] - m_dColumnOffset[0]);
-                    m_dFlangeToolDistToAxisBOTTOM = m_ColumnProfData.H / 2 + (m_BoltPattern.IntermedDistCols[m_BoltPattern.IntermedDistCols.Length - 1] - m_dColumnOffset[1]);
+                    m_dFlangeToolDistToAxisBOTTOMT = m_ColumnProfData.H / 2 + (m_BoltPattern.IntermedDistCols[m_BoltPattern.IntermedDistCols.Length - 1] - m_dColumnOffset[1]);
                 }
                 tempCompUp = m_dfN / 2;
                 tempCompDn = m_dfN / 2;
@@ -690,6 +690,8 @@ namespace EC3JointDesign
             if (31 != nCase)
             {
                 m_dFlangeToolDistToAxisTOP = m_ColGapD2;
+                // The left side's sums stand for the bottom tension arm too: the right side's
+                // resistances are padded with zeros in computeDistBoltToColumnAxis.
                 m_dFlangeToolDistToAxisBOTTOMT = tempTEU / tempTESum;
 
                 bool bBottomNotChecked = false;
