@@ -212,13 +212,13 @@ namespace EC3JointDesign
           // When both top and bottom stiffeners exist, only the top stiffener sizes the area.
           if (m_StiffenerInspector.Stiffeners.bTopStiffeners)
           {
-            dToptBottomThickness = m_StiffenerInspector.Stiffeners.dThicknessTop + 30 * dEpsilon;
+            dToptBottomThickness = m_StiffenerInspector.Stiffeners.dThicknessTop + 30 * dEpsilon * m_ColumnProfData.tw;
             dArea = dToptBottomThickness * (m_ColumnProfData.tw + dWeldThicWeb);
             dArea += 2 * m_StiffenerInspector.Stiffeners.dThicknessTop * m_StiffenerInspector.Stiffeners.dWidth;
           }
           else
           {
-            dToptBottomThickness = m_StiffenerInspector.Stiffeners.dThicknessBottom + 30 * dEpsilon;
+            dToptBottomThickness = m_StiffenerInspector.Stiffeners.dThicknessBottom + 30 * dEpsilon * m_ColumnProfData.tw;
             dArea = dToptBottomThickness * (m_ColumnProfData.tw + dWeldThicWeb);
             dArea += 2 * m_StiffenerInspector.Stiffeners.dThicknessBottom * m_StiffenerInspector.Stiffeners.dWidth;
           }
@@ -232,9 +232,9 @@ namespace EC3JointDesign
         // Radius of gyration is sqrt(I/A). A BucklingMomentOfInertia left at its default 0 makes
         // this division infinite.
         double dLambda = dL / (Math.Sqrt(m_dBucklingMomentOfInertia / dArea) * dXm);
-        double dPhi = 0.5 * (1 + dAlpha * (dLambda - 2) + Math.Pow(dLambda, 2));
+        double dPhi = 0.5 * (1 + dAlpha * (dLambda - 0.2) + Math.Pow(dLambda, 2));
         // The reduction factor is capped at 1, so the capacity never exceeds the plastic value.
-        double dXi = Math.Min(1 / ((dPhi + Math.Sqrt(dPhi * dPhi + dLambda * dLambda))), 1);
+        double dXi = Math.Min(1 / ((dPhi + Math.Sqrt(dPhi * dPhi - dLambda * dLambda))), 1);
 
         //Calculation of check force
         double dCapacityForce = dXi * dArea * m_ColumnProfData.Material.Fy / dGammaM1;
