@@ -968,11 +968,10 @@ namespace EC3JointDesign
                line.CreateFromVectorAndPoint(ptsArray[i], vDir);
                IPoint3dArray ptsIntersection = polygon.IntersectWithCurve((ICurve3d)line);
 
-               // When there are fewer than two bolt origins, the edge distance becomes -Infinity.
-               // This includes the case where bolts are disabled on a leg, which leaves the list
-               // empty, so the sorted minimum below is -Infinity. With an empty list,
-               // arrStartDist[0] would throw.
-               if (ptsArray.Count >= 2)
+               // When the line meets the plate outline fewer than two times, the edge distance
+               // becomes -Infinity. When bolts are disabled on a leg the list is empty, and both
+               // edges are reported as -Infinity below.
+               if (ptsIntersection.Count >= 2)
                {
                    Utils.SortPoints(ref ptsIntersection, vDir);
 
@@ -1002,8 +1001,8 @@ namespace EC3JointDesign
            arrStartDist.Sort();
            arrEndDist.Sort();
 
-           dStartEdge = arrStartDist[0];
-           dEndEdge = arrEndDist[0];
+           dStartEdge = arrStartDist.Count > 0 ? arrStartDist[0] : Double.NegativeInfinity;
+           dEndEdge = arrEndDist.Count > 0 ? arrEndDist[0] : Double.NegativeInfinity;
        }
 
         /// <summary>
