@@ -518,7 +518,7 @@ namespace EC3JointDesign
 
             ShearVerification Verif = new ShearVerification(EC3Joints.DoubleGusset,
                 new UnitsManager(m_joint.Units), Report, m_DesignSystem,
-                BoltPattern, dTotalHeight, fillerData.dPlateThickness, m_PlateMaterial);
+                BoltPattern, dTotalHeight, fillerData.dThicknessPg9, m_EndPlateMaterial);
             Verif.NumberOfIdenticalConnObjs = 1;
             Verif.ShearCheckingOnMain = true;
 
@@ -533,14 +533,14 @@ namespace EC3JointDesign
             eJointStatus status = eJointStatus.jsCheck;
             double[] pldThk = new double[2];
             double[] pldFu = new double[2];
-            pldThk[0] = fillerData.dPlateThickness;
+            pldThk[0] = fillerData.dThicknessPg9;
             bool bWebRotated;
             Utils.isMainBeamRotated((IBeam)(m_joint.InputObjects[0]), (IBeam)(m_joint.InputObjects[1]), out bWebRotated, true);
             if(bWebRotated)
                 pldThk[1] = ((IBeam)(m_joint.InputObjects[0])).getProfType().getGeometricalData(eProfCommonData.kS);
             else
                 pldThk[1] = ((IBeam)(m_joint.InputObjects[0])).getProfType().getGeometricalData(eProfCommonData.kA);
-            pldFu[0] = m_PlateMaterial.Fu;
+            pldFu[0] = m_EndPlateMaterial.Fu;
             pldFu[1] = m_ColumnMaterial.Fu;
 
             BoltStrengthCheck Verif = new BoltStrengthCheck(EC3Joints.DoubleGusset,
@@ -1437,13 +1437,13 @@ namespace EC3JointDesign
                     dBeamToGussetLength += (double)fillerData.dDist4Gr1;
                     nBoltIndex++;
                 }
-                if (fillerData.nBoltsInGroup1Along > 0)
+                if (fillerData.nBoltsInGroup1Along > 0 && fillerData.nBoltsInGroup2Along > 0)
                 {
                     BoltPattern.IntermedDistRows[fillerData.nBoltsInGroup1Along] = (double)fillerData.dDistBtwGroups;
                     dBeamToGussetLength += fillerData.dDistBtwGroups;
                     nBoltIndex++;
                 }
-                else
+                else if (fillerData.nBoltsInGroup1Along == 0)
                 {
                     // With group 1 empty, the first gap is rebuilt from the gap between groups,
                     // less one group 1 spacing.
@@ -2126,11 +2126,11 @@ namespace EC3JointDesign
                 Line3 = (ILine3d)new DSCGEOMCOMLib.Line3dClass();
                 Line3.CreateFromVectorAndPoint(ptBracingCenter, flangeaxis);
                 ptArrayStiff = Bracing.getAstModeler(eBodyContext.kMaxDetailed)
-                    .intersectWithLine(Line2);
+                    .intersectWithLine(Line3);
                 ptv1.Multiply(-1);
                 if (0 == ptArrayStiff.Count)
                     ptArrayStiff = Bracing.getAstModeler(eBodyContext.kFullBody)
-                        .intersectWithLine(Line2);
+                        .intersectWithLine(Line3);
                 if (ptArrayStiff.Count > 0)
                 {
                     Utils.SortPoints(ref ptArrayStiff, ptv1);
@@ -2420,10 +2420,10 @@ namespace EC3JointDesign
             m_dfVc = new double[nCasesCount];
 
             m_ColumnMaterial = new Material(((IEqualPartObject)m_joint.InputObjects[0]).Material.ToString());
-            // The brace 2 material is read from input object 2, while the checks take brace 2 as
-            // the last input object.
+            // The brace 2 material is read from the last input object, as the checks take brace 2
+            // as the last input object.
             for (int nDiagIndex = 1; nDiagIndex <= 2; nDiagIndex++)
-                m_DiagonalMaterial[nDiagIndex - 1] = new Material(((IEqualPartObject)m_joint.InputObjects[nDiagIndex]).Material.ToString());
+                m_DiagonalMaterial[nDiagIndex - 1] = new Material(((IEqualPartObject)m_joint.InputObjects[nDiagIndex == 1 ? 1 : ((IAstObjectsArr)m_joint.InputObjects).Count - 1]).Material.ToString());
 
             // When checking, materials come from the created gusset and end plate, and the search
             // stops once both are found. Otherwise the default plate material is used for both.
