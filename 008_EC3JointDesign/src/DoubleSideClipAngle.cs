@@ -1675,7 +1675,7 @@ namespace EC3JointDesign
 
                 if (m_BoltsOption == eBoltsOption.Preloaded && m_SlipResistant == eSlipResistant.UltimateLimitState)
                 {
-                    nStatus = BoltStrength.TensionVerificationUltimateLimitState(m_dfN1[nTorsorsIndex]) != 0 ?
+                    nStatus |= BoltStrength.TensionVerificationUltimateLimitState(m_dfN1[nTorsorsIndex]) != 0 ?
                         eJointStatus.JS_PROBLEMS : eJointStatus.JS_OK;
                 }
             }
@@ -1690,7 +1690,7 @@ namespace EC3JointDesign
 
                 if (m_BoltsOption == eBoltsOption.Preloaded && m_SlipResistant == eSlipResistant.UltimateLimitState)
                 {
-                    nStatus = BoltStrength.TensionVerificationUltimateLimitState(m_dfN2[nTorsorsIndex]) != 0 ?
+                    nStatus |= BoltStrength.TensionVerificationUltimateLimitState(m_dfN2[nTorsorsIndex]) != 0 ?
                         eJointStatus.JS_PROBLEMS : eJointStatus.JS_OK;
                 }
             }
@@ -2172,10 +2172,10 @@ namespace EC3JointDesign
 			
 			Report.AddSection(Prompts.Instance["JCheck_WeldVer"]);
 			if (nSecBeamIndex == 1)
-				nStatus = WeldCheck.CheckWeldFormula7(Math.Abs(m_dfM1[nTorsorsIndex]), Math.Abs(m_dfN1[nTorsorsIndex]), Math.Abs(m_dfV1[nTorsorsIndex]),
+				nStatus |= WeldCheck.CheckWeldFormula7(Math.Abs(m_dfM1[nTorsorsIndex]), Math.Abs(m_dfN1[nTorsorsIndex]), Math.Abs(m_dfV1[nTorsorsIndex]),
 					dfAngleLegLength - fillerData.dWeldSizeMain, BoltPattern.VertLength + BoltPattern.evT + BoltPattern.evB);
 			else
-				nStatus = WeldCheck.CheckWeldFormula7(Math.Abs(m_dfM2[nTorsorsIndex]), Math.Abs(m_dfN2[nTorsorsIndex]), Math.Abs(m_dfV2[nTorsorsIndex]),
+				nStatus |= WeldCheck.CheckWeldFormula7(Math.Abs(m_dfM2[nTorsorsIndex]), Math.Abs(m_dfN2[nTorsorsIndex]), Math.Abs(m_dfV2[nTorsorsIndex]),
 					dfAngleLegLength - fillerData.dWeldSizeMain, BoltPattern.VertLength + BoltPattern.evT + BoltPattern.evB);
 			
 			// Added only for the first load case of the left side, so the main weld is listed once
@@ -2217,7 +2217,7 @@ namespace EC3JointDesign
 
             WeldInfo weldInfo = new WeldInfo((int)eWeldType.Fillet, fillerData.dWeldSizeSec[nSecBeamIndex - 1], 
 				dWeldLength, dWeldLength, dWeldLength,
-                new Material[] { m_InputObjectsMaterial[0], (nSecBeamIndex == 1 ? m_AngleFromLeftSideMaterial : m_AngleFromRightSideMaterial) });
+                new Material[] { m_InputObjectsMaterial[nSecBeamIndex], (nSecBeamIndex == 1 ? m_AngleFromLeftSideMaterial : m_AngleFromRightSideMaterial) });
 
             weldInfo.EccentricityOffset = fillerData.dMainClearanceSide[nSecBeamIndex - 1] + fillerData.dWeldSizeSec[nSecBeamIndex - 1]
                 + eccentricityOffset;
@@ -2244,10 +2244,10 @@ namespace EC3JointDesign
 			Report.AddSection(Prompts.Instance["JCheck_WeldVer"]);
 			
 			if (nSecBeamIndex == 1)
-				nStatus = WeldCheck.CheckWeldFormula8(Math.Abs(m_dfM1[nTorsorsIndex]), Math.Abs(m_dfN1[nTorsorsIndex]), Math.Abs(m_dfV1[nTorsorsIndex]),
+				nStatus |= WeldCheck.CheckWeldFormula8(Math.Abs(m_dfM1[nTorsorsIndex]), Math.Abs(m_dfN1[nTorsorsIndex]), Math.Abs(m_dfV1[nTorsorsIndex]),
 					dfAngleShortLeg - fillerData.dWeldSizeSec[nSecBeamIndex - 1], BoltPattern.TotalVerticalLength);
 			else
-				nStatus = WeldCheck.CheckWeldFormula8(Math.Abs(m_dfM2[nTorsorsIndex]), Math.Abs(m_dfN2[nTorsorsIndex]), Math.Abs(m_dfV2[nTorsorsIndex]),
+				nStatus |= WeldCheck.CheckWeldFormula8(Math.Abs(m_dfM2[nTorsorsIndex]), Math.Abs(m_dfN2[nTorsorsIndex]), Math.Abs(m_dfV2[nTorsorsIndex]),
 					dfAngleShortLeg - fillerData.dWeldSizeSec[nSecBeamIndex - 1], BoltPattern.TotalVerticalLength);
 			
 			// Added once per side, on the first load case.
