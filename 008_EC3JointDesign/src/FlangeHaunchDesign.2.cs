@@ -269,7 +269,7 @@ namespace EC3JointDesign
 			stiffenerInspector.Stiffeners.bRaftStiff = fillerData.nColumnStiff4Type != FlangeHaunchData.nStiff4Type_none && fillerData.nHaunchType != FlangeHaunchData.nHaunchNone;
 			if (fillerData.nColumnStiff4Type != FlangeHaunchData.nStiff4Type_none && fillerData.nHaunchType != FlangeHaunchData.nHaunchNone) 
 			{
-				AstSTEELAUTOMATIONLib.IBeam RafterBeam = ((AstSTEELAUTOMATIONLib.IBeam)m_joint.InputObjects[0]);
+				AstSTEELAUTOMATIONLib.IBeam RafterBeam = ((AstSTEELAUTOMATIONLib.IBeam)m_joint.InputObjects[1]);
 				secHInsideFlanges = RafterBeam.getProfType().getGeometricalData (AstSTEELAUTOMATIONLib.eProfCommonData.PROFILE_B);
 				secBWeb = RafterBeam.getProfType().getGeometricalData (AstSTEELAUTOMATIONLib.eProfCommonData.PROFILE_Tw);
 				double dRaftStiffLength;
