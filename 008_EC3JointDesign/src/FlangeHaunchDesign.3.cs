@@ -295,7 +295,7 @@ namespace EC3JointDesign
             }
 
             //Calculating load application point dimension
-            double p = fillerData.dEndPlateThickness + dFlangeThick_col + fillerData.dConstructionGap + bolt_head_dim + bolt_nut_dim / 2 + t_washer / 2;
+            double p = fillerData.dEndPlateThickness + dFlangeThick_col + fillerData.dConstructionGap + bolt_head_dim / 2 + bolt_nut_dim / 2 + t_washer;
 
             //Adding dimension from bolts seggestion in case they are existing
             if ((fillerData.nBoltsGroup1Reinforcement == 1 && fillerData.nBoltsGroup1LinesNumber > 0) ||
@@ -628,7 +628,7 @@ namespace EC3JointDesign
                 }
 
                 // The web weld cannot be longer than the clear web between the flanges.
-                if (dWebTempWeldLength > dSelfHeight - dSelfTF)
+                if (dWebTempWeldLength > dSelfHeight - 2 * dSelfTF)
                 {
                     dWeldLengthOnWeb = dSelfHeight - 2 * dSelfTF;
                 }
