@@ -89,6 +89,7 @@ namespace EC3JointDesign
                 // Auto width stops at the root radius on each side so the doubler clears the
                 // fillets.
                 dWebDblWidth = Prof.getGeometricalData(eProfCommonData.eProfCommonData_kDataAxisWidth)
+                    - (2.0 * Prof.getGeometricalData(eProfCommonData.eProfCommonData_kDataFlangeThickness))
                     - (2.0 * Prof.getGeometricalData(eProfCommonData.eProfCommonData_kDataFilletRadius));
             }
             else
