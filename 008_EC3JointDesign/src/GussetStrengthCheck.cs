@@ -265,8 +265,8 @@ namespace EC3JointDesign
                         // The full 30 degree spread is used only when both the top and bottom edge
                         // distances exceed the spread on that side. Otherwise the width is limited
                         // by the plate edges.
-                        if (m_BoltPattern.evT > (m_BoltPattern.nh - 1) * m_BoltPattern.IntermedDistRows[1] * System.Math.Tan(Math.PI / 6)
-                             && m_BoltPattern.evB > (m_BoltPattern.nh - 1) * m_BoltPattern.IntermedDistRows[1] * System.Math.Tan(Math.PI / 6))
+                        if (m_BoltPattern.evT > (m_BoltPattern.nv - 1) * m_BoltPattern.IntermedDistRows[1] * System.Math.Tan(Math.PI / 6)
+                             && m_BoltPattern.evB > (m_BoltPattern.nv - 1) * m_BoltPattern.IntermedDistRows[1] * System.Math.Tan(Math.PI / 6))
                         {
                             dNt = (m_BoltPattern.nh - 1) * m_BoltPattern.IntermedDistCols[1] + 2 * (m_BoltPattern.nv - 1) * m_BoltPattern.IntermedDistRows[1] * System.Math.Tan(Math.PI / 6) - m_BoltPattern.nh * dDiameter;
                         }
@@ -353,8 +353,8 @@ namespace EC3JointDesign
                 case eCheckType.kOnTabPlate:
                     if (m_BoltPattern.nh != 0 && m_BoltPattern.nv != 0)
                     {
-                        if (m_BoltPattern.evT > (m_BoltPattern.nh - 1) * m_BoltPattern.IntermedDistRows[1] * System.Math.Tan(Math.PI / 6)
-                             && m_BoltPattern.evB > (m_BoltPattern.nh - 1) * m_BoltPattern.IntermedDistRows[1] * System.Math.Tan(Math.PI / 6))
+                        if (m_BoltPattern.evT > (m_BoltPattern.nv - 1) * m_BoltPattern.IntermedDistRows[1] * System.Math.Tan(Math.PI / 6)
+                             && m_BoltPattern.evB > (m_BoltPattern.nv - 1) * m_BoltPattern.IntermedDistRows[1] * System.Math.Tan(Math.PI / 6))
                         {
                             dArea = (m_BoltPattern.nh - 1) * m_BoltPattern.IntermedDistCols[1] + 2 * (m_BoltPattern.nv - 1) * m_BoltPattern.IntermedDistRows[1] * System.Math.Tan(Math.PI / 6);
                         }
