@@ -456,9 +456,9 @@ namespace EC3JointDesign
             }
             else
             {
+                dFWbEd = Math.Abs(dFWbEd);
                 double dFWbRdbend = effHaunchWidth * profData_SecBeam.tw * m_SecBeamMaterial.Fy / gammaM0;
-                // Unlike the compression branch, the signed force is passed on here, while the
-                // report and the inequality use its magnitude.
+                // As in the compression branch, the magnitude of the force is passed on here.
                 StiffenerInspector.FtWbEd = dFWbEd;
                 StiffenerInspector.FtWbRd = dFWbRdbend;
                 m_Report.AddSection(Prompts.Instance["JCheck_Beam_Tension"]);
