@@ -15,9 +15,17 @@ namespace EC3JointDesign
       {
         if (Utils.Equals(pt1.x, pt2.x) && Utils.Equals(pt1.y, pt2.y) && Utils.Equals(pt1.z, pt2.z))
         {
-          return 1;
+          return 0;
         }
-        return 0;
+        if (!Utils.Equals(pt1.x, pt2.x))
+        {
+          return pt1.x.CompareTo(pt2.x);
+        }
+        if (!Utils.Equals(pt1.y, pt2.y))
+        {
+          return pt1.y.CompareTo(pt2.y);
+        }
+        return pt1.z.CompareTo(pt2.z);
       }
 
       public bool Equals(IPoint3d pt1, IPoint3d pt2)
@@ -120,8 +128,8 @@ namespace EC3JointDesign
             {
                 return -1;
             }
-            //return 1 if first vertice is different of the second vertice
-            return 1;
+            //return 1 if first vertice lies further along x, 0 if level with the second vertice
+            return vx.pt.x.CompareTo(vy.pt.x);
         }
     }
   }
