@@ -1277,7 +1277,7 @@ namespace EC3JointDesign
             // moments the top and bottom data are swapped, matching the mirrored bolt rows.
             if (m_dfM[nTorsorsIndex] > 0.0)
             {
-                stiffenerInspector.Stiffeners.bTopStiffeners = fillerData.nStiffenerTop == 1 ? true : false;
+                stiffenerInspector.Stiffeners.bTopStiffeners = fillerData.nStiffenerTop == 0 ? false : true;
                 stiffenerInspector.Stiffeners.bBottomStiffeners = fillerData.nStiffenerBottom == 0 ? false : true;
 
                 stiffenerInspector.Stiffeners.dThicknessTop = fillerData.dStiffenerTopThickness;
@@ -1626,8 +1626,8 @@ namespace EC3JointDesign
         private void getStiffenerData(JointFillerData fillerData, out double dStiffLenTOP, out double dStiffLenBOTTOM, out double dStiffWidth, out bool bFullLengthTOP, out bool bFullLengthBOTTOM)
         {
 
-            bFullLengthTOP = true;
-            bFullLengthBOTTOM = true;
+            bFullLengthTOP = false;
+            bFullLengthBOTTOM = false;
 
             dStiffLenTOP = fillerData.dValueTop;
             dStiffLenBOTTOM = fillerData.dValueBottom;
@@ -1763,7 +1763,7 @@ namespace EC3JointDesign
             }
 
             // Types 2 and 3 are never full length. For other types, the flag keeps its initial
-            // true value when the length does not match.
+            // false value when the length does not match.
             if (fillerData.nStiffenerTop == 2 || fillerData.nStiffenerTop == 3)
                 bFullLengthTOP = false;
             else if (Math.Abs(dStiffLenTOP - lenMax) < 1.0
@@ -2127,12 +2127,12 @@ namespace EC3JointDesign
                 // the left and 60 on the right.
                 distColMinLeft = (
                                   fillerData.dPlateWidth - 
-                                  (fillerData.dCenterDistance + (fillerData.nNumberOfBoltsPerSide - 1) * fillerData.dIntermediateDistance)
+                                  (fillerData.dCenterDistance + 2.0 * (fillerData.nNumberOfBoltsPerSide - 1) * fillerData.dIntermediateDistance)
                                  ) / 2.0 - fillerData.dOffsetFromCenter;
 
                 distColMinRight = (
                                     fillerData.dPlateWidth - 
-                                    (fillerData.dCenterDistance + (fillerData.nNumberOfBoltsPerSide - 1) * fillerData.dIntermediateDistance)
+                                    (fillerData.dCenterDistance + 2.0 * (fillerData.nNumberOfBoltsPerSide - 1) * fillerData.dIntermediateDistance)
                                   ) / 2.0 + fillerData.dOffsetFromCenter;
             }
             else if (fillerData.nPlateWidthLayout == 1)//user-defined
@@ -2601,7 +2601,7 @@ namespace EC3JointDesign
                     else//column at center
                     {
                         if (fillerData.nOutsideBolts == 0 || fillerData.nOutsideBolts == 2 || fillerData.nTopLines == 0)
-                            dfOff = dLenPat / 2.0 + fillerData.dLayoutDistance - m_dSecBeamHeight;//not wrong
+                            dfOff = dLenPat / 2.0 + fillerData.dLayoutDistance - m_dSecBeamHeight / 2.0;//not wrong
                         else
                         {
                             if (fillerData.nFromLastBoltTop == 0)
@@ -3291,7 +3291,7 @@ namespace EC3JointDesign
             AstorenumNamespace.IStraightBeam SecBeam = (AstorenumNamespace.IStraightBeam)m_joint.InputObjects[1];
 
             //this is the DEFAULT value that is used if the profiles are not shortened. for example in rotational case
-            double dHeight = SecBeam.getProfType().getGeometricalData(AstorenumNamespace.eProfCommonData.eProfData_Height);
+            double dHeight = SecBeam.getProfType().getGeometricalData(AstorenumNamespace.eProfCommonData.eProfData_Width);
             m_dSecBeamWebThick = SecBeam.getProfType().getGeometricalData(AstorenumNamespace.eProfCommonData.eProfData_WebThickness);
 
             AstorenumNamespace.ICS3d pCut1CS = null, pCut2CS = null;
@@ -3522,9 +3522,10 @@ namespace EC3JointDesign
                     ++j;
                 }
 
-                // The removed leading distances are added to m_dCalculatedDistTop. These fields
-                // are only ever added to in this file. A non-zero value switches
+                // The removed leading distances are summed into m_dCalculatedDistTop, which is
+                // reset for each reduction. A non-zero value switches
                 // MoreThanTwoOutSideBolts on in the bolt check.
+                m_dCalculatedDistTop = 0.0;
                 for (int i = 0; i < nBoltsToRemoveTop; ++i)
                     m_dCalculatedDistTop += TempBoltPattern[i];
 
@@ -3532,6 +3533,7 @@ namespace EC3JointDesign
                 // IntermedDistRows itself has already been rebuilt from the unreversed copy.
                 Array.Reverse(TempBoltPattern);
 
+                m_dCalculatedDistBottom = 0.0;
                 for (int i = 0; i < nBoltsToRemoveBottom; ++i)
                     m_dCalculatedDistBottom += TempBoltPattern[i];
 
