@@ -246,7 +246,7 @@ namespace EC3JointDesign
 
           if (10 / ((nMaxValueY) / 10 + 1) == 1)
           {
-            dRatioY = dRatioY + (double)((nMaxValueY) / 10 + 1) / dRatioY;
+            dRatioY = dRatioY * 10.0 / ((nMaxValueY) / 10 + 1);
           }
           else
           {
@@ -344,10 +344,9 @@ namespace EC3JointDesign
         }
         else if ((int)(m_dPhiPl*10000) >= 0 && ((int)(m_dPhiPl*10000) < 10))
         {
-          // Below 10 the two scaled values are multiplied by each other's value times 100, not by
-          // a fixed factor.
-          dMaxValueX = (int)(m_dPhiPl * 10000) * (int)(m_dPhiEl * 100);
-          dMaxValueX2 = (int)(m_dPhiEl * 10000) * (int)(m_dPhiPl * 100);
+          // Below 10 the two scaled values are multiplied by 10, as for the moments.
+          dMaxValueX = (int)(m_dPhiPl * 10000) * 10;
+          dMaxValueX2 = (int)(m_dPhiEl * 10000) * 10;
         }
 
 
