@@ -265,13 +265,13 @@ namespace EC3JointDesign
 			double dStiffenersInfluence_col = dk13;
 			double dStiffenersInfluence_pt_col = dk13;
 			double dCompresionInfluence_plate = 0.0;
-			// A single bolt in both directions leaves the plate compression term at zero and uses
-			// the last k15 + k16 pair as the tension-side influence. With several bolts the
+			// A single bolt in both directions leaves the plate compression term at zero and combines
+			// the last k15 and k16 pair in series as the tension-side influence. With several bolts the
 			// equivalent coefficient dksum is used.
 			if (m_BoltPattern.nv > 1 || m_BoltPattern.nh > 1)
 				dCompresionInfluence_plate = dksum;
 			else
-				dStiffenersInfluence_pt_col = hk15[hk15.Count - 1] + hk16[hk16.Count - 1];
+				dStiffenersInfluence_pt_col = 1.0 / (1.0 / hk15[hk15.Count - 1] + 1.0 / hk16[hk16.Count - 1]);
 			double dCompresionInfluence_pt_plate = dCompresionInfluence_plate;
 
 			double dEk = 0.0;
