@@ -810,7 +810,7 @@ namespace EC3JointDesign
                 pJnt.SetJointNSAModuleLoadingCases(m_pCurSMRule, rLdCases);
             }
 
-            if (bSimpleMaxTorsorExists == false)
+            if (bSimpleMaxTorsorExists == false && rLdCases != null)
             {
                 // A new case gets exactly three efforts so that the Count == 3 checks elsewhere
                 // accept it.
