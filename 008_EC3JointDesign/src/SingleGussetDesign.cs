@@ -263,10 +263,11 @@ namespace EC3JointDesign
 			if (fillerData.nBGConnectionType == 2 || fillerData.nBGConnectionType == 3 || fillerData.nCreateEndPlatePg9 == 2)
 			{
 				getBoltPatternOnColumn_BoltedConnection(fillerData, BoltPatternOnBracing, out BoltPatternOnColumn, out dLeftOffset, out dRightOffset, out bIsEccentric);
-				// This runs after the bolted-connection call and overwrites bIsEccentric, m_dfMc,
-				// m_dfNc, m_dfVc and m_dGussetLengthAtColumn. The end plate geometry therefore
-				// sets the values the later checks use.
-				getBoltPatternOnColumn_EndPlateConnection(fillerData, BoltPatternOnBracing, out BoltPatternOnEndPlate, out dLeftOffsetForPlate, out dRightOffsetForPlate, out bIsEccentric);
+				// With an end plate, this runs after the bolted-connection call and overwrites
+				// bIsEccentric, m_dfMc, m_dfNc, m_dfVc and m_dGussetLengthAtColumn. The end plate
+				// geometry therefore sets the values the later checks use.
+				if (fillerData.nCreateEndPlatePg9 != (int)eCreateEndPlate.NoEndPlate)
+					getBoltPatternOnColumn_EndPlateConnection(fillerData, BoltPatternOnBracing, out BoltPatternOnEndPlate, out dLeftOffsetForPlate, out dRightOffsetForPlate, out bIsEccentric);
 			}
 			else
 			{
@@ -981,9 +982,9 @@ namespace EC3JointDesign
 
 			Material[] objsMaterialMouth = new Material[2];
 			if (fillerData.nCreateEndPlatePg9 == (int)eCreateEndPlate.NoEndPlate)
-				objsMaterialMouth[0] = m_DiagonalMaterial;
+				objsMaterialMouth[0] = m_ColumnMaterial;
 			else
-				objsMaterialMouth[0] = m_PlateMaterial;
+				objsMaterialMouth[0] = m_EndPlateMaterial;
 			objsMaterialMouth[1] = m_PlateMaterial;
 
 			WeldInfo Weld = new WeldInfo(2,
@@ -1930,13 +1931,13 @@ namespace EC3JointDesign
 					cpt += 1;
 				}
 
-				if (fillerData.nBoltsInGroup1Along > 0)
+				if (fillerData.nBoltsInGroup1Along > 0 && fillerData.nBoltsInGroup2Along > 0)
 				{
 					BoltPattern.IntermedDistRows[fillerData.nBoltsInGroup1Along] = fillerData.dDistBtwGroups;
 					dHeightSum += fillerData.dDistBtwGroups;
 					cpt += 1;
 				}
-				else
+				else if (fillerData.nBoltsInGroup1Along == 0)
 				{
 					BoltPattern.IntermedDistRows[0] = fillerData.dDistBtwGroups - fillerData.dDist4Gr1 + fillerData.dDistGussetBoltAlong;
 					dHeightSum = BoltPattern.IntermedDistRows[0];
