@@ -54,8 +54,8 @@ namespace EC3JointDesign
             public double dLengthInterm;
             public double dThicknessInterm;
             /// <summary>
-            /// 0 selects the two-row max formula for the intermediate stiffener. Any other value
-            /// uses only the second row.
+            /// 0 uses only the second row for the intermediate stiffener. Any other value selects
+            /// the two-row max formula.
             /// </summary>
             public int nIntermStiffIndex;                       // Index of bolt rawthat intermediate stiffener bellow
             public double dWeldThicknessInterm;
@@ -85,8 +85,7 @@ namespace EC3JointDesign
             public int nNoSeamsMorris;                          // Number of stiffener weld seams from Morris stiffener
             public double dAlphaMorris;
             /// <summary>
-            /// Here 0 is the single-row case, the opposite of nIntermStiffIndex, which uses 0 for
-            /// the two-row case.
+            /// Here 0 is the single-row case, the same as for nIntermStiffIndex.
             /// </summary>
             public int nMorrisStiffIndex;
 
@@ -168,6 +167,8 @@ namespace EC3JointDesign
         /// </summary>
         private double m_dGammaM0;
         private double m_dGammaMw;
+        // True only while CheckIntermediateStiffeners runs its weld check.
+        private bool m_bIntermWeldCheck;
 
         // Strength check results
         private double m_dFt1Ed;
@@ -497,13 +498,13 @@ namespace EC3JointDesign
                 m_Report.AddSection(Prompts.Instance["JCheck_StiffVer"]);
 
                 double dF_TensionStEd = 0.0;
-                // Index 0 takes the doubled maximum over both intermediate rows. Any other index
+                // Any non-zero index takes the doubled maximum over both intermediate rows. Index 0
                 // uses the second row alone, undoubled.
-                if (Stiffeners.nIntermStiffIndex == 0)
+                if (Stiffeners.nIntermStiffIndex != 0)
                     dF_TensionStEd = Math.Max(2 * (m_dFti1Ed_interm - m_dFti1WcRd_interm), 2 * (m_dFti2Ed_interm - m_dFti2WcRd_interm));
                 else
                     dF_TensionStEd = m_dFti2Ed_interm - m_dFti2WcRd_interm;
-                double dA_ef = 2 * (Stiffeners.dWidth - Stiffeners.dCornerSize) * Stiffeners.dWeldThicknessInterm;
+                double dA_ef = 2 * (Stiffeners.dWidth - Stiffeners.dCornerSize) * Stiffeners.dThicknessInterm;
                 m_dFtIntermStRd = dA_ef * Stiffeners.mMaterial.Fy / m_dGammaM0;//checked;
                 if (dF_TensionStEd > 0.0)
                 {
@@ -530,7 +531,9 @@ namespace EC3JointDesign
                     m_Report.AddParagraph(Prompts.Instance["JCheck_NotNecessary"]);
                 }
 
+                m_bIntermWeldCheck = true;
                 rv |= CheckWeld4Stiffeners(false, false, false, false, false, dF_TensionStEd, 0.0);
+                m_bIntermWeldCheck = false;
 
             }
             else
@@ -540,7 +543,7 @@ namespace EC3JointDesign
         /// <summary>
         /// The tension diagonal takes only what the top stiffener leaves over. The compression
         /// diagonal takes what the column web and bottom stiffener leave over. Shear is always
-        /// checked afterwards. The check's result flag from the weld call is dropped here.
+        /// checked afterwards. The weld check's result flag is included here.
         /// </summary>
         private CheckState CheckDiagonalStiffeners()
         {
@@ -685,13 +688,13 @@ namespace EC3JointDesign
             #endregion
 
             // Strength check of welds an connecting Stiffeners
-            CheckWeld4Stiffeners(false, true, false, false, false, dF_TensionStEd, dF_CompressionStEd);
+            rv |= CheckWeld4Stiffeners(false, true, false, false, false, dF_TensionStEd, dF_CompressionStEd);
 
             return rv;
         }
         /// <summary>
         /// When bTensionMorrisStiffener is false there is no tension part at all, but the shear
-        /// check still runs. The weld check's flag is discarded.
+        /// check still runs. The weld check's flag is included.
         /// </summary>
         private CheckState CheckMorrisStiffeners()
         {
@@ -705,7 +708,7 @@ namespace EC3JointDesign
                 #region Tension part
                 m_Report.AddSubSection(Prompts.Instance["JCheck_DiagStiff_Tension"]);
                 // Non-zero Morris indices use the doubled max over both rows. Index 0 uses row 2
-                // alone, undoubled; this is the reverse of the intermediate stiffener rule.
+                // alone, undoubled; this is the same as the intermediate stiffener rule.
                 dF_TensionStEd = Math.Max(2 * (m_dFti1Ed - m_dFti1WcRd), 2 * (m_dFti2Ed - m_dFti2WcRd));
                 if (Stiffeners.nMorrisStiffIndex == 0)
                     dF_TensionStEd = m_dFti2Ed - m_dFti2WcRd;
@@ -764,13 +767,13 @@ namespace EC3JointDesign
             #endregion
 
             // Strength check of welds an connecting Stiffeners
-            CheckWeld4Stiffeners(false, true, false, false, false, dF_TensionStEd, 0.0);
+            rv |= CheckWeld4Stiffeners(false, true, false, false, false, dF_TensionStEd, 0.0);
 
             return rv;
         }
         /// <summary>
         /// Doubler plates carry the panel shear beyond VWpRd. The excess is also passed on as the
-        /// weld force. The weld flag is discarded.
+        /// weld force. The weld flag is included.
         /// </summary>
         private CheckState CheckWebPlates()
         {
@@ -800,7 +803,7 @@ namespace EC3JointDesign
             }
 
             // Strength check of welds an connecting Stiffeners
-            CheckWeld4Stiffeners(false, false, true, false, false, dF_ShearEd, 0.0);
+            rv |= CheckWeld4Stiffeners(false, false, true, false, false, dF_ShearEd, 0.0);
 
             return rv;
         }
@@ -808,16 +811,16 @@ namespace EC3JointDesign
         /// Prints the minimum weld size, minimum length and strength for one stiffener kind and ORs
         /// the failures. Flag priority: diagonal (split on bMorrisStiffeners), then intermediate,
         /// web plate, rafter, top/tension, and finally bottom. The intermediate case is inferred
-        /// only when the caller passes no tension, diagonal or web flag and bIntermStiffener is
-        /// set. This means the bottom and rafter calls can also be routed to the intermediate
-        /// branch when an intermediate stiffener exists.
+        /// only when the caller passes no tension, diagonal or web flag and the call comes from
+        /// CheckIntermediateStiffeners. The bottom and rafter calls are therefore never routed to
+        /// the intermediate branch.
         /// </summary>
         private CheckState CheckWeld4Stiffeners(bool bTensionStiffeners, bool bDiagonalStiffeners, bool bWebPlates, bool bRafterStiffeners, bool bSkipCondition, double dF_StEd, double dF_StEd2)
         {
             CheckState rv = CheckState.kOK;
 
             bool bIntermediateStiffeners = false;
-            if (bTensionStiffeners == false && bDiagonalStiffeners == false && bWebPlates == false && Stiffeners.bIntermStiffener == true)
+            if (bTensionStiffeners == false && bDiagonalStiffeners == false && bWebPlates == false && m_bIntermWeldCheck == true)
                 bIntermediateStiffeners = true;
             if (bWebPlates == false)
                 m_Report.AddSection(Prompts.Instance["JCheck_Stiffeners_Weld"]);
