@@ -176,11 +176,11 @@ namespace EC3JointDesign
                 //Stiffenersの計算方法は別で示している。
                 //この引張りStiffenersの計算方法は中心軸に対して示している。
                 // this tension check calc is for stiffener in its centric axis direction.
-                double Aeff = 2 * (Stiffeners.dWidth - Stiffeners.dCornerSize) * Stiffeners.dThicknessDiag;
+                double Aeff = 2 * (Stiffeners.dWidth - Stiffeners.dCornerSizeDiag) * Stiffeners.dThicknessDiag;
                 //部材細長性
                 double dLambdaP = 0.0;
-                // Aeff above uses dCornerSize, but the slenderness here uses dCornerSizeDiag, in
-                // the same way as CheckDiagonalStiffeners.
+                // Aeff above and the slenderness here both use dCornerSizeDiag, as in
+                // CheckDiagonalStiffeners.
                 if (Stiffeners.bFullDiagStiffener == true)
                 {
                     dLambdaP = 0.932 * Math.Sqrt(((Stiffeners.dWidth - Stiffeners.dCornerSizeDiag) * (Stiffeners.dLengthDiag - 2 * Stiffeners.dCornerSizeDiag) * Stiffeners.mMaterial.Fy) /
