@@ -249,8 +249,8 @@ namespace EC3JointDesign
                 }
                 else if (phi2digits >= 0 && phi2digits < 10)
                 {
-                    phi2digits *= (int)(m_dPhi1 * 100);
-                    phi1digits *= (int)(m_dPhi2 * 100);
+                    phi2digits *= 10;
+                    phi1digits *= 10;
                 }
 
                 // This is the label width minus the pixel gap between the two rotation ticks. A
