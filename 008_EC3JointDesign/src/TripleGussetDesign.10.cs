@@ -130,6 +130,9 @@ namespace EC3JointDesign
       if ((int)draftPts.Count > 0)
       {
         splitGaugePoints(draftPts, ptDiag1, plLeftBottomFlange, out ListPoints);
+      }
+      if ((int)ListPoints.Count > 0)
+      {
         getHighestPt(ListPoints, vOffsetYdir, out ptLeftTopFlange);
 
         hspPlane2.CreateFromPointAndNormal(ptDiag1, vDiagnX);
