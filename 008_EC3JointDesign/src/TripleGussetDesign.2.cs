@@ -320,11 +320,12 @@ namespace EC3JointDesign
 			double dDiag1Thickness = 0;
 			bool single = true;
 			
-			((IStraightBeam)m_joint.InputObjects[nDiagIndex]).getProfType();
+			int nDiagBeamIdx = (nDiagIndex == 1) ? 1 : (nDiagIndex == 2) ? m_joint.InputObjects.Count / 2 : m_joint.InputObjects.Count - 1;
+			((IStraightBeam)m_joint.InputObjects[nDiagBeamIdx]).getProfType();
 			// A bracing counts as single when its beam type is not "W" and the gusset is not
 			// centred (nGussetPlCentered != 1). When single, only the top weld entry of the arrays
 			// below is filled and the bottom one stays zero.
-			single = (Utils.getBeamType(((IBeam)m_joint.InputObjects[nDiagIndex])) != "W") && (fillerData.nGussetPlCentered != 1);
+			single = (Utils.getBeamType(((IBeam)m_joint.InputObjects[nDiagBeamIdx])) != "W") && (fillerData.nGussetPlCentered != 1);
 			
 
 			if (nDiagIndex == 1)
