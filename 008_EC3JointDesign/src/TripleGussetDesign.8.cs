@@ -234,10 +234,10 @@ namespace EC3JointDesign
 			intersectLine = (ILine3d) new DSCGEOMCOMLib.Line3dClass();
 			intersectLine.CreateFromVectorAndPoint(cutPlaneOrign , beamYAxis);
 			intersectPoints2 =  helpBeam.getAstModeler(eBodyContext.BodyContext_Connect_CoStart)
-				.intersectWithLine(line3d);
+				.intersectWithLine(intersectLine);
 			if((int)intersectPoints2.Count == 0)
 				intersectPoints2 = helpBeam.getAstModeler(eBodyContext.BodyContext_Connect_CoEnd)
-					.intersectWithLine(line3d);
+					.intersectWithLine(intersectLine);
 
 			Z.Multiply(-1);
 			if((int)intersectPoints2.Count>0)
