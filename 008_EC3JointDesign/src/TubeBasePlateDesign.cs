@@ -814,8 +814,8 @@ namespace EC3JointDesign
                 }
                 else
                 {
-                    boltPattern.IntermedDistRows[0] = m_dSecTopOffset + (dSectionH / 2);
-                    boltPattern.IntermedDistRows[1] = m_dSecBottomOffset + (dSectionH / 2);
+                    boltPattern.IntermedDistRows[0] = m_dSecLeftOffset + (dSectionH / 2);
+                    boltPattern.IntermedDistRows[1] = m_dSecRightOffset + (dSectionH / 2);
                 }
             }
             // Layout 1 places the two bolt lines dUpperVertDistance outside the section width:
