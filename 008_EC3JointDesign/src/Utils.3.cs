@@ -2310,7 +2310,7 @@ namespace EC3JointDesign
 
                     double dRadius = inputPolygon.VertexInfos[i].Radius;
                     double angle;
-                    angle = v1.GetAngleWithReference(axisX, vertInfoNorm);
+                    angle = (v1.GetAngleWithReference(axisX, vertInfoNorm) + System.Math.PI) % (2 * System.Math.PI);
                     if (!Utils.Equals(angle, 0) && angle + dAngularScanningStep < angleMax)
                     {
                         Extremes ex = new Extremes();
@@ -2326,7 +2326,7 @@ namespace EC3JointDesign
                         Utils.movePoint(ptCenter, axisX, dRadius, out ex.ptExtreme);
                         extremePoints.Add(ex);
                     }
-                    angle = v1.GetAngleWithReference(axisY, vertInfoNorm);
+                    angle = (v1.GetAngleWithReference(axisY, vertInfoNorm) + System.Math.PI) % (2 * System.Math.PI);
                     if (!Utils.Equals(angle, 0) && angle + dAngularScanningStep < angleMax)
                     {
                         Extremes ex = new Extremes();
@@ -2598,7 +2598,7 @@ namespace EC3JointDesign
                         {
                             // With more than two crossings, the chord lengths of consecutive pairs
                             // are summed. This gives the width of material cut by the line.
-                            for (int iPnts = 0; iPnts < intersectPoints.Count - 2; iPnts++)
+                            for (int iPnts = 0; iPnts < intersectPoints.Count / 2; iPnts++)
                                 dLength += intersectPoints[iPnts * 2].DistanceTo(intersectPoints[iPnts * 2 + 1]);
                         }
                         double dScale = 0;
@@ -2748,14 +2748,14 @@ namespace EC3JointDesign
                     bool getOut = false;
                     for (int j = 0; j < finalHzAreasData.Count; j++)
                     {
-                        if (Equals(tempAreaData.ptGravity.x, HzAreasData[j].ptGravity.x))
+                        if (Equals(tempAreaData.ptGravity.x, finalHzAreasData[j].ptGravity.x))
                         {
                             getOut = true;
                             PolygonData updatedData = new PolygonData();
                             updatedData.dHeight = tempAreaData.dHeight;
-                            updatedData.dWidth = tempAreaData.dWidth + HzAreasData[j].dWidth;
+                            updatedData.dWidth = tempAreaData.dWidth + finalHzAreasData[j].dWidth;
                             updatedData.ptGravity = tempAreaData.ptGravity;
-                            finalHzAreasData[i - 1] = updatedData;
+                            finalHzAreasData[j] = updatedData;
                             break;
                         }
                     }
@@ -3094,7 +3094,7 @@ namespace EC3JointDesign
         public static bool checkBeamClassName(IAstObject inputObject, string strClass)
         {
             string sectionClassInternal, sectionClassUserDescr, sectionClassEnglishDescr;
-            ((IStraightBeam)inputObject).getProfType().getSectionClass(out sectionClassInternal, out sectionClassUserDescr, out sectionClassEnglishDescr);
+            ((IStraightBeam)inputObject).getProfType().getSectionClass(out sectionClassUserDescr, out sectionClassEnglishDescr, out sectionClassInternal);
             return sectionClassInternal.Equals(strClass);
         }
 
