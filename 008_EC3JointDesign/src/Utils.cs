@@ -633,6 +633,8 @@ namespace EC3JointDesign
                     }
 
                     currentWord += input[i];
+                    if (i == input.Length - 2)
+                        goto LastChar;
                     continue;
                 }
 
@@ -672,6 +674,7 @@ namespace EC3JointDesign
                 }
 
                 // Take care of the last character
+                LastChar:
                 if (i == input.Length - 2)
                 {
                     if (Char.IsLetterOrDigit(input[i + 1]))
