@@ -317,7 +317,7 @@ namespace EC3JointDesign {
                         weldLength.Add(ProfData.W);
                         weldLength.Add(ProfData.W - ProfData.tw - ProfData.R);
                     } else
-                        weldLength.Add(ProfData.H - 2 * ProfData.tf);
+                        weldLength.Add(ProfData.H - 2 * ProfData.tf - 2 * ProfData.R);
                     dEffectiveLength = WeldInfo.getEfectiveWeldLength(weldLength, WeldThickness);
                     dMinimumLength = WeldInfo.getMinimumWeldLength(weldLength, WeldThickness);
                     dMaximumLength = WeldInfo.getMaximumWeldLength(weldLength, WeldThickness);
