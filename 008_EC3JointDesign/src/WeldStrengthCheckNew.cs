@@ -297,9 +297,9 @@ namespace EC3JointDesign
 			double tn = dN / nw;
 			double tv = dV / nw;
 			// The axial force acting at offset + Cx adds to the moment. The factor 1000 is applied
-			// to the total afterwards.
-			double tm = dM / nw + (dN * (m_WeldInfo.EccentricityOffset + m_WeldInfo.Cx)) / nw;
-			tm *= 1000;
+			// to the moment input only.
+			double tm = dM / nw;
+			tm = tm * 1000 + (dN * (m_WeldInfo.EccentricityOffset + m_WeldInfo.Cx)) / nw;
 			
 			// Two weld lines of throat a along the front length form the resisting area.
 			double dResWeldCapacityFront = 2 * m_WeldInfo.Thickness * dLeffFront;
