@@ -341,7 +341,7 @@ namespace LantaVia
             m_Button1.Left = checked((int)Math.Round((double)m_DisplayForm.Width / 2.0 - (double)(m_ButtonsLength / 2f)));
             m_Button2.Left = checked((int)Math.Round((double)(m_Button1.Left + m_Button1.Width) + (double)GAPBETWEENBUTTONS));
             m_Button3.Left = checked((int)Math.Round((double)(m_Button2.Left + m_Button2.Width) + (double)GAPBETWEENBUTTONS));
-            e.Graphics.DrawString(m_Message, new System.Drawing.Font(m_DisplayForm.Font, FontStyle.Regular), System.Drawing.SystemBrushes.ControlText, num2, TOPMARGIN, new StringFormat() { FormatFlags = StringFormatFlags.DisplayFormatControl });
+            e.Graphics.DrawString(m_Message, new System.Drawing.Font(m_DisplayForm.Font, FontStyle.Regular), System.Drawing.SystemBrushes.ControlText, new RectangleF(num2, TOPMARGIN, 1000f, 3000f), new StringFormat() { FormatFlags = StringFormatFlags.DisplayFormatControl });
         }
 
         private static void m_DisplayForm_SizeChanged(object sender, System.EventArgs e)
