@@ -137,7 +137,7 @@ namespace LantaVia
 
 			var HolesArray = m_Joint!.CreateObjectsArray();
 			Role HoleRole;
-			if (Member.Type == eClass_SID_PROFILE)
+			if (Member.Type == eClass_PLATE || Member.Type == eClass_CIRCLE_PLATE)
 			{
 				HoleRole = ConstructRole("Not_Visible", eClass_CONTOUR_NOTCH, false);
 			}
@@ -165,7 +165,7 @@ namespace LantaVia
 					// matrix. That way every hole starts from the local rectangle, and transforms
 					// do not pile up.
 					Hole3dPoly.TransformBy(CSHole.Matrix3d);
-					if (Member.Type == eClass_SID_PROFILE)
+					if (Member.Type == eClass_PLATE || Member.Type == eClass_CIRCLE_PLATE)
 					{
 						// The notch method is called by name at run time, and the member type
 						// picks which one.
