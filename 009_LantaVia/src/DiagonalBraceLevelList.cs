@@ -155,7 +155,7 @@ namespace LantaVia
 			base.OnCreateControl();
 			RailLevelList.Visible = false;
 			this.SendToBack();
-			m_Levels = "";
+			m_Levels ??= "";
 		}
 
 		protected override void OnResize(EventArgs e)
