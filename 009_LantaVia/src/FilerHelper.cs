@@ -1,6 +1,7 @@
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
 using System;
+using System.Globalization;
 
 namespace LantaVia
 {
@@ -8,9 +9,9 @@ namespace LantaVia
     {
         internal static object Write3dPoint(AstSTEELAUTOMATIONLib.IFiler pFiler, DSCGEOMCOMLib.Point3d Point, string PropertyName)
         {
-            // Each coordinate is formatted with the current culture, so a locale whose decimal
-            // separator is a comma adds extra commas and Read3dPoint then rejects the text.
-            pFiler.writeItem(Point.x.ToString() + "," + Point.y.ToString() + "," + Point.z.ToString(), PropertyName);
+            // Each coordinate is formatted with the invariant culture, so the decimal separator is
+            // always a dot and never clashes with the comma between fields.
+            pFiler.writeItem(Point.x.ToString(CultureInfo.InvariantCulture) + "," + Point.y.ToString(CultureInfo.InvariantCulture) + "," + Point.z.ToString(CultureInfo.InvariantCulture), PropertyName);
             return null;
         }
 
@@ -24,7 +25,7 @@ namespace LantaVia
             if (Information.UBound(valueArray, 1) == 2)
             {
                 Point3d = new DSCGEOMCOMLib.Point3dClass();
-                Point3d.Create(Conversions.ToDouble(valueArray[0]), Conversions.ToDouble(valueArray[1]), Conversions.ToDouble(valueArray[2]));
+                Point3d.Create(double.Parse(valueArray[0], CultureInfo.InvariantCulture), double.Parse(valueArray[1], CultureInfo.InvariantCulture), double.Parse(valueArray[2], CultureInfo.InvariantCulture));
                 return Point3d;
             }
             else
@@ -36,7 +37,7 @@ namespace LantaVia
         internal static object Write3dVector(AstSTEELAUTOMATIONLib.IFiler pFiler, DSCGEOMCOMLib.Vector3d Vector, string PropertyName)
         {
             // Same text layout as Write3dPoint, so Read3dVector accepts what this writes.
-            pFiler.writeItem(Vector.x.ToString() + "," + Vector.y.ToString() + "," + Vector.z.ToString(), PropertyName);
+            pFiler.writeItem(Vector.x.ToString(CultureInfo.InvariantCulture) + "," + Vector.y.ToString(CultureInfo.InvariantCulture) + "," + Vector.z.ToString(CultureInfo.InvariantCulture), PropertyName);
             return null;
         }
 
@@ -49,7 +50,7 @@ namespace LantaVia
             if (Information.UBound(valueArray, 1) == 2)
             {
                 Vector3d = new DSCGEOMCOMLib.Vector3dClass();
-                Vector3d.Create(Conversions.ToDouble(valueArray[0]), Conversions.ToDouble(valueArray[1]), Conversions.ToDouble(valueArray[2]));
+                Vector3d.Create(double.Parse(valueArray[0], CultureInfo.InvariantCulture), double.Parse(valueArray[1], CultureInfo.InvariantCulture), double.Parse(valueArray[2], CultureInfo.InvariantCulture));
                 return Vector3d;
             }
             else
@@ -63,10 +64,10 @@ namespace LantaVia
             string tempString;
             // Field order is origin, X axis, Y axis, Z axis, three values each, giving 12 fields;
             // ReadCS3d depends on this order.
-            tempString = CS.Origin.x.ToString() + "," + CS.Origin.y.ToString() + "," + CS.Origin.z.ToString() + ",";
-            tempString = tempString + CS.XAxis.x.ToString() + "," + CS.XAxis.y.ToString() + "," + CS.XAxis.z.ToString() + ",";
-            tempString = tempString + CS.YAxis.x.ToString() + "," + CS.YAxis.y.ToString() + "," + CS.YAxis.z.ToString() + ",";
-            tempString = tempString + CS.ZAxis.x.ToString() + "," + CS.ZAxis.y.ToString() + "," + CS.ZAxis.z.ToString();
+            tempString = CS.Origin.x.ToString(CultureInfo.InvariantCulture) + "," + CS.Origin.y.ToString(CultureInfo.InvariantCulture) + "," + CS.Origin.z.ToString(CultureInfo.InvariantCulture) + ",";
+            tempString = tempString + CS.XAxis.x.ToString(CultureInfo.InvariantCulture) + "," + CS.XAxis.y.ToString(CultureInfo.InvariantCulture) + "," + CS.XAxis.z.ToString(CultureInfo.InvariantCulture) + ",";
+            tempString = tempString + CS.YAxis.x.ToString(CultureInfo.InvariantCulture) + "," + CS.YAxis.y.ToString(CultureInfo.InvariantCulture) + "," + CS.YAxis.z.ToString(CultureInfo.InvariantCulture) + ",";
+            tempString = tempString + CS.ZAxis.x.ToString(CultureInfo.InvariantCulture) + "," + CS.ZAxis.y.ToString(CultureInfo.InvariantCulture) + "," + CS.ZAxis.z.ToString(CultureInfo.InvariantCulture);
             pFiler.writeItem(tempString, PropertyName);
             return null;
         }
@@ -83,18 +84,18 @@ namespace LantaVia
                 CS3d = new DSCGEOMCOMLib.CS3dClass();
                 // Fields 0-2 are the origin, 3-5 the X axis, 6-8 the Y axis and 9-11 the Z axis,
                 // matching WriteCS3d.
-                CS3d.Origin.x = Conversions.ToDouble(valueArray[0]);
-                CS3d.Origin.y = Conversions.ToDouble(valueArray[1]);
-                CS3d.Origin.z = Conversions.ToDouble(valueArray[2]);
-                CS3d.XAxis.x = Conversions.ToDouble(valueArray[3]);
-                CS3d.XAxis.y = Conversions.ToDouble(valueArray[4]);
-                CS3d.XAxis.z = Conversions.ToDouble(valueArray[5]);
-                CS3d.YAxis.x = Conversions.ToDouble(valueArray[6]);
-                CS3d.YAxis.y = Conversions.ToDouble(valueArray[7]);
-                CS3d.YAxis.z = Conversions.ToDouble(valueArray[8]);
-                CS3d.ZAxis.x = Conversions.ToDouble(valueArray[9]);
-                CS3d.ZAxis.y = Conversions.ToDouble(valueArray[10]);
-                CS3d.ZAxis.z = Conversions.ToDouble(valueArray[11]);
+                CS3d.Origin.x = double.Parse(valueArray[0], CultureInfo.InvariantCulture);
+                CS3d.Origin.y = double.Parse(valueArray[1], CultureInfo.InvariantCulture);
+                CS3d.Origin.z = double.Parse(valueArray[2], CultureInfo.InvariantCulture);
+                CS3d.XAxis.x = double.Parse(valueArray[3], CultureInfo.InvariantCulture);
+                CS3d.XAxis.y = double.Parse(valueArray[4], CultureInfo.InvariantCulture);
+                CS3d.XAxis.z = double.Parse(valueArray[5], CultureInfo.InvariantCulture);
+                CS3d.YAxis.x = double.Parse(valueArray[6], CultureInfo.InvariantCulture);
+                CS3d.YAxis.y = double.Parse(valueArray[7], CultureInfo.InvariantCulture);
+                CS3d.YAxis.z = double.Parse(valueArray[8], CultureInfo.InvariantCulture);
+                CS3d.ZAxis.x = double.Parse(valueArray[9], CultureInfo.InvariantCulture);
+                CS3d.ZAxis.y = double.Parse(valueArray[10], CultureInfo.InvariantCulture);
+                CS3d.ZAxis.z = double.Parse(valueArray[11], CultureInfo.InvariantCulture);
                 return CS3d;
             }
             else
