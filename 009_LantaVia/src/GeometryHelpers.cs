@@ -182,7 +182,7 @@ namespace LantaVia
                 OffsetVector.setFrom(BeamCS.XAxis);
                 OffsetVector.Normalize();
                 // The start origin is shifted back along X by the start length offset. The end
-                // branch uses StartLengthOffset as well, applied forward.
+                // branch uses EndLengthOffset, applied forward.
                 OffsetVector.Multiply(-FromBeam.StartLengthOffset);
                 BeamCS.Origin.Add(OffsetVector);
             }
@@ -196,7 +196,7 @@ namespace LantaVia
                 Vector3d OffsetVector = new Vector3d();
                 OffsetVector.setFrom(BeamCS.XAxis);
                 OffsetVector.Normalize();
-                OffsetVector.Multiply(FromBeam.StartLengthOffset);
+                OffsetVector.Multiply(FromBeam.EndLengthOffset);
                 BeamCS.Origin.Add(OffsetVector);
             }
 
