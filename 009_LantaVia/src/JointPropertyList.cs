@@ -188,6 +188,10 @@ namespace LantaVia
             {
                 this.m_SecondaryMatch = objNewMember;
             }
+            else if (UsedForTemplateMatching == eTemplateMatching.kTertiaryMatch)
+            {
+                this.m_TertiaryMatch = objNewMember;
+            }
         }
         public void Add(string PropertyName, object Value, ePersistency Persistent, int VersionNumber, BaseValidation ValidationObject, bool GetFromDefaults, bool GetFromTemplate)
         {
