@@ -896,7 +896,7 @@ namespace LantaVia
                     IsBottomEavesHotRolled = false;
                 }
 
-                if (IsEavesBeam) {
+                if (IsEavesBeam && !(IsBottomEavesHotRolled && m_LowerHotRolledEavesIsValid)) {
                     IProfType tempProfType = EavesBeam.getProfType();
                     string EavesSectClass = "", EavesSectSource = "";
 
@@ -1302,8 +1302,8 @@ namespace LantaVia
         /// Looks up the first member as the reference, sets PurlinData and builds SystemCS. It then
         /// checks every member against the reference: same class unless mixing is allowed, same
         /// height, parallel X, codirectional Z, and the top lying on one plane. Missing sections
-        /// throw at once. Geometry mismatches are each reported once and thrown together at the
-        /// end.
+        /// (other than an eaves beam flagged hot-rolled) throw at once. Geometry mismatches are
+        /// each reported once and thrown together at the end.
         /// </summary>
         protected virtual void PurlinsValidation(AstObjectsArr Members, ref OdbcTable MembersTable, int MemberExistColumnNumber, int EavesMemberExistColumnNumber, bool IsMixingProfiles = false, string ProfileHint = "")
         {
@@ -1496,7 +1496,8 @@ namespace LantaVia
                 MembersTable.AddSearchCriteria(3, ManufacturerName);
                 MembersTable.AddSearchCriteria(EavesMemberExistColumnNumber, 1);
                 SearchResult = MembersTable.Search();
-                if (Operators.ConditionalCompareObjectLess(SearchResult, 0, false))
+                // An eaves beam flagged hot-rolled, which the rule allows, is not in the table.
+                if (Operators.ConditionalCompareObjectLess(SearchResult, 0, false) && !(IsBottomEavesHotRolled && m_LowerHotRolledEavesIsValid))
                 {
                     ErrorMessage = string.Format(GeneralHelpers.DatabaseUtilities.GetGUIString(83550), SectionName);
                     throw new System.Runtime.InteropServices.COMException(ErrorMessage, 999999);
