@@ -1237,10 +1237,10 @@ namespace LantaVia
                 pExistingItem = (StraightBeam)existingObject;
                 sortedStruts[i] = pExistingItem;
                 upperItemCrossSectionCentre.setFrom((Point3d)pExistingItem.getSysCSMid().Origin);
-                // The point is transformed by the purlin start matrix, not its inverse. Its x,
+                // The point is transformed into the purlin start system by the inverse matrix. Its x,
                 // taken as an absolute value, is the distance used for both ordering and setting
                 // out.
-                upperItemCrossSectionCentre.TransformBy(HelperCS1.Matrix3d);
+                upperItemCrossSectionCentre.TransformBy(HelperCS1.Matrix3d.Inverse);
                 positions[i] = Math.Abs(upperItemCrossSectionCentre.x);
                 i += 1;
             }
