@@ -110,19 +110,20 @@ namespace LantaVia
                     {
                         try
                         {
-                            ThisConnection.Open();
+                            try { ThisConnection.Open(); }
+                            catch (Exception) { }
                             if (ThisConnection.State == ConnectionState.Broken ||
                         ThisConnection.State == ConnectionState.Closed)
                             {
                                 // Second attempt swaps the Access driver name for the Advance ODBC
-                                // driver and opens again; any exception from either Open is
-                                // swallowed, so callers may receive a connection that is still
-                                // closed.
+                                // driver and opens again; an exception from the first Open is
+                                // ignored, and one from this second Open is passed to the
+                                // caller.
                                 ThisConnection.ConnectionString = ThisConnection.ConnectionString.Replace("Microsoft Access Driver (*.mdb, *.accdb)", "Advance ODBC Driver");
                                 ThisConnection.Open();
                             }
                         }
-                        catch (Exception ex) { }
+                        catch (Exception ex) { throw; }
                     }
 
                     result = ThisConnection;
