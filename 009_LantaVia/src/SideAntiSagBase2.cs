@@ -241,12 +241,12 @@ namespace LantaVia
 
                 base.CreateObjects();
 
-                // A rail count given before this call overrides the stored one. The eaves flag is
-                // copied at the same time, so the two always travel together.
+                // A rail count given before this call overrides the stored one. The stored eaves
+                // flag is kept unless the local flag is set.
                 if (m_NumberOfRails > 0)
                 {
                     NumberOfRails = m_NumberOfRails;
-                    IsEavesBeam = m_IsEavesBeam;
+                    IsEavesBeam = m_IsEavesBeam || IsEavesBeam;
                 }
 
 
