@@ -332,6 +332,11 @@ namespace LantaVia
 			}
 
 
+			if (Member == null)
+			{
+				throw new System.Runtime.InteropServices.COMException(string.Format(GeneralHelpers.DatabaseUtilities.GetGUIString(83550), ((StraightBeam)rails[0]).getProfType().getSectionName()), 999999);
+			}
+
 			// X Direction calculations
 			Vector3d XDir = new Vector3d();
 			Vector3d Temp = new Vector3d();
