@@ -143,9 +143,9 @@ namespace ControlLibrary
             // The styles referenced here must exist in resources reachable from this control, or
             // FindResource throws during construction.
             expander.Style = (Style)this.FindResource("PreffSizesExpanderMaster");
-            // Whitespace is removed because Name must be a valid identifier. For example, "My
-            // Databases" becomes "MyDatabases".
-            string resultName = System.Text.RegularExpressions.Regex.Replace(name, @"\s", "");
+            // Non-word characters are removed and a leading digit gets an underscore, because Name
+            // must be a valid identifier. For example, "My Databases" becomes "MyDatabases".
+            string resultName = System.Text.RegularExpressions.Regex.Replace(System.Text.RegularExpressions.Regex.Replace(name, @"\W", ""), @"^(?=\d)", "_");
             expander.Name = resultName;
 
             Thickness thickness;
