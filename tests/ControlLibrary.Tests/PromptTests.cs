@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using Microsoft.Win32;
 using Xunit;
@@ -20,6 +21,34 @@ namespace ControlLibrary.Tests
             Assert.Equal("Licence", OleDbReader.ReadPrompt("IDS_TAB_LICENCE", OleDbReader.PromptClass.Tab));
             Assert.Contains("{2}", OleDbReader.ReadPrompt("IDS_VERSION", OleDbReader.PromptClass.General));
             Assert.Equal("Close application", OleDbReader.ReadPrompt("IDS_CRASH_CLOSEAPP", OleDbReader.PromptClass.Crash));
+        }
+
+        [Fact]
+        public void StartReadsThePromptsForTheRomanianLanguage()
+        {
+            // The prompts are read once per process, so this start runs in a domain of its own, on copies of its own.
+            // Loading the tests there points the process at other data, so that is put back after.
+            string[] names = { "MONO_REGISTRY_PATH", "ODBCINI", "XDG_CONFIG_HOME" };
+            string[] values = Array.ConvertAll(names, Environment.GetEnvironmentVariable);
+            AppDomain domain = AppDomain.CreateDomain("Romanian", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                domain.DoCallBack(StartInRomanian);
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+                for (int i = 0; i < names.Length; i++)
+                    Environment.SetEnvironmentVariable(names[i], values[i]);
+            }
+        }
+
+        private static void StartInRomanian()
+        {
+            string unused = TestData.Folder;
+            Registry.SetValue(Properties.Settings.Default._Reg_Bridetra_HKLM_Key, Properties.Settings.Default._Reg_Bridetra_HKLM_Language, "1048");
+            OleDbReader.Initialize();
+            Assert.Equal("Home", OleDbReader.ReadPrompt("IDS_TAB_HOME", OleDbReader.PromptClass.Tab));
         }
 
         [Fact]
