@@ -2243,7 +2243,7 @@ namespace Welvidex.ProjectExplorer
             }
             catch (System.Exception e)
             {
-                ExceptionHandler.Handle(e);
+                ExceptionHandler.HandleSafeCode(e);
             }
         }
 
@@ -2349,7 +2349,7 @@ namespace Welvidex.ProjectExplorer
             }
             catch (System.Exception e)
             {
-                ExceptionHandler.Handle(e);
+                ExceptionHandler.HandleSafeCode(e);
             }
             return result;
         }
