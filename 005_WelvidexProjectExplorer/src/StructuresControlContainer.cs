@@ -58,11 +58,13 @@ namespace Welvidex.ProjectExplorer
 
                 if (AcadUtilities.isActiveLayoutModel() == true)
                 {
-                    structureControl = new StructuresControl(parentControlBarHandle, single, false);
-                    // Add throws on a duplicate key, so this path relies on
-                    // GetCurrentStructuresControl having found no entry for the same manager
-                    // first.
-                    buildingStructuresMap.Add(structureManager, structureControl);
+                    // A control already mapped to this manager (including a zero manager, which
+                    // the lookup skips) is reused, so Add only runs for a new key.
+                    if (!buildingStructuresMap.TryGetValue(structureManager, out structureControl))
+                    {
+                        structureControl = new StructuresControl(parentControlBarHandle, single, false);
+                        buildingStructuresMap.Add(structureManager, structureControl);
+                    }
                 }
                 else
                 {
