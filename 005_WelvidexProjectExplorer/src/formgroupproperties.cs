@@ -47,6 +47,7 @@ namespace Welvidex.ProjectExplorer
             this.ControlNameValue.Text = groupName;
 
             this.ControlNameText.IsEnabled = isPanelLocked == false;
+            this.ControlNameValue.IsEnabled = isPanelLocked == false;
         }
 
         #endregion
