@@ -112,7 +112,7 @@ namespace EntProp.Tests
             EPStringDescriptor noColon = new EPStringDescriptor(data.AddText("Material", "S235"), data.Interface);
 
             Assert.Equal(("Geometry", "Start:X"), (twoColons.Category, twoColons.DisplayName));
-            Assert.Equal("Material", noColon.Category);
+            Assert.Equal(("Material", ""), (noColon.Category, noColon.DisplayName));
         }
     }
 }
