@@ -904,84 +904,98 @@ namespace TorviTo
 					#endregion
 					#region MainPartNum
 					case "IMNum":
-						// MainPart must not be null for any IM* key. The parameterless constructor
-						// leaves it null.
+						// The IM* keys are skipped when MainPart is null, as for single and
+						// unnumbered parts, so the key stays null.
+						if (null == this.MainPart) { break; }
 						strLexSort[i] = this.MainPart.Num;
 						sortinglocal.SortType[i] = eSortType.kAlphaNumeric;
 						break;
 					#endregion
 					#region MainPartName
 					case "IMName":
+						if (null == this.MainPart) { break; }
 						strLexSort[i] = this.MainPart.BasePartName;
 						break;
 					#endregion
 					#region MainPart assembly name
 					case "IMAssembly":
+						if (null == this.MainPart) { break; }
 						strLexSort[i] = this.MainPart.AssemblyName;
 						break;
 					#endregion
 					#region MainPartQuantity
 					case "IMQuantity":
+						if (null == this.MainPart) { break; }
 						strLexSort[i] = this.MainPart.Quantity.ToString();
 						sortinglocal.SortType[i] = eSortType.kNumericOnly;
 						break;
 					#endregion
 					#region MainPartUnitWeight
 					case "IMUnitWeight":
+						if (null == this.MainPart) { break; }
 						strLexSort[i] = this.MainPart.UnitWeight.ToString();
 						sortinglocal.SortType[i] = eSortType.kNumericOnly;
 						break;
 					#endregion
 					#region MainPartUnitPaint
 					case "IMUnitPaint":
+						if (null == this.MainPart) { break; }
 						strLexSort[i] = this.MainPart.UnitPaint.ToString();
 						sortinglocal.SortType[i] = eSortType.kNumericOnly;
 						break;
 					#endregion
 					#region MainPartTotalWeight
 					case "IMTotalWeight":
+						if (null == this.MainPart) { break; }
 						strLexSort[i] = this.MainPart.TotalWeight.ToString();
 						sortinglocal.SortType[i] = eSortType.kNumericOnly;
 						break;
 					#endregion
 					#region MainPartTotalExactWeight
 					case "IMTotalExactWeight":
+						if (null == this.MainPart) { break; }
 						strLexSort[i] = this.MainPart.TotalExactWeight.ToString();
 						sortinglocal.SortType[i] = eSortType.kNumericOnly;
 						break;
 					#endregion
 					#region MainPartTotalAmount
 					case "IMTotalAmount":
+						if (null == this.MainPart) { break; }
 						strLexSort[i] = this.MainPart.TotalAmount.ToString();
 						sortinglocal.SortType[i] = eSortType.kNumericOnly;
 						break;
 					#endregion
 					#region MainPartTotalPaint
 					case "IMTotalPaint":
+						if (null == this.MainPart) { break; }
 						strLexSort[i] = this.MainPart.TotalPaint.ToString();
 						sortinglocal.SortType[i] = eSortType.kNumericOnly;
 						break;
 					#endregion
 					#region MainPartUnitAmount
 					case "IMUnitAmount":
+						if (null == this.MainPart) { break; }
 						strLexSort[i] = this.MainPart.UnitAmount.ToString();
 						sortinglocal.SortType[i] = eSortType.kNumericOnly;
 						break;
 					#endregion
 					#region X - collision
 					case "IMX":
+						if (null == this.MainPart) { break; }
 						strLexSort[i] = this.MainPart.xCollision.ToString();
 						sortinglocal.SortType[i] = eSortType.kNumericOnly;
 						break;
 					#endregion
 					#region Y - collision
 					case "IMY":
+						if (null == this.MainPart) { break; }
 						strLexSort[i] = this.MainPart.yCollision.ToString();
 						sortinglocal.SortType[i] = eSortType.kNumericOnly;
 						break;
 					#endregion
 					#region Z - collision
 					case "IMZ":
+						if (null == this.MainPart) { break; }
 						strLexSort[i] = this.MainPart.zCollision.ToString();
 						sortinglocal.SortType[i] = eSortType.kNumericOnly;
 						break;
