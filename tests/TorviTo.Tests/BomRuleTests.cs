@@ -1,6 +1,8 @@
+using System;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Xml;
 using DSCROOTSCOMLib;
 using TorviTo;
@@ -62,6 +64,62 @@ namespace TorviTo.Tests
             var sorting = new BomSorting(ReportType("<Sorting><Sort key=\"IName\" dir=\"Up\"/></Sorting>"), true);
 
             Assert.Equal(new[] { "", "SortId" }, sorting.Sort);
+        }
+
+        [Fact]
+        public void Marks_WithTheSameStart_AreSortedShortestFirst()
+        {
+            Run(VendorPartsList, 6,
+                "Beam;B1;b1-22;HEA200;1;S355;3000;127.5",
+                "Beam;B1;b1;HEA220;1;S355;3000;127.5",
+                "Beam;B1;b1-2;HEA240;1;S355;3000;127.5");
+
+            var rows = Rows(File.ReadAllText(OnlyFile("TextExport_1_*.txt")));
+            Assert.Equal(new[] { "b1", "b1-2", "b1-22" }, rows.Select(r => r.Split(' ')[0]));
+        }
+
+        [Fact]
+        public void PartsWithoutMainPart_SortedByMainPartMark_AreAllListedWithTheirIds()
+        {
+            int extract = WriteExtract(Parts);
+            string file = Directory.GetFiles(Path.Combine(Folder, "Model", "Extracts")).Single();
+            var doc = new XmlDocument();
+            doc.Load(file);
+            // Unnumbered parts stand directly under parts; one id is part of another.
+            foreach (string id in new[] { "u3", "u12", "u1" })
+            {
+                XmlElement part = doc.CreateElement("part");
+                part.SetAttribute("id", id);
+                part.SetAttribute("name", "HEA100");
+                part.SetAttribute("class", "Beam");
+                part.InnerXml = "<length>1000</length><weight>16.7</weight>";
+                doc.SelectSingleNode("//modelExtract/parts").AppendChild(part);
+            }
+            doc.Save(file);
+            File.WriteAllText(Path.Combine(Folder, "Model.dwg"), "");
+            BomDbAccess.Init(Path.Combine(Folder, "Model.dwg"));
+            var vendor = new BomTemplate(VendorPartsList, eReportLocation.kAdvance, -1, Folder, "Model.dwg");
+            string xml = Regex.Replace(vendor.ReportDefinitionXml.InnerXml, "<Sort key=\"IPNum\" dir=\"Up\" ?/>", "<Sort key=\"IMNum\" dir=\"Down\" />");
+            int key = BomDbAccess.SaveTemplate(eReportLocation.kUser, xml, vendor.ReportTypeKey, "By main part " + Guid.NewGuid().ToString("N"), -1, 1, "", "");
+
+            AstBomStarter starter = Host.Program.RunBomStarter(Folder, extract, key, (int)eReportLocation.kUser, 6);
+
+            var rows = Rows(File.ReadAllText(OnlyFile("TextExport_*.txt")));
+            Assert.Equal(5, rows.Count);
+            Assert.Contains(rows, r => Regex.IsMatch(r, @"HEA100\s+3\s.*50\.1$"));
+            Assert.Equal(new[] { "u1", "u12", "u3" }, starter.UpdDerivedObject.UsedObjects.Select(o => o.ObjectId).Where(i => i.StartsWith("u")).OrderBy(i => i, StringComparer.Ordinal));
+        }
+
+        [Fact]
+        public void Units_WrittenBackAfterReading_KeepTheLengthUnitOfTheTemplate()
+        {
+            XmlNode type = ReportType("<UnitLength type=\"4\" repre=\"5\" prec=\"6\" />");
+            var units = new BomUnits();
+            units.ReadUnits(type);
+
+            units.writeUnits(type);
+
+            Assert.Equal("<UnitLength type=\"4\" repre=\"5\" prec=\"6\" />", type.InnerXml);
         }
 
         private static DstvTag Tag(string type, int length, int decimals, string value)
