@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.Threading;
 using AstSTEELAUTOMATIONLib;
 using DSCGEOMCOMLib;
 using Xunit;
@@ -69,6 +71,30 @@ namespace LantaVia.Tests
             Assert.Equal(true, loaded["Mirrored"].Value);
             Assert.Equal("(100, 200, 350)", loaded["Anchor"].Value.ToString());
             Assert.Equal("100,200,350", filer.Items.Find(i => i.Key == "Anchor").Value);
+        }
+
+        [Fact]
+        public void APointSavedUnderACommaDecimalCultureReadsBack()
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var saved = new TestPlainRule(2);
+                ((Point3d)saved["Anchor"].Value).Add(RuleTests.Vec(0.5, 0, 0));
+                var filer = new FilerClass();
+
+                ((IRule)saved).OutField(filer);
+                var loaded = new TestPlainRule(2);
+                ((IRule)loaded).InField(filer);
+
+                Assert.Equal("100.5,200,300", filer.Items.Find(i => i.Key == "Anchor").Value);
+                Assert.Equal(100.5, ((Point3d)loaded["Anchor"].Value).x);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]

@@ -50,6 +50,19 @@ namespace LantaVia.Tests
         }
 
         [Fact]
+        public void RoofAntiSagTakesAHotRolledEavesBeamWhereTheRuleAllowsIt()
+        {
+            AstObjectsArr rafters;
+            var purlins = Model.Roof(6000, 10, 3, 1500, "Z20016", out rafters);
+            var rule = new TestRoofAntiSag(rafters, purlins, Model.Beam("IPE200", Model.P(0, 0, 300), Model.P(6000, 0, 300)));
+
+            Run(rule, new JointClass());
+
+            Assert.True(rule.IsBottomEavesHotRolled);
+            Assert.Equal(6000, rule.RoofBaySpan, 6);
+        }
+
+        [Fact]
         public void ApexTieMeasuresBothSlopesAndSplitsTheRoofWidth()
         {
             var joint = new JointClass();
@@ -65,6 +78,19 @@ namespace LantaVia.Tests
             Assert.Equal(2000, rule.SettingOut1, 6);
             Assert.Equal(4, joint.InputObjects.Count);
             Assert.Equal(new[] { 83033, 83034, 83035, 83526, 83527 }, ui.Prompts);
+        }
+
+        [Fact]
+        public void ApexTieSetsOutThePickedStrutsAlongThePurlin()
+        {
+            var ui = new AstUIClass();
+            QueueApex(ui, width: 4000, slope1: 10, slope2: 10, struts: new[] { 2600.0, 800, 1800 });
+            var rule = new TestApexTie();
+
+            Run(rule, new JointClass(), ui);
+
+            Assert.Equal("UserDefined", rule.ApexSystemType);
+            Assert.Equal(new[] { 1300.0, 1000, 800 }, new[] { rule.SettingOut1, rule.SettingOut2, rule.SettingOut3 }.Select(v => Math.Round(v, 6)));
         }
 
         [Fact]
@@ -125,14 +151,16 @@ namespace LantaVia.Tests
             Assert.Equal(new DSCPROFILESACCESSCOMLib.ProfTypeClass("HEB200").getKey(), rule.JointProperties["SuppotingColumn"].Value);
         }
 
-        [Fact]
-        public void VcrNamesTheRailOfAnotherHeight()
+        [Theory]
+        [InlineData("Z17016", 3, "These members do not match the first one: 3,3\r\nThe members do not all have the same height.")]
+        [InlineData("Z99999", 0, "Section Z99999 is not listed in the cold-rolled accessories table for this manufacturer.")]
+        public void VcrRefusesRailsItCannotUse(string section, int odd, string message)
         {
-            var joint = new JointClass { InputObjects = Model.Arr(ColumnWithRails("Z17016", 3)) };
+            var joint = new JointClass { InputObjects = Model.Arr(ColumnWithRails(section, odd)) };
 
             var e = Assert.Throws<COMException>(() => Run(new TestVcr(2, 2), joint));
 
-            Assert.StartsWith("These members do not match the first one: 3,3\r\nThe members do not all have the same height.", e.Message);
+            Assert.StartsWith(message, e.Message);
         }
 
         internal static Vector3d Vec(double x, double y, double z)
@@ -156,14 +184,21 @@ namespace LantaVia.Tests
             }
         }
 
-        private static void QueueApex(AstUIClass ui, double width, double slope1, double slope2)
+        /// <summary>Purlins either side of the apex, then the rafters; or, with struts (x positions), purlins from x = -500 and the struts between them.</summary>
+        private static void QueueApex(AstUIClass ui, double width, double slope1, double slope2, double[] struts = null)
         {
             double a1 = slope1 * Math.PI / 180, a2 = slope2 * Math.PI / 180, lift = Model.RafterDepth / 2 + 100, gap = 300;
             var zed = "Z20016";
             double y1 = -gap * Math.Cos(a1) - lift * Math.Sin(a1), z1 = -gap * Math.Sin(a1) + lift * Math.Cos(a1);
             double y2 = gap * Math.Cos(a2) + lift * Math.Sin(a2), z2 = -gap * Math.Sin(a2) + lift * Math.Cos(a2);
-            ui.QueuePick(Model.Beam("Z20016", Model.P(0, y1, z1), Model.P(width, y1, z1), slope1));
-            ui.QueuePick(Model.Beam("Z20016", Model.P(0, y2, z2), Model.P(width, y2, z2), -slope2));
+            double x0 = struts == null ? 0 : -500;
+            ui.QueuePick(Model.Beam("Z20016", Model.P(x0, y1, z1), Model.P(width, y1, z1), slope1));
+            ui.QueuePick(Model.Beam("Z20016", Model.P(x0, y2, z2), Model.P(width, y2, z2), -slope2));
+            if (struts != null)
+            {
+                ui.QueuePick(Model.Arr(struts.Select(x => (IAstObject)Model.Beam("CHS 60.3x3.2", Model.P(x, y1, z1), Model.P(x, y2, z2)))));
+                return;
+            }
             ui.QueuePick(null);
             ui.QueuePick(Model.Rafter(Model.P(0, -6000 * Math.Cos(a1), -6000 * Math.Sin(a1)), Model.P(0, 0, 0)));
             ui.QueuePick(Model.Rafter(Model.P(width, -6000 * Math.Cos(a1), -6000 * Math.Sin(a1)), Model.P(width, 0, 0)));

@@ -10,14 +10,18 @@ namespace LantaVia.Tests
     {
         private readonly AstObjectsArr m_Rafters;
         private readonly List<IAstObject> m_Purlins;
+        private readonly IAstObject m_HotRolledEaves;
 
-        public TestRoofAntiSag(AstObjectsArr rafters, List<IAstObject> purlins)
+        /// <summary>With a hot-rolled eaves beam, the rule allows one (LowerHotRolledEavesIsValid).</summary>
+        public TestRoofAntiSag(AstObjectsArr rafters, List<IAstObject> purlins, IAstObject hotRolledEaves = null)
         {
             m_Rafters = rafters;
             m_Purlins = purlins;
+            m_HotRolledEaves = hotRolledEaves;
             Version = 7;
             DefaultsTableName = "EX_RoofAntiSag_Defaults";
             ManufacturerName = "Northrail";
+            LowerHotRolledEavesIsValid = hotRolledEaves != null;
             SupplyProperties();
         }
 
@@ -28,8 +32,10 @@ namespace LantaVia.Tests
             base.Query(pAstUI);
             AstObjectsArr input = ThisJoint.CreateObjectsArray();
             foreach (IAstObject o in m_Rafters) input.Add(o);
+            if (m_HotRolledEaves != null) input.Add(m_HotRolledEaves);
             foreach (IAstObject o in m_Purlins) input.Add(o);
             NumberOfRafters = m_Rafters.Count;
+            NumberOfEaveBeams = m_HotRolledEaves == null ? 0 : 1;
             NumberOfPurlins = m_Purlins.Count;
             ThisJoint.InputObjects = input;
         }
