@@ -618,9 +618,9 @@ namespace EC3JointDesign
                 dF_CompressionStEd = m_dFcWcEd - m_dFcWcRd - m_dFcStRd;
                 m_Report.AddParagraph(Prompts.Instance["JCheck_DiagStiff_Compression_Formula"]);
                 m_Report.AddParagraph(Prompts.Instance["JCheck_DiagStiff_Compression_FormulaExtended"]);
-                // The area uses dCornerSize while the slenderness below uses dCornerSizeDiag,
-                // matching FcDiagStRd.
-                double Aeff = 2 * (Stiffeners.dWidth - Stiffeners.dCornerSize) * Stiffeners.dThicknessDiag;
+                // The area and the slenderness below both use dCornerSizeDiag, matching
+                // FcDiagStRd.
+                double Aeff = 2 * (Stiffeners.dWidth - Stiffeners.dCornerSizeDiag) * Stiffeners.dThicknessDiag;
                 // EC3-1-5に準拠して、shear lag效果を考慮する
                 double dLamda_P = 0.0;
                 if (Stiffeners.bFullDiagStiffener == true)
