@@ -98,14 +98,14 @@ namespace EC3JointDesign
                     n++;
                 }
 
-                if (fillerData.nBoltsInGroup1Along > 0)
+                if (fillerData.nBoltsInGroup1Along > 0 && fillerData.nBoltsInGroup2Along > 0)
                 {
                     // The gap between the groups follows the last row of group 1.
                     BoltPattern.IntermedDistRows[fillerData.nBoltsInGroup1Along] = fillerData.dDistBtwGroups;
                     dSum += fillerData.dDistBtwGroups;
                     n++;
                 }
-                else
+                else if (fillerData.nBoltsInGroup1Along == 0)
                 {
                     // With no group 1 bolts, the first gap is the group gap, less one group 2
                     // pitch, plus the edge distance.
