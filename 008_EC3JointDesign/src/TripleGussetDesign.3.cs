@@ -30,7 +30,7 @@ namespace EC3JointDesign
             Utils.isMainBeamRotated((IBeam)m_joint.InputObjects[nMainBeamIdx], (IBeam)m_joint.InputObjects[0], out bRotated, true);
             if (!bRotated)
             {
-                if (Utils.getBeamType((IBeam)m_joint.InputObjects[nDiagIndex]) == "F")
+                if (Utils.getBeamType((IBeam)m_joint.InputObjects[nMainBeamIdx]) == "F")
                 {
                     profThk[1] = ((IBeam)m_joint.InputObjects[nMainBeamIdx]).getProfType().getGeometricalData(eProfCommonData.C3_6);
                 }
@@ -41,7 +41,7 @@ namespace EC3JointDesign
             }
             else
             {
-                if (Utils.getBeamType((IBeam)m_joint.InputObjects[nDiagIndex]) == "F")
+                if (Utils.getBeamType((IBeam)m_joint.InputObjects[nMainBeamIdx]) == "F")
                 {
                     profThk[1] = ((IBeam)m_joint.InputObjects[nMainBeamIdx]).getProfType().getGeometricalData(eProfCommonData.C2_7);
                 }
@@ -68,7 +68,7 @@ namespace EC3JointDesign
             BoltCheck.SlottedHoles = 0;
             BoltCheck.BoltCheckingOnMain = true;
 
-            if (Utils.getBeamType((IBeam)m_joint.InputObjects[nDiagIndex]) == "F")
+            if (Utils.getBeamType((IBeam)m_joint.InputObjects[nMainBeamIdx]) == "F")
             {
                 BoltCheck.SecBeamFlange = 0.0;
                 BoltCheck.BeamWebThickness = ((IBeam)m_joint.InputObjects[nMainBeamIdx]).getProfType().getGeometricalData(eProfCommonData.C3_6);
