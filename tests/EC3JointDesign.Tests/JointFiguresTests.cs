@@ -51,6 +51,21 @@ namespace EC3JointDesign.Tests
             Assert.Contains("≤ 161.28kN", text);
         }
 
+        [Theory]
+        // two bolts a side, 50 mm apart, about the HEB300's 165 mm gauge on a 300 mm wide plate: (300 - 165 - 2 · 50) / 2 off each edge
+        [InlineData("MomentEndPlateDesign", "26.4mm ≤ 17.5mm", "param:PlateWidthLayout=0", "param:NumberOfBoltsPerSide=2", "param:IntermediateDistance=50", "param:Width=300")]
+        // two rows 75 mm apart centred on the IPE300: the top one 289.3 / 2 + 75 / 2 above the compression flange
+        [InlineData("MomentEndPlateDesign", "20kNm · 182.15mm", "param:PlateHeightLayout=0", "param:TotalStartDistance=1", "param:MainBoltLayout=1")]
+        // one anchor a side centred on the SHS200 of a plate 100 mm beyond it each way: 100 + 200 / 2 from the plate's end
+        [InlineData("TubeBasePlateDesign", "31.2mm ≤ 200mm", "main=SHS200x10", "param:PlateShape=0", "param:PlateLayout=0", "param:Projection1=100", "param:Projection2=100",
+            "param:Projection3=60", "param:Projection4=60", "param:BoltsHoriz=1", "param:HorizLayout=0", "param:BoltNoAlongS1=0")]
+        public void PlatesPlaceTheirBoltsByTheirLayout(string module, string expected, params string[] layout)
+        {
+            var run = JointRun.Check(module, layout.Concat(new[] { "M=20", "N=50", "V=10" }).ToArray());
+
+            Assert.Contains(expected, File.ReadAllText(run.Files.Single(f => f.EndsWith(".xml"))));
+        }
+
         [Fact]
         public void SpliceFlangeForceFollowsMOverH()
         {

@@ -25,6 +25,7 @@ namespace EC3JointDesign.Tests
         [InlineData("SpliceJointDesign")]
         [InlineData("SingleGussetDesign")]
         [InlineData("DoubleGussetDesign")]
+        [InlineData("DoubleGussetDesign")]
         [InlineData("TripleGussetDesign")]
         [InlineData("HSSBracingComplexDesign")]
         public void CheckJointCalculatesAndReports(string module)
@@ -44,6 +45,18 @@ namespace EC3JointDesign.Tests
                 .GetString(Regex.Replace(module, "Design$", "") + "_ReportTitle");
             Assert.Contains(title, File.ReadAllText(quick));
             Assert.True(run.Figure("ConnectionCapacityMaxRatio") >= run.Figure("ConnectionCapacityMinRatio"));
+        }
+
+        [Theory]
+        [InlineData("SingleGussetDesign")]
+        [InlineData("DoubleGussetDesign")]
+        [InlineData("TripleGussetDesign")]
+        public void GussetBoltedToTheColumnWithOneBoltGroupIsChecked(string module)
+        {
+            // the bolts laid from the gusset's end in group 1 alone
+            var run = JointRun.Check(module, "N=50", "V=5", "param:BGConnectionType=2", "param:BoltsPositionAlong=1", "param:BoltsInGroup2Along=0");
+
+            Assert.True(run.Calculated);
         }
     }
 }
