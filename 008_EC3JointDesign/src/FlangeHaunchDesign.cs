@@ -370,13 +370,12 @@ namespace EC3JointDesign
 			int SecBeamMissingCase = -1;
 
 			// For haunch type 2, a flange plate with zero width or zero thickness counts as a
-			// missing haunch flange.
+			// missing haunch flange. The flag is cleared here first, so each check decides it afresh.
+			m_bFlangeHaunchMissing = false;
 			if (Filler.nHaunchType == 2)
 			{
 				if (Utils.Equals(Filler.dHaunchFlangePlateWidth, 0.0) || Utils.Equals(Filler.dHaunchFlangePlateThickness, 0.0))
 				{
-					// The flag is only ever set here and never cleared in this method, so it
-					// carries over from earlier checks.
 					m_bFlangeHaunchMissing = true;
 				}
 			}
