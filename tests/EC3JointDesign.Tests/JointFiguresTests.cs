@@ -67,6 +67,49 @@ namespace EC3JointDesign.Tests
         }
 
         [Fact]
+        public void ColumnWebBucklesOnCurveC()
+        {
+            // the HEB300's web as a strut 0.75 · 208 mm long, i = 11 / √12 mm: λ = 0.643, Φ = 0.815, χ = 0.76 (EN 1993-1-1, 6.3.1.2)
+            var run = JointRun.Check("MomentEndPlateDesign", "M=50", "N=5", "V=20");
+
+            Assert.Contains("≤ 0.76 · 2999.7mm2", File.ReadAllText(run.Module.GetLastReportFilename(true)));
+        }
+
+        [Theory]
+        [InlineData("BasePlateCutDesign", "M=30 param:Offset2=30", "M=-30 param:Offset2=-30")]
+        [InlineData("BasePlateDesign", "M=20 param:BaseProj1=150 param:BaseProj2=50", "M=-20 param:BaseProj1=50 param:BaseProj2=150")]
+        public void MirroredBasePlateGivesTheSameWorkRatios(string module, string joint, string mirror)
+        {
+            // anchors or plate off centre under M, and the mirror image of that joint under -M
+            Assert.Equal(WorkRatios(module, joint), WorkRatios(module, mirror));
+        }
+
+        [Fact]
+        public void BasePlateCutChecksEachLoadCaseAsItsOwnJoint()
+        {
+            // anchors 30 mm off centre: the case under +M after one under -M is checked on the same layout
+            var alone = WorkRatios("BasePlateCutDesign", "M=-30 param:Offset2=30").Concat(WorkRatios("BasePlateCutDesign", "M=30 param:Offset2=30"));
+
+            Assert.Equal(alone.OrderBy(v => v), WorkRatios("BasePlateCutDesign", "efforts=U1:-30:5:20,U2:30:5:20 param:Offset2=30"));
+        }
+
+        private static string[] WorkRatios(string module, string args)
+        {
+            var run = JointRun.Check(module, ("N=5 V=20 " + args).Split(' '));
+            return Regex.Matches(File.ReadAllText(run.Module.GetLastReportFilename(true)), @"Work ratio: [0-9.]+ %").Cast<Match>().Select(m => m.Value).OrderBy(v => v).ToArray();
+        }
+
+        [Theory]
+        [InlineData("CornerBasePlateDesign", "param:Leg2NoRows=1", 1)] // one anchor row on a leg: its edge distances run to the plate's outline
+        [InlineData("ClipAngleSkewedDesign", "skew=5", 1)] // the secondary's web faces meet the main beam tw/2 · tan 5° off its axis
+        [InlineData("ClipAngleSkewedDesign", "param:WeldedAt=3 param:VertSetOut=1", 1)] // welded to both beams
+        [InlineData("ClipAngleDesign", "param:WeldedAt=2 param:WeldSizeSec=20", 3)] // a 20 mm throat is more than 0.7 t of the angle
+        public void LightLoadIsCheckedOnTheJointsLayout(string module, string layout, int status)
+        {
+            Assert.Equal(status, JointRun.Check(module, ("M=0 N=1 V=1 " + layout).Split(' ')).Status);
+        }
+
+        [Fact]
         public void SpliceFlangeForceFollowsMOverH()
         {
             // flange plates on an IPE270: M_Ed / h = 1000 · 20 kN·m / (270 - 10.2) mm
