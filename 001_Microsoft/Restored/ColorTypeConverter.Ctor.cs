@@ -18,11 +18,11 @@ internal partial class ColorTypeConverter
         m_colorNameList = new ArrayList();
         for (uint i = 0; i < Module1.EPColorCount(m_colorTable); i++)
         {
-            std.ay* name = (std.ay*)((nint)Module1.EPColorAt(m_colorTable, i) + 12);
+            std.basic_string* name = (std.basic_string*)((nint)Module1.EPColorAt(m_colorTable, i) + 12);
             StringBuilder text = new StringBuilder();
-            for (uint c = 0; c < Module1.ahf(name); c++)
+            for (uint c = 0; c < Module1.WstrSize(name); c++)
             {
-                text.Append(*Module1.ahc(name, c));
+                text.Append(*Module1.WstrAt(name, c));
             }
             m_colorNameList.Add(text.ToString());
         }

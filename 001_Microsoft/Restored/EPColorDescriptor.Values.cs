@@ -5,9 +5,9 @@ using System;
 /// </summary>
 internal partial class EPColorDescriptor
 {
-    protected override unsafe std.ay* ValueString()
+    protected override unsafe std.basic_string* ValueString()
     {
-        return (std.ay*)((nint)Module1.GetColorValue((ColorProperty*)m_propertyData) + 12);
+        return (std.basic_string*)((nint)Module1.GetColorValue((ColorProperty*)m_propertyData) + 12);
     }
 
     /// <summary>Copies the named entry of the host's colour table into the property.</summary>

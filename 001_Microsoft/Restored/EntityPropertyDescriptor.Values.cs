@@ -12,7 +12,7 @@ internal partial class EntityPropertyDescriptor
     /// <summary>The property's text when it is set (a string, or a number held as text), else null.</summary>
     public override unsafe object GetValue(object component)
     {
-        if (!Module1.qf(m_propertyData))
+        if (!Module1.GetIsAttributeSet(m_propertyData))
         {
             return null;
         }
@@ -37,7 +37,7 @@ internal partial class EntityPropertyDescriptor
     }
 
     /// <summary>The wstring a text value is read from and written to: a StringProperty's value.</summary>
-    protected virtual unsafe std.ay* ValueString()
+    protected virtual unsafe std.basic_string* ValueString()
     {
         return Module1.GetStringValue((StringProperty*)m_propertyData);
     }

@@ -8,21 +8,21 @@ internal partial class Module1
 {
     private const uint WstrBufSize = 8;
 
-    private static unsafe char* WstrChars(std.ay* s)
+    private static unsafe char* WstrChars(std.basic_string* s)
     {
         return *(uint*)((nint)s + 24) < WstrBufSize ? (char*)((nint)s + 4) : (char*)*(int*)((nint)s + 4);
     }
 
     /// <summary>size(): the length at +20.</summary>
-    internal static unsafe uint ahf(std.ay* s)
+    internal static unsafe uint WstrSize(std.basic_string* s)
     {
         return *(uint*)((nint)s + 20);
     }
 
     /// <summary>operator[](off): an index past the length is an invalid parameter, as in the checked library.</summary>
-    internal static unsafe char* ahc(std.ay* s, uint off)
+    internal static unsafe char* WstrAt(std.basic_string* s, uint off)
     {
-        if (ahf(s) < off)
+        if (WstrSize(s) < off)
         {
             _invalid_parameter_noinfo();
         }
@@ -30,7 +30,7 @@ internal partial class Module1
     }
 
     /// <summary>clear(): length 0 and a terminating null; the storage is kept.</summary>
-    internal static unsafe std.ay* ahb(std.ay* s)
+    internal static unsafe std.basic_string* WstrClear(std.basic_string* s)
     {
         *(uint*)((nint)s + 20) = 0;
         *WstrChars(s) = '\0';
@@ -39,9 +39,9 @@ internal partial class Module1
 
     /// <summary>push_back(ch). When the capacity is used up the storage grows as the library's _Copy
     /// does (new capacity = length | 7, or one and a half times the old one), through operator new.</summary>
-    internal static unsafe void ahd(std.ay* s, char ch)
+    internal static unsafe void WstrPushBack(std.basic_string* s, char ch)
     {
-        uint size = ahf(s);
+        uint size = WstrSize(s);
         uint res = *(uint*)((nint)s + 24);
         if (res < size + 1)
         {
@@ -73,7 +73,7 @@ internal partial class Module1
     /// ParamCoordinator's read-only flag. Its accessor was lost; the flag is taken as the byte after the
     /// changed flag (+41), the free byte between the flags at +40 and +52 the other accessors use.
     /// </summary>
-    internal static unsafe bool qh(ParamCoordinator* coordinator)
+    internal static unsafe bool GetIsReadOnly(ParamCoordinator* coordinator)
     {
         return *(byte*)((nint)coordinator + 41) != 0;
     }

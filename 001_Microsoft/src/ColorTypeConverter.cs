@@ -84,12 +84,12 @@ internal partial class ColorTypeConverter : TypeConverter
     }
 
 
-    unsafe private void ConvertStringToWstr(std.ay* dstStr, string srcStr)
+    unsafe private void ConvertStringToWstr(std.basic_string* dstStr, string srcStr)
     {
-        Module1.ahb(dstStr);
+        Module1.WstrClear(dstStr);
         for (int b = 0; b < (int)((int)(srcStr.Length)); b = (int)(b + 1)) {
             char e = (char)(srcStr[b]);
-            Module1.ahd(dstStr, e);
+            Module1.WstrPushBack(dstStr, e);
         }
     }
 }

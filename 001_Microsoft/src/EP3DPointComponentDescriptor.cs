@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 
 internal partial class EP3DPointComponentDescriptor : EPDoubleDescriptor
 {
-    unsafe std.ay* m_PointCoordinate;
+    unsafe std.basic_string* m_PointCoordinate;
     string m_coordinate;
     string m_dispName;
 
@@ -34,7 +34,7 @@ internal partial class EP3DPointComponentDescriptor : EPDoubleDescriptor
     /// Keeps the pointer and a string copy of it. GetValue returns only the copy, so later changes
     /// behind the pointer show only after another setData call.
     /// </summary>
-    virtual unsafe public void setData(std.ay* aCoordinate)
+    virtual unsafe public void setData(std.basic_string* aCoordinate)
     {
         System.Text.StringBuilder b = null;
         m_PointCoordinate = aCoordinate;

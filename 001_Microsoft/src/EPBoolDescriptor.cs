@@ -12,14 +12,14 @@ internal class EPBoolDescriptor : EntityPropertyDescriptor
     }
 
     /// <summary>
-    /// When qf is true, any non-zero stored byte reads as true. Otherwise the base lookup supplies
+    /// When GetIsAttributeSet is true, any non-zero stored byte reads as true. Otherwise the base lookup supplies
     /// the value.
     /// </summary>
     public override unsafe object GetValue(System.Object component)
     {
         object b;
-        if (Module1.qf(m_propertyData)) {
-            b = (object)(*(byte*)Module1.rj((BoolProperty*)m_propertyData) != 0);
+        if (Module1.GetIsAttributeSet(m_propertyData)) {
+            b = (object)(*(byte*)Module1.GetBoolValue((BoolProperty*)m_propertyData) != 0);
         }
         else {
             b = base.GetValue(component);
@@ -33,7 +33,7 @@ internal class EPBoolDescriptor : EntityPropertyDescriptor
     /// </summary>
     public override unsafe void SetValue(System.Object component, System.Object value)
     {
-        Module1.rk((BoolProperty*)m_propertyData, (System.Boolean)(value));
+        Module1.SetBoolValue((BoolProperty*)m_propertyData, (System.Boolean)(value));
         base.SetValue(component, value);
     }
 

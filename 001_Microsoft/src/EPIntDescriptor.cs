@@ -12,14 +12,14 @@ internal class EPIntDescriptor : EntityPropertyDescriptor
     }
 
     /// <summary>
-    /// When qf is true, the int read through rl is returned boxed. Otherwise the base lookup
+    /// When GetIsAttributeSet is true, the int read through GetIntValue is returned boxed. Otherwise the base lookup
     /// supplies the value.
     /// </summary>
     public override unsafe object GetValue(System.Object component)
     {
         object b;
-        if (Module1.qf(m_propertyData)) {
-            b = (object)(*Module1.rl((IntProperty*)m_propertyData));
+        if (Module1.GetIsAttributeSet(m_propertyData)) {
+            b = (object)(*Module1.GetIntValue((IntProperty*)m_propertyData));
         }
         else {
             b = base.GetValue(component);

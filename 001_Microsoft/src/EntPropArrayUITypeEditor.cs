@@ -67,12 +67,12 @@ internal class EntPropArrayUITypeEditor : UITypeEditor, IDisposable
     {
     }
 
-    unsafe protected void ConvertStringToSB(std.ay* srcStr, System.Text.StringBuilder dstStr)
+    unsafe protected void ConvertStringToSB(std.basic_string* srcStr, System.Text.StringBuilder dstStr)
     {
-        dstStr.Length = (int)Module1.ahf(srcStr);
-        for (uint b = 0; b < Module1.ahf(srcStr); b = (uint)(b + 1))
+        dstStr.Length = (int)Module1.WstrSize(srcStr);
+        for (uint b = 0; b < Module1.WstrSize(srcStr); b = (uint)(b + 1))
         {
-            dstStr[(int)b] = (char)(*(ushort*)Module1.ahc(srcStr, b));
+            dstStr[(int)b] = (char)(*(ushort*)Module1.WstrAt(srcStr, b));
         }
     }
 

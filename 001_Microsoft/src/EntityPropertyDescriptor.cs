@@ -28,7 +28,7 @@ internal partial class EntityPropertyDescriptor : PropertyDescriptor, IDisposabl
 
     public override Type ComponentType { get { Type b = typeof(int); return (Type)b; }}
 
-    public override unsafe bool IsReadOnly { [return:MarshalAs(UnmanagedType.U1)] get { bool b = Module1.qh(m_propertyData);
+    public override unsafe bool IsReadOnly { [return:MarshalAs(UnmanagedType.U1)] get { bool b = Module1.GetIsReadOnly(m_propertyData);
     return b; } }
 
     /// <summary>
@@ -56,20 +56,20 @@ internal partial class EntityPropertyDescriptor : PropertyDescriptor, IDisposabl
     }
 
     /// <summary>
-    /// Returns the text after the first ':' in qe's string, e.g. "Geometry:Radius" gives "Radius".
+    /// Returns the text after the first ':' in GetDescription's string, e.g. "Geometry:Radius" gives "Radius".
     /// </summary>
     public override unsafe string DisplayName { get {
         System.Text.StringBuilder b = null;
         b = new System.Text.StringBuilder();
         uint l;
-        for (l = 0; l < Module1.ahf(Module1.qe(m_propertyData)) && *(ushort*)Module1.ahc(Module1.qe(m_propertyData), l) != ':';
+        for (l = 0; l < Module1.WstrSize(Module1.GetDescription(m_propertyData)) && *(ushort*)Module1.WstrAt(Module1.GetDescription(m_propertyData), l) != ':';
             l = (uint)(l + 1)) ;
-        if (l < Module1.ahf(Module1.qe(m_propertyData)))
+        if (l < Module1.WstrSize(Module1.GetDescription(m_propertyData)))
             l = (uint)(l + 1);
-        b.Length = (int)(Module1.ahf(Module1.qe(m_propertyData)) - l);
-        for (uint o = l; o < Module1.ahf(Module1.qe(m_propertyData));
+        b.Length = (int)(Module1.WstrSize(Module1.GetDescription(m_propertyData)) - l);
+        for (uint o = l; o < Module1.WstrSize(Module1.GetDescription(m_propertyData));
             o = (uint)(o + 1)) {
-            b[(int)(o - l)] = (char)(*(ushort*)Module1.ahc(Module1.qe(m_propertyData), o));
+            b[(int)(o - l)] = (char)(*(ushort*)Module1.WstrAt(Module1.GetDescription(m_propertyData), o));
         }
         string p = b.ToString();
         return (string)p;
@@ -83,10 +83,10 @@ internal partial class EntityPropertyDescriptor : PropertyDescriptor, IDisposabl
         System.Text.StringBuilder b = null;
         uint l = default, o = default;
         b = new System.Text.StringBuilder();
-        for (l = 0; l < Module1.ahf(Module1.qe(m_propertyData)) && *(ushort*)Module1.ahc(Module1.qe(m_propertyData), l) != ':'; l=(uint)(l + 1));
+        for (l = 0; l < Module1.WstrSize(Module1.GetDescription(m_propertyData)) && *(ushort*)Module1.WstrAt(Module1.GetDescription(m_propertyData), l) != ':'; l=(uint)(l + 1));
         b.Length = (int)l;
         for (o = 0; o < l; o = (uint)(o + 1)) {
-            b[(int)o] = (char)(*(ushort*)Module1.ahc(Module1.qe(m_propertyData), o));
+            b[(int)o] = (char)(*(ushort*)Module1.WstrAt(Module1.GetDescription(m_propertyData), o));
         }
         string p = b.ToString();
         return (string)p;
@@ -97,25 +97,25 @@ internal partial class EntityPropertyDescriptor : PropertyDescriptor, IDisposabl
     /// <summary>
     /// Copies one UTF-16 code unit per char, so the length matches the source exactly.
     /// </summary>
-    protected unsafe void ConvertStringToSB(std.ay* srcStr, System.Text.StringBuilder dstStr)
+    protected unsafe void ConvertStringToSB(std.basic_string* srcStr, System.Text.StringBuilder dstStr)
     {
-        dstStr.Length = (int)Module1.ahf(srcStr);
-        for (uint b = 0; b < Module1.ahf(srcStr); b = (uint)(b + 1))
+        dstStr.Length = (int)Module1.WstrSize(srcStr);
+        for (uint b = 0; b < Module1.WstrSize(srcStr); b = (uint)(b + 1))
         {
-            dstStr[(int)b] = (char)(*(ushort*)Module1.ahc(srcStr, b));
+            dstStr[(int)b] = (char)(*(ushort*)Module1.WstrAt(srcStr, b));
         }
     }
 
 
     /// <summary>
-    /// ahb runs once before the loop, and then the chars are appended in order.
+    /// WstrClear runs once before the loop, and then the chars are appended in order.
     /// </summary>
-    protected unsafe void ConvertStringToWstr(std.ay* dstStr, string srcStr)
+    protected unsafe void ConvertStringToWstr(std.basic_string* dstStr, string srcStr)
     {
-        Module1.ahb(dstStr);
+        Module1.WstrClear(dstStr);
         for (int b = 0; b < (int)((int)(srcStr.Length)); b = (int)(b + 1)) {
             char e = (char)(srcStr[b]);
-            Module1.ahd(dstStr, e);
+            Module1.WstrPushBack(dstStr, e);
         }
     }
 

@@ -6,7 +6,7 @@ internal partial class Module1
     /// Allocates room for _Count elements without constructing them. The 0 is passed through to xk
     /// as its second argument.
     /// </summary>
-    internal static unsafe Point2DWithWidth* AllocatorAllocate(std.ce* self, uint _Count)
+    internal static unsafe Point2DWithWidth* AllocatorAllocate(std.Point2DWithWidthAllocator* self, uint _Count)
     {
         Point2DWithWidth* result = xk(_Count, 0);
         return result;
@@ -20,7 +20,7 @@ internal partial class Module1
     {
         // The allocator sits 8 bytes into the vector object. Every container helper here uses the
         // same +8 offset.
-        uint result = MaxSize((std.cg*)((nint)self + 8));
+        uint result = MaxSize((std.Point3DAllocator*)((nint)self + 8));
         return result;
     }
 
@@ -30,19 +30,19 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void DestroyElements(std.Point3DVector* self, Point3D* _First, Point3D* _Last)
     {
-        xl(_First, _Last, (std.cg*)((nint)self + 8));
+        xl(_First, _Last, (std.Point3DAllocator*)((nint)self + 8));
     }
 
     /// <summary>
     /// The count is ignored because delete frees the whole block. _Ptr must come from the matching
     /// AllocatorAllocate.
     /// </summary>
-    internal static unsafe void Deallocate(std.cg* self, Point3D* _Ptr, uint count)
+    internal static unsafe void Deallocate(std.Point3DAllocator* self, Point3D* _Ptr, uint count)
     {
         delete(_Ptr);
     }
 
-    internal static unsafe Point3D* AllocatorAllocate(std.cg* self, uint _Count)
+    internal static unsafe Point3D* AllocatorAllocate(std.Point3DAllocator* self, uint _Count)
     {
         Point3D* result = xn(_Count, 0);
         return result;
@@ -50,7 +50,7 @@ internal partial class Module1
 
     internal static unsafe uint MaxSize(std.EPStringVector* self)
     {
-        uint result = MaxSize((std.ci*)((nint)self + 8));
+        uint result = MaxSize((std.EPStringAllocator*)((nint)self + 8));
         return result;
     }
 
@@ -59,19 +59,19 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void DestroyElements(std.EPStringVector* self, EPString* _First, EPString* _Last)
     {
-        xo(_First, _Last, (std.ci*)((nint)self + 8));
+        xo(_First, _Last, (std.EPStringAllocator*)((nint)self + 8));
     }
 
     /// <summary>
     /// Frees the whole block regardless of count. Callers must destroy the elements first, or their
     /// contents leak.
     /// </summary>
-    internal static unsafe void Deallocate(std.ci* self, EPString* _Ptr, uint count)
+    internal static unsafe void Deallocate(std.EPStringAllocator* self, EPString* _Ptr, uint count)
     {
         delete(_Ptr);
     }
 
-    internal static unsafe EPString* AllocatorAllocate(std.ci* self, uint _Count)
+    internal static unsafe EPString* AllocatorAllocate(std.EPStringAllocator* self, uint _Count)
     {
         EPString* result = xq(_Count, 0);
         return result;
@@ -93,7 +93,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe int IteratorDifference(std.bc* self, std.bc* _Right)
     {
-        if (!pv((std._Iterator_base_aux*)self) || !pu((std._Iterator_base_aux*)self, (std._Iterator_base_aux*)_Right))
+        if (!HasContainer((std._Iterator_base_aux*)self) || !SameContainer((std._Iterator_base_aux*)self, (std._Iterator_base_aux*)_Right))
         {
             _invalid_parameter_noinfo();
         }
@@ -171,7 +171,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// This construction chain ends in pr, which prepares the checked-iterator base. Each element
+    /// This construction chain ends in IteratorBaseAuxCtor, which prepares the checked-iterator base. Each element
     /// type has its own chain.
     /// </summary>
     internal static unsafe std.cr* ConstructIteratorBase(std.cr* self)
@@ -200,34 +200,34 @@ internal partial class Module1
 
     internal static unsafe std.cv* ConstructRanitBase(std.cv* self)
     {
-        pr((std._Iterator_base_aux*)self);
+        IteratorBaseAuxCtor((std._Iterator_base_aux*)self);
         return self;
     }
 
     internal static unsafe std.cw* ConstructRanitBase(std.cw* self)
     {
-        pr((std._Iterator_base_aux*)self);
+        IteratorBaseAuxCtor((std._Iterator_base_aux*)self);
         return self;
     }
 
     internal static unsafe std.cz* ConstructRanitBase(std.cz* self)
     {
-        pr((std._Iterator_base_aux*)self);
+        IteratorBaseAuxCtor((std._Iterator_base_aux*)self);
         return self;
     }
 
     internal static unsafe std.da* ConstructRanitBase(std.da* self)
     {
-        pr((std._Iterator_base_aux*)self);
+        IteratorBaseAuxCtor((std._Iterator_base_aux*)self);
         return self;
     }
 
     internal static unsafe void DestroyElements(std.EPColorVector* self, EPColor* _First, EPColor* _Last)
     {
-        xr(_First, _Last, (std.ca*)((nint)self + 8));
+        xr(_First, _Last, (std.EPColorAllocator*)((nint)self + 8));
     }
 
-    internal static unsafe void Deallocate(std.ca* self, EPColor* _Ptr, uint count)
+    internal static unsafe void Deallocate(std.EPColorAllocator* self, EPColor* _Ptr, uint count)
     {
         delete(_Ptr);
     }
@@ -236,7 +236,7 @@ internal partial class Module1
     /// Largest element count whose byte size fits in 32 bits at 40 bytes per EPColor: 4294967295 /
     /// 40 = 107374182.
     /// </summary>
-    internal static unsafe uint MaxSize(std.ca* self)
+    internal static unsafe uint MaxSize(std.EPColorAllocator* self)
     {
         uint value = 107374182u;
         // Keeps the result at least 1 so a size check never sees a zero limit. With these
@@ -245,7 +245,7 @@ internal partial class Module1
         return num;
     }
 
-    internal static unsafe std._Aux_cont* AllocatorAllocate(std.cq* self, uint _Count)
+    internal static unsafe std._Aux_cont* AllocatorAllocate(std.AuxContAllocator* self, uint _Count)
     {
         std._Aux_cont* result = xs(_Count, 0);
         return result;
@@ -259,7 +259,7 @@ internal partial class Module1
         return num;
     }
 
-    internal static unsafe uint MaxSize(std.ce* self)
+    internal static unsafe uint MaxSize(std.Point2DWithWidthAllocator* self)
     {
         // Limit for 112-byte Point2DWithWidth elements: 38347922 * 112 = 4294967264.
         uint value = 38347922u;
@@ -267,7 +267,7 @@ internal partial class Module1
         return num;
     }
 
-    internal static unsafe uint MaxSize(std.cg* self)
+    internal static unsafe uint MaxSize(std.Point3DAllocator* self)
     {
         // Limit for 84-byte Point3D elements: 51130563 * 84 = 4294967292.
         uint value = 51130563u;
@@ -275,7 +275,7 @@ internal partial class Module1
         return num;
     }
 
-    internal static unsafe uint MaxSize(std.ci* self)
+    internal static unsafe uint MaxSize(std.EPStringAllocator* self)
     {
         // Limit for 28-byte EPString elements: 153391689 * 28 = 4294967292.
         uint value = 153391689u;
@@ -317,7 +317,7 @@ internal partial class Module1
 
     internal static unsafe std.dc* ConstructRanitBase(std.dc* self)
     {
-        pr((std._Iterator_base_aux*)self);
+        IteratorBaseAuxCtor((std._Iterator_base_aux*)self);
         return self;
     }
 
@@ -327,7 +327,7 @@ internal partial class Module1
     internal static unsafe std.bc* Advance(std.bc* self, int _Off)
     {
         // An iterator with no valid container may not move.
-        if (!pv((std._Iterator_base_aux*)self))
+        if (!HasContainer((std._Iterator_base_aux*)self))
         {
             _invalid_parameter_noinfo();
         }
@@ -355,19 +355,19 @@ internal partial class Module1
 
     internal static unsafe Point2DWithWidth* UninitializedCopy(std.Point2DWithWidthVector* self, std.be _First, std.be _Last, Point2DWithWidth* _Ptr)
     {
-        Point2DWithWidth* result = xu(_First, _Last, _Ptr, (std.ce*)((nint)self + 8));
+        Point2DWithWidth* result = xu(_First, _Last, _Ptr, (std.Point2DWithWidthAllocator*)((nint)self + 8));
         return result;
     }
 
     internal static unsafe Point3D* UninitializedCopy(std.Point3DVector* self, std.bf _First, std.bf _Last, Point3D* _Ptr)
     {
-        Point3D* result = xv(_First, _Last, _Ptr, (std.cg*)((nint)self + 8));
+        Point3D* result = xv(_First, _Last, _Ptr, (std.Point3DAllocator*)((nint)self + 8));
         return result;
     }
 
     internal static unsafe EPString* UninitializedCopy(std.EPStringVector* self, std.bg _First, std.bg _Last, EPString* _Ptr)
     {
-        EPString* result = xw(_First, _Last, _Ptr, (std.ci*)((nint)self + 8));
+        EPString* result = xw(_First, _Last, _Ptr, (std.EPStringAllocator*)((nint)self + 8));
         return result;
     }
 
@@ -376,34 +376,34 @@ internal partial class Module1
     /// </summary>
     internal static unsafe EPColor* UninitializedMove(std.EPColorVector* self, EPColor* _First, EPColor* _Last, EPColor* _Ptr)
     {
-        EPColor* result = xz(_First, _Last, _Ptr, (std.ca*)((nint)self + 8));
+        EPColor* result = xz(_First, _Last, _Ptr, (std.EPColorAllocator*)((nint)self + 8));
         return result;
     }
 
     /// <summary>
     /// The allocators hold no state, so converting between them only returns self.
     /// </summary>
-    internal static unsafe std.cq* ConstructAuxAllocator(std.cq* self, std.ca* other)
+    internal static unsafe std.AuxContAllocator* ConstructAuxAllocator(std.AuxContAllocator* self, std.EPColorAllocator* other)
     {
         return self;
     }
 
-    internal static unsafe std.cq* ConstructAuxAllocator(std.cq* self, std.Point2DAllocator* other)
+    internal static unsafe std.AuxContAllocator* ConstructAuxAllocator(std.AuxContAllocator* self, std.Point2DAllocator* other)
     {
         return self;
     }
 
-    internal static unsafe std.cq* ConstructAuxAllocator(std.cq* self, std.ce* other)
+    internal static unsafe std.AuxContAllocator* ConstructAuxAllocator(std.AuxContAllocator* self, std.Point2DWithWidthAllocator* other)
     {
         return self;
     }
 
-    internal static unsafe std.cq* ConstructAuxAllocator(std.cq* self, std.cg* other)
+    internal static unsafe std.AuxContAllocator* ConstructAuxAllocator(std.AuxContAllocator* self, std.Point3DAllocator* other)
     {
         return self;
     }
 
-    internal static unsafe std.cq* ConstructAuxAllocator(std.cq* self, std.ci* other)
+    internal static unsafe std.AuxContAllocator* ConstructAuxAllocator(std.AuxContAllocator* self, std.EPStringAllocator* other)
     {
         return self;
     }
@@ -481,7 +481,7 @@ internal partial class Module1
     /// <summary>
     /// Stride is 112 bytes per Point2DWithWidth.
     /// </summary>
-    internal static unsafe void DestroyRange(Point2DWithWidth* _First, Point2DWithWidth* _Last, std.ce* _Al, std._Nonscalar_ptr_iterator_tag pointerTag)
+    internal static unsafe void DestroyRange(Point2DWithWidth* _First, Point2DWithWidth* _Last, std.Point2DWithWidthAllocator* _Al, std._Nonscalar_ptr_iterator_tag pointerTag)
     {
         while (_First != _Last)
         {
@@ -499,7 +499,7 @@ internal partial class Module1
     /// <summary>
     /// Stride is 84 bytes per Point3D.
     /// </summary>
-    internal static unsafe void DestroyRange(Point3D* _First, Point3D* _Last, std.cg* _Al, std._Nonscalar_ptr_iterator_tag pointerTag)
+    internal static unsafe void DestroyRange(Point3D* _First, Point3D* _Last, std.Point3DAllocator* _Al, std._Nonscalar_ptr_iterator_tag pointerTag)
     {
         while (_First != _Last)
         {
@@ -517,7 +517,7 @@ internal partial class Module1
     /// <summary>
     /// Stride is 28 bytes per EPString.
     /// </summary>
-    internal static unsafe void DestroyRange(EPString* _First, EPString* _Last, std.ci* _Al, std._Nonscalar_ptr_iterator_tag pointerTag)
+    internal static unsafe void DestroyRange(EPString* _First, EPString* _Last, std.EPStringAllocator* _Al, std._Nonscalar_ptr_iterator_tag pointerTag)
     {
         while (_First != _Last)
         {
@@ -530,7 +530,7 @@ internal partial class Module1
     /// Stride is 40 bytes per EPColor. The same 40 is used by the iterator arithmetic and the
     /// MaxSize limit.
     /// </summary>
-    internal static unsafe void DestroyRange(EPColor* _First, EPColor* _Last, std.ca* _Al, std._Nonscalar_ptr_iterator_tag pointerTag)
+    internal static unsafe void DestroyRange(EPColor* _First, EPColor* _Last, std.EPColorAllocator* _Al, std._Nonscalar_ptr_iterator_tag pointerTag)
     {
         while (_First != _Last)
         {
@@ -539,7 +539,7 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void Construct(std.ca* self, EPColor* _Ptr, EPColor* _Val)
+    internal static unsafe void Construct(std.EPColorAllocator* self, EPColor* _Ptr, EPColor* _Val)
     {
         zd(_Ptr, _Val);
     }
@@ -547,7 +547,7 @@ internal partial class Module1
     /// <summary>
     /// Runs only the destructor. The slot's memory belongs to the vector buffer.
     /// </summary>
-    internal static unsafe void Destroy(std.ca* self, EPColor* _Ptr)
+    internal static unsafe void Destroy(std.EPColorAllocator* self, EPColor* _Ptr)
     {
         Destroy(_Ptr);
     }
@@ -557,17 +557,17 @@ internal partial class Module1
         Destroy(_Ptr);
     }
 
-    internal static unsafe void Destroy(std.ce* self, Point2DWithWidth* _Ptr)
+    internal static unsafe void Destroy(std.Point2DWithWidthAllocator* self, Point2DWithWidth* _Ptr)
     {
         Destroy(_Ptr);
     }
 
-    internal static unsafe void Destroy(std.cg* self, Point3D* _Ptr)
+    internal static unsafe void Destroy(std.Point3DAllocator* self, Point3D* _Ptr)
     {
         Destroy(_Ptr);
     }
 
-    internal static unsafe void Destroy(std.ci* self, EPString* _Ptr)
+    internal static unsafe void Destroy(std.EPStringAllocator* self, EPString* _Ptr)
     {
         Destroy(_Ptr);
     }
@@ -631,7 +631,7 @@ internal partial class Module1
     /// <summary>
     /// The move tag is undefined for EPColor, so zy performs the transfer through the allocator.
     /// </summary>
-    internal static unsafe EPColor* UninitializedMove(EPColor* _First, EPColor* _Last, EPColor* _Dest, std.ca* _Al, std._Undefined_move_tag moveTag, std._Range_checked_iterator_tag rangeTag)
+    internal static unsafe EPColor* UninitializedMove(EPColor* _First, EPColor* _Last, EPColor* _Dest, std.EPColorAllocator* _Al, std._Undefined_move_tag moveTag, std._Range_checked_iterator_tag rangeTag)
     {
         EPColor* result = zy(_First, _Last, _Dest, _Al);
         return result;
@@ -735,11 +735,11 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// The string is treated as its std.ay base and torn down through agz.
+    /// The string is treated as its std.basic_string base and torn down through StringDtor.
     /// </summary>
     internal static unsafe void EPStringDestructor(EPString* self)
     {
-        agz((std.ay*)self);
+        StringDtor((std.basic_string*)self);
     }
 
     internal static unsafe void Construct(std.Point2DAllocator* self, Point2D* _Ptr, Point2D* _Val)
@@ -747,17 +747,17 @@ internal partial class Module1
         aaa(_Ptr, _Val);
     }
 
-    internal static unsafe void Construct(std.ce* self, Point2DWithWidth* _Ptr, Point2DWithWidth* _Val)
+    internal static unsafe void Construct(std.Point2DWithWidthAllocator* self, Point2DWithWidth* _Ptr, Point2DWithWidth* _Val)
     {
         aab(_Ptr, _Val);
     }
 
-    internal static unsafe void Construct(std.cg* self, Point3D* _Ptr, Point3D* _Val)
+    internal static unsafe void Construct(std.Point3DAllocator* self, Point3D* _Ptr, Point3D* _Val)
     {
         aac(_Ptr, _Val);
     }
 
-    internal static unsafe void Construct(std.ci* self, EPString* _Ptr, EPString* _Val)
+    internal static unsafe void Construct(std.EPStringAllocator* self, EPString* _Ptr, EPString* _Val)
     {
         aad(_Ptr, _Val);
     }
@@ -804,11 +804,11 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Assigns through the std.ay base and returns self, so assignments can be chained.
+    /// Assigns through the std.basic_string base and returns self, so assignments can be chained.
     /// </summary>
     internal static unsafe EPString* AssignEPString(EPString* self, EPString* _Right)
     {
-        StringAssign((std.ay*)self, (std.ay*)_Right);
+        StringAssign((std.basic_string*)self, (std.basic_string*)_Right);
         return self;
     }
 

@@ -483,7 +483,7 @@ internal partial class Module1
     {
     }
 
-    internal static unsafe std._Iterator_base_aux* pr(std._Iterator_base_aux* iterator)
+    internal static unsafe std._Iterator_base_aux* IteratorBaseAuxCtor(std._Iterator_base_aux* iterator)
     {
         *(int*)iterator = 0;
         return iterator;
@@ -494,7 +494,7 @@ internal partial class Module1
         *(int*)iterator = *(int*)_Pcont;
     }
 
-    internal static unsafe bool pu(std._Iterator_base_aux* iterator, std._Iterator_base_aux* _Other)
+    internal static unsafe bool SameContainer(std._Iterator_base_aux* iterator, std._Iterator_base_aux* _Other)
     {
         int num;
         // Two iterators belong to the same container when their first ints match. Two iterators
@@ -512,7 +512,7 @@ internal partial class Module1
         return result;
     }
 
-    internal static unsafe bool pv(std._Iterator_base_aux* iterator)
+    internal static unsafe bool HasContainer(std._Iterator_base_aux* iterator)
     {
         int num;
         // A zero first int means the iterator is not attached to any container.
@@ -541,9 +541,9 @@ internal partial class Module1
         return result;
     }
 
-    internal static unsafe std.ay* qe(ParamCoordinator* coordinator)
+    internal static unsafe std.basic_string* GetDescription(ParamCoordinator* coordinator)
     {
-        std.ay* result = (std.ay*)((nint)coordinator + 12);
+        std.basic_string* result = (std.basic_string*)((nint)coordinator + 12);
         return result;
     }
 
@@ -560,7 +560,7 @@ internal partial class Module1
         *(bool*)((nint)coordinator + 40) = status;
     }
 
-    internal static unsafe bool qf(ParamCoordinator* coordinator)
+    internal static unsafe bool GetIsAttributeSet(ParamCoordinator* coordinator)
     {
         bool result = *(byte*)((nint)coordinator + 52) != 0;
         return result;
@@ -584,13 +584,13 @@ internal partial class Module1
 
     internal static unsafe EPColor* EPColorCtor(EPColor* color)
     {
-        StringCtor((std.ay*)((nint)color + 12));
+        StringCtor((std.basic_string*)((nint)color + 12));
         return color;
     }
 
     internal static unsafe void EPColorDtor(EPColor* color)
     {
-        agz((std.ay*)((nint)color + 12));
+        StringDtor((std.basic_string*)((nint)color + 12));
     }
 
     [SpecialName]
@@ -599,7 +599,7 @@ internal partial class Module1
         *(int*)color = *(int*)_Right;
         *(int*)((nint)color + 4) = *(int*)((nint)_Right + 4);
         *(int*)((nint)color + 8) = *(int*)((nint)_Right + 8);
-        StringCtor((std.ay*)((nint)color + 12), (std.ay*)((nint)_Right + 12));
+        StringCtor((std.basic_string*)((nint)color + 12), (std.basic_string*)((nint)_Right + 12));
         return color;
     }
 
@@ -610,14 +610,14 @@ internal partial class Module1
         *(int*)((nint)color + 8) = *(int*)((nint)_Right + 8);
         // On assignment the string is assigned rather than constructed, because the target already
         // holds a live string.
-        StringAssign((std.ay*)((nint)color + 12), (std.ay*)((nint)_Right + 12));
+        StringAssign((std.basic_string*)((nint)color + 12), (std.basic_string*)((nint)_Right + 12));
         EPColor* result = color;
         return result;
     }
 
     internal static unsafe EPString* EPStringAssign(EPString* text, EPString* _Right)
     {
-        StringAssign((std.ay*)text, (std.ay*)_Right);
+        StringAssign((std.basic_string*)text, (std.basic_string*)_Right);
         EPString* result = text;
         return result;
     }
@@ -662,26 +662,26 @@ internal partial class Module1
         BaseShowDockingWnd((CDockablePane*)dialogBar, bShow, 0, bActivate);
     }
 
-    internal static unsafe std.ay* GetStringValue(StringProperty* property)
+    internal static unsafe std.basic_string* GetStringValue(StringProperty* property)
     {
-        std.ay* result = (std.ay*)((nint)property + 56);
+        std.basic_string* result = (std.basic_string*)((nint)property + 56);
         return result;
     }
 
-    internal static unsafe bool* rj(BoolProperty* property)
+    internal static unsafe bool* GetBoolValue(BoolProperty* property)
     {
         bool* result = (bool*)((nint)property + 56);
         return result;
     }
 
-    internal static unsafe void rk(BoolProperty* property, bool data)
+    internal static unsafe void SetBoolValue(BoolProperty* property, bool data)
     {
         *(bool*)((nint)property + 56) = data;
         // Every set marks the attribute as changed, even when the new value equals the old one.
         SetHasAttributeChanged((ParamCoordinator*)property, true);
     }
 
-    internal static unsafe int* rl(IntProperty* property)
+    internal static unsafe int* GetIntValue(IntProperty* property)
     {
         int* result = (int*)((nint)property + 56);
         return result;
@@ -905,7 +905,7 @@ internal partial class Module1
             }
             else
             {
-                *(int*)((nint)vector + 12) = (int)AllocateEPColors((std.ca*)((nint)vector + 8), _Capacity);
+                *(int*)((nint)vector + 12) = (int)AllocateEPColors((std.EPColorAllocator*)((nint)vector + 8), _Capacity);
                 *(int*)((nint)vector + 16) = *(int*)((nint)vector + 12);
                 *(int*)((nint)vector + 20) = *(int*)((nint)vector + 12) + (int)_Capacity * 40;
             }
@@ -918,20 +918,20 @@ internal partial class Module1
 
     internal static unsafe EPColor* FillEPColors(std.EPColorVector* vector, EPColor* _Ptr, uint _Count, EPColor* _Val)
     {
-        UninitializedFillEPColors(_Ptr, _Count, _Val, (std.ca*)((nint)vector + 8));
+        UninitializedFillEPColors(_Ptr, _Count, _Val, (std.EPColorAllocator*)((nint)vector + 8));
         // The pointer returned is one past the filled range. Filling 3 colours from p gives p +
         // 120.
         EPColor* result = (EPColor*)((nint)_Ptr + (int)(_Count * 40u));
         return result;
     }
 
-    internal static unsafe std.ca* EPColorAllocatorCtor(std.ca* allocator)
+    internal static unsafe std.EPColorAllocator* EPColorAllocatorCtor(std.EPColorAllocator* allocator)
     {
         return allocator;
     }
 
     [SpecialName]
-    internal static unsafe std.ca* EPColorAllocatorCopyCtor(std.ca* allocator, std.ca* _Right)
+    internal static unsafe std.EPColorAllocator* EPColorAllocatorCopyCtor(std.EPColorAllocator* allocator, std.EPColorAllocator* _Right)
     {
         return allocator;
     }
@@ -1040,7 +1040,7 @@ internal partial class Module1
             }
             else
             {
-                *(int*)((nint)vector + 12) = (int)AllocatorAllocate((std.ce*)((nint)vector + 8), _Capacity);
+                *(int*)((nint)vector + 12) = (int)AllocatorAllocate((std.Point2DWithWidthAllocator*)((nint)vector + 8), _Capacity);
                 *(int*)((nint)vector + 16) = *(int*)((nint)vector + 12);
                 *(int*)((nint)vector + 20) = *(int*)((nint)vector + 12) + (int)_Capacity * 112;
             }
@@ -1058,7 +1058,7 @@ internal partial class Module1
         if (*(int*)((nint)vector + 12) != 0)
         {
             DestroyPoint2DWithWidthRange(vector, (Point2DWithWidth*)*(int*)((nint)vector + 12), (Point2DWithWidth*)*(int*)((nint)vector + 16));
-            DeallocatePoint2DWithWidths((std.ce*)((nint)vector + 8), (Point2DWithWidth*)*(int*)((nint)vector + 12), (uint)((*(int*)((nint)vector + 20) - *(int*)((nint)vector + 12)) / 112));
+            DeallocatePoint2DWithWidths((std.Point2DWithWidthAllocator*)((nint)vector + 8), (Point2DWithWidth*)*(int*)((nint)vector + 12), (uint)((*(int*)((nint)vector + 20) - *(int*)((nint)vector + 12)) / 112));
         }
 
         *(int*)((nint)vector + 12) = 0;
@@ -1067,7 +1067,7 @@ internal partial class Module1
     }
 
     [SpecialName]
-    internal static unsafe std.ce* Point2DWithWidthAllocatorCopyCtor(std.ce* allocator, std.ce* _Right)
+    internal static unsafe std.Point2DWithWidthAllocator* Point2DWithWidthAllocatorCopyCtor(std.Point2DWithWidthAllocator* allocator, std.Point2DWithWidthAllocator* _Right)
     {
         return allocator;
     }
@@ -1107,7 +1107,7 @@ internal partial class Module1
             }
             else
             {
-                *(int*)((nint)vector + 12) = (int)AllocatorAllocate((std.cg*)((nint)vector + 8), _Capacity);
+                *(int*)((nint)vector + 12) = (int)AllocatorAllocate((std.Point3DAllocator*)((nint)vector + 8), _Capacity);
                 *(int*)((nint)vector + 16) = *(int*)((nint)vector + 12);
                 *(int*)((nint)vector + 20) = *(int*)((nint)vector + 12) + (int)_Capacity * 84;
             }
@@ -1125,7 +1125,7 @@ internal partial class Module1
         if (*(int*)((nint)vector + 12) != 0)
         {
             DestroyElements(vector, (Point3D*)*(int*)((nint)vector + 12), (Point3D*)*(int*)((nint)vector + 16));
-            Deallocate((std.cg*)((nint)vector + 8), (Point3D*)*(int*)((nint)vector + 12), (uint)((*(int*)((nint)vector + 20) - *(int*)((nint)vector + 12)) / 84));
+            Deallocate((std.Point3DAllocator*)((nint)vector + 8), (Point3D*)*(int*)((nint)vector + 12), (uint)((*(int*)((nint)vector + 20) - *(int*)((nint)vector + 12)) / 84));
         }
 
         *(int*)((nint)vector + 12) = 0;
@@ -1134,7 +1134,7 @@ internal partial class Module1
     }
 
     [SpecialName]
-    internal static unsafe std.cg* Point3DAllocatorCopyCtor(std.cg* allocator, std.cg* _Right)
+    internal static unsafe std.Point3DAllocator* Point3DAllocatorCopyCtor(std.Point3DAllocator* allocator, std.Point3DAllocator* _Right)
     {
         return allocator;
     }
@@ -1174,7 +1174,7 @@ internal partial class Module1
             }
             else
             {
-                *(int*)((nint)vector + 12) = (int)AllocatorAllocate((std.ci*)((nint)vector + 8), _Capacity);
+                *(int*)((nint)vector + 12) = (int)AllocatorAllocate((std.EPStringAllocator*)((nint)vector + 8), _Capacity);
                 *(int*)((nint)vector + 16) = *(int*)((nint)vector + 12);
                 *(int*)((nint)vector + 20) = *(int*)((nint)vector + 12) + (int)_Capacity * 28;
             }
@@ -1192,7 +1192,7 @@ internal partial class Module1
         if (*(int*)((nint)vector + 12) != 0)
         {
             DestroyElements(vector, (EPString*)*(int*)((nint)vector + 12), (EPString*)*(int*)((nint)vector + 16));
-            Deallocate((std.ci*)((nint)vector + 8), (EPString*)*(int*)((nint)vector + 12), (uint)((*(int*)((nint)vector + 20) - *(int*)((nint)vector + 12)) / 28));
+            Deallocate((std.EPStringAllocator*)((nint)vector + 8), (EPString*)*(int*)((nint)vector + 12), (uint)((*(int*)((nint)vector + 20) - *(int*)((nint)vector + 12)) / 28));
         }
 
         *(int*)((nint)vector + 12) = 0;
@@ -1201,7 +1201,7 @@ internal partial class Module1
     }
 
     [SpecialName]
-    internal static unsafe std.ci* EPStringAllocatorCopyCtor(std.ci* allocator, std.ci* _Right)
+    internal static unsafe std.EPStringAllocator* EPStringAllocatorCopyCtor(std.EPStringAllocator* allocator, std.EPStringAllocator* _Right)
     {
         return allocator;
     }
@@ -1223,17 +1223,17 @@ internal partial class Module1
 
     internal static unsafe uint EPColorMaxSize(std.EPColorVector* vector)
     {
-        uint result = MaxSize((std.ca*)((nint)vector + 8));
+        uint result = MaxSize((std.EPColorAllocator*)((nint)vector + 8));
         return result;
     }
 
-    internal static unsafe EPColor* AllocateEPColors(std.ca* allocator, uint _Count)
+    internal static unsafe EPColor* AllocateEPColors(std.EPColorAllocator* allocator, uint _Count)
     {
         EPColor* result = AllocateEPColorBlock(_Count, null);
         return result;
     }
 
-    internal static unsafe void DeallocateAuxConts(std.cq* allocator, std._Aux_cont* _Ptr, uint __unnamed001)
+    internal static unsafe void DeallocateAuxConts(std.AuxContAllocator* allocator, std._Aux_cont* _Ptr, uint __unnamed001)
     {
         // The count argument is ignored, and the whole block is released by a single delete.
         delete((void*)_Ptr);
@@ -1263,16 +1263,16 @@ internal partial class Module1
 
     internal static unsafe uint Point2DWithWidthMaxSize(std.Point2DWithWidthVector* vector)
     {
-        uint result = MaxSize((std.ce*)((nint)vector + 8));
+        uint result = MaxSize((std.Point2DWithWidthAllocator*)((nint)vector + 8));
         return result;
     }
 
     internal static unsafe void DestroyPoint2DWithWidthRange(std.Point2DWithWidthVector* vector, Point2DWithWidth* _First, Point2DWithWidth* _Last)
     {
-        DestroyPoint2DWithWidthElements(_First, _Last, (std.ce*)((nint)vector + 8));
+        DestroyPoint2DWithWidthElements(_First, _Last, (std.Point2DWithWidthAllocator*)((nint)vector + 8));
     }
 
-    internal static unsafe void DeallocatePoint2DWithWidths(std.ce* allocator, Point2DWithWidth* _Ptr, uint __unnamed001)
+    internal static unsafe void DeallocatePoint2DWithWidths(std.Point2DWithWidthAllocator* allocator, Point2DWithWidth* _Ptr, uint __unnamed001)
     {
         delete((void*)_Ptr);
     }

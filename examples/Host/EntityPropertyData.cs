@@ -39,7 +39,7 @@ namespace Host
                 arena[i] = 0;
             }
             getColorTable = self => colorTable;
-            propertyChanged = (self, property) => ReportedChanges.Add(ReadWstr((std.ay*)((byte*)property + 12)));
+            propertyChanged = (self, property) => ReportedChanges.Add(ReadWstr((std.basic_string*)((byte*)property + 12)));
             void** vtable = (void**)Alloc(2 * IntPtr.Size);
             vtable[IPropInteractionInterface.GetColorTableSlot] = (void*)Marshal.GetFunctionPointerForDelegate(getColorTable);
             vtable[IPropInteractionInterface.PropertyChangedSlot] = (void*)Marshal.GetFunctionPointerForDelegate(propertyChanged);
@@ -103,7 +103,7 @@ namespace Host
         public ParamCoordinator* AddText(string description, string value, bool readOnly = false)
         {
             byte* p = NewProperty(description, value != null, readOnly, 28);
-            WriteWstr((std.ay*)(p + ValueOffset), value ?? "", TextCapacity);
+            WriteWstr((std.basic_string*)(p + ValueOffset), value ?? "", TextCapacity);
             return (ParamCoordinator*)p;
         }
 
@@ -121,16 +121,16 @@ namespace Host
         public ParamCoordinator* AddPoint3D(string description, string x, string y, string z, bool readOnly = false)
         {
             byte* p = NewProperty(description, true, readOnly, 84);
-            WriteWstr((std.ay*)(p + ValueOffset), x, TextCapacity);
-            WriteWstr((std.ay*)(p + ValueOffset + 28), y, TextCapacity);
-            WriteWstr((std.ay*)(p + ValueOffset + 56), z, TextCapacity);
+            WriteWstr((std.basic_string*)(p + ValueOffset), x, TextCapacity);
+            WriteWstr((std.basic_string*)(p + ValueOffset + 28), y, TextCapacity);
+            WriteWstr((std.basic_string*)(p + ValueOffset + 56), z, TextCapacity);
             return (ParamCoordinator*)p;
         }
 
         /// <summary>The coordinate wstring of component 0, 1 or 2 (X, Y, Z) of a 3D point property.</summary>
-        public static std.ay* PointCoordinate(ParamCoordinator* point, int component)
+        public static std.basic_string* PointCoordinate(ParamCoordinator* point, int component)
         {
-            return (std.ay*)((byte*)point + ValueOffset + 28 * component);
+            return (std.basic_string*)((byte*)point + ValueOffset + 28 * component);
         }
 
         public static bool HasChanged(ParamCoordinator* p) => *((byte*)p + 40) != 0;
@@ -141,19 +141,19 @@ namespace Host
 
         public static int IntValue(ParamCoordinator* p) => *(int*)((byte*)p + ValueOffset);
 
-        public static string TextValue(ParamCoordinator* p) => ReadWstr((std.ay*)((byte*)p + ValueOffset));
+        public static string TextValue(ParamCoordinator* p) => ReadWstr((std.basic_string*)((byte*)p + ValueOffset));
 
         /// <summary>A colour property's name and its three ints.</summary>
         public static string ColorValue(ParamCoordinator* p)
         {
             byte* c = (byte*)p + ValueOffset;
-            return ReadWstr((std.ay*)(c + 12)) + " (" + *(int*)c + "," + *(int*)(c + 4) + "," + *(int*)(c + 8) + ")";
+            return ReadWstr((std.basic_string*)(c + 12)) + " (" + *(int*)c + "," + *(int*)(c + 4) + "," + *(int*)(c + 8) + ")";
         }
 
         private byte* NewProperty(string description, bool isSet, bool readOnly, int valueSize)
         {
             byte* p = Alloc(ValueOffset + valueSize);
-            WriteWstr((std.ay*)(p + 12), description, (uint)description.Length);
+            WriteWstr((std.basic_string*)(p + 12), description, (uint)description.Length);
             *(p + 41) = (byte)(readOnly ? 1 : 0);
             *(p + 52) = (byte)(isSet ? 1 : 0);
             return p;
@@ -164,11 +164,11 @@ namespace Host
             *(int*)c = color.Red;
             *(int*)(c + 4) = color.Green;
             *(int*)(c + 8) = color.Blue;
-            WriteWstr((std.ay*)(c + 12), color.Name, TextCapacity);
+            WriteWstr((std.basic_string*)(c + 12), color.Name, TextCapacity);
         }
 
         /// <summary>Writes a std::wstring: in place while the capacity is under 8, else a 32-bit pointer at +4; length +20, capacity +24.</summary>
-        private void WriteWstr(std.ay* s, string text, uint capacity)
+        private void WriteWstr(std.basic_string* s, string text, uint capacity)
         {
             capacity = Math.Max(capacity, (uint)text.Length);
             byte* b = (byte*)s;
@@ -186,7 +186,7 @@ namespace Host
             *(uint*)(b + 24) = capacity < 8 ? 7u : capacity;
         }
 
-        public static string ReadWstr(std.ay* s)
+        public static string ReadWstr(std.basic_string* s)
         {
             byte* b = (byte*)s;
             uint capacity = *(uint*)(b + 24);

@@ -4,7 +4,7 @@
 namespace std
 {
     /// <summary>std::wstring (28 bytes, 32-bit layout: +4 buffer or pointer, +20 size, +24 capacity).</summary>
-    public struct ay { }
+    public struct basic_string { }
     /// <summary>std::vector of the module's element types (+12 first, +16 last, +20 end of storage; allocator at +8).</summary>
     public struct EPColorVector { }
     public struct Point2DVector { }
@@ -22,14 +22,14 @@ namespace std
     public struct Point2DWithWidthAllocBase { }
     public struct Point3DAllocBase { }
     public struct EPStringAllocBase { }
-    /// <summary>Allocators (stateless); ca, ce, cg, ci and cq are the EPColor, Point2DWithWidth, Point3D, EPString and
-    /// auxiliary-container allocators.</summary>
-    public struct ca { }
+    /// <summary>Allocators (stateless) of the EPColor, Point2D, Point2DWithWidth, Point3D and EPString elements and of the
+    /// auxiliary container.</summary>
+    public struct EPColorAllocator { }
     public struct Point2DAllocator { }
-    public struct ce { }
-    public struct cg { }
-    public struct ci { }
-    public struct cq { }
+    public struct Point2DWithWidthAllocator { }
+    public struct Point3DAllocator { }
+    public struct EPStringAllocator { }
+    public struct AuxContAllocator { }
     /// <summary>Checked iterators and their bases (_Vector_const_iterator, _Ranit, _Iterator_base_aux).</summary>
     public struct EPColorIterator { }
     public struct Point2DIterator { }

@@ -9,11 +9,11 @@ public static unsafe class StdLib
     const string Cpp = "msvcp90.dll";
 
     // std::wstring
-    [DllImport(Cpp)] public static extern std.ay* StringCtor(std.ay* self);
-    [DllImport(Cpp)] public static extern std.ay* StringCtor(std.ay* self, std.ay* right);
-    [DllImport(Cpp)] public static extern std.ay* StringAssign(std.ay* self, std.ay* right);
+    [DllImport(Cpp)] public static extern std.basic_string* StringCtor(std.basic_string* self);
+    [DllImport(Cpp)] public static extern std.basic_string* StringCtor(std.basic_string* self, std.basic_string* right);
+    [DllImport(Cpp)] public static extern std.basic_string* StringAssign(std.basic_string* self, std.basic_string* right);
     /// <summary>~basic_string.</summary>
-    [DllImport(Cpp)] public static extern void agz(std.ay* self);
+    [DllImport(Cpp)] public static extern void StringDtor(std.basic_string* self);
 
     // std::_Allocate for each element type (count, type tag)
     [DllImport(Cpp)] public static extern EPColor* AllocateEPColorBlock(uint count, EPColor* tag);
@@ -25,10 +25,10 @@ public static unsafe class StdLib
 
     // std::_Destroy_range (first, last, allocator)
     [DllImport(Cpp)] public static extern void DestroyPoint2DElements(Point2D* first, Point2D* last, std.Point2DAllocator* al);
-    [DllImport(Cpp)] public static extern void DestroyPoint2DWithWidthElements(Point2DWithWidth* first, Point2DWithWidth* last, std.ce* al);
-    [DllImport(Cpp)] public static extern void xl(Point3D* first, Point3D* last, std.cg* al);
-    [DllImport(Cpp)] public static extern void xo(EPString* first, EPString* last, std.ci* al);
-    [DllImport(Cpp)] public static extern void xr(EPColor* first, EPColor* last, std.ca* al);
+    [DllImport(Cpp)] public static extern void DestroyPoint2DWithWidthElements(Point2DWithWidth* first, Point2DWithWidth* last, std.Point2DWithWidthAllocator* al);
+    [DllImport(Cpp)] public static extern void xl(Point3D* first, Point3D* last, std.Point3DAllocator* al);
+    [DllImport(Cpp)] public static extern void xo(EPString* first, EPString* last, std.EPStringAllocator* al);
+    [DllImport(Cpp)] public static extern void xr(EPColor* first, EPColor* last, std.EPColorAllocator* al);
 
     // _Vector_val destructors
     [DllImport(Cpp)] public static extern void EPColorAllocBaseDtor(std.EPColorAllocBase* self);
@@ -61,11 +61,11 @@ public static unsafe class StdLib
     [DllImport(Cpp)] public static extern void aab(Point2DWithWidth* ptr, Point2DWithWidth* val);
     [DllImport(Cpp)] public static extern void aac(Point3D* ptr, Point3D* val);
     [DllImport(Cpp)] public static extern void aad(EPString* ptr, EPString* val);
-    [DllImport(Cpp)] public static extern void UninitializedFillEPColors(EPColor* ptr, uint count, EPColor* val, std.ca* al);
+    [DllImport(Cpp)] public static extern void UninitializedFillEPColors(EPColor* ptr, uint count, EPColor* val, std.EPColorAllocator* al);
     [DllImport(Cpp)] public static extern Point2D* xt(std.bd first, std.bd last, Point2D* dest, std.Point2DAllocator* al);
-    [DllImport(Cpp)] public static extern Point2DWithWidth* xu(std.be first, std.be last, Point2DWithWidth* dest, std.ce* al);
-    [DllImport(Cpp)] public static extern Point3D* xv(std.bf first, std.bf last, Point3D* dest, std.cg* al);
-    [DllImport(Cpp)] public static extern EPString* xw(std.bg first, std.bg last, EPString* dest, std.ci* al);
-    [DllImport(Cpp)] public static extern EPColor* xz(EPColor* first, EPColor* last, EPColor* dest, std.ca* al);
-    [DllImport(Cpp)] public static extern EPColor* zy(EPColor* first, EPColor* last, EPColor* dest, std.ca* al);
+    [DllImport(Cpp)] public static extern Point2DWithWidth* xu(std.be first, std.be last, Point2DWithWidth* dest, std.Point2DWithWidthAllocator* al);
+    [DllImport(Cpp)] public static extern Point3D* xv(std.bf first, std.bf last, Point3D* dest, std.Point3DAllocator* al);
+    [DllImport(Cpp)] public static extern EPString* xw(std.bg first, std.bg last, EPString* dest, std.EPStringAllocator* al);
+    [DllImport(Cpp)] public static extern EPColor* xz(EPColor* first, EPColor* last, EPColor* dest, std.EPColorAllocator* al);
+    [DllImport(Cpp)] public static extern EPColor* zy(EPColor* first, EPColor* last, EPColor* dest, std.EPColorAllocator* al);
 }
