@@ -1393,10 +1393,10 @@ namespace Welvidex.ProjectExplorer
 
                     if (node.HasStatus(TreeViewItemStatus.kFolder))
                     {
-                        // num adds up the Visible values of the deleted groups. A single
+                        // visibleSum adds up the Visible values of the deleted groups. A single
                         // visibility update then runs after the loop instead of one per group, and
                         // it is skipped when none of them were visible.
-                        int num = 0;
+                        int visibleSum = 0;
                         for (int i = 0; i < node.Items.Count; i++)
                         {
                             WPFTreeViewItem tvi = node.Items[i] as WPFTreeViewItem;
@@ -1411,7 +1411,7 @@ namespace Welvidex.ProjectExplorer
                                     ObjectsGroup group = ProjectExplorerInquirer.GetObjectsGroup(ProjectExplorerInquirer.GetActiveStructureName(), tvi.TVIName);
                                     if (group != null)
                                     {
-                                        num += group.Visible;
+                                        visibleSum += group.Visible;
                                         // Each group is turned off before deletion, so its objects
                                         // are restored while the group still exists.
                                         TurnItemOnOff(tvi.TVIName, false, TreeViewType.kGroup);
@@ -1421,7 +1421,7 @@ namespace Welvidex.ProjectExplorer
                             }
                         }
 
-                        if (num > 0)
+                        if (visibleSum > 0)
                         {
                             BuildingStructureFunctionalities.updateObjectsVisibility(false, 0);
                         }
@@ -1467,7 +1467,7 @@ namespace Welvidex.ProjectExplorer
 
                     if (node.HasStatus(TreeViewItemStatus.kFolder))
                     {
-                        int num = 0;
+                        int visibleSum = 0;
                         for (int i = 0; i < node.Items.Count; i++)
                         {
                             WPFTreeViewItem tvi = node.Items[i] as WPFTreeViewItem;
@@ -1482,13 +1482,13 @@ namespace Welvidex.ProjectExplorer
                                     ObjectsQuery q = ProjectExplorerInquirer.GetQueriesObject(ProjectExplorerInquirer.GetActiveStructureName(), tvi.TVIName);
                                     // Query visibility is totalled the same way, so one visibility
                                     // update covers the whole folder.
-                                    num += q.Visible;
+                                    visibleSum += q.Visible;
                                     (q as FilerObject).delFromDb();
                                 }
                             }
                         }
 
-                        if (num > 0)
+                        if (visibleSum > 0)
                         {
                             BuildingStructureFunctionalities.updateObjectsVisibility(false, 0);
                         }
