@@ -102,42 +102,42 @@ namespace TorviTo
         /// </summary>
         private void btnOK_Click(object sender, EventArgs e)
         {
-            string str3;
+            string fileName;
             try
             {
                 this.Cursor = Cursors.WaitCursor;
                 if (this.exportComponent is HtmlExport)
                 {
-                    HtmlExport export = this.exportComponent as HtmlExport;
-                    str3 = this.PromptSaveFile("HTML Files", ".html");
-                    export.Export(this.ParentFrm.GetReportDoc, str3);
+                    HtmlExport htmlExport = this.exportComponent as HtmlExport;
+                    fileName = this.PromptSaveFile("HTML Files", ".html");
+                    htmlExport.Export(this.ParentFrm.GetReportDoc, fileName);
                 }
                 else if (this.exportComponent is PdfExport)
                 {
-                    PdfExport export2 = this.exportComponent as PdfExport;
-                    str3 = this.PromptSaveFile("Portable Document Format", ".pdf");
-                    export2.Export(this.ParentFrm.GetReportDoc, str3);
+                    PdfExport pdfExport = this.exportComponent as PdfExport;
+                    fileName = this.PromptSaveFile("Portable Document Format", ".pdf");
+                    pdfExport.Export(this.ParentFrm.GetReportDoc, fileName);
                 }
                 else if (this.exportComponent is RtfExport)
                 {
-                    RtfExport export3 = this.exportComponent as RtfExport;
-                    str3 = this.PromptSaveFile("Rich Text Format", ".rtf");
-                    export3.Export(this.ParentFrm.GetReportDoc, str3);
+                    RtfExport rtfExport = this.exportComponent as RtfExport;
+                    fileName = this.PromptSaveFile("Rich Text Format", ".rtf");
+                    rtfExport.Export(this.ParentFrm.GetReportDoc, fileName);
                 }
                 else if (this.exportComponent is TextExport)
                 {
-                    TextExport export4 = this.exportComponent as TextExport;
-                    str3 = this.PromptSaveFile("Plain Text Format", ".txt");
+                    TextExport textExport = this.exportComponent as TextExport;
+                    fileName = this.PromptSaveFile("Plain Text Format", ".txt");
                     // Text output uses the system's default ANSI code page, not the exporter's own
                     // encoding setting.
-                    export4.Encoding = Encoding.Default;
-                    export4.Export(this.ParentFrm.GetReportDoc, str3);
+                    textExport.Encoding = Encoding.Default;
+                    textExport.Export(this.ParentFrm.GetReportDoc, fileName);
                 }
                 else if (this.exportComponent is TiffExport)
                 {
-                    TiffExport export5 = this.exportComponent as TiffExport;
-                    str3 = this.PromptSaveFile("TIFF Format", ".tiff");
-                    export5.Export(this.ParentFrm.GetReportDoc, str3);
+                    TiffExport tiffExport = this.exportComponent as TiffExport;
+                    fileName = this.PromptSaveFile("TIFF Format", ".tiff");
+                    tiffExport.Export(this.ParentFrm.GetReportDoc, fileName);
                 }
                 else if (this.exportComponent is XlsExport)
                 {
@@ -148,9 +148,9 @@ namespace TorviTo
                     Thread.CurrentThread.CurrentCulture.NumberFormat = BomUtils.m_OriginalNumberFormat;
                     try
                     {
-                        XlsExport export6 = this.exportComponent as XlsExport;
-                        str3 = this.PromptSaveFile("Excel File Format", ".xls");
-                        export6.Export(this.ParentFrm.GetReportDoc, str3);
+                        XlsExport xlsExport = this.exportComponent as XlsExport;
+                        fileName = this.PromptSaveFile("Excel File Format", ".xls");
+                        xlsExport.Export(this.ParentFrm.GetReportDoc, fileName);
                     }
                     finally
                     {
