@@ -11,57 +11,57 @@ internal partial class Module1
     /// <summary>
     /// Stores the main frame pointer as given; nothing here checks it for null.
     /// </summary>
-    internal static unsafe void aea(CEntPropDialogInterface* b, CMDIFrameWndEx* aMainFrame)
+    internal static unsafe void SetMainFrame(CEntPropDialogInterface* self, CMDIFrameWndEx* aMainFrame)
     {
-        b->m_mainFrame = aMainFrame;
+        self->m_mainFrame = aMainFrame;
     }
 
-    internal static unsafe ParamCoordinator* aeb(CEntPropDialogInterface* b)
+    internal static unsafe ParamCoordinator* GetData(CEntPropDialogInterface* self)
     {
-        ParamCoordinator* e = b->m_data;
-        return e;
+        ParamCoordinator* result = self->m_data;
+        return result;
     }
 
-    internal static unsafe void aec(CEntPropDialogInterface* b, ParamCoordinator* aData)
+    internal static unsafe void SetData(CEntPropDialogInterface* self, ParamCoordinator* aData)
     {
-        b->m_data = aData;
+        self->m_data = aData;
     }
 
-    internal static unsafe IPropInteractionInterface* aed(CEntPropDialogInterface* b)
+    internal static unsafe IPropInteractionInterface* GetCallingInterface(CEntPropDialogInterface* self)
     {
-        IPropInteractionInterface* e = b->m_callingInterface;
-        return e;
+        IPropInteractionInterface* result = self->m_callingInterface;
+        return result;
     }
 
-    internal static unsafe void aee(CEntPropDialogInterface* b, IPropInteractionInterface* aInterface)
+    internal static unsafe void SetCallingInterface(CEntPropDialogInterface* self, IPropInteractionInterface* aInterface)
     {
-        b->m_callingInterface = aInterface;
+        self->m_callingInterface = aInterface;
     }
 
     /// <summary>
     /// Deletes the critical section and always returns 0, whatever the outcome.
     /// </summary>
-    internal static unsafe int aeg(ATL.CComCriticalSection* b)
+    internal static unsafe int CriticalSectionTerm(ATL.CComCriticalSection* self)
     {
-        DeleteCriticalSection((_RTL_CRITICAL_SECTION*)b);
-        int e = 0;
-        return e;
+        DeleteCriticalSection((_RTL_CRITICAL_SECTION*)self);
+        int result = 0;
+        return result;
     }
 
-    internal static unsafe ATL.CAtlReleaseManagedClassFactories* aei(ATL.CAtlReleaseManagedClassFactories* b)
+    internal static unsafe ATL.CAtlReleaseManagedClassFactories* ReleaseManagedClassFactoriesCtor(ATL.CAtlReleaseManagedClassFactories* self)
     {
-        return b;
+        return self;
     }
 
     /// <summary>
-    /// Points the GCHandle kept at byte offset 4 to p and writes the handle kind into the first
-    /// int. The handle must already exist, so aes has to run first.
+    /// Points the GCHandle kept at byte offset 4 to target and writes the handle kind into the first
+    /// int. The handle must already exist, so CreationInfoExCtor has to run first.
     /// </summary>
-    internal static unsafe void aeq(CControlCreationInfoEx* b, Object p, CControlCreationInfo.HandleKind hk)
+    internal static unsafe void CreationInfoExSetTarget(CControlCreationInfoEx* self, Object target, CControlCreationInfo.HandleKind hk)
     {
-        System.Runtime.InteropServices.GCHandle e = (System.Runtime.InteropServices.GCHandle)(*(((System.IntPtr*)((byte*)b + 4))));
-        e.Target = p;
-        *(int*)b = (int)hk;
+        System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)(*(((System.IntPtr*)((byte*)self + 4))));
+        handle.Target = target;
+        *(int*)self = (int)hk;
     }
 
     /// <summary>
@@ -69,87 +69,88 @@ internal partial class Module1
     /// through AfxThrowInvalidArgException when the helper or its Control is null, so a non-null
     /// result is guaranteed.
     /// </summary>
-    internal static unsafe Control aer(CWinFormsControlSite* b)
+    internal static unsafe Control GetControl(CWinFormsControlSite* self)
     {
-        Control e = null;
-        e = afj((bk*)((byte*)b + 240)).Control;
-        bool l;
-        if (afi((bk*)((byte*)b + 240)) == null || e == null)
+        Control control = null;
+        control = EventsHelperOperatorArrow((bk*)((byte*)self + 240)).Control;
+        bool valid;
+        if (GetEventsHelper((bk*)((byte*)self + 240)) == null || control == null)
         {
-            l = false;
+            valid = false;
         }
         else
         {
-            l = true;
+            valid = true;
         }
-        Control o;
-        var p = l;
-        if (!p)
+        Control result;
+        var check = valid;
+        if (!check)
         {
             AfxThrowInvalidArgException();
         }
-        o = e;
-        return o;
+        result = control;
+        return result;
     }
 
     /// <summary>
-    /// Allocates the handle with a null target so later calls to aeq only retarget it. Each call
-    /// must be paired with exactly one aet.
+    /// Allocates the handle with a null target so later calls to CreationInfoExSetTarget only
+    /// retarget it. Each call must be paired with exactly one CreationInfoExDtor.
     /// </summary>
-    internal static unsafe CControlCreationInfoEx* aes(CControlCreationInfoEx* b)
+    internal static unsafe CControlCreationInfoEx* CreationInfoExCtor(CControlCreationInfoEx* self)
     {
-        aqu((CControlCreationInfo*)b);
-        System.Runtime.InteropServices.GCHandle e = System.Runtime.InteropServices.GCHandle.Alloc(null);
-        *(((System.IntPtr*)((byte*)b + 4))) = (System.IntPtr)e;
-        return b;
+        aqu((CControlCreationInfo*)self);
+        System.Runtime.InteropServices.GCHandle handle = System.Runtime.InteropServices.GCHandle.Alloc(null);
+        *(((System.IntPtr*)((byte*)self + 4))) = (System.IntPtr)handle;
+        return self;
     }
 
     /// <summary>
-    /// Frees the handle from aes and zeroes the slot, so no freed handle value stays stored there.
+    /// Frees the handle from CreationInfoExCtor and zeroes the slot, so no freed handle value stays
+    /// stored there.
     /// </summary>
-    internal static unsafe void aet(CControlCreationInfoEx* b)
+    internal static unsafe void CreationInfoExDtor(CControlCreationInfoEx* self)
     {
-        System.Runtime.InteropServices.GCHandle e = (System.Runtime.InteropServices.GCHandle)(*(((System.IntPtr*)((byte*)b + 4))));
-        e.Free();
-        *(int*)((byte*)b + 4) = 0;
+        System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)(*(((System.IntPtr*)((byte*)self + 4))));
+        handle.Free();
+        *(int*)((byte*)self + 4) = 0;
     }
 
-    internal static unsafe CRuntimeClass* aeu()
+    internal static unsafe CRuntimeClass* WinFormsControlRuntimeClass()
     {
-        CRuntimeClass* b = aqt();
-        return b;
+        CRuntimeClass* result = aqt();
+        return result;
     }
 
-    internal static unsafe void aez(ed* b)
+    internal static unsafe void WinFormsControlDtor(ed* self)
     {
-        aqv((CWnd*)b);
+        aqv((CWnd*)self);
     }
 
     /// <summary>
     /// The base exchange runs first, then control ID 6001 is bound to the grid wrapper at offset
     /// 128.
     /// </summary>
-    internal static unsafe void afb(PropertyDialog* b, CDataExchange* pDX)
+    internal static unsafe void DoDataExchange(PropertyDialog* self, CDataExchange* pDX)
     {
-        acn((CWnd*)b, pDX);
-        afx(pDX, 6001, (ed*)((byte*)b + 128));
+        acn((CWnd*)self, pDX);
+        DdxManagedControl(pDX, 6001, (ed*)((byte*)self + 128));
     }
 
     /// <summary>
     /// The size is applied as ClientSize, so cx and cy exclude the grid's border.
     /// </summary>
-    internal static unsafe void afc(PropertyDialog* b, int x, int y, int cx, int cy)
+    internal static unsafe void MoveGrid(PropertyDialog* self, int x, int y, int cx, int cy)
     {
-        System.Drawing.Point l = new System.Drawing.Point(x, y);
-        afw((ed*)((byte*)b + 128)).Location = l;
-        System.Drawing.Size e = new System.Drawing.Size(cx, cy);
-        afw((ed*)((byte*)b + 128)).ClientSize = e;
+        System.Drawing.Point location = new System.Drawing.Point(x, y);
+        GridOperatorArrow((ed*)((byte*)self + 128)).Location = location;
+        System.Drawing.Size size = new System.Drawing.Size(cx, cy);
+        GridOperatorArrow((ed*)((byte*)self + 128)).ClientSize = size;
     }
 
-    internal static unsafe AFX_MSGMAP* afd(PropertyDialog* b)
+    internal static unsafe AFX_MSGMAP* GetMessageMap(PropertyDialog* self)
     {
-        AFX_MSGMAP* e = afe();
-        return e;
+        AFX_MSGMAP* result = afe();
+        return result;
     }
 
     /// <summary>
@@ -157,75 +158,75 @@ internal partial class Module1
     /// non-zero and that window's parent is the grid. A null window gives false.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool aff(PropertyDialog* b)
+    internal static unsafe bool GridHasFocus(PropertyDialog* self)
     {
-        bool e;
-        CWnd* l = acp();
-        if (l == null)
+        bool result;
+        CWnd* focus = acp();
+        if (focus == null)
         {
-            e = false;
+            result = false;
         }
         else
         {
-            HWND__* r = ade(l);
-            HWND__* p = ade((CWnd*)((byte*)b + 128));
-            if (r == p)
+            HWND__* focusHwnd = ade(focus);
+            HWND__* gridHwnd = ade((CWnd*)((byte*)self + 128));
+            if (focusHwnd == gridHwnd)
             {
-                e = true;
+                result = true;
             }
             else
             {
-                e = false;
-                if (aco((CWnd*)((byte*)b + 128), l) != 0)
+                result = false;
+                if (aco((CWnd*)((byte*)self + 128), focus) != 0)
                 {
-                    CWnd* o = agg(l);
-                    if (o != null && ade(o) == p)
+                    CWnd* parent = GetParentWindow(focus);
+                    if (parent != null && ade(parent) == gridHwnd)
                     {
-                        e = true;
+                        result = true;
                     }
                 }
             }
         }
-        return e;
+        return result;
     }
 
     /// <summary>
     /// The handle is kept as a 32-bit int, so this layout holds only in a 32-bit process.
     /// </summary>
-    internal static unsafe CWinFormsEventsHelper afi(bk* b)
+    internal static unsafe CWinFormsEventsHelper GetEventsHelper(bk* self)
     {
-        CWinFormsEventsHelper e;
-        System.IntPtr l = new System.IntPtr(*(int*)b);
-        System.Runtime.InteropServices.GCHandle o = (System.Runtime.InteropServices.GCHandle)l;
-        e = (CWinFormsEventsHelper)o.Target;
-        return e;
+        CWinFormsEventsHelper result;
+        System.IntPtr handlePtr = new System.IntPtr(*(int*)self);
+        System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)handlePtr;
+        result = (CWinFormsEventsHelper)handle.Target;
+        return result;
     }
 
-    internal static unsafe CWinFormsEventsHelper afj(bk* b)
+    internal static unsafe CWinFormsEventsHelper EventsHelperOperatorArrow(bk* self)
     {
-        CWinFormsEventsHelper e;
-        System.IntPtr l = new System.IntPtr(*(int*)b);
-        System.Runtime.InteropServices.GCHandle o = (System.Runtime.InteropServices.GCHandle)l;
-        e = (CWinFormsEventsHelper)o.Target;
-        return e;
+        CWinFormsEventsHelper result;
+        System.IntPtr handlePtr = new System.IntPtr(*(int*)self);
+        System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)handlePtr;
+        result = (CWinFormsEventsHelper)handle.Target;
+        return result;
     }
 
-    internal static unsafe msclr.ee* afk(msclr.ee* b, CurShowPropData _ptr)
+    internal static unsafe msclr.ee* AutoGcRootCtor(msclr.ee* self, CurShowPropData _ptr)
     {
-        afr((ef*)b, _ptr);
-        return b;
+        AllocateHandle((ef*)self, _ptr);
+        return self;
     }
 
-    internal static unsafe msclr.ee* afl(msclr.ee* b, CurShowPropData _right)
+    internal static unsafe msclr.ee* AutoGcRootAssign(msclr.ee* self, CurShowPropData _right)
     {
-        msclr.ee* e = afp(b, _right);
-        return e;
+        msclr.ee* result = AutoGcRootAttach(self, _right);
+        return result;
     }
 
-    internal static unsafe CurShowPropData afm(msclr.ee* b)
+    internal static unsafe CurShowPropData AutoGcRootGet(msclr.ee* self)
     {
-        CurShowPropData e = afu((ef*)b);
-        return e;
+        CurShowPropData result = GetTarget((ef*)self);
+        return result;
     }
 
     /// <summary>
@@ -233,96 +234,96 @@ internal partial class Module1
     /// in use. Otherwise an IDisposable old target is disposed first, and then the existing handle
     /// is retargeted without a new allocation.
     /// </summary>
-    internal static unsafe void afn(msclr.ee* b, CurShowPropData _new_ptr)
+    internal static unsafe void AutoGcRootReset(msclr.ee* self, CurShowPropData _new_ptr)
     {
-        if ((object)afu((ef*)b) != (object)_new_ptr)
+        if ((object)GetTarget((ef*)self) != (object)_new_ptr)
         {
-            if (afq(b))
+            if (AutoGcRootIsValid(self))
             {
-                IDisposable e = (object)afu((ef*)b) as IDisposable;
-                if (e != null)
+                IDisposable disposable = (object)GetTarget((ef*)self) as IDisposable;
+                if (disposable != null)
                 {
-                    e.Dispose();
+                    disposable.Dispose();
                 }
             }
-            aft((ef*)b, _new_ptr);
+            SetTarget((ef*)self, _new_ptr);
         }
     }
 
-    internal static unsafe msclr.ee* afp(msclr.ee* b, CurShowPropData _right)
+    internal static unsafe msclr.ee* AutoGcRootAttach(msclr.ee* self, CurShowPropData _right)
     {
-        afn(b, _right);
-        msclr.ee* e = b;
-        return e;
+        AutoGcRootReset(self, _right);
+        msclr.ee* result = self;
+        return result;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool afq(msclr.ee* b)
+    internal static unsafe bool AutoGcRootIsValid(msclr.ee* self)
     {
-        bool e = afu((ef*)b) != null;
-        return e;
+        bool result = GetTarget((ef*)self) != null;
+        return result;
     }
 
     /// <summary>
-    /// Allocates the GCHandle that afs frees and that aft and afu rely on.
+    /// Allocates the GCHandle that FreeHandle frees and that SetTarget and GetTarget rely on.
     /// </summary>
-    internal static unsafe ef* afr(ef* b, CurShowPropData t)
+    internal static unsafe ef* AllocateHandle(ef* self, CurShowPropData t)
     {
-        System.IntPtr e = (System.IntPtr)System.Runtime.InteropServices.GCHandle.Alloc(t);
-        *(int*)b = (int)e;
-        ef* l = b;
-        return l;
+        System.IntPtr handlePtr = (System.IntPtr)System.Runtime.InteropServices.GCHandle.Alloc(t);
+        *(int*)self = (int)handlePtr;
+        ef* result = self;
+        return result;
     }
 
     [DebuggerStepThrough]
-    internal static unsafe void afs(ef* b)
+    internal static unsafe void FreeHandle(ef* self)
     {
-        System.IntPtr e = new System.IntPtr(*(int*)b);
-        System.Runtime.InteropServices.GCHandle l = (System.Runtime.InteropServices.GCHandle)e;
-        l.Free();
-        *(int*)b = 0;
+        System.IntPtr handlePtr = new System.IntPtr(*(int*)self);
+        System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)handlePtr;
+        handle.Free();
+        *(int*)self = 0;
     }
 
     /// <summary>
-    /// Changes only Target, so the slot must already hold a live handle from afr.
+    /// Changes only Target, so the slot must already hold a live handle from AllocateHandle.
     /// </summary>
     [DebuggerStepThrough]
-    internal static unsafe ef* aft(ef* b, CurShowPropData t)
+    internal static unsafe ef* SetTarget(ef* self, CurShowPropData t)
     {
-        ef* e;
-        System.IntPtr l = new System.IntPtr(*((int*)b));
-        System.Runtime.InteropServices.GCHandle o = (System.Runtime.InteropServices.GCHandle)l;
-        o.Target = (object)t;
-        e = b;
-        return e;
+        ef* result;
+        System.IntPtr handlePtr = new System.IntPtr(*((int*)self));
+        System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)handlePtr;
+        handle.Target = (object)t;
+        result = self;
+        return result;
     }
 
     /// <summary>
     /// A target that is not a CurShowPropData throws InvalidCastException, while a null target
     /// gives null.
     /// </summary>
-    internal static unsafe CurShowPropData afu(ef* b)
+    internal static unsafe CurShowPropData GetTarget(ef* self)
     {
-        CurShowPropData e;
-        System.IntPtr l = new System.IntPtr(*(int*)b);
-        System.Runtime.InteropServices.GCHandle o = (System.Runtime.InteropServices.GCHandle)l;
-        e = (CurShowPropData)o.Target;
-        return e;
+        CurShowPropData result;
+        System.IntPtr handlePtr = new System.IntPtr(*(int*)self);
+        System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)handlePtr;
+        result = (CurShowPropData)handle.Target;
+        return result;
     }
 
-    internal static unsafe System.Windows.Forms.PropertyGrid afw(ed* b)
+    internal static unsafe System.Windows.Forms.PropertyGrid GridOperatorArrow(ed* self)
     {
-        System.Windows.Forms.PropertyGrid e = afz(b);
-        return e;
+        System.Windows.Forms.PropertyGrid result = GetGrid(self);
+        return result;
     }
 
     /// <summary>
     /// Throws NotSupportedException only when all three checks fail: the int at offset 32 is zero,
-    /// aqo gives null, and aga returns 0.
+    /// aqo gives null, and CreateManagedControl returns 0.
     /// </summary>
-    internal static unsafe void afx(CDataExchange* pDX, int nIDC, ed* control)
+    internal static unsafe void DdxManagedControl(CDataExchange* pDX, int nIDC, ed* control)
     {
-        if (*(int*)((byte*)control + 32) == 0 && aqo((CWnd*)control) == null && aga(control, 0, nIDC,
+        if (*(int*)((byte*)control + 32) == 0 && aqo((CWnd*)control) == null && CreateManagedControl(control, 0, nIDC,
         *(int*)((byte*)pDX + 4)) == 0)
         {
             AfxThrowNotSupportedException();
@@ -330,78 +331,78 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Returns null when no control site is stored at offset 80. Otherwise aer runs, and it throws
-    /// rather than return null.
+    /// Returns null when no control site is stored at offset 80. Otherwise GetControl runs, and it
+    /// throws rather than return null.
     /// </summary>
-    internal static unsafe System.Windows.Forms.PropertyGrid afz(ed* b)
+    internal static unsafe System.Windows.Forms.PropertyGrid GetGrid(ed* self)
     {
-        System.Windows.Forms.PropertyGrid e = null;
-        CWinFormsControlSite* l = *(((CWinFormsControlSite**)((byte*)b + 80)));
-        e = null;
-        if (l != null)
+        System.Windows.Forms.PropertyGrid grid = null;
+        CWinFormsControlSite* site = *(((CWinFormsControlSite**)((byte*)self + 80)));
+        grid = null;
+        if (site != null)
         {
-            e = (System.Windows.Forms.PropertyGrid)aer(l);
+            grid = (System.Windows.Forms.PropertyGrid)GetControl(site);
         }
-        System.Windows.Forms.PropertyGrid o = e;
-        return o;
+        System.Windows.Forms.PropertyGrid result = grid;
+        return result;
     }
 
     /// <summary>
-    /// aqh always runs. Memory is released only when bit 0 of e is set, e.g. e = 1 deletes and e =
-    /// 0 does not.
+    /// aqh always runs. Memory is released only when bit 0 of flags is set, e.g. flags = 1 deletes
+    /// and flags = 0 does not.
     /// </summary>
-    internal static unsafe void* agb(COleControlSiteOrWnd* b, uint e)
+    internal static unsafe void* DeletingDestructor(COleControlSiteOrWnd* self, uint flags)
     {
-        aqh(b);
-        if ((e & 1) != 0)
+        aqh(self);
+        if ((flags & 1) != 0)
         {
-            delete((void*)b);
+            delete((void*)self);
         }
-        void* l = (void*)b;
-        return l;
+        void* result = (void*)self;
+        return result;
     }
 
-    internal static unsafe HWND__* agc(ed* b)
+    internal static unsafe HWND__* GetGridHwnd(ed* self)
     {
-        HWND__* e = (HWND__*)(void*)afz(b).Handle;
-        return e;
+        HWND__* result = (HWND__*)(void*)GetGrid(self).Handle;
+        return result;
     }
 
-    internal static unsafe int aga(ed* b, uint dwStyle, tagRECT* rect, CWnd* pParentWnd, int nID)
+    internal static unsafe int CreateManagedControl(ed* self, uint dwStyle, tagRECT* rect, CWnd* pParentWnd, int nID)
     {
-        int e = aga(b, typeof(System.Windows.Forms.PropertyGrid), dwStyle, rect, pParentWnd,
+        int result = CreateManagedControl(self, typeof(System.Windows.Forms.PropertyGrid), dwStyle, rect, pParentWnd,
         nID);
-        return e;
+        return result;
     }
 
     /// <summary>
     /// A RECT begins with left and top, so this pointer addresses the top-left corner.
     /// </summary>
-    internal static unsafe CPoint* age(CRect* b)
+    internal static unsafe CPoint* RectTopLeft(CRect* self)
     {
-        CPoint* e = (CPoint*)b;
-        return e;
+        CPoint* result = (CPoint*)self;
+        return result;
     }
 
-    internal static unsafe CRect* adg(CRect* b, tagRECT* srcRect)
+    internal static unsafe CRect* ConstructRect(CRect* self, tagRECT* srcRect)
     {
-        CopyRect((tagRECT*)b, srcRect);
-        CRect* o = (CRect*)b;
-        return (CRect*)o;
+        CopyRect((tagRECT*)self, srcRect);
+        CRect* result = (CRect*)self;
+        return (CRect*)result;
     }
 
-    internal static unsafe COleControlSite* agf(CWnd* b)
+    internal static unsafe COleControlSite* GetControlSite(CWnd* self)
     {
-        COleControlSite* e = *(((COleControlSite**)((byte*)b + 80)));
-        return e;
+        COleControlSite* result = *(((COleControlSite**)((byte*)self + 80)));
+        return result;
     }
 
     /// <summary>
     /// Returns the CWnd for the parent of the window handle stored at offset 32.
     /// </summary>
-    internal static unsafe CWnd* agg(CWnd* b)
+    internal static unsafe CWnd* GetParentWindow(CWnd* self)
     {
-        CWnd* e = anx(GetParent(*(int*)((byte*)b + 32)));
-        return e;
+        CWnd* result = anx(GetParent(*(int*)((byte*)self + 32)));
+        return result;
     }
 }
