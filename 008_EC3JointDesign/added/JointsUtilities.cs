@@ -6,7 +6,7 @@ using DSCGEOMCOMLib;
 namespace EC3JointDesign
 {
     /// <summary>
-    /// The seven joint utilities that Utils.2.cs imports from a native Windows DLL, written in managed code
+    /// The seven joint utilities that Utilsx64.cs imports from a native Windows DLL, written in managed code
     /// (the DLL takes COM pointers, so it cannot be called from here). Utilsx64 and Utilsx86 hand on to these.
     /// </summary>
     static class JointsUtilities
