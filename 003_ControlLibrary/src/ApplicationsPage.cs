@@ -419,8 +419,8 @@ namespace ControlLibrary
 
 			// Get parameters
 			string parameters = Utilities.ReadSettings(Properties.Settings.Default._Filer_DesignParams);
-			// The file name is appended unquoted, so a path containing spaces splits into several
-			// arguments. "/bridetra" is always appended last.
+			// The file name is appended as given: its caller, ProjectPageFiles, puts it in quotes.
+			// "/bridetra" is always appended last.
 			if (!string.IsNullOrEmpty(file))
 			{
 				parameters += @" ";

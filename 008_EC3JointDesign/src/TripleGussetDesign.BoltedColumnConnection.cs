@@ -107,7 +107,7 @@ namespace EC3JointDesign
                 }
                 else if (fillerData.nBoltsInGroup1Along == 0)
                 {
-                    // With no group 1 bolts, the first gap is the group gap, less one group 2
+                    // With no group 1 bolts, the first gap is the group gap, less one group 1
                     // pitch, plus the edge distance.
                     BoltPattern.IntermedDistRows[0] = fillerData.dDistBtwGroups - fillerData.dDist4Gr1 + fillerData.dDistGussetBoltAlong;
                     dSum = BoltPattern.IntermedDistRows[0];
