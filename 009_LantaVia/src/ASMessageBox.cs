@@ -55,16 +55,16 @@ namespace LantaVia
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                EventHandler obj = new EventHandler(Button1_Click);
+                EventHandler clickHandler = new EventHandler(Button1_Click);
                 if (_m_Button1 is object)
                 {
-                    _m_Button1.Click -= obj;
+                    _m_Button1.Click -= clickHandler;
                 }
 
                 _m_Button1 = value;
                 if (_m_Button1 is object)
                 {
-                    _m_Button1.Click += obj;
+                    _m_Button1.Click += clickHandler;
                 }
             }
         }
@@ -75,16 +75,16 @@ namespace LantaVia
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                EventHandler obj = new EventHandler(Button2_Click);
+                EventHandler clickHandler = new EventHandler(Button2_Click);
                 if (_m_Button2 is object)
                 {
-                    _m_Button2.Click -= obj;
+                    _m_Button2.Click -= clickHandler;
                 }
 
                 _m_Button2 = value;
                 if (_m_Button2 is object)
                 {
-                    _m_Button2.Click += obj;
+                    _m_Button2.Click += clickHandler;
                 }
             }
         }
@@ -95,16 +95,16 @@ namespace LantaVia
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                EventHandler obj = new EventHandler(Button3_Click);
+                EventHandler clickHandler = new EventHandler(Button3_Click);
                 if (_m_Button3 is object)
                 {
-                    _m_Button3.Click -= obj;
+                    _m_Button3.Click -= clickHandler;
                 }
 
                 _m_Button3 = value;
                 if (_m_Button3 is object)
                 {
-                    _m_Button3.Click += obj;
+                    _m_Button3.Click += clickHandler;
                 }
             }
         }
@@ -127,19 +127,19 @@ namespace LantaVia
             {
                 // Paint does the layout and SizeChanged keeps the form centred, so both are moved
                 // together whenever the form is replaced.
-                PaintEventHandler obj = new PaintEventHandler(DisplayForm_Paint);
-                EventHandler obj2 = new EventHandler(m_DisplayForm_SizeChanged);
+                PaintEventHandler paintHandler = new PaintEventHandler(DisplayForm_Paint);
+                EventHandler sizeChangedHandler = new EventHandler(m_DisplayForm_SizeChanged);
                 if (_m_DisplayForm is object)
                 {
-                    _m_DisplayForm.Paint -= obj;
-                    _m_DisplayForm.SizeChanged -= obj2;
+                    _m_DisplayForm.Paint -= paintHandler;
+                    _m_DisplayForm.SizeChanged -= sizeChangedHandler;
                 }
 
                 _m_DisplayForm = value;
                 if (_m_DisplayForm is object)
                 {
-                    _m_DisplayForm.Paint += obj;
-                    _m_DisplayForm.SizeChanged += obj2;
+                    _m_DisplayForm.Paint += paintHandler;
+                    _m_DisplayForm.SizeChanged += sizeChangedHandler;
                 }
             }
         }
@@ -205,53 +205,53 @@ namespace LantaVia
         /// </summary>
         private static void UpdateDisplay()
         {
-            string str = m_Button1.Text;
-            string str2 = m_Button2.Text;
-            string str3 = m_Button3.Text;
-            float num = default;
+            string button1Text = m_Button1.Text;
+            string button2Text = m_Button2.Text;
+            string button3Text = m_Button3.Text;
+            float buttonWidth = default;
             // Count of visible buttons; each blank text takes one away.
-            int num2 = 3;
-            if ((str ?? "") == "")
+            int buttonCount = 3;
+            if ((button1Text ?? "") == "")
             {
                 m_Button1.Visible = false;
                 // Zero width makes a hidden button take up no space when the buttons to its right
                 // are laid out in Paint.
                 m_Button1.Width = 0;
-                num2--;
+                buttonCount--;
             }
             else
             {
-                m_Button1.Text = str;
-                num = m_Button1.Width;
+                m_Button1.Text = button1Text;
+                buttonWidth = m_Button1.Width;
             }
 
-            if ((str2 ?? "") == "")
+            if ((button2Text ?? "") == "")
             {
                 m_Button2.Visible = false;
                 m_Button2.Width = 0;
-                num2--;
+                buttonCount--;
             }
             else
             {
-                m_Button2.Text = str2;
-                num = m_Button2.Width;
+                m_Button2.Text = button2Text;
+                buttonWidth = m_Button2.Width;
             }
 
-            if ((str3 ?? "") == "")
+            if ((button3Text ?? "") == "")
             {
                 m_Button3.Visible = false;
                 m_Button3.Width = 0;
-                num2--;
+                buttonCount--;
             }
             else
             {
-                m_Button3.Text = str3;
-                num = m_Button3.Width;
+                m_Button3.Text = button3Text;
+                buttonWidth = m_Button3.Width;
             }
 
-            // Example with two buttons: 75*2 + 15*1 = 165. With no buttons num is 0 and num2-1 is
-            // -1, giving -15.
-            m_ButtonsLength = num * num2 + GAPBETWEENBUTTONS * checked(num2 - 1);
+            // Example with two buttons: 75*2 + 15*1 = 165. With no buttons buttonWidth is 0 and
+            // buttonCount-1 is -1, giving -15.
+            m_ButtonsLength = buttonWidth * buttonCount + GAPBETWEENBUTTONS * checked(buttonCount - 1);
         }
 
         private static void Button1_Click(object sender, EventArgs e)
@@ -279,8 +279,8 @@ namespace LantaVia
         /// </summary>
         private static void DisplayForm_Paint(object sender, PaintEventArgs e)
         {
-            float num = default;
-            float num2 = LABELLEFTMARGIN;
+            float buttonsTop = default;
+            float leftMargin = LABELLEFTMARGIN;
             int diskard2 = default;
             int diskard3 = default;
             // Measured within 1000 x 3000 so long text wraps at 1000 pixels wide; the out counts
@@ -313,7 +313,7 @@ namespace LantaVia
                     }
                 case MessageBoxIcon.None:
                     {
-                        num2 = PICTURELEFTMARGIN;
+                        leftMargin = PICTURELEFTMARGIN;
                         break;
                     }
                 case MessageBoxIcon.Question:
@@ -323,25 +323,25 @@ namespace LantaVia
                     }
             }
 
-            m_DisplayForm.Width = checked((int)Math.Round((double)(num2 + stringSize.Width + RIGHTMARGIN)));
+            m_DisplayForm.Width = checked((int)Math.Round((double)(leftMargin + stringSize.Width + RIGHTMARGIN)));
             m_DisplayForm.Height = checked((int)Math.Round((double)(TOPMARGIN + stringSize.Height + GAPBETWEENBUTTONANDLABEL + BUTTONHEIGHT + BOTTOMMARGIN)));
-            // Widens the form for wide button rows, keeping a margin of num2 on each side.
+            // Widens the form for wide button rows, keeping a margin of leftMargin on each side.
             // Example: 165 + 2*60 = 285.
             if (m_DisplayForm.Width < m_ButtonsLength)
             {
-                m_DisplayForm.Width = checked((int)Math.Round((double)(m_ButtonsLength + 2f * num2)));
+                m_DisplayForm.Width = checked((int)Math.Round((double)(m_ButtonsLength + 2f * leftMargin)));
             }
 
-            num = TOPMARGIN + stringSize.Height + GAPBETWEENBUTTONANDLABEL;
-            m_Button1.Top = checked((int)Math.Round((double)num));
-            m_Button2.Top = checked((int)Math.Round((double)num));
-            m_Button3.Top = checked((int)Math.Round((double)num));
+            buttonsTop = TOPMARGIN + stringSize.Height + GAPBETWEENBUTTONANDLABEL;
+            m_Button1.Top = checked((int)Math.Round((double)buttonsTop));
+            m_Button2.Top = checked((int)Math.Round((double)buttonsTop));
+            m_Button3.Top = checked((int)Math.Round((double)buttonsTop));
             // The row is centred on the form. Hidden buttons have zero width, so the visible ones
             // still come out evenly spaced.
             m_Button1.Left = checked((int)Math.Round((double)m_DisplayForm.Width / 2.0 - (double)(m_ButtonsLength / 2f)));
             m_Button2.Left = checked((int)Math.Round((double)(m_Button1.Left + m_Button1.Width) + (double)GAPBETWEENBUTTONS));
             m_Button3.Left = checked((int)Math.Round((double)(m_Button2.Left + m_Button2.Width) + (double)GAPBETWEENBUTTONS));
-            e.Graphics.DrawString(m_Message, new System.Drawing.Font(m_DisplayForm.Font, FontStyle.Regular), System.Drawing.SystemBrushes.ControlText, new RectangleF(num2, TOPMARGIN, 1000f, 3000f), new StringFormat() { FormatFlags = StringFormatFlags.DisplayFormatControl });
+            e.Graphics.DrawString(m_Message, new System.Drawing.Font(m_DisplayForm.Font, FontStyle.Regular), System.Drawing.SystemBrushes.ControlText, new RectangleF(leftMargin, TOPMARGIN, 1000f, 3000f), new StringFormat() { FormatFlags = StringFormatFlags.DisplayFormatControl });
         }
 
         private static void m_DisplayForm_SizeChanged(object sender, System.EventArgs e)
