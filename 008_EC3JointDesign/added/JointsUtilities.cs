@@ -102,11 +102,11 @@ namespace EC3JointDesign
     {
         public static void SortPoints(ref IPoint3dArray points, IVector3d vector) { JointsUtilities.SortPoints(ref points, vector); }
         public static void GetGaugeLinesDist(IBeam beam, out double gaugeDist, bool bLargestDist) { JointsUtilities.GetGaugeLinesDist(beam, out gaugeDist, bLargestDist); }
-        public static void getDistPlFromUpperFl_SSEndPLate(IStressModuleJoint j, IStraightBeam m, IStraightBeam s, ref double d) { JointsUtilities.getDistPlFromUpperFl_SSEndPLate(j, m, s, ref d); }
-        public static void checkIfAutocopeIsEnabled(ref int t, ref int b, int c, IBeam m, IBeam s) { JointsUtilities.checkIfAutocopeIsEnabled(ref t, ref b, c, m, s); }
-        public static void getIntersectionPoint(IAstObjectsArr o, out IPoint3d p, IPoint3d u) { JointsUtilities.getIntersectionPoint(o, out p, u); }
-        public static void getBeamFacePlane(IStraightBeam m, IStraightBeam s, out IPlane p) { JointsUtilities.getBeamFacePlane(m, s, out p); }
-        public static void getAxisDirWithRefPoint(IPoint3d p, IStraightBeam b, out IVector3d v) { JointsUtilities.getAxisDirWithRefPoint(p, b, out v); }
+        public static void getDistPlFromUpperFl_SSEndPLate(IStressModuleJoint pCurSMJoint, IStraightBeam mainBeam, IStraightBeam secBeam, ref double dDistPlFromUpperFl) { JointsUtilities.getDistPlFromUpperFl_SSEndPLate(pCurSMJoint, mainBeam, secBeam, ref dDistPlFromUpperFl); }
+        public static void checkIfAutocopeIsEnabled(ref int isTop, ref int isBottom, int nConnType, IBeam mainBeam, IBeam secBeam) { JointsUtilities.checkIfAutocopeIsEnabled(ref isTop, ref isBottom, nConnType, mainBeam, secBeam); }
+        public static void getIntersectionPoint(IAstObjectsArr inputObjects, out IPoint3d intersectionPoint, IPoint3d ucsOrigin) { JointsUtilities.getIntersectionPoint(inputObjects, out intersectionPoint, ucsOrigin); }
+        public static void getBeamFacePlane(IStraightBeam mainBeam, IStraightBeam secBeam, out IPlane plFace) { JointsUtilities.getBeamFacePlane(mainBeam, secBeam, out plFace); }
+        public static void getAxisDirWithRefPoint(IPoint3d spPoint, IStraightBeam spBeam, out IVector3d vXAxis) { JointsUtilities.getAxisDirWithRefPoint(spPoint, spBeam, out vXAxis); }
     }
 
     /// <summary>The 32-bit entry points of the joint utilities (managed; see JointsUtilities).</summary>
