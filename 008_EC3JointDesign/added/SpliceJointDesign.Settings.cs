@@ -27,7 +27,7 @@ namespace EC3JointDesign
             m_BoltsOption = (eBoltsOption)Utils.getJointNSAModuleSpecificData(m_joint, this, "BoltsOption", (int)eBoltsOption.Normal);
             m_dFrictionCoefficient = Utils.getFrictionCoefficient((int)Utils.getJointNSAModuleSpecificData(m_joint, this, "FrictionClass", (int)eFrictionCoefficient.FC_A_ShotBlast));
             m_SlipResistant = (eSlipResistant)Utils.getJointNSAModuleSpecificData(m_joint, this, "SlipResistant", (int)eSlipResistant.UltimateLimitState);
-            m_dfHoleTolerance = AstorSettings.Instance.GetDefaultDouble(401, "HoleTolerance");
+            m_dfHoleTolerance = AstorSettings.Instance.GetDefaultDouble((int)AstorDB.BoltType.asBolt, "HoleTolerance");
 
             Utils.computeTheEfforts(m_joint, m_joint.GetJointNSAModuleLoadingCases(this), m_joint.UseDetailedTorsors,
                                     out m_dfM, out m_dfN, out m_dfV, out m_sCaseName, 1);

@@ -435,19 +435,19 @@ namespace EC3JointDesign
                 }
                 else
                 {
-                    String str1 = Prompts.Instance["JCheck_Beam_Compression_Formula_Extended"];
-                    String str2 = GenericString.Format(Prompts.Instance["JCheck_Beam_Compression_Formula_Vals"],
+                    String formula = Prompts.Instance["JCheck_Beam_Compression_Formula_Extended"];
+                    String formulaValues = GenericString.Format(Prompts.Instance["JCheck_Beam_Compression_Formula_Vals"],
                         Math.Abs(dFWbEd), om, 1, effHaunchWidth, profData_SecBeam.tw, m_SecBeamMaterial.Fy, gammaM0, om, 1, rho, effHaunchWidth, profData_SecBeam.tw, m_SecBeamMaterial.Fy, gammaM1);
 
-                    String str3 = " " + Prompts.Instance["JCheck_RaftStiff_Compression_Influence"];
+                    String influence = " " + Prompts.Instance["JCheck_RaftStiff_Compression_Influence"];
 
-                    String str4 = " " + GenericString.Format(Prompts.Instance["JCheck_CompressionStiff_Influence_Formula_Vals"], StiffenerInspector.FcRaftStRd);
+                    String influenceValues = " " + GenericString.Format(Prompts.Instance["JCheck_CompressionStiff_Influence_Formula_Vals"], StiffenerInspector.FcRaftStRd);
 
-                    str1 += str3;
-                    str2 += str4;
+                    formula += influence;
+                    formulaValues += influenceValues;
 
-                    m_Report.AddParagraph(str1);
-                    m_Report.AddParagraph(str2, AstDocReport.ParagraphStatus.kInequality);
+                    m_Report.AddParagraph(formula);
+                    m_Report.AddParagraph(formulaValues, AstDocReport.ParagraphStatus.kInequality);
                     dFWbRdbend += StiffenerInspector.FcRaftStRd;
                 }
 
@@ -471,19 +471,19 @@ namespace EC3JointDesign
                 }
                 else
                 {
-                    String str1 = Prompts.Instance["JCheck_Beam_Tension_Formula_Extended"];
-                    String str2 = GenericString.Format(Prompts.Instance["JCheck_Beam_Tension_Formula_Vals"],
+                    String formula = Prompts.Instance["JCheck_Beam_Tension_Formula_Extended"];
+                    String formulaValues = GenericString.Format(Prompts.Instance["JCheck_Beam_Tension_Formula_Vals"],
                         Math.Abs(dFWbEd), effHaunchWidth, profData_SecBeam.tw, m_SecBeamMaterial.Fy, gammaM0);
 
-                    String str3 = " " + Prompts.Instance["JCheck_RaftStiff_Tension_Influence"];
+                    String influence = " " + Prompts.Instance["JCheck_RaftStiff_Tension_Influence"];
 
-                    String str4 = " " + GenericString.Format(Prompts.Instance["JCheck_CompressionStiff_Influence_Formula_Vals"], StiffenerInspector.FtRaftStRd);
+                    String influenceValues = " " + GenericString.Format(Prompts.Instance["JCheck_CompressionStiff_Influence_Formula_Vals"], StiffenerInspector.FtRaftStRd);
 
-                    str1 += str3;
-                    str2 += str4;
+                    formula += influence;
+                    formulaValues += influenceValues;
 
-                    m_Report.AddParagraph(str1);
-                    m_Report.AddParagraph(str2, AstDocReport.ParagraphStatus.kInequality);
+                    m_Report.AddParagraph(formula);
+                    m_Report.AddParagraph(formulaValues, AstDocReport.ParagraphStatus.kInequality);
                     dFWbRdbend += StiffenerInspector.FtRaftStRd;
                 }
 

@@ -172,9 +172,9 @@ namespace EC3JointDesign
             else
             {
                 //the format of the detailed report
-                int flag = (int)Utils.getJointNSAModuleSpecificData(m_joint, this, "ReportFormat", AstROOTSNamespace.AstorSettings.Instance.GetDefaultInt(0, "JointDesignReportFormat"));
+                int reportFormat = (int)Utils.getJointNSAModuleSpecificData(m_joint, this, "ReportFormat", AstROOTSNamespace.AstorSettings.Instance.GetDefaultInt(0, "JointDesignReportFormat"));
                 // Setting value 0 means RTF. Every other value means HTML.
-                if (flag == 0)
+                if (reportFormat == 0)
                 {
                     m_DetailedReportFormat = eDetailedReportFormat.RTF;
                     return m_joint.GetModuleOutputFileName(this) + ".rtf";
