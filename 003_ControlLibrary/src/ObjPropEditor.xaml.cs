@@ -217,126 +217,126 @@ namespace ControlLibrary
 
                 try
                 {
-                // Opens the key read-only, since it is only read.
-                RegistryKey regBRIDETRA = Registry.CurrentUser.OpenSubKey(UnitSelectionWindow.UnitsRegistryPath, false);
+                    // Opens the key read-only, since it is only read.
+                    RegistryKey regBRIDETRA = Registry.CurrentUser.OpenSubKey(UnitSelectionWindow.UnitsRegistryPath, false);
 
-                if (regBRIDETRA == null)
-                {
-                    regBRIDETRA = Registry.LocalMachine.OpenSubKey(UnitSelectionWindow.UnitsRegistryPath, false);
-                }
-                if (regBRIDETRA != null)
-                {
-                    string strValue =
-                        (string)regBRIDETRA.GetValue(UnitSelectionWindow.LengthUnit);
-                    // GetValue returns null for a missing name; null is not equal to "", so
-                    // Convert.ToInt32(null) runs and yields 0 rather than keeping the default.
-                    if (strValue != "")
+                    if (regBRIDETRA == null)
                     {
-                        // The result is discarded; only a parse exception from a malformed value
-                        // has an effect: it ends the reading, and the values not yet read keep their defaults.
-                        Convert.ToInt32(strValue);
+                        regBRIDETRA = Registry.LocalMachine.OpenSubKey(UnitSelectionWindow.UnitsRegistryPath, false);
                     }
-                    strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.LengthFormat);
-                    if (!string.IsNullOrEmpty(strValue))
+                    if (regBRIDETRA != null)
                     {
-                        distance_format = Convert.ToInt32(strValue);
-                    }
-                    strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.LengthPrec);
-                    if (!string.IsNullOrEmpty(strValue))
-                    {
-                        distance_prec = Convert.ToInt32(strValue);
-                    }
-                    strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.LengthBU);
-                    if (!string.IsNullOrEmpty(strValue))
-                    {
-                        distance_bu = Convert.ToInt32(strValue);
-                    }
-                    strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.LengthFactor);
-                    if (!string.IsNullOrEmpty(strValue))
-                    {
-                        distance_factor = Convert.ToDouble(strValue);
-                    }
-                    //------------------------------------------------
-                    strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.WeightUnit);
-                    if (strValue != "")
-                    {
-                        Convert.ToInt32(strValue);
-                    }
-                    strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.WeightPrec);
-                    if (!string.IsNullOrEmpty(strValue))
-                    {
-                        weight_prec = Convert.ToInt32(strValue);
-                    }
-                    strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.WeightFormat);
-                    if (!string.IsNullOrEmpty(strValue))
-                    {
-                        weight_format = Convert.ToInt32(strValue);
-                    }
-                    strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.WeightBU);
-                    if (!string.IsNullOrEmpty(strValue))
-                    {
-                        weight_bu = Convert.ToInt32(strValue);
-                    }
-                    strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.WeightFactor);
-                    if (!string.IsNullOrEmpty(strValue))
-                    {
-                        weight_factor = Convert.ToDouble(strValue);
-                    }
-                    //------------------------------------------------
-                    strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.StressType);
-                    if (strValue != "")
-                    {
-                        Convert.ToInt32(strValue);
-                    }
-                    strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.StressPrec);
-                    if (!string.IsNullOrEmpty(strValue))
-                    {
-                        stress_prec = Convert.ToInt32(strValue);
-                    }
-                    strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.StressFormat);
-                    if (!string.IsNullOrEmpty(strValue))
-                    {
-                        stress_format = Convert.ToInt32(strValue);
-                    }
-                    strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.StressBU);
-                    if (!string.IsNullOrEmpty(strValue))
-                    {
-                        stress_bu = Convert.ToInt32(strValue);
-                    }
-                    strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.StressFactor);
-                    if (!string.IsNullOrEmpty(strValue))
-                    {
-                        stress_factor = Convert.ToDouble(strValue);
-                    }
-                    //------------------------------------------------
-                    strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.DensityType);
-                    if (strValue != "")
-                    {
-                        Convert.ToInt32(strValue);
-                    }
-                    strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.DensityPrec);
-                    if (!string.IsNullOrEmpty(strValue))
-                    {
-                        density_prec = Convert.ToInt32(strValue);
-                    }
-                    strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.DensityFormat);
-                    if (!string.IsNullOrEmpty(strValue))
-                    {
-                        density_format = Convert.ToInt32(strValue);
-                    }
-                    strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.DensityBU);
-                    if (!string.IsNullOrEmpty(strValue))
-                    {
-                        density_bu = Convert.ToInt32(strValue);
-                    }
-                    strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.DensityFactor);
-                    if (!string.IsNullOrEmpty(strValue))
-                    {
-                        density_factor = Convert.ToDouble(strValue);
-                    }
+                        string strValue =
+                            (string)regBRIDETRA.GetValue(UnitSelectionWindow.LengthUnit);
+                        // GetValue returns null for a missing name; null is not equal to "", so
+                        // Convert.ToInt32(null) runs and yields 0 rather than keeping the default.
+                        if (strValue != "")
+                        {
+                            // The result is discarded; only a parse exception from a malformed value has
+                            // an effect: it ends the reading, and the values not yet read keep their defaults.
+                            Convert.ToInt32(strValue);
+                        }
+                        strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.LengthFormat);
+                        if (!string.IsNullOrEmpty(strValue))
+                        {
+                            distance_format = Convert.ToInt32(strValue);
+                        }
+                        strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.LengthPrec);
+                        if (!string.IsNullOrEmpty(strValue))
+                        {
+                            distance_prec = Convert.ToInt32(strValue);
+                        }
+                        strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.LengthBU);
+                        if (!string.IsNullOrEmpty(strValue))
+                        {
+                            distance_bu = Convert.ToInt32(strValue);
+                        }
+                        strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.LengthFactor);
+                        if (!string.IsNullOrEmpty(strValue))
+                        {
+                            distance_factor = Convert.ToDouble(strValue);
+                        }
+                        //------------------------------------------------
+                        strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.WeightUnit);
+                        if (strValue != "")
+                        {
+                            Convert.ToInt32(strValue);
+                        }
+                        strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.WeightPrec);
+                        if (!string.IsNullOrEmpty(strValue))
+                        {
+                            weight_prec = Convert.ToInt32(strValue);
+                        }
+                        strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.WeightFormat);
+                        if (!string.IsNullOrEmpty(strValue))
+                        {
+                            weight_format = Convert.ToInt32(strValue);
+                        }
+                        strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.WeightBU);
+                        if (!string.IsNullOrEmpty(strValue))
+                        {
+                            weight_bu = Convert.ToInt32(strValue);
+                        }
+                        strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.WeightFactor);
+                        if (!string.IsNullOrEmpty(strValue))
+                        {
+                            weight_factor = Convert.ToDouble(strValue);
+                        }
+                        //------------------------------------------------
+                        strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.StressType);
+                        if (strValue != "")
+                        {
+                            Convert.ToInt32(strValue);
+                        }
+                        strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.StressPrec);
+                        if (!string.IsNullOrEmpty(strValue))
+                        {
+                            stress_prec = Convert.ToInt32(strValue);
+                        }
+                        strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.StressFormat);
+                        if (!string.IsNullOrEmpty(strValue))
+                        {
+                            stress_format = Convert.ToInt32(strValue);
+                        }
+                        strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.StressBU);
+                        if (!string.IsNullOrEmpty(strValue))
+                        {
+                            stress_bu = Convert.ToInt32(strValue);
+                        }
+                        strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.StressFactor);
+                        if (!string.IsNullOrEmpty(strValue))
+                        {
+                            stress_factor = Convert.ToDouble(strValue);
+                        }
+                        //------------------------------------------------
+                        strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.DensityType);
+                        if (strValue != "")
+                        {
+                            Convert.ToInt32(strValue);
+                        }
+                        strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.DensityPrec);
+                        if (!string.IsNullOrEmpty(strValue))
+                        {
+                            density_prec = Convert.ToInt32(strValue);
+                        }
+                        strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.DensityFormat);
+                        if (!string.IsNullOrEmpty(strValue))
+                        {
+                            density_format = Convert.ToInt32(strValue);
+                        }
+                        strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.DensityBU);
+                        if (!string.IsNullOrEmpty(strValue))
+                        {
+                            density_bu = Convert.ToInt32(strValue);
+                        }
+                        strValue = (string)regBRIDETRA.GetValue(UnitSelectionWindow.DensityFactor);
+                        if (!string.IsNullOrEmpty(strValue))
+                        {
+                            density_factor = Convert.ToDouble(strValue);
+                        }
 
-                    regBRIDETRA.Close();
-                }
+                        regBRIDETRA.Close();
+                    }
                 }
                 catch (Exception exc)
                 {
