@@ -25,7 +25,6 @@ namespace EC3JointDesign.Tests
         [InlineData("SpliceJointDesign")]
         [InlineData("SingleGussetDesign")]
         [InlineData("DoubleGussetDesign")]
-        [InlineData("DoubleGussetDesign")]
         [InlineData("TripleGussetDesign")]
         [InlineData("HSSBracingComplexDesign")]
         public void CheckJointCalculatesAndReports(string module)
