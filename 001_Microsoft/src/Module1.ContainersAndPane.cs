@@ -3,12 +3,12 @@ using System;
 internal partial class Module1
 {
     /// <summary>
-    /// Allocates room for _Count elements without constructing them. The 0 is passed through to xk
-    /// as its second argument.
+    /// Allocates room for _Count elements without constructing them. The 0 is passed through to
+    /// AllocatePoint2DWithWidthBlock as its second argument.
     /// </summary>
     internal static unsafe Point2DWithWidth* AllocatorAllocate(std.Point2DWithWidthAllocator* self, uint _Count)
     {
-        Point2DWithWidth* result = xk(_Count, 0);
+        Point2DWithWidth* result = AllocatePoint2DWithWidthBlock(_Count, 0);
         return result;
     }
 
@@ -30,7 +30,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void DestroyElements(std.Point3DVector* self, Point3D* _First, Point3D* _Last)
     {
-        xl(_First, _Last, (std.Point3DAllocator*)((nint)self + 8));
+        DestroyPoint3DElements(_First, _Last, (std.Point3DAllocator*)((nint)self + 8));
     }
 
     /// <summary>
@@ -44,7 +44,7 @@ internal partial class Module1
 
     internal static unsafe Point3D* AllocatorAllocate(std.Point3DAllocator* self, uint _Count)
     {
-        Point3D* result = xn(_Count, 0);
+        Point3D* result = AllocatePoint3DBlock(_Count, 0);
         return result;
     }
 
@@ -59,7 +59,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void DestroyElements(std.EPStringVector* self, EPString* _First, EPString* _Last)
     {
-        xo(_First, _Last, (std.EPStringAllocator*)((nint)self + 8));
+        DestroyEPStringElements(_First, _Last, (std.EPStringAllocator*)((nint)self + 8));
     }
 
     /// <summary>
@@ -73,7 +73,7 @@ internal partial class Module1
 
     internal static unsafe EPString* AllocatorAllocate(std.EPStringAllocator* self, uint _Count)
     {
-        EPString* result = xq(_Count, 0);
+        EPString* result = AllocateEPStringBlock(_Count, 0);
         return result;
     }
 
@@ -109,9 +109,9 @@ internal partial class Module1
     /// </summary>
     internal static unsafe std.bd* InitIterator(std.bd* self, Point2D* _Ptr, std._Container_base_aux* _Pvector)
     {
-        // The base is constructed first so that ps can register the iterator with the container
-        // afterwards.
-        ConstructIteratorBase((std.cr*)(nint)self);
+        // The base is constructed first so that SetIteratorContainer can register the iterator with
+        // the container afterwards.
+        ConstructIteratorBase((std.Point2DRanit*)(nint)self);
         // Offsets 12 and 16 of the container are read as the lower and upper bounds. _Ptr equal to
         // the upper bound is allowed, so an end iterator passes. A null container always fails.
         if (_Pvector == null || *((int*)((nint)_Pvector + 12)) > (nint)_Ptr || (nint)_Ptr > *((int*)((nint)_Pvector + 16)))
@@ -119,7 +119,7 @@ internal partial class Module1
             _invalid_parameter_noinfo();
         }
         // Links the iterator to its container before the raw pointer is stored at offset 4.
-        ps((std._Iterator_base_aux*)self, _Pvector);
+        SetIteratorContainer((std._Iterator_base_aux*)self, _Pvector);
         *((int*)((nint)self + 4)) = (int)_Ptr;
         return self;
     }
@@ -129,13 +129,13 @@ internal partial class Module1
     /// </summary>
     internal static unsafe std.be* InitIterator(std.be* self, Point2DWithWidth* _Ptr, std._Container_base_aux* _Pvector)
     {
-        ConstructIteratorBase((std.cs*)(nint)self);
+        ConstructIteratorBase((std.Point2DWithWidthRanit*)(nint)self);
         // The end position passes this check; anything past it or before the start does not.
         if (_Pvector == null || *((int*)((nint)_Pvector + 12)) > (nint)_Ptr || (nint)_Ptr > *((int*)((nint)_Pvector + 16)))
         {
             _invalid_parameter_noinfo();
         }
-        ps((std._Iterator_base_aux*)self, _Pvector);
+        SetIteratorContainer((std._Iterator_base_aux*)self, _Pvector);
         *((int*)((nint)self + 4)) = (int)_Ptr;
         return self;
     }
@@ -145,12 +145,12 @@ internal partial class Module1
     /// </summary>
     internal static unsafe std.bf* InitIterator(std.bf* self, Point3D* _Ptr, std._Container_base_aux* _Pvector)
     {
-        ConstructIteratorBase((std.ct*)(nint)self);
+        ConstructIteratorBase((std.Point3DRanit*)(nint)self);
         if (_Pvector == null || *((int*)((nint)_Pvector + 12)) > (nint)_Ptr || (nint)_Ptr > *((int*)((nint)_Pvector + 16)))
         {
             _invalid_parameter_noinfo();
         }
-        ps((std._Iterator_base_aux*)self, _Pvector);
+        SetIteratorContainer((std._Iterator_base_aux*)self, _Pvector);
         *((int*)((nint)self + 4)) = (int)_Ptr;
         return self;
     }
@@ -160,12 +160,12 @@ internal partial class Module1
     /// </summary>
     internal static unsafe std.bg* InitIterator(std.bg* self, EPString* _Ptr, std._Container_base_aux* _Pvector)
     {
-        ConstructIteratorBase((std.cu*)(nint)self);
+        ConstructIteratorBase((std.EPStringRanit*)(nint)self);
         if (_Pvector == null || *((int*)((nint)_Pvector + 12)) > (nint)_Ptr || (nint)_Ptr > *((int*)((nint)_Pvector + 16)))
         {
             _invalid_parameter_noinfo();
         }
-        ps((std._Iterator_base_aux*)self, _Pvector);
+        SetIteratorContainer((std._Iterator_base_aux*)self, _Pvector);
         *((int*)((nint)self + 4)) = (int)_Ptr;
         return self;
     }
@@ -174,49 +174,49 @@ internal partial class Module1
     /// This construction chain ends in IteratorBaseAuxCtor, which prepares the checked-iterator base. Each element
     /// type has its own chain.
     /// </summary>
-    internal static unsafe std.cr* ConstructIteratorBase(std.cr* self)
+    internal static unsafe std.Point2DRanit* ConstructIteratorBase(std.Point2DRanit* self)
     {
-        ConstructRanitBase((std.cv*)(nint)self);
+        ConstructRanitBase((std.Point2DRanitBase*)(nint)self);
         return self;
     }
 
-    internal static unsafe std.cs* ConstructIteratorBase(std.cs* self)
+    internal static unsafe std.Point2DWithWidthRanit* ConstructIteratorBase(std.Point2DWithWidthRanit* self)
     {
-        ConstructRanitBase((std.cw*)(nint)self);
+        ConstructRanitBase((std.Point2DWithWidthRanitBase*)(nint)self);
         return self;
     }
 
-    internal static unsafe std.ct* ConstructIteratorBase(std.ct* self)
+    internal static unsafe std.Point3DRanit* ConstructIteratorBase(std.Point3DRanit* self)
     {
-        ConstructRanitBase((std.cz*)(nint)self);
+        ConstructRanitBase((std.Point3DRanitBase*)(nint)self);
         return self;
     }
 
-    internal static unsafe std.cu* ConstructIteratorBase(std.cu* self)
+    internal static unsafe std.EPStringRanit* ConstructIteratorBase(std.EPStringRanit* self)
     {
-        ConstructRanitBase((std.da*)(nint)self);
+        ConstructRanitBase((std.EPStringRanitBase*)(nint)self);
         return self;
     }
 
-    internal static unsafe std.cv* ConstructRanitBase(std.cv* self)
-    {
-        IteratorBaseAuxCtor((std._Iterator_base_aux*)self);
-        return self;
-    }
-
-    internal static unsafe std.cw* ConstructRanitBase(std.cw* self)
+    internal static unsafe std.Point2DRanitBase* ConstructRanitBase(std.Point2DRanitBase* self)
     {
         IteratorBaseAuxCtor((std._Iterator_base_aux*)self);
         return self;
     }
 
-    internal static unsafe std.cz* ConstructRanitBase(std.cz* self)
+    internal static unsafe std.Point2DWithWidthRanitBase* ConstructRanitBase(std.Point2DWithWidthRanitBase* self)
     {
         IteratorBaseAuxCtor((std._Iterator_base_aux*)self);
         return self;
     }
 
-    internal static unsafe std.da* ConstructRanitBase(std.da* self)
+    internal static unsafe std.Point3DRanitBase* ConstructRanitBase(std.Point3DRanitBase* self)
+    {
+        IteratorBaseAuxCtor((std._Iterator_base_aux*)self);
+        return self;
+    }
+
+    internal static unsafe std.EPStringRanitBase* ConstructRanitBase(std.EPStringRanitBase* self)
     {
         IteratorBaseAuxCtor((std._Iterator_base_aux*)self);
         return self;
@@ -224,7 +224,7 @@ internal partial class Module1
 
     internal static unsafe void DestroyElements(std.EPColorVector* self, EPColor* _First, EPColor* _Last)
     {
-        xr(_First, _Last, (std.EPColorAllocator*)((nint)self + 8));
+        DestroyEPColorElements(_First, _Last, (std.EPColorAllocator*)((nint)self + 8));
     }
 
     internal static unsafe void Deallocate(std.EPColorAllocator* self, EPColor* _Ptr, uint count)
@@ -247,7 +247,7 @@ internal partial class Module1
 
     internal static unsafe std._Aux_cont* AllocatorAllocate(std.AuxContAllocator* self, uint _Count)
     {
-        std._Aux_cont* result = xs(_Count, 0);
+        std._Aux_cont* result = AllocateAuxContBlock(_Count, 0);
         return result;
     }
 
@@ -299,23 +299,23 @@ internal partial class Module1
     /// </summary>
     internal static unsafe std.bc* InitIterator(std.bc* self, EPColor* _Ptr, std._Container_base_aux* _Pvector)
     {
-        ConstructIteratorBase((std.db*)(nint)self);
+        ConstructIteratorBase((std.EPColorRanit*)(nint)self);
         if (_Pvector == null || *((int*)((nint)_Pvector + 12)) > (nint)_Ptr || (nint)_Ptr > *((int*)((nint)_Pvector + 16)))
         {
             _invalid_parameter_noinfo();
         }
-        ps((std._Iterator_base_aux*)self, _Pvector);
+        SetIteratorContainer((std._Iterator_base_aux*)self, _Pvector);
         *((int*)((nint)self + 4)) = (int)_Ptr;
         return self;
     }
 
-    internal static unsafe std.db* ConstructIteratorBase(std.db* self)
+    internal static unsafe std.EPColorRanit* ConstructIteratorBase(std.EPColorRanit* self)
     {
-        ConstructRanitBase((std.dc*)(nint)self);
+        ConstructRanitBase((std.EPColorRanitBase*)(nint)self);
         return self;
     }
 
-    internal static unsafe std.dc* ConstructRanitBase(std.dc* self)
+    internal static unsafe std.EPColorRanitBase* ConstructRanitBase(std.EPColorRanitBase* self)
     {
         IteratorBaseAuxCtor((std._Iterator_base_aux*)self);
         return self;
@@ -334,7 +334,7 @@ internal partial class Module1
         // Checks the target against the container bounds before moving. The comparison is
         // unsigned, so a target below the start fails the lower check. For example, start 1000 and
         // _Off -1 gives 960, which is under 1000.
-        if ((uint)(*((int*)((nint)self + 4)) + _Off * 40) > (uint)*((int*)((nint)pt((std._Iterator_base_aux*)self) + 16)) || (uint)(*((int*)((nint)self + 4)) + _Off * 40) < (uint)*((int*)((nint)pt((std._Iterator_base_aux*)self) + 12)))
+        if ((uint)(*((int*)((nint)self + 4)) + _Off * 40) > (uint)*((int*)((nint)GetIteratorContainer((std._Iterator_base_aux*)self) + 16)) || (uint)(*((int*)((nint)self + 4)) + _Off * 40) < (uint)*((int*)((nint)GetIteratorContainer((std._Iterator_base_aux*)self) + 12)))
         {
             _invalid_parameter_noinfo();
         }
@@ -349,25 +349,25 @@ internal partial class Module1
     /// </summary>
     internal static unsafe Point2D* UninitializedCopy(std.Point2DVector* self, std.bd _First, std.bd _Last, Point2D* _Ptr)
     {
-        Point2D* result = xt(_First, _Last, _Ptr, (std.Point2DAllocator*)((nint)self + 8));
+        Point2D* result = UninitializedCopyPoint2Ds(_First, _Last, _Ptr, (std.Point2DAllocator*)((nint)self + 8));
         return result;
     }
 
     internal static unsafe Point2DWithWidth* UninitializedCopy(std.Point2DWithWidthVector* self, std.be _First, std.be _Last, Point2DWithWidth* _Ptr)
     {
-        Point2DWithWidth* result = xu(_First, _Last, _Ptr, (std.Point2DWithWidthAllocator*)((nint)self + 8));
+        Point2DWithWidth* result = UninitializedCopyPoint2DWithWidths(_First, _Last, _Ptr, (std.Point2DWithWidthAllocator*)((nint)self + 8));
         return result;
     }
 
     internal static unsafe Point3D* UninitializedCopy(std.Point3DVector* self, std.bf _First, std.bf _Last, Point3D* _Ptr)
     {
-        Point3D* result = xv(_First, _Last, _Ptr, (std.Point3DAllocator*)((nint)self + 8));
+        Point3D* result = UninitializedCopyPoint3Ds(_First, _Last, _Ptr, (std.Point3DAllocator*)((nint)self + 8));
         return result;
     }
 
     internal static unsafe EPString* UninitializedCopy(std.EPStringVector* self, std.bg _First, std.bg _Last, EPString* _Ptr)
     {
-        EPString* result = xw(_First, _Last, _Ptr, (std.EPStringAllocator*)((nint)self + 8));
+        EPString* result = UninitializedCopyEPStrings(_First, _Last, _Ptr, (std.EPStringAllocator*)((nint)self + 8));
         return result;
     }
 
@@ -376,7 +376,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe EPColor* UninitializedMove(std.EPColorVector* self, EPColor* _First, EPColor* _Last, EPColor* _Ptr)
     {
-        EPColor* result = xz(_First, _Last, _Ptr, (std.EPColorAllocator*)((nint)self + 8));
+        EPColor* result = UninitializedMoveEPColors(_First, _Last, _Ptr, (std.EPColorAllocator*)((nint)self + 8));
         return result;
     }
 
@@ -437,7 +437,7 @@ internal partial class Module1
     {
         while (_First != _Last)
         {
-            ql(_First, _Val);
+            CopyEPColor(_First, _Val);
             _First = (EPColor*)((nint)_First + 40);
         }
     }
@@ -541,7 +541,7 @@ internal partial class Module1
 
     internal static unsafe void Construct(std.EPColorAllocator* self, EPColor* _Ptr, EPColor* _Val)
     {
-        zd(_Ptr, _Val);
+        ConstructEPColor(_Ptr, _Val);
     }
 
     /// <summary>
@@ -629,11 +629,12 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// The move tag is undefined for EPColor, so zy performs the transfer through the allocator.
+    /// The move tag is undefined for EPColor, so UninitializedCopyEPColors performs the transfer
+    /// through the allocator.
     /// </summary>
     internal static unsafe EPColor* UninitializedMove(EPColor* _First, EPColor* _Last, EPColor* _Dest, std.EPColorAllocator* _Al, std._Undefined_move_tag moveTag, std._Range_checked_iterator_tag rangeTag)
     {
-        EPColor* result = zy(_First, _Last, _Dest, _Al);
+        EPColor* result = UninitializedCopyEPColors(_First, _Last, _Dest, _Al);
         return result;
     }
 
@@ -692,7 +693,7 @@ internal partial class Module1
 
     internal static unsafe void* DeletingDestructor(Point2D* self, uint _Flags)
     {
-        sw(self);
+        Point2DDtor(self);
         if ((_Flags & 1u) != 0)
         {
             delete(self);
@@ -703,7 +704,7 @@ internal partial class Module1
 
     internal static unsafe void* DeletingDestructor(Point2DWithWidth* self, uint _Flags)
     {
-        zo(self);
+        Point2DWithWidthDtor(self);
         if ((_Flags & 1u) != 0)
         {
             delete(self);
@@ -714,7 +715,7 @@ internal partial class Module1
 
     internal static unsafe void* DeletingDestructor(Point3D* self, uint _Flags)
     {
-        su(self);
+        Point3DDtor(self);
         if ((_Flags & 1u) != 0)
         {
             delete(self);
@@ -744,22 +745,22 @@ internal partial class Module1
 
     internal static unsafe void Construct(std.Point2DAllocator* self, Point2D* _Ptr, Point2D* _Val)
     {
-        aaa(_Ptr, _Val);
+        ConstructPoint2D(_Ptr, _Val);
     }
 
     internal static unsafe void Construct(std.Point2DWithWidthAllocator* self, Point2DWithWidth* _Ptr, Point2DWithWidth* _Val)
     {
-        aab(_Ptr, _Val);
+        ConstructPoint2DWithWidth(_Ptr, _Val);
     }
 
     internal static unsafe void Construct(std.Point3DAllocator* self, Point3D* _Ptr, Point3D* _Val)
     {
-        aac(_Ptr, _Val);
+        ConstructPoint3D(_Ptr, _Val);
     }
 
     internal static unsafe void Construct(std.EPStringAllocator* self, EPString* _Ptr, EPString* _Val)
     {
-        aad(_Ptr, _Val);
+        ConstructEPString(_Ptr, _Val);
     }
 
     internal static unsafe Point2D* CheckedBase(std.bd* _It, std._Different_checked_iterator_base_type_tag baseTag)
@@ -797,7 +798,7 @@ internal partial class Module1
             _Last = (EPColor*)((nint)_Last - 40);
             // _Dest is moved back one 40-byte element before each copy. For three elements it ends
             // 120 bytes below where it started.
-            ql(_Dest = (EPColor*)((nint)_Dest - 40), _Last);
+            CopyEPColor(_Dest = (EPColor*)((nint)_Dest - 40), _Last);
         }
         EPColor* result = _Dest;
         return result;

@@ -9,9 +9,9 @@ public static unsafe class EntPropNativeCode
 
     [DllImport(Lib)] public static extern void ParamCoordinatorDtor(ParamCoordinator* self);
     /// <summary>Point2D destructor.</summary>
-    [DllImport(Lib)] public static extern void sw(Point2D* self);
+    [DllImport(Lib)] public static extern void Point2DDtor(Point2D* self);
     /// <summary>Point3D destructor.</summary>
-    [DllImport(Lib)] public static extern void su(Point3D* self);
+    [DllImport(Lib)] public static extern void Point3DDtor(Point3D* self);
     /// <summary>Point2DWithWidth destructor.</summary>
-    [DllImport(Lib)] public static extern void zo(Point2DWithWidth* self);
+    [DllImport(Lib)] public static extern void Point2DWithWidthDtor(Point2DWithWidth* self);
 }

@@ -36,22 +36,27 @@ namespace std
     public struct Point2DWithWidthIterator { }
     public struct Point3DIterator { }
     public struct EPStringIterator { }
+    /// <summary>bc, bd, be, bf, bg: the EPColor, Point2D, Point2DWithWidth, Point3D and EPString _Vector_const_iterator
+    /// (each constructs its _Ranit base itself); ck: the EPColor _Vector_iterator, built on bc. Whether any is one of the
+    /// iterator types above, which begin and end make, the code doesn't show, so they keep their names.</summary>
     public struct bc { }
     public struct bd { }
     public struct be { }
     public struct bf { }
     public struct bg { }
     public struct ck { }
-    public struct cr { }
-    public struct cs { }
-    public struct ct { }
-    public struct cu { }
-    public struct cv { }
-    public struct cw { }
-    public struct cz { }
-    public struct da { }
-    public struct db { }
-    public struct dc { }
+    /// <summary>The const iterators' _Ranit bases and the bases those _Ranits construct in turn, down to
+    /// _Iterator_base_aux.</summary>
+    public struct EPColorRanit { }
+    public struct Point2DRanit { }
+    public struct Point2DWithWidthRanit { }
+    public struct Point3DRanit { }
+    public struct EPStringRanit { }
+    public struct EPColorRanitBase { }
+    public struct Point2DRanitBase { }
+    public struct Point2DWithWidthRanitBase { }
+    public struct Point3DRanitBase { }
+    public struct EPStringRanitBase { }
     public struct _Aux_cont { }
     public struct _Container_base_aux { }
     public struct _Iterator_base_aux { }

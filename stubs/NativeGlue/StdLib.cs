@@ -18,17 +18,17 @@ public static unsafe class StdLib
     // std::_Allocate for each element type (count, type tag)
     [DllImport(Cpp)] public static extern EPColor* AllocateEPColorBlock(uint count, EPColor* tag);
     [DllImport(Cpp)] public static extern Point2D* AllocatePoint2DBlock(uint count, Point2D* tag);
-    [DllImport(Cpp)] public static extern Point2DWithWidth* xk(uint count, int tag);
-    [DllImport(Cpp)] public static extern Point3D* xn(uint count, int tag);
-    [DllImport(Cpp)] public static extern EPString* xq(uint count, int tag);
-    [DllImport(Cpp)] public static extern std._Aux_cont* xs(uint count, int tag);
+    [DllImport(Cpp)] public static extern Point2DWithWidth* AllocatePoint2DWithWidthBlock(uint count, int tag);
+    [DllImport(Cpp)] public static extern Point3D* AllocatePoint3DBlock(uint count, int tag);
+    [DllImport(Cpp)] public static extern EPString* AllocateEPStringBlock(uint count, int tag);
+    [DllImport(Cpp)] public static extern std._Aux_cont* AllocateAuxContBlock(uint count, int tag);
 
     // std::_Destroy_range (first, last, allocator)
     [DllImport(Cpp)] public static extern void DestroyPoint2DElements(Point2D* first, Point2D* last, std.Point2DAllocator* al);
     [DllImport(Cpp)] public static extern void DestroyPoint2DWithWidthElements(Point2DWithWidth* first, Point2DWithWidth* last, std.Point2DWithWidthAllocator* al);
-    [DllImport(Cpp)] public static extern void xl(Point3D* first, Point3D* last, std.Point3DAllocator* al);
-    [DllImport(Cpp)] public static extern void xo(EPString* first, EPString* last, std.EPStringAllocator* al);
-    [DllImport(Cpp)] public static extern void xr(EPColor* first, EPColor* last, std.EPColorAllocator* al);
+    [DllImport(Cpp)] public static extern void DestroyPoint3DElements(Point3D* first, Point3D* last, std.Point3DAllocator* al);
+    [DllImport(Cpp)] public static extern void DestroyEPStringElements(EPString* first, EPString* last, std.EPStringAllocator* al);
+    [DllImport(Cpp)] public static extern void DestroyEPColorElements(EPColor* first, EPColor* last, std.EPColorAllocator* al);
 
     // _Vector_val destructors
     [DllImport(Cpp)] public static extern void EPColorAllocBaseDtor(std.EPColorAllocBase* self);
@@ -44,8 +44,8 @@ public static unsafe class StdLib
     [DllImport(Cpp)] public static extern void MakePoint3DIterator(std.Point3DIterator* it, Point3D* ptr, std._Container_base_aux* cont);
     [DllImport(Cpp)] public static extern void MakeEPStringIterator(std.EPStringIterator* it, EPString* ptr, std._Container_base_aux* cont);
     /// <summary>_Iterator_base_aux::_Set_container / _Getmycont.</summary>
-    [DllImport(Cpp)] public static extern void ps(std._Iterator_base_aux* it, std._Container_base_aux* cont);
-    [DllImport(Cpp)] public static extern std._Container_base_aux* pt(std._Iterator_base_aux* it);
+    [DllImport(Cpp)] public static extern void SetIteratorContainer(std._Iterator_base_aux* it, std._Container_base_aux* cont);
+    [DllImport(Cpp)] public static extern std._Container_base_aux* GetIteratorContainer(std._Iterator_base_aux* it);
 
     // length errors (vector<T>::_Xlen)
     [DllImport(Cpp)] public static extern void ThrowEPColorLengthError();
@@ -55,17 +55,17 @@ public static unsafe class StdLib
     [DllImport(Cpp)] public static extern void ThrowEPStringLengthError();
 
     // element construction (std::_Construct, copy construction) and uninitialized copy / fill / move
-    [DllImport(Cpp)] public static extern void zd(EPColor* ptr, EPColor* val);
-    [DllImport(Cpp)] public static extern void ql(EPColor* ptr, EPColor* val);
-    [DllImport(Cpp)] public static extern void aaa(Point2D* ptr, Point2D* val);
-    [DllImport(Cpp)] public static extern void aab(Point2DWithWidth* ptr, Point2DWithWidth* val);
-    [DllImport(Cpp)] public static extern void aac(Point3D* ptr, Point3D* val);
-    [DllImport(Cpp)] public static extern void aad(EPString* ptr, EPString* val);
+    [DllImport(Cpp)] public static extern void ConstructEPColor(EPColor* ptr, EPColor* val);
+    [DllImport(Cpp)] public static extern void CopyEPColor(EPColor* ptr, EPColor* val);
+    [DllImport(Cpp)] public static extern void ConstructPoint2D(Point2D* ptr, Point2D* val);
+    [DllImport(Cpp)] public static extern void ConstructPoint2DWithWidth(Point2DWithWidth* ptr, Point2DWithWidth* val);
+    [DllImport(Cpp)] public static extern void ConstructPoint3D(Point3D* ptr, Point3D* val);
+    [DllImport(Cpp)] public static extern void ConstructEPString(EPString* ptr, EPString* val);
     [DllImport(Cpp)] public static extern void UninitializedFillEPColors(EPColor* ptr, uint count, EPColor* val, std.EPColorAllocator* al);
-    [DllImport(Cpp)] public static extern Point2D* xt(std.bd first, std.bd last, Point2D* dest, std.Point2DAllocator* al);
-    [DllImport(Cpp)] public static extern Point2DWithWidth* xu(std.be first, std.be last, Point2DWithWidth* dest, std.Point2DWithWidthAllocator* al);
-    [DllImport(Cpp)] public static extern Point3D* xv(std.bf first, std.bf last, Point3D* dest, std.Point3DAllocator* al);
-    [DllImport(Cpp)] public static extern EPString* xw(std.bg first, std.bg last, EPString* dest, std.EPStringAllocator* al);
-    [DllImport(Cpp)] public static extern EPColor* xz(EPColor* first, EPColor* last, EPColor* dest, std.EPColorAllocator* al);
-    [DllImport(Cpp)] public static extern EPColor* zy(EPColor* first, EPColor* last, EPColor* dest, std.EPColorAllocator* al);
+    [DllImport(Cpp)] public static extern Point2D* UninitializedCopyPoint2Ds(std.bd first, std.bd last, Point2D* dest, std.Point2DAllocator* al);
+    [DllImport(Cpp)] public static extern Point2DWithWidth* UninitializedCopyPoint2DWithWidths(std.be first, std.be last, Point2DWithWidth* dest, std.Point2DWithWidthAllocator* al);
+    [DllImport(Cpp)] public static extern Point3D* UninitializedCopyPoint3Ds(std.bf first, std.bf last, Point3D* dest, std.Point3DAllocator* al);
+    [DllImport(Cpp)] public static extern EPString* UninitializedCopyEPStrings(std.bg first, std.bg last, EPString* dest, std.EPStringAllocator* al);
+    [DllImport(Cpp)] public static extern EPColor* UninitializedMoveEPColors(EPColor* first, EPColor* last, EPColor* dest, std.EPColorAllocator* al);
+    [DllImport(Cpp)] public static extern EPColor* UninitializedCopyEPColors(EPColor* first, EPColor* last, EPColor* dest, std.EPColorAllocator* al);
 }
