@@ -14,11 +14,11 @@ internal partial class Module1
     internal static unsafe void* @new(uint size) => Crt.OperatorNew(size);
 
     /// <summary>CWinFormsControl&lt;PropertyGrid&gt;::CreateManagedControl(type, style, rect, parent, id).</summary>
-    internal static unsafe int CreateManagedControl(ed* self, Type controlType, uint dwStyle, tagRECT* rect, CWnd* pParentWnd, int nID)
+    internal static unsafe int CreateManagedControl(WinFormsPropertyGridControl* self, Type controlType, uint dwStyle, tagRECT* rect, CWnd* pParentWnd, int nID)
         => Mfc.CreateManagedControl(self, controlType, dwStyle, rect, pParentWnd, nID);
 
     /// <summary>CWinFormsControl&lt;PropertyGrid&gt;::CreateManagedControl(style, placeholder id, parent).</summary>
-    internal static unsafe int CreateManagedControl(ed* self, uint dwStyle, int nPlaceholderID, int pParentWnd)
+    internal static unsafe int CreateManagedControl(WinFormsPropertyGridControl* self, uint dwStyle, int nPlaceholderID, int pParentWnd)
         => Mfc.CreateManagedControlAtPlaceholder(self, dwStyle, nPlaceholderID, pParentWnd);
 
     /// <summary>Win32 GetParent on the 32-bit window handle the glue stores.</summary>

@@ -1155,7 +1155,7 @@ internal partial class Module1
 
     internal static unsafe CWnd* GetFocusWindow()
     {
-        CWnd* result = anx(GetFocus());
+        CWnd* result = CWndFromHandle(GetFocus());
         return result;
     }
 
@@ -1200,11 +1200,11 @@ internal partial class Module1
 
     /// <summary>
     /// Converts a left, top, right, bottom rectangle to a position plus a size. For (10,20,110,70),
-    /// acv receives x 10, y 20, width 100 and height 50.
+    /// CWndMoveWindow receives x 10, y 20, width 100 and height 50.
     /// </summary>
     internal static unsafe void MoveWnd(CWnd* self, tagRECT* lpRect, int bRepaint)
     {
-        acv(self, *((int*)lpRect), *((int*)((nint)lpRect + 4)), *((int*)((nint)lpRect + 8)) - *((int*)lpRect), *((int*)((nint)lpRect + 12)) - *((int*)((nint)lpRect + 4)), bRepaint);
+        CWndMoveWindow(self, *((int*)lpRect), *((int*)((nint)lpRect + 4)), *((int*)((nint)lpRect + 8)) - *((int*)lpRect), *((int*)((nint)lpRect + 12)) - *((int*)((nint)lpRect + 4)), bRepaint);
     }
 
     internal static unsafe void GetClientRectangle(CWnd* self, tagRECT* lpRect)

@@ -72,9 +72,9 @@ internal partial class Module1
     internal static unsafe Control GetControl(CWinFormsControlSite* self)
     {
         Control control = null;
-        control = EventsHelperOperatorArrow((bk*)((byte*)self + 240)).Control;
+        control = EventsHelperOperatorArrow((GcRootEventsHelper*)((byte*)self + 240)).Control;
         bool valid;
-        if (GetEventsHelper((bk*)((byte*)self + 240)) == null || control == null)
+        if (GetEventsHelper((GcRootEventsHelper*)((byte*)self + 240)) == null || control == null)
         {
             valid = false;
         }
@@ -98,7 +98,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe CControlCreationInfoEx* CreationInfoExCtor(CControlCreationInfoEx* self)
     {
-        aqu((CControlCreationInfo*)self);
+        CControlCreationInfoCtor((CControlCreationInfo*)self);
         System.Runtime.InteropServices.GCHandle handle = System.Runtime.InteropServices.GCHandle.Alloc(null);
         *(((System.IntPtr*)((byte*)self + 4))) = (System.IntPtr)handle;
         return self;
@@ -117,13 +117,13 @@ internal partial class Module1
 
     internal static unsafe CRuntimeClass* WinFormsControlRuntimeClass()
     {
-        CRuntimeClass* result = aqt();
+        CRuntimeClass* result = CWinFormsControlClass();
         return result;
     }
 
-    internal static unsafe void WinFormsControlDtor(ed* self)
+    internal static unsafe void WinFormsControlDtor(WinFormsPropertyGridControl* self)
     {
-        aqv((CWnd*)self);
+        CWndDtor((CWnd*)self);
     }
 
     /// <summary>
@@ -132,8 +132,8 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void DoDataExchange(PropertyDialog* self, CDataExchange* pDX)
     {
-        acn((CWnd*)self, pDX);
-        DdxManagedControl(pDX, 6001, (ed*)((byte*)self + 128));
+        CWndDoDataExchange((CWnd*)self, pDX);
+        DdxManagedControl(pDX, 6001, (WinFormsPropertyGridControl*)((byte*)self + 128));
     }
 
     /// <summary>
@@ -142,34 +142,34 @@ internal partial class Module1
     internal static unsafe void MoveGrid(PropertyDialog* self, int x, int y, int cx, int cy)
     {
         System.Drawing.Point location = new System.Drawing.Point(x, y);
-        GridOperatorArrow((ed*)((byte*)self + 128)).Location = location;
+        GridOperatorArrow((WinFormsPropertyGridControl*)((byte*)self + 128)).Location = location;
         System.Drawing.Size size = new System.Drawing.Size(cx, cy);
-        GridOperatorArrow((ed*)((byte*)self + 128)).ClientSize = size;
+        GridOperatorArrow((WinFormsPropertyGridControl*)((byte*)self + 128)).ClientSize = size;
     }
 
     internal static unsafe AFX_MSGMAP* GetMessageMap(PropertyDialog* self)
     {
-        AFX_MSGMAP* result = afe();
+        AFX_MSGMAP* result = CDialogGetThisMessageMap();
         return result;
     }
 
     /// <summary>
-    /// True when acp's window is the grid itself, judged by HWND. Also true when aco returns
-    /// non-zero and that window's parent is the grid. A null window gives false.
+    /// True when CWndGetFocus's window is the grid itself, judged by HWND. Also true when
+    /// CWndIsChild returns non-zero and that window's parent is the grid. A null window gives false.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool GridHasFocus(PropertyDialog* self)
     {
         bool result;
-        CWnd* focus = acp();
+        CWnd* focus = CWndGetFocus();
         if (focus == null)
         {
             result = false;
         }
         else
         {
-            HWND__* focusHwnd = ade(focus);
-            HWND__* gridHwnd = ade((CWnd*)((byte*)self + 128));
+            HWND__* focusHwnd = CWndGetSafeHwnd(focus);
+            HWND__* gridHwnd = CWndGetSafeHwnd((CWnd*)((byte*)self + 128));
             if (focusHwnd == gridHwnd)
             {
                 result = true;
@@ -177,10 +177,10 @@ internal partial class Module1
             else
             {
                 result = false;
-                if (aco((CWnd*)((byte*)self + 128), focus) != 0)
+                if (CWndIsChild((CWnd*)((byte*)self + 128), focus) != 0)
                 {
                     CWnd* parent = GetParentWindow(focus);
-                    if (parent != null && ade(parent) == gridHwnd)
+                    if (parent != null && CWndGetSafeHwnd(parent) == gridHwnd)
                     {
                         result = true;
                     }
@@ -193,7 +193,7 @@ internal partial class Module1
     /// <summary>
     /// The handle is kept as a 32-bit int, so this layout holds only in a 32-bit process.
     /// </summary>
-    internal static unsafe CWinFormsEventsHelper GetEventsHelper(bk* self)
+    internal static unsafe CWinFormsEventsHelper GetEventsHelper(GcRootEventsHelper* self)
     {
         CWinFormsEventsHelper result;
         System.IntPtr handlePtr = new System.IntPtr(*(int*)self);
@@ -202,7 +202,7 @@ internal partial class Module1
         return result;
     }
 
-    internal static unsafe CWinFormsEventsHelper EventsHelperOperatorArrow(bk* self)
+    internal static unsafe CWinFormsEventsHelper EventsHelperOperatorArrow(GcRootEventsHelper* self)
     {
         CWinFormsEventsHelper result;
         System.IntPtr handlePtr = new System.IntPtr(*(int*)self);
@@ -211,21 +211,21 @@ internal partial class Module1
         return result;
     }
 
-    internal static unsafe msclr.ee* AutoGcRootCtor(msclr.ee* self, CurShowPropData _ptr)
+    internal static unsafe msclr.AutoGcRootCurShowPropData* AutoGcRootCtor(msclr.AutoGcRootCurShowPropData* self, CurShowPropData _ptr)
     {
-        AllocateHandle((ef*)self, _ptr);
+        AllocateHandle((GcRootCurShowPropData*)self, _ptr);
         return self;
     }
 
-    internal static unsafe msclr.ee* AutoGcRootAssign(msclr.ee* self, CurShowPropData _right)
+    internal static unsafe msclr.AutoGcRootCurShowPropData* AutoGcRootAssign(msclr.AutoGcRootCurShowPropData* self, CurShowPropData _right)
     {
-        msclr.ee* result = AutoGcRootAttach(self, _right);
+        msclr.AutoGcRootCurShowPropData* result = AutoGcRootAttach(self, _right);
         return result;
     }
 
-    internal static unsafe CurShowPropData AutoGcRootGet(msclr.ee* self)
+    internal static unsafe CurShowPropData AutoGcRootGet(msclr.AutoGcRootCurShowPropData* self)
     {
-        CurShowPropData result = GetTarget((ef*)self);
+        CurShowPropData result = GetTarget((GcRootCurShowPropData*)self);
         return result;
     }
 
@@ -234,49 +234,49 @@ internal partial class Module1
     /// in use. Otherwise an IDisposable old target is disposed first, and then the existing handle
     /// is retargeted without a new allocation.
     /// </summary>
-    internal static unsafe void AutoGcRootReset(msclr.ee* self, CurShowPropData _new_ptr)
+    internal static unsafe void AutoGcRootReset(msclr.AutoGcRootCurShowPropData* self, CurShowPropData _new_ptr)
     {
-        if ((object)GetTarget((ef*)self) != (object)_new_ptr)
+        if ((object)GetTarget((GcRootCurShowPropData*)self) != (object)_new_ptr)
         {
             if (AutoGcRootIsValid(self))
             {
-                IDisposable disposable = (object)GetTarget((ef*)self) as IDisposable;
+                IDisposable disposable = (object)GetTarget((GcRootCurShowPropData*)self) as IDisposable;
                 if (disposable != null)
                 {
                     disposable.Dispose();
                 }
             }
-            SetTarget((ef*)self, _new_ptr);
+            SetTarget((GcRootCurShowPropData*)self, _new_ptr);
         }
     }
 
-    internal static unsafe msclr.ee* AutoGcRootAttach(msclr.ee* self, CurShowPropData _right)
+    internal static unsafe msclr.AutoGcRootCurShowPropData* AutoGcRootAttach(msclr.AutoGcRootCurShowPropData* self, CurShowPropData _right)
     {
         AutoGcRootReset(self, _right);
-        msclr.ee* result = self;
+        msclr.AutoGcRootCurShowPropData* result = self;
         return result;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool AutoGcRootIsValid(msclr.ee* self)
+    internal static unsafe bool AutoGcRootIsValid(msclr.AutoGcRootCurShowPropData* self)
     {
-        bool result = GetTarget((ef*)self) != null;
+        bool result = GetTarget((GcRootCurShowPropData*)self) != null;
         return result;
     }
 
     /// <summary>
     /// Allocates the GCHandle that FreeHandle frees and that SetTarget and GetTarget rely on.
     /// </summary>
-    internal static unsafe ef* AllocateHandle(ef* self, CurShowPropData t)
+    internal static unsafe GcRootCurShowPropData* AllocateHandle(GcRootCurShowPropData* self, CurShowPropData t)
     {
         System.IntPtr handlePtr = (System.IntPtr)System.Runtime.InteropServices.GCHandle.Alloc(t);
         *(int*)self = (int)handlePtr;
-        ef* result = self;
+        GcRootCurShowPropData* result = self;
         return result;
     }
 
     [DebuggerStepThrough]
-    internal static unsafe void FreeHandle(ef* self)
+    internal static unsafe void FreeHandle(GcRootCurShowPropData* self)
     {
         System.IntPtr handlePtr = new System.IntPtr(*(int*)self);
         System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)handlePtr;
@@ -288,9 +288,9 @@ internal partial class Module1
     /// Changes only Target, so the slot must already hold a live handle from AllocateHandle.
     /// </summary>
     [DebuggerStepThrough]
-    internal static unsafe ef* SetTarget(ef* self, CurShowPropData t)
+    internal static unsafe GcRootCurShowPropData* SetTarget(GcRootCurShowPropData* self, CurShowPropData t)
     {
-        ef* result;
+        GcRootCurShowPropData* result;
         System.IntPtr handlePtr = new System.IntPtr(*((int*)self));
         System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)handlePtr;
         handle.Target = (object)t;
@@ -302,7 +302,7 @@ internal partial class Module1
     /// A target that is not a CurShowPropData throws InvalidCastException, while a null target
     /// gives null.
     /// </summary>
-    internal static unsafe CurShowPropData GetTarget(ef* self)
+    internal static unsafe CurShowPropData GetTarget(GcRootCurShowPropData* self)
     {
         CurShowPropData result;
         System.IntPtr handlePtr = new System.IntPtr(*(int*)self);
@@ -311,7 +311,7 @@ internal partial class Module1
         return result;
     }
 
-    internal static unsafe System.Windows.Forms.PropertyGrid GridOperatorArrow(ed* self)
+    internal static unsafe System.Windows.Forms.PropertyGrid GridOperatorArrow(WinFormsPropertyGridControl* self)
     {
         System.Windows.Forms.PropertyGrid result = GetGrid(self);
         return result;
@@ -319,11 +319,11 @@ internal partial class Module1
 
     /// <summary>
     /// Throws NotSupportedException only when all three checks fail: the int at offset 32 is zero,
-    /// aqo gives null, and CreateManagedControl returns 0.
+    /// CWndGetControlSite gives null, and CreateManagedControl returns 0.
     /// </summary>
-    internal static unsafe void DdxManagedControl(CDataExchange* pDX, int nIDC, ed* control)
+    internal static unsafe void DdxManagedControl(CDataExchange* pDX, int nIDC, WinFormsPropertyGridControl* control)
     {
-        if (*(int*)((byte*)control + 32) == 0 && aqo((CWnd*)control) == null && CreateManagedControl(control, 0, nIDC,
+        if (*(int*)((byte*)control + 32) == 0 && CWndGetControlSite((CWnd*)control) == null && CreateManagedControl(control, 0, nIDC,
         *(int*)((byte*)pDX + 4)) == 0)
         {
             AfxThrowNotSupportedException();
@@ -334,7 +334,7 @@ internal partial class Module1
     /// Returns null when no control site is stored at offset 80. Otherwise GetControl runs, and it
     /// throws rather than return null.
     /// </summary>
-    internal static unsafe System.Windows.Forms.PropertyGrid GetGrid(ed* self)
+    internal static unsafe System.Windows.Forms.PropertyGrid GetGrid(WinFormsPropertyGridControl* self)
     {
         System.Windows.Forms.PropertyGrid grid = null;
         CWinFormsControlSite* site = *(((CWinFormsControlSite**)((byte*)self + 80)));
@@ -348,12 +348,12 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// aqh always runs. Memory is released only when bit 0 of flags is set, e.g. flags = 1 deletes
-    /// and flags = 0 does not.
+    /// COleControlSiteOrWndDtor always runs. Memory is released only when bit 0 of flags is set,
+    /// e.g. flags = 1 deletes and flags = 0 does not.
     /// </summary>
     internal static unsafe void* DeletingDestructor(COleControlSiteOrWnd* self, uint flags)
     {
-        aqh(self);
+        COleControlSiteOrWndDtor(self);
         if ((flags & 1) != 0)
         {
             delete((void*)self);
@@ -362,13 +362,13 @@ internal partial class Module1
         return result;
     }
 
-    internal static unsafe HWND__* GetGridHwnd(ed* self)
+    internal static unsafe HWND__* GetGridHwnd(WinFormsPropertyGridControl* self)
     {
         HWND__* result = (HWND__*)(void*)GetGrid(self).Handle;
         return result;
     }
 
-    internal static unsafe int CreateManagedControl(ed* self, uint dwStyle, tagRECT* rect, CWnd* pParentWnd, int nID)
+    internal static unsafe int CreateManagedControl(WinFormsPropertyGridControl* self, uint dwStyle, tagRECT* rect, CWnd* pParentWnd, int nID)
     {
         int result = CreateManagedControl(self, typeof(System.Windows.Forms.PropertyGrid), dwStyle, rect, pParentWnd,
         nID);
@@ -402,7 +402,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe CWnd* GetParentWindow(CWnd* self)
     {
-        CWnd* result = anx(GetParent(*(int*)((byte*)self + 32)));
+        CWnd* result = CWndFromHandle(GetParent(*(int*)((byte*)self + 32)));
         return result;
     }
 }

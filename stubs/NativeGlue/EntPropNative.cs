@@ -28,14 +28,14 @@ public struct Point3D { }
 public struct Point2DWithWidth { }
 
 /// <summary>The pane's dialog (CDialog with the grid wrapper at +128), the docking pane and the interface
-/// the host drives the pane through; ed, ef and bk are CWinFormsControl&lt;PropertyGrid&gt;, gcroot and
-/// the events-helper gcroot.</summary>
+/// the host drives the pane through; the grid's CWinFormsControl&lt;PropertyGrid&gt;, the gcroot of a
+/// CurShowPropData and the gcroot of the grid's CWinFormsEventsHelper.</summary>
 public struct PropertyDialog { }
 public struct CEntPropDockingDialogBar { }
 public struct IEntPropDialogInterface { }
-public struct ed { }
-public struct ef { }
-public struct bk { }
+public struct WinFormsPropertyGridControl { }
+public struct GcRootCurShowPropData { }
+public struct GcRootEventsHelper { }
 
 public unsafe struct CEntPropDialogInterface
 {

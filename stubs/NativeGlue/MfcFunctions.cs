@@ -18,36 +18,36 @@ public static unsafe class Mfc
     [DllImport(Lib)] public static extern void AfxThrowNotSupportedException();
     [DllImport(Lib)] public static extern AFX_MSGMAP* GetThisMessageMap();
     /// <summary>CDialog::GetThisMessageMap.</summary>
-    [DllImport(Lib)] public static extern AFX_MSGMAP* afe();
+    [DllImport(Lib)] public static extern AFX_MSGMAP* CDialogGetThisMessageMap();
 
     [DllImport(Lib)] public static extern int BaseSetDocking(CDockablePane* pane, int bDirection);
     [DllImport(Lib)] public static extern void BaseShowDockingWnd(CDockablePane* pane, int bShow, int bDelay, int bActivate);
     [DllImport(Lib)] public static extern CMFCAutoHideBar* BaseSlideOutDockingWnd(CDockablePane* pane, int bMode, uint dwAlignment, CMFCAutoHideBar* pCurrAutoHideBar, int bUseTimer);
 
     /// <summary>CWnd::DoDataExchange.</summary>
-    [DllImport(Lib)] public static extern void acn(CWnd* self, CDataExchange* pDX);
+    [DllImport(Lib)] public static extern void CWndDoDataExchange(CWnd* self, CDataExchange* pDX);
     /// <summary>CWnd::IsChild.</summary>
-    [DllImport(Lib)] public static extern int aco(CWnd* self, CWnd* pWnd);
+    [DllImport(Lib)] public static extern int CWndIsChild(CWnd* self, CWnd* pWnd);
     /// <summary>CWnd::GetFocus.</summary>
-    [DllImport(Lib)] public static extern CWnd* acp();
+    [DllImport(Lib)] public static extern CWnd* CWndGetFocus();
     /// <summary>CWnd::MoveWindow(x, y, width, height, repaint).</summary>
-    [DllImport(Lib)] public static extern void acv(CWnd* self, int x, int y, int nWidth, int nHeight, int bRepaint);
+    [DllImport(Lib)] public static extern void CWndMoveWindow(CWnd* self, int x, int y, int nWidth, int nHeight, int bRepaint);
     /// <summary>CWnd::GetSafeHwnd.</summary>
-    [DllImport(Lib)] public static extern HWND__* ade(CWnd* self);
+    [DllImport(Lib)] public static extern HWND__* CWndGetSafeHwnd(CWnd* self);
     /// <summary>CWnd::FromHandle.</summary>
-    [DllImport(Lib)] public static extern CWnd* anx(HWND__* hWnd);
+    [DllImport(Lib)] public static extern CWnd* CWndFromHandle(HWND__* hWnd);
     /// <summary>COleControlSiteOrWnd destructor.</summary>
-    [DllImport(Lib)] public static extern void aqh(COleControlSiteOrWnd* self);
+    [DllImport(Lib)] public static extern void COleControlSiteOrWndDtor(COleControlSiteOrWnd* self);
     /// <summary>CWnd::GetControlSite.</summary>
-    [DllImport(Lib)] public static extern COleControlSite* aqo(CWnd* self);
+    [DllImport(Lib)] public static extern COleControlSite* CWndGetControlSite(CWnd* self);
     /// <summary>CWinFormsControl's runtime class.</summary>
-    [DllImport(Lib)] public static extern CRuntimeClass* aqt();
+    [DllImport(Lib)] public static extern CRuntimeClass* CWinFormsControlClass();
     /// <summary>CControlCreationInfo constructor.</summary>
-    [DllImport(Lib)] public static extern CControlCreationInfo* aqu(CControlCreationInfo* self);
+    [DllImport(Lib)] public static extern CControlCreationInfo* CControlCreationInfoCtor(CControlCreationInfo* self);
     /// <summary>CWnd destructor.</summary>
-    [DllImport(Lib)] public static extern void aqv(CWnd* self);
+    [DllImport(Lib)] public static extern void CWndDtor(CWnd* self);
     /// <summary>CWinFormsControl::CreateManagedControl(type, style, rect, parent, id).</summary>
-    [DllImport(Lib)] public static extern int CreateManagedControl(ed* self, Type controlType, uint dwStyle, tagRECT* rect, CWnd* pParentWnd, int nID);
+    [DllImport(Lib)] public static extern int CreateManagedControl(WinFormsPropertyGridControl* self, Type controlType, uint dwStyle, tagRECT* rect, CWnd* pParentWnd, int nID);
     /// <summary>CWinFormsControl::CreateManagedControl(style, placeholder id, parent) as DDX_ManagedControl calls it.</summary>
-    [DllImport(Lib)] public static extern int CreateManagedControlAtPlaceholder(ed* self, uint dwStyle, int nPlaceholderID, int pParentWnd);
+    [DllImport(Lib)] public static extern int CreateManagedControlAtPlaceholder(WinFormsPropertyGridControl* self, uint dwStyle, int nPlaceholderID, int pParentWnd);
 }

@@ -1,6 +1,6 @@
-// Stands in for the C++/CLI support library (msclr): ee is msclr::auto_gcroot<CurShowPropData^>, a native
-// struct whose first int is a GCHandle.
+// Stands in for the C++/CLI support library (msclr): msclr::auto_gcroot<CurShowPropData^>, a native struct
+// whose first int is a GCHandle.
 namespace msclr
 {
-    public struct ee { }
+    public struct AutoGcRootCurShowPropData { }
 }
