@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Media;
 using System.Xml.Linq;
@@ -25,6 +26,13 @@ namespace ControlLibrary
                 return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData),
                     "Welvidex", "AdvanceManager", "Settings.xml");
             }
+        }
+
+        /// <summary>A name as a WPF element's Name takes it: non-word characters removed, and an underscore before a
+        /// leading digit ("Hollow Sections" gives "HollowSections", "[DB Err]" gives "DBErr").</summary>
+        public static string ElementName(string name)
+        {
+            return Regex.Replace(Regex.Replace(name, @"\W", ""), @"^(?=\d)", "_");
         }
 
         #region Registry

@@ -588,7 +588,7 @@ namespace ControlLibrary
             expander.Style = (Style)FindResource("PreffSizesExpanderMaster");
             // Non-word characters are removed and a leading digit gets an underscore, because a
             // WPF element Name must be a valid identifier.
-            string expandName = Regex.Replace(Regex.Replace(name, @"\W", ""), @"^(?=\d)", "_");
+            string expandName = Utilities.ElementName(name);
             expander.Name = expandName;
             expander.Margin = new Thickness { Bottom = 0, Left = 2, Right = 2, Top = 2 };
 

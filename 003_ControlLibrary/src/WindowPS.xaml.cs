@@ -291,7 +291,7 @@ namespace ControlLibrary
             // Non-word characters are removed and a leading digit gets an underscore, because
             // FrameworkElement.Name must be a valid identifier, for example "Hollow Sections"
             // becomes "HollowSections".
-            string expanderName = Regex.Replace(Regex.Replace(name, "\\W", ""), "^(?=\\d)", "_");
+            string expanderName = Utilities.ElementName(name);
             expander.Name = expanderName;
 
             Grid grid = new Grid();

@@ -463,7 +463,7 @@ namespace ControlLibrary
             Expander exp = new Expander();
             exp.Style = (Style)FindResource("PreffSizesExpanderMaster");
 
-            String modifiedName = Regex.Replace(Regex.Replace(name, @"\W", ""), @"^(?=\d)", "_");
+            String modifiedName = Utilities.ElementName(name);
             exp.Name = modifiedName;
             StackPanel stackPanelName = new StackPanel();
             stackPanelName.Orientation = Orientation.Horizontal;

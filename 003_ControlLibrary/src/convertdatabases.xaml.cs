@@ -145,7 +145,7 @@ namespace ControlLibrary
             expander.Style = (Style)this.FindResource("PreffSizesExpanderMaster");
             // Non-word characters are removed and a leading digit gets an underscore, because Name
             // must be a valid identifier. For example, "My Databases" becomes "MyDatabases".
-            string resultName = System.Text.RegularExpressions.Regex.Replace(System.Text.RegularExpressions.Regex.Replace(name, @"\W", ""), @"^(?=\d)", "_");
+            string resultName = Utilities.ElementName(name);
             expander.Name = resultName;
 
             Thickness thickness;
