@@ -374,7 +374,7 @@ namespace EC3JointDesign
 			double dPi = Math.Acos(-1);
 
 			//StandardPlateDirection
-			double dTanAngle = fillerData.dAngle*dPi/180;
+			double dPlateAngle = fillerData.dAngle*dPi/180;
 			normal1=new Vector3dClass();
 			IVector3d Vector2 =new Vector3dClass();
 			IPoint3d PointPlate2,PointPlate3;
@@ -388,8 +388,8 @@ namespace EC3JointDesign
 			  {
 				normal1.setFrom(coordZ);
 				Vector2.setFrom(coordZ);
-				normal1.RotateBy( MainBeamZAxis,  dTanAngle/2 );
-				Vector2.RotateBy( MainBeamZAxis,  -dTanAngle/2 );
+				normal1.RotateBy( MainBeamZAxis,  dPlateAngle/2 );
+				Vector2.RotateBy( MainBeamZAxis,  -dPlateAngle/2 );
 
 				EndPlate2Angles(fillerData,normal1,Vector2, 
 					intersectionPoint1, PlanePlateA1, PlanePlateA2, PlanePlateB1, PlanePlateB2, stiff1Planar, 
@@ -400,8 +400,8 @@ namespace EC3JointDesign
 			  {
 				normal1.setFrom(MainBeamYAxis);
 				Vector2.setFrom(MainBeamYAxis);
-				normal1.RotateBy( MainBeamZAxis,  dTanAngle/2 );
-				Vector2.RotateBy( MainBeamZAxis,  -dTanAngle/2 );
+				normal1.RotateBy( MainBeamZAxis,  dPlateAngle/2 );
+				Vector2.RotateBy( MainBeamZAxis,  -dPlateAngle/2 );
 
 				EndPlate2Angles(fillerData,normal1,Vector2, 
 					intersectionPoint1, PlanePlateA1, PlanePlateA2, PlanePlateB1, PlanePlateB2, stiff1Planar, 
@@ -417,8 +417,8 @@ namespace EC3JointDesign
 				normal1.setFrom(coordZ); 
 				Vector2.setFrom(coordZ);
 				MainBeamZAxis.Multiply(-1);
-				normal1.RotateBy( MainBeamZAxis,  dTanAngle/2 );
-				Vector2.RotateBy( MainBeamZAxis,  -dTanAngle/2 );
+				normal1.RotateBy( MainBeamZAxis,  dPlateAngle/2 );
+				Vector2.RotateBy( MainBeamZAxis,  -dPlateAngle/2 );
 
 				EndPlate2Angles(fillerData,normal1,Vector2, 
 					intersectionPoint2, PlanePlateA1, PlanePlateA2, PlanePlateB1, PlanePlateB2, stiff1Planar,
@@ -430,8 +430,8 @@ namespace EC3JointDesign
 				MainBeamZAxis.Multiply(-1);
 				normal1.setFrom(MainBeamYAxis); 
 				Vector2.setFrom(MainBeamYAxis);
-				normal1.RotateBy( MainBeamZAxis,  dTanAngle/2 );
-				Vector2.RotateBy( MainBeamZAxis,  -dTanAngle/2 );
+				normal1.RotateBy( MainBeamZAxis,  dPlateAngle/2 );
+				Vector2.RotateBy( MainBeamZAxis,  -dPlateAngle/2 );
 
 				EndPlate2Angles(fillerData,normal1,Vector2, 
 					intersectionPoint2, PlanePlateA1, PlanePlateA2, PlanePlateB1, PlanePlateB2, stiff1Planar,
