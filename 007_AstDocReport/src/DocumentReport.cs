@@ -404,10 +404,13 @@ namespace AstDocReport {
                 transformation.Transform(reader, new System.Xml.Xsl.XsltArgumentList(), oWriter);
             }
             catch (Exception ) {
+                bRet = false;
             }
 
             tranformationXml.Close();
             oWriter.Close();
+            if (!bRet)
+                File.Delete(ReportPath);
             return bRet;
         }
          public DocumentDescription CurrentDescription

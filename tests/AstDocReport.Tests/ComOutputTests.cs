@@ -63,5 +63,18 @@ namespace AstDocReport.Tests
             Assert.Contains("<p class=\"s2\">Verification failed</p>", html);
             Assert.Contains("<h2>LC2 - wind</h2>", html);
         }
+
+        [Fact]
+        public void ATruncatedReportXml_FailsAndLeavesNoOutput()
+        {
+            string folder = Program.Tests.TestEnvironment.NewFolder();
+            string xml = Path.Combine(folder, "truncated.xml");
+            File.WriteAllText(xml, File.ReadAllText(ReportFiles.SampleXml).Substring(0, 1500));
+            var report = new AstDocReport.DocumentReport { m_bUseExistingXML = true, m_strExistingXML = xml };
+
+            string file = Path.Combine(folder, "report.txt");
+            Assert.False(report.GenerateShortReport(file));
+            Assert.False(File.Exists(file));
+        }
     }
 }
