@@ -179,11 +179,8 @@ namespace LantaVia
         {
             this.m_TableName = TableName;
             this.m_Column = Column;
+            this.m_DatabaseTable = new DSCODBCCOMLib.OdbcTable();
         }
-        /// <summary>
-        /// m_DatabaseTable is never assigned in this class, so it must be set before this is
-        /// called.
-        /// </summary>
         public override void Validation(object Value)
         {
             try
@@ -193,8 +190,8 @@ namespace LantaVia
                 // The criteria are added to a shared table object on each call; earlier criteria
                 // may still apply.
                 this.m_DatabaseTable.AddSearchCriteria(this.m_Column, RuntimeHelpers.GetObjectValue(Value));
-                // A null search result means no row matched Value in the given column.
-                if (this.m_DatabaseTable.Search() == null)
+                // A negative search result means no row matched Value in the given column.
+                if (Microsoft.VisualBasic.CompilerServices.Operators.ConditionalCompareObjectLess(this.m_DatabaseTable.Search(), 0, false))
                 {
                     throw new Exception(GeneralHelpers.DatabaseUtilities.GetGUIString(ID_NOT_IN_TABLE));
                 }

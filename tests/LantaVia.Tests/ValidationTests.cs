@@ -44,6 +44,17 @@ namespace LantaVia.Tests
         }
 
         [Fact]
+        public void ExistsInTableTakesOnlyAValueOfItsColumn()
+        {
+            var exists = new ExistsInTableValidation("UK_SPT_CR_Accessories", 2);
+            exists.Validation("Z20016");
+
+            var e = Assert.Throws<Exception>(() => exists.Validation("Z99999"));
+
+            Assert.Equal("The value is not in the table.", e.Message);
+        }
+
+        [Fact]
         public void ARejectedValueLeavesThePropertyAsItWas()
         {
             var property = new JointProperty("CantileverPurlinRestraintOffset", 150.0, ePersistency.kSaveWithJoint, 1, new NonNegativeValidation());
