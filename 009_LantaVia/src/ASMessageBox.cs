@@ -157,13 +157,13 @@ namespace LantaVia
         private static string m_Message;
         /// <summary>
         /// Shows the box modally and returns which button closed it. A blank button text hides that
-        /// button. If the form is closed without a button press, the value left over from the last
-        /// call is returned.
+        /// button. If the form is closed without a button press, 0 (no button) is returned.
         /// </summary>
         public static ASMessageBoxResults Show(string Message, string Title = "", MessageBoxIcon Icon = MessageBoxIcon.None, string Button1Text = "", string Button2Text = "", string Button3Text = "")
         {
             m_Icon = Icon;
             m_Message = Message;
+            m_ThisResult = 0;
             m_DisplayForm = new Form();
             // The default size is kept so SizeChanged can work out how far to shift the form to
             // keep it centred while it grows from zero.

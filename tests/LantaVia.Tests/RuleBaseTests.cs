@@ -144,6 +144,23 @@ namespace LantaVia.Tests
             Assert.True(page.IsDisposed);
         }
 
+        [Fact]
+        public void AMessageBoxClosedFromItsTitleBarReturnsNoButton()
+        {
+            Func<Action<System.Windows.Forms.Form>, ASMessageBoxResults> show = act =>
+            {
+                using (var timer = new System.Windows.Forms.Timer { Interval = 50 })
+                {
+                    timer.Tick += (s, e) => { timer.Stop(); act(System.Windows.Forms.Application.OpenForms[0]); };
+                    timer.Start();
+                    return ASMessageBox.Show("Go on?", "Rule", System.Windows.Forms.MessageBoxIcon.Question, "Yes", "No");
+                }
+            };
+
+            Assert.Equal(ASMessageBoxResults.Button1, show(form => ((System.Windows.Forms.Button)form.Controls[0]).PerformClick()));
+            Assert.Equal(default(ASMessageBoxResults), show(form => form.Close()));
+        }
+
         private class TestPageRule : TestPlainRule
         {
             public TestPageRule() : base(1)
