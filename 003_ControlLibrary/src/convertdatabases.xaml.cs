@@ -705,8 +705,9 @@ namespace ControlLibrary
                                 string uText = tableName.ToUpper();
                                 // System and bookkeeping tables exist in every database, so they
                                 // are skipped. Otherwise they would match the first target probed
-                                // and every file would be classified as Base.
-                                if (uText.StartsWith("MSYS") ||
+                                // and every file would be classified as Base. A current database
+                                // that cannot be read (tbResult null) matches nothing.
+                                if (tbResult == null || uText.StartsWith("MSYS") ||
                                         uText.StartsWith("INFO") ||
                                         uText.StartsWith("VERSIONINFO") ||
                                         uText.StartsWith("UNITSVALUETYPE") ||
@@ -735,7 +736,7 @@ namespace ControlLibrary
                                 {
                                     string tableName = dr1[sTABLENAMECOL].ToString();
                                     string uText = tableName.ToUpper();
-                                    if (uText.StartsWith("MSYS") ||
+                                    if (tbResult == null || uText.StartsWith("MSYS") ||
                                         uText.StartsWith("INFO") ||
                                         uText.StartsWith("VERSIONINFO") ||
                                         uText.StartsWith("UNITSVALUETYPE") ||
@@ -761,7 +762,7 @@ namespace ControlLibrary
                                     {
                                         string tableName = dr1[sTABLENAMECOL].ToString();
                                         string uText = tableName.ToUpper();
-                                        if (uText.StartsWith("MSYS") ||
+                                        if (tbResult == null || uText.StartsWith("MSYS") ||
                                             uText.StartsWith("INFO") ||
                                             uText.StartsWith("VERSIONINFO") ||
                                             uText.StartsWith("UNITSVALUETYPE") ||
@@ -787,7 +788,7 @@ namespace ControlLibrary
                                         {
                                             string tableName = dr1[sTABLENAMECOL].ToString();
                                             string uText = tableName.ToUpper();
-                                            if (uText.StartsWith("MSYS") ||
+                                            if (tbResult == null || uText.StartsWith("MSYS") ||
                                                 uText.StartsWith("INFO") ||
                                                 uText.StartsWith("VERSIONINFO") ||
                                                 uText.StartsWith("UNITSVALUETYPE") ||
