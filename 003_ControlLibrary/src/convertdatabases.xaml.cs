@@ -1062,7 +1062,8 @@ namespace ControlLibrary
         /// <summary>
         /// Copies each checked table into the target, merging into an existing table or creating it
         /// with the source's column types. The target's table list is read once before the loop, so
-        /// a table created in this pass is not seen by a later row with the same name.
+        /// a table created in this pass is not seen by a later row with the same name. If that list
+        /// cannot be read, nothing is copied.
         /// </summary>
         private void convertProfiles(string connstr, DataTable source)      //Actually could be also be used for Settings and tables
         {
@@ -1075,7 +1076,7 @@ namespace ControlLibrary
                 {
                     string tableName = dr[sTABLENAMECOL].ToString();
                     DataTable tbSource = openTable(sourceDB, tableName);
-                    if (tbSource != null)
+                    if (tbSource != null && targetTables != null)
                     {
                         DataRow[] drsCreate = targetTables.Select(sTABLENAMECOL + " = '" + tableName + "'");
                         if (drsCreate.Length > 0)
@@ -1117,7 +1118,7 @@ namespace ControlLibrary
                     string tableName = sDefaultInt + dr[sTABLENAMECOL].ToString();
                     string sourceDB = this.ConnectionStr + source.TableName;
                     DataTable tbSInt = openTable(sourceDB, tableName);
-                    if (tbSInt != null)
+                    if (tbSInt != null && targetTables != null)
                     {
                         DataRow[] drsInt = targetTables.Select(sTABLENAMECOL + " = '" + tableName + "'");
                         if (drsInt.Length < 1)      //Table in target doesn't exist
@@ -1129,7 +1130,7 @@ namespace ControlLibrary
                     }
                     tableName = sDefaultStr + dr[sTABLENAMECOL].ToString();
                     DataTable tbSStr = openTable(sourceDB, tableName);
-                    if (tbSStr != null)
+                    if (tbSStr != null && targetTables != null)
                     {
                         DataRow[] drsStr = targetTables.Select(sTABLENAMECOL + " = '" + tableName + "'");
                         if (drsStr.Length < 1)      //Table in target doesn't exist
@@ -1140,7 +1141,7 @@ namespace ControlLibrary
                     }
                     tableName = sDefaultDbl + dr[sTABLENAMECOL].ToString();
                     DataTable tbSDbl = openTable(sourceDB, tableName);
-                    if (tbSDbl != null)
+                    if (tbSDbl != null && targetTables != null)
                     {
                         DataRow[] drsDbl = targetTables.Select(sTABLENAMECOL + " = '" + tableName + "'");
                         if (drsDbl.Length < 1)      //Table in target doesn't exist
