@@ -38,9 +38,8 @@ namespace TorviTo
 		{
 			BomAnchorItem anchor = (BomAnchorItem) m_myItem;
 			
-			// Added before the bolt attributes, and taken as a raw value rather than a
-			// unit-formatted string like the other lengths.
-			attrSet.AddAttr("IUnfoldedLength", anchor.UnfoldedLength);
+			// Added before the bolt attributes, in the distance unit like the other lengths.
+			attrSet.AddAttr("IUnfoldedLength", bomUnits.astUnitOfDistance.getDisplayString(anchor.UnfoldedLength, bomUnits.TrimLastZeros));
 			
 			base.fillAttributes(ref attrSet, ref bomUnits);
 		}

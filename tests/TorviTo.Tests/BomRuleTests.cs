@@ -122,6 +122,19 @@ namespace TorviTo.Tests
             Assert.Equal("<UnitLength type=\"4\" repre=\"5\" prec=\"6\" />", type.InnerXml);
         }
 
+        [Fact]
+        public void AnchorUnfoldedLength_IsGivenInTheListsLengthUnit()
+        {
+            var units = new BomUnits();
+            units.ReadUnits(ReportType("<UnitLength type=\"3\" repre=\"3\" prec=\"3\" />"));
+            ((UnitClass)units.astUnitOfDistance).Factor = 0.001; // metres
+            var attrs = new BomLogicAttributeSet();
+
+            new BomLogicItemAnchor(LogicItemType.kAnchor, new BomAnchorItem { UnfoldedLength = 1250 }).fillAttributes(ref attrs, ref units);
+
+            Assert.StartsWith("1.25", attrs.Data("IUnfoldedLength") as string);
+        }
+
         private static DstvTag Tag(string type, int length, int decimals, string value)
         {
             var t = new DataTable();
