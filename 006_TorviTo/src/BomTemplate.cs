@@ -342,6 +342,7 @@ namespace TorviTo
                         if (BomDbAccess.SteelObjectNames.Length == 0)
                         {
                             ll = typeNode.SelectNodes("//ObjectNames/Object");
+                            BomDbAccess.SteelObjectNames = new string[ll.Count];
                             for (i = 0; i < ll.Count; i++)
                             {
                                 XmlAttribute attr = BomUtils.FindAttributeByName(ll[i].Attributes, "name");
