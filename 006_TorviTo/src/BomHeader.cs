@@ -202,12 +202,12 @@ namespace TorviTo
       if (BomUtils.AutomaticTests == false)
       {
         writer.WriteElementString("Date", System.DateTime.Today.ToShortDateString());
+        // Time and ShortDate change between runs too, so they are left out with Date.
+        writer.WriteElementString("Time", System.DateTime.Now.ToShortTimeString());
+        // Day, month and year are joined with no separator or padding, so 5 March 2024 gives 532024
+        // and some dates cannot be told apart.
+        writer.WriteElementString("ShortDate", string.Format("{0:d}{1:d}{2:d}", System.DateTime.Today.Day, System.DateTime.Today.Month, System.DateTime.Today.Year));
       }
-      // Time is still written under automatic tests, so that output changes from run to run.
-      writer.WriteElementString("Time", System.DateTime.Now.ToShortTimeString());
-      // Day, month and year are joined with no separator or padding, so 5 March 2024 gives 532024
-      // and some dates cannot be told apart.
-      writer.WriteElementString("ShortDate", string.Format("{0:d}{1:d}{2:d}", System.DateTime.Today.Day, System.DateTime.Today.Month, System.DateTime.Today.Year));
       writer.WriteElementString("DrawingNo", "??");
       writer.WriteElementString("Price", XmlConvert.ToString(Price));
       writer.WriteElementString("NumberOfDrawings", XmlConvert.ToString(NumberOfDrawings));

@@ -76,15 +76,15 @@ public class BomLogicHeader
         // negative value.
         int year = System.DateTime.Today.Year - 2000;
 
-        // Like Date, Time is left out for automatic tests, since it changes
+        // Like Date, Time and ShortDate are left out for automatic tests, since they change
         // between runs.
         if (!BomUtils.AutomaticTests)
         {
             writer.WriteElementString("Time", System.DateTime.Now.ToShortTimeString());
+            // ShortDate is day, month, year as two digits each, e.g. 5 March 2024 gives "050324".
+            writer.WriteElementString("ShortDate", string.Format("{0:d02}{1:d02}{2:d02}",	System.DateTime.Today.Day, 
+				System.DateTime.Today.Month, year));
         }
-        // ShortDate is day, month, year as two digits each, e.g. 5 March 2024 gives "050324".
-        writer.WriteElementString("ShortDate", string.Format("{0:d02}{1:d02}{2:d02}",	System.DateTime.Today.Day, 
-			System.DateTime.Today.Month, year));
 		writer.WriteElementString("DrawingNo", "??");
         writer.WriteElementString("Price", XmlConvert.ToString(m_myHeader.Price));
         writer.WriteElementString("NumberOfDrawings", XmlConvert.ToString(m_myHeader.NumberOfDrawings));

@@ -135,6 +135,26 @@ namespace TorviTo.Tests
             Assert.StartsWith("1.25", attrs.Data("IUnfoldedLength") as string);
         }
 
+        [Fact]
+        public void HeaderUnderAutomaticTests_LeavesOutDateAndTime()
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml("<header><modelFilename>Model.dwg</modelFilename></header>");
+            var header = new BomHeader(doc.DocumentElement, @"C:\jobs\Extract1.xml");
+            var text = new StringWriter();
+            var writer = new XmlTextWriter(text);
+            var info = new LogicSummaryInfo();
+            BomUtils.AutomaticTests = true;
+            try
+            {
+                header.WriteXml(ref writer);
+                new BomLogicHeader(header).writeXml(ref writer, ref info);
+            }
+            finally { BomUtils.AutomaticTests = false; }
+
+            Assert.DoesNotMatch("<(Extract|Date|Time|ShortDate)>", text.ToString());
+        }
+
         private static DstvTag Tag(string type, int length, int decimals, string value)
         {
             var t = new DataTable();
