@@ -1302,7 +1302,7 @@ namespace TorviTo
             base.WriteXml(ref writer, isStructured, ref MyInfo);
 
             // IBentRadius
-            writer.WriteElementString("IRadius", XmlConvert.ToString(this.BentRadius));
+            writer.WriteElementString("IBentRadius", XmlConvert.ToString(this.BentRadius));
             ParentInfo.AddValuesFrom(MyInfo);
         }
     }

@@ -155,6 +155,22 @@ namespace TorviTo.Tests
             Assert.DoesNotMatch("<(Extract|Date|Time|ShortDate)>", text.ToString());
         }
 
+        [Fact]
+        public void BentBeamXml_WritesTheBentRadiusBesideTheBeamRadius()
+        {
+            var text = new StringWriter();
+            var writer = new XmlTextWriter(text);
+            var info = new LogicSummaryInfo();
+            writer.WriteStartElement("SItem");
+            new BomBentBeamItem { BentRadius = 500 }.WriteXml(ref writer, true, ref info);
+            writer.WriteEndElement();
+
+            var doc = new XmlDocument();
+            doc.LoadXml(text.ToString());
+            Assert.Single(doc.SelectNodes("/SItem/IRadius"));
+            Assert.Equal("500", doc.SelectSingleNode("/SItem/IBentRadius")?.InnerText);
+        }
+
         private static DstvTag Tag(string type, int length, int decimals, string value)
         {
             var t = new DataTable();
