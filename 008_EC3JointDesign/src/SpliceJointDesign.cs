@@ -1664,9 +1664,7 @@ namespace EC3JointDesign
 			double gammaM2 = AstorJointsCalculation.Instance.getPartialSafetyFactors("gammaM2");
 
 			dAv = fillerData.dThicknessWebPlate * fillerData.dWidthWebPlate;
-			// This uses the same operator grouping as the beam-web check: the sqrt3 multiplies
-			// rather than divides.
-			dVc_sqrt3rd = (BoltInspector.NumberOfIdenticalConnObjs * dFyPlate * dAv) / gammaM0 * Math.Sqrt(3.0);
+			dVc_sqrt3rd = (BoltInspector.NumberOfIdenticalConnObjs * dFyPlate * dAv) / (gammaM0 * Math.Sqrt(3.0));
 
 			Report.AddSubSection(Prompts.Instance["JCheck_ShearYield"]);
 			AddReportLine(Report, Prompts.Instance["JCheckShearYield_Formula"]);

@@ -119,5 +119,14 @@ namespace EC3JointDesign.Tests
             Assert.NotEmpty(terms);
             Assert.All(terms, m => Assert.Equal(20000 / 259.8, double.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture), 2));
         }
+
+        [Theory]
+        [InlineData("0", "20kN ≤ 409.92kN")] // the 200 x 10 mm web plate of S355: 2000 mm² · 355 N/mm² / (√3 · 1)
+        public void SpliceWebShearYieldIsDividedByRoot3(string webConnection, string expected)
+        {
+            var run = JointRun.Check("SpliceJointDesign", "M=5", "N=5", "V=20", "param:WebPlateConnectionType=" + webConnection);
+
+            Assert.Contains(expected, File.ReadAllText(run.Files.Single(f => f.EndsWith(".xml"))));
+        }
     }
 }
