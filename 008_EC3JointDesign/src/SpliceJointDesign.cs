@@ -1421,9 +1421,7 @@ namespace EC3JointDesign
 
 			double bfw = fillerData.dWidthWebPlate * dBeamWeb;
 
-			// This reads as (n*fy*A/gammaM0)*sqrt3 because of operator order. The report values
-			// show the same grouping.
-			dVcRd = (BoltInspector.NumberOfIdenticalConnObjs * dFyWeb * bfw) / gammaM0 * Math.Sqrt(3.0);
+			dVcRd = (BoltInspector.NumberOfIdenticalConnObjs * dFyWeb * bfw) / (gammaM0 * Math.Sqrt(3.0));
 
 			Report.AddSubSection(Prompts.Instance["JCheck_WebMemberInShear"]);
 			AddReportLine(Report, Prompts.Instance["JCheckShearYield_Formula"]);
@@ -1898,7 +1896,7 @@ namespace EC3JointDesign
 			double gammaM2 = AstorJointsCalculation.Instance.getPartialSafetyFactors("gammaM2");
 
 			dAv = fillerData.dWidthWebPlate * dBeamWeb;
-			dVc_sqrt3rd = BoltInspector.NumberOfIdenticalConnObjs * dFyPlate * dAv / gammaM0 * Math.Sqrt(3.0);
+			dVc_sqrt3rd = BoltInspector.NumberOfIdenticalConnObjs * dFyPlate * dAv / (gammaM0 * Math.Sqrt(3.0));
 
 			Report.AddSubSection(Prompts.Instance["JCheck_WebMemberInShear"]);
 			AddReportLine(Report, Prompts.Instance["JCheckShearYield_Formula"]);

@@ -122,6 +122,8 @@ namespace EC3JointDesign.Tests
 
         [Theory]
         [InlineData("0", "20kN ≤ 409.92kN")] // the 200 x 10 mm web plate of S355: 2000 mm² · 355 N/mm² / (√3 · 1)
+        [InlineData("0", "20kN ≤ 291.04kN")] // the IPE300's 7.1 mm web along the bolted plate's 200 mm: 1420 mm² · 355 N/mm² / √3
+        [InlineData("3", "20kN ≤ 291.04kN")] // the same web, the plates welded
         public void SpliceWebShearYieldIsDividedByRoot3(string webConnection, string expected)
         {
             var run = JointRun.Check("SpliceJointDesign", "M=5", "N=5", "V=20", "param:WebPlateConnectionType=" + webConnection);
