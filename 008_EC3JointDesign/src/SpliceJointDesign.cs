@@ -1064,11 +1064,10 @@ namespace EC3JointDesign
 			double MomentArm;
 			double NumberOfFlanges;
 			if (sectionType == "W" || sectionType == "C") {
-				// For the weld check the lever arm uses the profile width bW rather than tf.
-				MomentArm = bH - bW / 2;
+				MomentArm = bH - bTf / 2;
 				NumberOfFlanges = 1;
 			} else {
-				MomentArm = bH - bW;
+				MomentArm = bH - bTf;
 				NumberOfFlanges = 2;
 			}
 

@@ -109,12 +109,15 @@ namespace EC3JointDesign.Tests
             Assert.Equal(status, JointRun.Check(module, ("M=0 N=1 V=1 " + layout).Split(' ')).Status);
         }
 
-        [Fact]
-        public void SpliceFlangeForceFollowsMOverH()
+        [Theory]
+        [InlineData("0")]
+        [InlineData("3")] // the top cover plates welded to both beams
+        public void SpliceFlangeForceFollowsMOverH(string topConnection)
         {
             // flange plates on an IPE270: M_Ed / h = 1000 · 20 kN·m / (270 - 10.2) mm
-            var run = JointRun.Check("SpliceJointDesign", "main=HEA300", "sec=IPE270", "mat=S235", "M=20", "N=5", "V=20", "param:TypeOfSplice=1");
-            var terms = Regex.Matches(File.ReadAllText(run.Module.GetLastReportFilename(false)), @"5kN / 2 [-+] ([0-9.]+)").Cast<Match>().ToList();
+            var run = JointRun.Check("SpliceJointDesign", "main=HEA300", "sec=IPE270", "mat=S235", "M=20", "N=5", "V=20", "param:TypeOfSplice=1",
+                "param:FlangePlateConnectionTypeTop=" + topConnection);
+            var terms = Regex.Matches(File.ReadAllText(run.Module.GetLastReportFilename(false)), @"5kN / 2 [-+] ([0-9.]+) ").Cast<Match>().ToList();
 
             Assert.NotEmpty(terms);
             Assert.All(terms, m => Assert.Equal(20000 / 259.8, double.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture), 2));
