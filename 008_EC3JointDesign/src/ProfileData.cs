@@ -125,9 +125,8 @@ namespace EC3JointDesign
                     break;
                 case "Q":
                 case "H":
-                case "C":
-                    // For "Q", "H" and "C", both the web and the flange lose a flange thickness
-                    // and a root radius at each end.
+                    // For "Q" and "H", both the web and the flange lose a flange thickness and a
+                    // root radius at each end.
                     m_dWebSlenderness = this.m_dfHeight - 2 * (m_dfFlangeThickness + m_dfRadiusWeb);
                     m_dFlangeSlenderness = this.m_dfWidth - 2 * (m_dfFlangeThickness + m_dfRadiusWeb);
                     break;
@@ -135,6 +134,7 @@ namespace EC3JointDesign
                     m_dWebSlenderness = this.m_dfHeight - 2 * (m_dfFlangeThickness + m_dfRadiusWeb);
                     m_dFlangeSlenderness = (this.m_dfWidth - 2 * m_dfRadiusWeb - m_dfWebThickness) / 2;
                     break;
+                case "C":
                 case "U":
                     m_dWebSlenderness = m_dfHeight - 2 * (m_dfFlangeThickness + m_dfRadiusWeb);
                     m_dFlangeSlenderness = m_dfWidth - m_dfWebThickness - m_dfRadiusWeb;
