@@ -457,6 +457,11 @@ namespace EC3JointDesign
             this.ASUnitsManager.getUnitOfMomentInertia(unit);
             break;
           }
+        case UnitType.kRotationalStiffness:
+          {
+            this.ASUnitsManager.getUnitOfMoment(unit);
+            break;
+          }
 
       }
       return unit.getSymbol();
