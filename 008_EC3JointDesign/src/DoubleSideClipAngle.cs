@@ -2387,7 +2387,7 @@ namespace EC3JointDesign
 
         /// <summary>
         /// Bolts per side on the main member. With two angles, front staggers double each side's
-        /// own count; otherwise the right pattern's count is added to each entry.
+        /// own count; otherwise the other side's count is added to each entry.
         /// </summary>
         private void getNumberOfBolts(JointFillerData fillerData, RectangularBoltPattern BoltPatternOnMainBeamLeftSide, RectangularBoltPattern BoltPatternOnMainBeamRightSide,
             out int[] numberOfBolts)
@@ -2415,7 +2415,7 @@ namespace EC3JointDesign
                 }
                 else
                 {
-                    numberOfBolts[1] = numberOfBolts[1] + BoltPatternOnMainBeamRightSide.nv * BoltPatternOnMainBeamRightSide.nh;
+                    numberOfBolts[1] = numberOfBolts[1] + BoltPatternOnMainBeamLeftSide.nv * BoltPatternOnMainBeamLeftSide.nh;
                 }
             }
         }

@@ -109,6 +109,15 @@ namespace EC3JointDesign.Tests
             Assert.Equal(status, JointRun.Check(module, ("M=0 N=1 V=1 " + layout).Split(' ')).Status);
         }
 
+        [Fact]
+        public void DoubleClipAnglesCountTheMainBeamsBoltsOfBothSides()
+        {
+            // a back stagger drops one of the left angle's three bolts: 2 + 3 on the main beam, seen from either side
+            var run = JointRun.Check("DoubleSideClipAngle", "V=100", "param:StaggerAngle=5");
+
+            Assert.Equal(2, Regex.Matches(File.ReadAllText(run.Module.GetLastReportFilename(true)), @"100kN / \(1 · 5\)").Count);
+        }
+
         [Theory]
         [InlineData("0")]
         [InlineData("3")] // the top cover plates welded to both beams
