@@ -191,10 +191,10 @@ namespace EC3JointDesign
                 return result;
             }
 
-            // Zero or negative haunch flange force takes the tension branch; only a strictly
-            // positive force is checked as compression. The sign is then dropped so the inequality
-            // compares magnitudes.
-            if (dFfHEd < 0 || Math.Abs(dFfHEd) < 1e-06)
+            // As in the rafter web check, a positive force compresses a bottom haunch's flange
+            // and stretches a top haunch's; a zero force takes the tension branch. The sign is
+            // then dropped so the inequality compares magnitudes.
+            if ((bOnTop ? dFfHEd > 0 : dFfHEd < 0) || Math.Abs(dFfHEd) < 1e-06)
             {
 
                 dFfHEd = Math.Abs(dFfHEd);

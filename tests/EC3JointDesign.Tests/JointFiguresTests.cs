@@ -118,6 +118,26 @@ namespace EC3JointDesign.Tests
             Assert.Equal(2, Regex.Matches(File.ReadAllText(run.Module.GetLastReportFilename(true)), @"100kN / \(1 · 5\)").Count);
         }
 
+        [Fact]
+        public void TopHaunchsFlangeTakesTheRafterWebsForce()
+        {
+            // a column drawn downwards puts the haunch above the rafter: under +M its flange, as the rafter's web, is in tension
+            var a = new System.Collections.Generic.Dictionary<string, string> { { "out", Program.Tests.TestEnvironment.NewFolder() } };
+            var run = new JointRun { Joint = Host.Program.BuildJoint("FlangeHaunchDesign", a), Module = Host.Program.CreateModule("FlangeHaunchDesign") };
+            var beams = (AstSTEELAUTOMATIONLib.AstObjectsArrClass)run.Joint.InputObjects;
+            object rafter = beams[1];
+            beams.RemoveAt(1);
+            beams.RemoveAt(0);
+            beams.Add(new AstSTEELAUTOMATIONLib.StraightBeamClass("HEB300", "S355", new DSCGEOMCOMLib.Point3dClass(0, 0, 2000), new DSCGEOMCOMLib.Point3dClass(0, 0, -2000), 0, "Column"));
+            beams.Add(rafter);
+            run.Module.Joint = run.Joint;
+            run.Module.CheckJoint();
+            string text = File.ReadAllText(run.Module.GetLastReportFilename(true));
+
+            Assert.Contains("Haunch flange in tension", text);
+            Assert.Contains("Rafter web in tension", text);
+        }
+
         [Theory]
         [InlineData("0")]
         [InlineData("3")] // the top cover plates welded to both beams
