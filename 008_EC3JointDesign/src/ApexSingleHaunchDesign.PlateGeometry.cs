@@ -644,7 +644,7 @@ namespace EC3JointDesign
 
 
 				double dSize = pBeam0.getProfType().getGeometricalData(eProfCommonData.COM_RH);
-                double dFlang = pBeam0.getProfType().getGeometricalData(eProfCommonData.COM_TW);
+                double dFlang = pBeam0.getProfType().getGeometricalData(eProfCommonData.FLANGE_THICKNESS);
 				double dUsableGap = (double) DotNetRoots.DatabaseAccess.AstorSettings.Instance.GetDefaultDouble(0,"StiffenerFlangeGap");
 				double dAngle = (pBeam0.PhysicalCSMid.XAxis).GetAngle(m_PlateDir);
 				if (dAngle > Math.PI/2)
