@@ -595,7 +595,7 @@ namespace EC3JointDesign
 			{
 				IProfType pFlgProf = pBeam1.getProfType();
 				pFlgProf.createProfType(fillerData.sHaunchClass1,fillerData.sHaunchSection1);
-				m_dHaunchFlange = pFlgProf.getGeometricalData(eProfCommonData.COM_TW);
+				m_dHaunchFlange = pFlgProf.getGeometricalData(eProfCommonData.FLANGE_THICKNESS);
 			}
 			else
 			{

@@ -138,6 +138,21 @@ namespace EC3JointDesign.Tests
             Assert.Contains("Rafter web in tension", text);
         }
 
+        [Fact]
+        public void ApexHaunchCutFromASectionTakesItsFlangeThickness()
+        {
+            // the same haunch cut from an HEA300 (t_f 14 mm) and from an IPE300 (t_f 10.7 mm), both at the haunch's slope to the plate
+            Assert.Equal(14 / 10.7, HaunchFlange("HEA", "HEA300") / HaunchFlange("IPE", "IPE300"), 3);
+        }
+
+        private static double HaunchFlange(string sectionClass, string section)
+        {
+            var run = JointRun.Check("ApexSingleHaunchDesign", "param:Side2=1", "param:SameAsRafter1=0", "param:HaunchClass1=" + sectionClass, "param:HaunchSection1=" + section);
+            string[] lines = File.ReadAllLines(run.Module.GetLastReportFilename(true));
+            string line = lines[System.Array.FindIndex(lines, l => l.Contains("Haunch geometry: flange")) + 2];
+            return double.Parse(Regex.Match(line, @"≤ ([0-9.]+)mm").Groups[1].Value, CultureInfo.InvariantCulture);
+        }
+
         [Theory]
         [InlineData("0")]
         [InlineData("3")] // the top cover plates welded to both beams
