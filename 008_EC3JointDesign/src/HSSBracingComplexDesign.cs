@@ -1408,7 +1408,7 @@ namespace EC3JointDesign
             // example, 2 × 250 × 8 = 4000.
             dAdded = (fillerData.nReinforcementPlate == 3 ? 2 : 1) * fillerData.dfRPlateLength * fillerData.dfRPlateThickness;
 
-            double dSumStrapThk = (fillerData.nNoBoltsOnSandwichPlate == 2 ? 2 : 1) * Plate.Thick +
+            double dSumStrapThk = (fillerData.nNoOfSandwichPlates == 2 ? 2 : 1) * Plate.Thick +
                                   (fillerData.nCreateButtStrap == 1 ? 1 : 0) * fillerData.dButtStrapThick;
 
             if ((fillerData.nReinforcementPlate != 0) && ((fillerData.nButtStrapType == 0) || (fillerData.nButtStrapType == 2)))
@@ -1430,7 +1430,7 @@ namespace EC3JointDesign
         }
         else
         {
-          double dSumStrapThk = (fillerData.nNoBoltsOnSandwichPlate == 2 ? 2 : 1) * (Plate.Thick) +
+          double dSumStrapThk = (fillerData.nNoOfSandwichPlates == 2 ? 2 : 1) * (Plate.Thick) +
                                 (fillerData.nCreateButtStrap == 1 ? 1 : 0) * (fillerData.dButtStrapThick);
           // Without reinforcement, the net area is the section less the cut-outs, whatever the
           // sign of N.
@@ -1671,7 +1671,7 @@ namespace EC3JointDesign
         public double dBolt1IntermedDistOblong;
 
         /// <summary>
-        /// Also tested for 2 in the strap-thickness sums and in checkButStrapPlateAndBracing.
+        /// checkButStrapPlateAndBracing returns early for any value other than 0 or 1.
         /// </summary>
         public int nNoBoltsOnSandwichPlate; // 0 - No bolts on sandwich / 1 - bolts on sandwich 
 

@@ -153,6 +153,15 @@ namespace EC3JointDesign.Tests
             return double.Parse(Regex.Match(line, @"≤ ([0-9.]+)mm").Groups[1].Value, CultureInfo.InvariantCulture);
         }
 
+        [Fact]
+        public void BraceNetSectionLosesTheSlotsOfBothSandwichPlates()
+        {
+            // bolts on the sandwich: the CHS114.3x5's two walls slotted for two 12 mm sandwich plates and the 10 mm butt strap, 1716.9 - 2 · (2 · 12 + 10) · 5
+            var run = JointRun.Check("HSSBracingComplexDesign", "N=100", "param:NoBoltsOnSandwichPl=1", "param:Sw1NoPlates=2", "param:Sw1Thick=12", "param:Bs1Thick=10");
+
+            Assert.Contains("0.9 · 1376.9mm2", File.ReadAllText(run.Module.GetLastReportFilename(true)));
+        }
+
         [Theory]
         [InlineData("0")]
         [InlineData("3")] // the top cover plates welded to both beams
