@@ -1064,11 +1064,10 @@ namespace EC3JointDesign
 			double MomentArm;
 			double NumberOfFlanges;
 			if (sectionType == "W" || sectionType == "C") {
-				// For the weld check the lever arm uses the profile width bW rather than tf.
-				MomentArm = bH - bW / 2;
+				MomentArm = bH - bTf / 2;
 				NumberOfFlanges = 1;
 			} else {
-				MomentArm = bH - bW;
+				MomentArm = bH - bTf;
 				NumberOfFlanges = 2;
 			}
 
@@ -1421,9 +1420,7 @@ namespace EC3JointDesign
 
 			double bfw = fillerData.dWidthWebPlate * dBeamWeb;
 
-			// This reads as (n*fy*A/gammaM0)*sqrt3 because of operator order. The report values
-			// show the same grouping.
-			dVcRd = (BoltInspector.NumberOfIdenticalConnObjs * dFyWeb * bfw) / gammaM0 * Math.Sqrt(3.0);
+			dVcRd = (BoltInspector.NumberOfIdenticalConnObjs * dFyWeb * bfw) / (gammaM0 * Math.Sqrt(3.0));
 
 			Report.AddSubSection(Prompts.Instance["JCheck_WebMemberInShear"]);
 			AddReportLine(Report, Prompts.Instance["JCheckShearYield_Formula"]);
@@ -1664,9 +1661,7 @@ namespace EC3JointDesign
 			double gammaM2 = AstorJointsCalculation.Instance.getPartialSafetyFactors("gammaM2");
 
 			dAv = fillerData.dThicknessWebPlate * fillerData.dWidthWebPlate;
-			// This uses the same operator grouping as the beam-web check: the sqrt3 multiplies
-			// rather than divides.
-			dVc_sqrt3rd = (BoltInspector.NumberOfIdenticalConnObjs * dFyPlate * dAv) / gammaM0 * Math.Sqrt(3.0);
+			dVc_sqrt3rd = (BoltInspector.NumberOfIdenticalConnObjs * dFyPlate * dAv) / (gammaM0 * Math.Sqrt(3.0));
 
 			Report.AddSubSection(Prompts.Instance["JCheck_ShearYield"]);
 			AddReportLine(Report, Prompts.Instance["JCheckShearYield_Formula"]);
@@ -1900,7 +1895,7 @@ namespace EC3JointDesign
 			double gammaM2 = AstorJointsCalculation.Instance.getPartialSafetyFactors("gammaM2");
 
 			dAv = fillerData.dWidthWebPlate * dBeamWeb;
-			dVc_sqrt3rd = BoltInspector.NumberOfIdenticalConnObjs * dFyPlate * dAv / gammaM0 * Math.Sqrt(3.0);
+			dVc_sqrt3rd = BoltInspector.NumberOfIdenticalConnObjs * dFyPlate * dAv / (gammaM0 * Math.Sqrt(3.0));
 
 			Report.AddSubSection(Prompts.Instance["JCheck_WebMemberInShear"]);
 			AddReportLine(Report, Prompts.Instance["JCheckShearYield_Formula"]);

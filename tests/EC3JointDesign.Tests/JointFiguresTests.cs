@@ -110,14 +110,81 @@ namespace EC3JointDesign.Tests
         }
 
         [Fact]
-        public void SpliceFlangeForceFollowsMOverH()
+        public void DoubleClipAnglesCountTheMainBeamsBoltsOfBothSides()
+        {
+            // a back stagger drops one of the left angle's three bolts: 2 + 3 on the main beam, seen from either side
+            var run = JointRun.Check("DoubleSideClipAngle", "V=100", "param:StaggerAngle=5");
+
+            Assert.Equal(2, Regex.Matches(File.ReadAllText(run.Module.GetLastReportFilename(true)), @"100kN / \(1 · 5\)").Count);
+        }
+
+        [Fact]
+        public void TopHaunchsFlangeTakesTheRafterWebsForce()
+        {
+            // a column drawn downwards puts the haunch above the rafter: under +M its flange, as the rafter's web, is in tension
+            var a = new System.Collections.Generic.Dictionary<string, string> { { "out", Program.Tests.TestEnvironment.NewFolder() } };
+            var run = new JointRun { Joint = Host.Program.BuildJoint("FlangeHaunchDesign", a), Module = Host.Program.CreateModule("FlangeHaunchDesign") };
+            var beams = (AstSTEELAUTOMATIONLib.AstObjectsArrClass)run.Joint.InputObjects;
+            object rafter = beams[1];
+            beams.RemoveAt(1);
+            beams.RemoveAt(0);
+            beams.Add(new AstSTEELAUTOMATIONLib.StraightBeamClass("HEB300", "S355", new DSCGEOMCOMLib.Point3dClass(0, 0, 2000), new DSCGEOMCOMLib.Point3dClass(0, 0, -2000), 0, "Column"));
+            beams.Add(rafter);
+            run.Module.Joint = run.Joint;
+            run.Module.CheckJoint();
+            string text = File.ReadAllText(run.Module.GetLastReportFilename(true));
+
+            Assert.Contains("Haunch flange in tension", text);
+            Assert.Contains("Rafter web in tension", text);
+        }
+
+        [Fact]
+        public void ApexHaunchCutFromASectionTakesItsFlangeThickness()
+        {
+            // the same haunch cut from an HEA300 (t_f 14 mm) and from an IPE300 (t_f 10.7 mm), both at the haunch's slope to the plate
+            Assert.Equal(14 / 10.7, HaunchFlange("HEA", "HEA300") / HaunchFlange("IPE", "IPE300"), 3);
+        }
+
+        private static double HaunchFlange(string sectionClass, string section)
+        {
+            var run = JointRun.Check("ApexSingleHaunchDesign", "param:Side2=1", "param:SameAsRafter1=0", "param:HaunchClass1=" + sectionClass, "param:HaunchSection1=" + section);
+            string[] lines = File.ReadAllLines(run.Module.GetLastReportFilename(true));
+            string line = lines[System.Array.FindIndex(lines, l => l.Contains("Haunch geometry: flange")) + 2];
+            return double.Parse(Regex.Match(line, @"≤ ([0-9.]+)mm").Groups[1].Value, CultureInfo.InvariantCulture);
+        }
+
+        [Fact]
+        public void BraceNetSectionLosesTheSlotsOfBothSandwichPlates()
+        {
+            // bolts on the sandwich: the CHS114.3x5's two walls slotted for two 12 mm sandwich plates and the 10 mm butt strap, 1716.9 - 2 · (2 · 12 + 10) · 5
+            var run = JointRun.Check("HSSBracingComplexDesign", "N=100", "param:NoBoltsOnSandwichPl=1", "param:Sw1NoPlates=2", "param:Sw1Thick=12", "param:Bs1Thick=10");
+
+            Assert.Contains("0.9 · 1376.9mm2", File.ReadAllText(run.Module.GetLastReportFilename(true)));
+        }
+
+        [Theory]
+        [InlineData("0")]
+        [InlineData("3")] // the top cover plates welded to both beams
+        public void SpliceFlangeForceFollowsMOverH(string topConnection)
         {
             // flange plates on an IPE270: M_Ed / h = 1000 · 20 kN·m / (270 - 10.2) mm
-            var run = JointRun.Check("SpliceJointDesign", "main=HEA300", "sec=IPE270", "mat=S235", "M=20", "N=5", "V=20", "param:TypeOfSplice=1");
-            var terms = Regex.Matches(File.ReadAllText(run.Module.GetLastReportFilename(false)), @"5kN / 2 [-+] ([0-9.]+)").Cast<Match>().ToList();
+            var run = JointRun.Check("SpliceJointDesign", "main=HEA300", "sec=IPE270", "mat=S235", "M=20", "N=5", "V=20", "param:TypeOfSplice=1",
+                "param:FlangePlateConnectionTypeTop=" + topConnection);
+            var terms = Regex.Matches(File.ReadAllText(run.Module.GetLastReportFilename(false)), @"5kN / 2 [-+] ([0-9.]+) ").Cast<Match>().ToList();
 
             Assert.NotEmpty(terms);
             Assert.All(terms, m => Assert.Equal(20000 / 259.8, double.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture), 2));
+        }
+
+        [Theory]
+        [InlineData("0", "20kN ≤ 409.92kN")] // the 200 x 10 mm web plate of S355: 2000 mm² · 355 N/mm² / (√3 · 1)
+        [InlineData("0", "20kN ≤ 291.04kN")] // the IPE300's 7.1 mm web along the bolted plate's 200 mm: 1420 mm² · 355 N/mm² / √3
+        [InlineData("3", "20kN ≤ 291.04kN")] // the same web, the plates welded
+        public void SpliceWebShearYieldIsDividedByRoot3(string webConnection, string expected)
+        {
+            var run = JointRun.Check("SpliceJointDesign", "M=5", "N=5", "V=20", "param:WebPlateConnectionType=" + webConnection);
+
+            Assert.Contains(expected, File.ReadAllText(run.Files.Single(f => f.EndsWith(".xml"))));
         }
     }
 }

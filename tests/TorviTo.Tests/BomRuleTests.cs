@@ -122,6 +122,55 @@ namespace TorviTo.Tests
             Assert.Equal("<UnitLength type=\"4\" repre=\"5\" prec=\"6\" />", type.InnerXml);
         }
 
+        [Fact]
+        public void AnchorUnfoldedLength_IsGivenInTheListsLengthUnit()
+        {
+            var units = new BomUnits();
+            units.ReadUnits(ReportType("<UnitLength type=\"3\" repre=\"3\" prec=\"3\" />"));
+            ((UnitClass)units.astUnitOfDistance).Factor = 0.001; // metres
+            var attrs = new BomLogicAttributeSet();
+
+            new BomLogicItemAnchor(LogicItemType.kAnchor, new BomAnchorItem { UnfoldedLength = 1250 }).fillAttributes(ref attrs, ref units);
+
+            Assert.StartsWith("1.25", attrs.Data("IUnfoldedLength") as string);
+        }
+
+        [Fact]
+        public void HeaderUnderAutomaticTests_LeavesOutDateAndTime()
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml("<header><modelFilename>Model.dwg</modelFilename></header>");
+            var header = new BomHeader(doc.DocumentElement, @"C:\jobs\Extract1.xml");
+            var text = new StringWriter();
+            var writer = new XmlTextWriter(text);
+            var info = new LogicSummaryInfo();
+            BomUtils.AutomaticTests = true;
+            try
+            {
+                header.WriteXml(ref writer);
+                new BomLogicHeader(header).writeXml(ref writer, ref info);
+            }
+            finally { BomUtils.AutomaticTests = false; }
+
+            Assert.DoesNotMatch("<(Extract|Date|Time|ShortDate)>", text.ToString());
+        }
+
+        [Fact]
+        public void BentBeamXml_WritesTheBentRadiusBesideTheBeamRadius()
+        {
+            var text = new StringWriter();
+            var writer = new XmlTextWriter(text);
+            var info = new LogicSummaryInfo();
+            writer.WriteStartElement("SItem");
+            new BomBentBeamItem { BentRadius = 500 }.WriteXml(ref writer, true, ref info);
+            writer.WriteEndElement();
+
+            var doc = new XmlDocument();
+            doc.LoadXml(text.ToString());
+            Assert.Single(doc.SelectNodes("/SItem/IRadius"));
+            Assert.Equal("500", doc.SelectSingleNode("/SItem/IBentRadius")?.InnerText);
+        }
+
         private static DstvTag Tag(string type, int length, int decimals, string value)
         {
             var t = new DataTable();
