@@ -122,16 +122,15 @@ namespace EC3JointDesign.Tests
         public void TopHaunchsFlangeTakesTheRafterWebsForce()
         {
             // a column drawn downwards puts the haunch above the rafter: under +M its flange, as the rafter's web, is in tension
-            var a = new System.Collections.Generic.Dictionary<string, string> { { "out", Program.Tests.TestEnvironment.NewFolder() } };
-            var run = new JointRun { Joint = Host.Program.BuildJoint("FlangeHaunchDesign", a), Module = Host.Program.CreateModule("FlangeHaunchDesign") };
-            var beams = (AstSTEELAUTOMATIONLib.AstObjectsArrClass)run.Joint.InputObjects;
-            object rafter = beams[1];
-            beams.RemoveAt(1);
-            beams.RemoveAt(0);
-            beams.Add(new AstSTEELAUTOMATIONLib.StraightBeamClass("HEB300", "S355", new DSCGEOMCOMLib.Point3dClass(0, 0, 2000), new DSCGEOMCOMLib.Point3dClass(0, 0, -2000), 0, "Column"));
-            beams.Add(rafter);
-            run.Module.Joint = run.Joint;
-            run.Module.CheckJoint();
+            var run = JointRun.Check("FlangeHaunchDesign", joint =>
+            {
+                var beams = (AstSTEELAUTOMATIONLib.AstObjectsArrClass)joint.InputObjects;
+                object rafter = beams[1];
+                beams.RemoveAt(1);
+                beams.RemoveAt(0);
+                beams.Add(new AstSTEELAUTOMATIONLib.StraightBeamClass("HEB300", "S355", new DSCGEOMCOMLib.Point3dClass(0, 0, 2000), new DSCGEOMCOMLib.Point3dClass(0, 0, -2000), 0, "Column"));
+                beams.Add(rafter);
+            });
             string text = File.ReadAllText(run.Module.GetLastReportFilename(true));
 
             Assert.Contains("Haunch flange in tension", text);

@@ -19,10 +19,17 @@ namespace EC3JointDesign.Tests
 
         public static JointRun Check(string module, params string[] args)
         {
+            return Check(module, null, args);
+        }
+
+        /// <summary>The same check, with the joint that the host built changed by <paramref name="edit"/> first.</summary>
+        public static JointRun Check(string module, Action<StressModuleJointClass> edit, params string[] args)
+        {
             var a = new Dictionary<string, string>();
             foreach (var p in args.Select(s => s.Split(new[] { '=' }, 2))) a[p[0]] = p[1];
             a["out"] = TestEnvironment.NewFolder();
             var run = new JointRun { Joint = Host.Program.BuildJoint(module, a), Module = Host.Program.CreateModule(module) };
+            edit?.Invoke(run.Joint);
             run.Module.Joint = run.Joint;
             run.Status = (int)run.Module.CheckJoint();
             run.Files = Directory.GetFiles(a["out"]);
