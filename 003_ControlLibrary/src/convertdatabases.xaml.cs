@@ -1329,6 +1329,9 @@ namespace ControlLibrary
                 }
                 catch (Exception e)
                 {
+                    Utilities.LogException(e);
+                    BridetraMessageBox.Show(dt.TableName + " " + OleDbReader.ReadPrompt(sNOCONVERT, OleDbReader.PromptClass.BridetraControl),
+                        OleDbReader.ReadPrompt(sERROR, OleDbReader.PromptClass.BridetraControl), MessageBoxImage.Asterisk);
                 }//end using
             }
         }//End SaveTable
@@ -1389,6 +1392,9 @@ namespace ControlLibrary
                 }
                 catch (Exception e)
                 {
+                    Utilities.LogException(e);
+                    BridetraMessageBox.Show(dt.TableName + " " + OleDbReader.ReadPrompt(sNOCONVERT, OleDbReader.PromptClass.BridetraControl),
+                        OleDbReader.ReadPrompt(sERROR, OleDbReader.PromptClass.BridetraControl), MessageBoxImage.Asterisk);
                 }//end using
             }
         }
@@ -1505,6 +1511,9 @@ namespace ControlLibrary
                 }
                 catch (Exception e)
                 {
+                    Utilities.LogException(e);
+                    BridetraMessageBox.Show(dt.TableName + " " + OleDbReader.ReadPrompt(sNOCONVERT, OleDbReader.PromptClass.BridetraControl),
+                        OleDbReader.ReadPrompt(sERROR, OleDbReader.PromptClass.BridetraControl), MessageBoxImage.Asterisk);
                 }//end using
             }
         }
@@ -1581,6 +1590,9 @@ namespace ControlLibrary
                 }
                 catch (Exception e)
                 {
+                    Utilities.LogException(e);
+                    BridetraMessageBox.Show(sTableName + " " + OleDbReader.ReadPrompt(sNOCONVERT, OleDbReader.PromptClass.BridetraControl),
+                        OleDbReader.ReadPrompt(sERROR, OleDbReader.PromptClass.BridetraControl), MessageBoxImage.Asterisk);
                 }//end using
             }
         }
