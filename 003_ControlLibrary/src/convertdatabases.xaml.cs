@@ -1459,6 +1459,9 @@ namespace ControlLibrary
                 }
                 catch (Exception e)
                 {
+                    Utilities.LogException(e);
+                    BridetraMessageBox.Show(dt.TableName + " " + OleDbReader.ReadPrompt(sNOCONVERT, OleDbReader.PromptClass.BridetraControl),
+                        OleDbReader.ReadPrompt(sERROR, OleDbReader.PromptClass.BridetraControl), MessageBoxImage.Asterisk);
                 }//end using
             }
         }//End CreateAndSaveTable
