@@ -1159,7 +1159,7 @@ namespace EC3JointDesign
 			AstSTEELAUTOMATIONLib.IBeam angMemb = ((AstSTEELAUTOMATIONLib.IBeam)m_joint.InputObjects[0]);
 			AstSTEELAUTOMATIONLib.IBeam webMemb = ((AstSTEELAUTOMATIONLib.IBeam)m_joint.InputObjects[1]);
 			double dH = angMemb.getProfType().getGeometricalData(AstSTEELAUTOMATIONLib.eProfCommonData.PRF_Web_height);
-			double dFaceAngle = angMemb.getProfType().getGeometricalData(AstSTEELAUTOMATIONLib.eProfCommonData.PRF_Inner_flange_bevel);
+			double dFlangeWidth = angMemb.getProfType().getGeometricalData(AstSTEELAUTOMATIONLib.eProfCommonData.BEAM_WIDTH);
 			double dAng = angMemb.getProfType().getGeometricalData(AstSTEELAUTOMATIONLib.eProfCommonData.PRF_Web_thick);
 			double dFlangeThick = angMemb.getProfType().getGeometricalData(AstSTEELAUTOMATIONLib.eProfCommonData.PRF_Flange_thick);
 			double dWebH = webMemb.getProfType().getGeometricalData(AstSTEELAUTOMATIONLib.eProfCommonData.PRF_Web_height);
@@ -1183,9 +1183,9 @@ namespace EC3JointDesign
 				break;
 			case 1: // for making the flange fully coped off half the web depth
 				// Length option 1 extends the cope by half the difference between the main-beam
-				// flange bevel value and the web, less the cut-back. Option 2 shortens it by half
+				// flange width and the web, less the cut-back. Option 2 shortens it by half
 				// the main web plus the cut-back.
-				m_dfTopCopeLength += (dFaceAngle - dAng) / 2 - fillerData.dCutBack;
+				m_dfTopCopeLength += (dFlangeWidth - dAng) / 2 - fillerData.dCutBack;
 				break;
 			case 2: // web 2mm short of connection to flange
 				m_dfTopCopeLength -= dAng / 2 + fillerData.dCutBack;
@@ -1198,7 +1198,7 @@ namespace EC3JointDesign
 			case 0: // length given
 				break;
 			case 1: // for making the flange fully coped off half the web depth
-				m_dfBottomCopeLength += (dFaceAngle - dAng) / 2 - fillerData.dCutBack;
+				m_dfBottomCopeLength += (dFlangeWidth - dAng) / 2 - fillerData.dCutBack;
 				break;
 			case 2: // web 2mm short of connection to flange
 				m_dfBottomCopeLength -= dAng / 2 + fillerData.dCutBack;

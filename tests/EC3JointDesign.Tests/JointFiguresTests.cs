@@ -175,6 +175,15 @@ namespace EC3JointDesign.Tests
             Assert.All(terms, m => Assert.Equal(20000 / 259.8, double.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture), 2));
         }
 
+        [Fact]
+        public void SkewedClipAnglesCopeClearsTheMainBeamsFlange()
+        {
+            // the IPE300 secondary coped to the IPE300 main beam's flange tip: 5 + (150 - 7.1) / 2 - 10 cut-back, its end 10 mm further
+            var run = JointRun.Check("ClipAngleSkewedDesign", "main=IPE300", "sec=IPE300", "M=0", "N=1", "V=20", "param:TopCope=1");
+
+            Assert.Contains("e = 76.45mm", File.ReadAllText(run.Files.Single(f => f.EndsWith(".xml"))));
+        }
+
         [Theory]
         [InlineData("0", "20kN ≤ 409.92kN")] // the 200 x 10 mm web plate of S355: 2000 mm² · 355 N/mm² / (√3 · 1)
         [InlineData("0", "20kN ≤ 291.04kN")] // the IPE300's 7.1 mm web along the bolted plate's 200 mm: 1420 mm² · 355 N/mm² / √3
