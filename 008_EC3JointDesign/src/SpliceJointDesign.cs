@@ -796,8 +796,8 @@ namespace EC3JointDesign
 			BoltInspector.BoltHorizontalLeftOffset[1] = double.MaxValue;
 			BoltInspector.BoltHorizontalRightOffset[1] = double.MaxValue;
 			BoltInspector.ThreadCondition = m_BoltThreadCondition;
-			BoltInspector.BoltStandard = fillerData.sWebBoltsStandard;
-			BoltInspector.BoltMaterial = fillerData.sWebBoltsMaterial;
+			BoltInspector.BoltStandard = top ? fillerData.sFlangeBoltsStandardTop : fillerData.sFlangeBoltsStandardBottom;
+			BoltInspector.BoltMaterial = top ? fillerData.sFlangeBoltsMaterialTop : fillerData.sFlangeBoltsMaterialBottom;
 			// Inner plates add a second shear plane and a second friction plane, so the bolts work
 			// in double shear.
 			BoltInspector.NumberOfShearPlanes = (fillerData.nCreateInnerPlates == 1) ? 2 : 1;

@@ -176,6 +176,18 @@ namespace EC3JointDesign.Tests
         }
 
         [Fact]
+        public void SpliceFlangeBoltsAreCheckedInTheirOwnGrade()
+        {
+            // 10.9 bolts on the top flange plates, the default 8.8 on the bottom ones and the web
+            var run = JointRun.Check("SpliceJointDesign", joint => joint.Parameters["FlangeBoltsMaterialTop"] = "10.9",
+                "M=5", "N=50", "V=20", "param:TypeOfSplice=1", "setting:BoltsOption=1");
+            string text = File.ReadAllText(run.Files.Single(f => f.EndsWith(".xml")));
+
+            Assert.Equal(2, Regex.Matches(text, @"0\.7 · 1000N/mm2").Count);
+            Assert.Equal(4, Regex.Matches(text, @"0\.7 · 800N/mm2").Count);
+        }
+
+        [Fact]
         public void SkewedClipAnglesCopeClearsTheMainBeamsFlange()
         {
             // the IPE300 secondary coped to the IPE300 main beam's flange tip: 5 + (150 - 7.1) / 2 - 10 cut-back, its end 10 mm further
