@@ -2344,9 +2344,9 @@ namespace EC3JointDesign
 			double dBeamWeb;
 
 			if (right) {
-				dBeamWeb = ((IBeam)m_joint.InputObjects[1]).getProfType().getGeometricalData((eProfCommonData)eProfGeneralData.kProfTf);
+				dBeamWeb = ((IBeam)m_joint.InputObjects[1]).getProfType().getGeometricalData((eProfCommonData)eProfGeneralData.kProfTw);
 			} else {
-				dBeamWeb = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData((eProfCommonData)eProfGeneralData.kProfTf);
+				dBeamWeb = ((IBeam)m_joint.InputObjects[0]).getProfType().getGeometricalData((eProfCommonData)eProfGeneralData.kProfTw);
 			}
 
 			ComputeShearForcesSpliceJoint(m_dfN[nTorsorsIndex], m_dfV[nTorsorsIndex], m_dfM[nTorsorsIndex], out dShakingF, out dshearComponentWeb, out dcoeffStaggered, out dvShaking_section, out dhShaking_section, out k_max, BoltPattern, BoltInspector, right, ref fillerData);
@@ -2354,7 +2354,7 @@ namespace EC3JointDesign
 			double gammaM0 = AstorJointsCalculation.Instance.getPartialSafetyFactors("gammaM0");
 			dMin_temp = Math.Min(m_WebPlateMaterial.Fy, m_MainBeamMaterial.Fy);
 			// The web net area subtracts one hole per vertical bolt row from the lever arm, times
-			// the thickness read into dBeamWeb (taken from kProfTf).
+			// the beam's web thickness.
 			double tPerp = (BoltInspector.MomentArm - BoltPattern.nv * fillerData.dWebBoltsDiameter) * dBeamWeb;
 			Resistance = (tPerp * dMin_temp) / gammaM0;
 			NtSLSk = dShakingF;

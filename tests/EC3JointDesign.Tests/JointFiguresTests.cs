@@ -175,6 +175,16 @@ namespace EC3JointDesign.Tests
             Assert.All(terms, m => Assert.Equal(20000 / 259.8, double.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture), 2));
         }
 
+        [Theory]
+        // the web's net section: (289.3 mm lever arm - 2 rows · 20 mm bolts) · the IPE300's 7.1 mm web
+        [InlineData("≤ 1770.03mm2 · 355N/mm2")]
+        public void SpliceCategoryCNetSectionTakesEachBoltsShare(string expected)
+        {
+            var run = JointRun.Check("SpliceJointDesign", "M=5", "N=50", "V=20", "param:TypeOfSplice=1", "setting:BoltsOption=1");
+
+            Assert.Contains(expected, File.ReadAllText(run.Files.Single(f => f.EndsWith(".xml"))));
+        }
+
         [Fact]
         public void SpliceFlangeBoltsAreCheckedInTheirOwnGrade()
         {
