@@ -2231,9 +2231,9 @@ namespace EC3JointDesign
 			M_N = M_V / BoltInspector.MomentArm;
 
 			if (top) {
-				NtSLSk = (m_dfN[nTorsorsIndex] / (numberOfBolts * BoltInspector.NumberOfFlanges + M_N)) / numberOfBolts;
+				NtSLSk = (m_dfN[nTorsorsIndex] / BoltInspector.NumberOfFlanges + M_N) / numberOfBolts;
 			} else {
-				NtSLSk = (m_dfN[nTorsorsIndex] / (numberOfBolts * BoltInspector.NumberOfFlanges - M_N)) / numberOfBolts;
+				NtSLSk = (m_dfN[nTorsorsIndex] / BoltInspector.NumberOfFlanges - M_N) / numberOfBolts;
 			}
 
 			double colDim;

@@ -176,6 +176,8 @@ namespace EC3JointDesign.Tests
         }
 
         [Theory]
+        // the upper flanges' bolts: (50 kN / 2 + 12.44 kN) / 4 bolts, N_Ed over the flange's net section
+        [InlineData("9.36kN / 2 ≤ 1177mm2")]
         // the web's net section: (289.3 mm lever arm - 2 rows · 20 mm bolts) · the IPE300's 7.1 mm web
         [InlineData("≤ 1770.03mm2 · 355N/mm2")]
         public void SpliceCategoryCNetSectionTakesEachBoltsShare(string expected)
