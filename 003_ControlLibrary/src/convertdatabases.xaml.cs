@@ -1208,6 +1208,17 @@ namespace ControlLibrary
         }
 
         /// <summary>
+        /// Logs a failed save and shows it with the table's name, so that the conversion's end
+        /// does not hide it.
+        /// </summary>
+        private void ShowSaveError(string tableName, Exception e)
+        {
+            Utilities.LogException(e);
+            BridetraMessageBox.Show(tableName + " " + OleDbReader.ReadPrompt(sNOCONVERT, OleDbReader.PromptClass.BridetraControl),
+                OleDbReader.ReadPrompt(sERROR, OleDbReader.PromptClass.BridetraControl), MessageBoxImage.Asterisk);
+        }
+
+        /// <summary>
         /// Builds the column list from the ODBC Columns schema by looking up each column by name.
         /// VARCHAR gets its size appended, for example VARCHAR(50). Other type names are used as
         /// reported. A column missing from the schema is left out of the statement.
@@ -1329,9 +1340,7 @@ namespace ControlLibrary
                 }
                 catch (Exception e)
                 {
-                    Utilities.LogException(e);
-                    BridetraMessageBox.Show(dt.TableName + " " + OleDbReader.ReadPrompt(sNOCONVERT, OleDbReader.PromptClass.BridetraControl),
-                        OleDbReader.ReadPrompt(sERROR, OleDbReader.PromptClass.BridetraControl), MessageBoxImage.Asterisk);
+                    ShowSaveError(dt.TableName, e);
                 }//end using
             }
         }//End SaveTable
@@ -1392,9 +1401,7 @@ namespace ControlLibrary
                 }
                 catch (Exception e)
                 {
-                    Utilities.LogException(e);
-                    BridetraMessageBox.Show(dt.TableName + " " + OleDbReader.ReadPrompt(sNOCONVERT, OleDbReader.PromptClass.BridetraControl),
-                        OleDbReader.ReadPrompt(sERROR, OleDbReader.PromptClass.BridetraControl), MessageBoxImage.Asterisk);
+                    ShowSaveError(dt.TableName, e);
                 }//end using
             }
         }
@@ -1459,9 +1466,7 @@ namespace ControlLibrary
                 }
                 catch (Exception e)
                 {
-                    Utilities.LogException(e);
-                    BridetraMessageBox.Show(dt.TableName + " " + OleDbReader.ReadPrompt(sNOCONVERT, OleDbReader.PromptClass.BridetraControl),
-                        OleDbReader.ReadPrompt(sERROR, OleDbReader.PromptClass.BridetraControl), MessageBoxImage.Asterisk);
+                    ShowSaveError(dt.TableName, e);
                 }//end using
             }
         }//End CreateAndSaveTable
@@ -1514,9 +1519,7 @@ namespace ControlLibrary
                 }
                 catch (Exception e)
                 {
-                    Utilities.LogException(e);
-                    BridetraMessageBox.Show(dt.TableName + " " + OleDbReader.ReadPrompt(sNOCONVERT, OleDbReader.PromptClass.BridetraControl),
-                        OleDbReader.ReadPrompt(sERROR, OleDbReader.PromptClass.BridetraControl), MessageBoxImage.Asterisk);
+                    ShowSaveError(dt.TableName, e);
                 }//end using
             }
         }
@@ -1593,9 +1596,7 @@ namespace ControlLibrary
                 }
                 catch (Exception e)
                 {
-                    Utilities.LogException(e);
-                    BridetraMessageBox.Show(sTableName + " " + OleDbReader.ReadPrompt(sNOCONVERT, OleDbReader.PromptClass.BridetraControl),
-                        OleDbReader.ReadPrompt(sERROR, OleDbReader.PromptClass.BridetraControl), MessageBoxImage.Asterisk);
+                    ShowSaveError(sTableName, e);
                 }//end using
             }
         }
